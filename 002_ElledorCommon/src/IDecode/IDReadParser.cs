@@ -1,0 +1,201 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using IDecode.PC;
+using Elledor.Common.ReadParsing;
+
+namespace Elledor.Common.IDecode
+{
+    public sealed class IDReadParser : BasicIDReadParser,IReadParserEventManager
+    {
+        public delegate void IElledorScanIDCodeCreditCardEventHandler(object sender,IDecodeParserEventArgs<stCCItems> e);
+        public delegate void IElledorScanIDCodeDriverLicenseEventHandler(object sender,IDecodeParserEventArgs<stAllData> e);
+        public delegate void IElledorScanIDCodeMilitaryIDEventHandler(object sender,IDecodeParserEventArgs<stDODItems> e);
+        public delegate void IElledorScanIDCodeINSEmployeeAuthCardEventHandler(object sender,IDecodeParserEventArgs<stINSEmpAuthItems> e);
+        public delegate void IElledorScanIDCodeUnknownEventHandler(object sender,IDecodeParserEventArgs<stAllData> e);
+        public delegate void IElledorScanIDCodeErrorEventHandler(object sender,ParserScanEventArgs<Exception> e);
+        private event IElledorScanIDCodeCreditCardEventHandler ElledorScanIDCodeCreditCard;
+        private event IElledorScanIDCodeDriverLicenseEventHandler ElledorScanIDCodeDriverLicense;
+        private event IElledorScanIDCodeMilitaryIDEventHandler ElledorScanIDCodeMilitaryID;
+        private event IElledorScanIDCodeINSEmployeeAuthCardEventHandler ElledorScanIDCodeINSEmployeeAuthCard;
+        private event IElledorScanIDCodeUnknownEventHandler ElledorScanIDCodeUnknown;
+        private event IElledorScanIDCodeErrorEventHandler ElledorScanIDCodeError;
+        private Dictionary<string,IReadParserEventDestination> _ParserEventsDestinations = new Dictionary<string,IReadParserEventDestination>();
+        private object _ParserEventsDestinationslock = new object();
+        public IDReadParser(Checker checker) : base(checker)
+        {
+        }
+        public void EventDestinationAttach(IReadParserEventDestination destination)
+        {
+            lock(_ParserEventsDestinationslock)
+            {
+                if(_ParserEventsDestinations != null && !_ParserEventsDestinations.ContainsKey(destination.iReadParserEventDestination_DestinationID )) 
+                {
+                    _ParserEventsDestinations.Add(destination.iReadParserEventDestination_DestinationID,destination);
+                    IElledorScanIDCodeCreditCard handler0;
+                    if((handler0 = destination as IElledorScanIDCodeCreditCard) != null)
+                    {
+                        ElledorScanIDCodeCreditCard += handler0.ElledorScanIDCodeCreditCard;
+                    }
+                    IElledorScanIDCodeDriverLicense handler1;
+                    if((handler1 = destination as IElledorScanIDCodeDriverLicense) != null)
+                    {
+                        ElledorScanIDCodeDriverLicense += handler1.ElledorScanIDCodeDriverLicense;
+                    }
+                    IElledorScanIDCodeMilitaryID handler2;
+                    if((handler2 = destination as IElledorScanIDCodeMilitaryID) != null)
+                    {
+                        ElledorScanIDCodeMilitaryID += handler2.ElledorScanIDCodeMilitaryID;
+                    }
+                    IElledorScanIDCodeINSEmployeeAuthCard handler3;
+                    if((handler3 = destination as IElledorScanIDCodeINSEmployeeAuthCard) != null)
+                    {
+                        ElledorScanIDCodeINSEmployeeAuthCard += handler3.ElledorScanIDCodeINSEmployeeAuthCard;
+                    }
+                    IElledorScanIDCodeUnknown handler4;
+                    if((handler4 = destination as IElledorScanIDCodeUnknown) != null)
+                    {
+                        ElledorScanIDCodeUnknown += handler4.ElledorScanIDCodeUnknown;
+                    }
+                    IElledorScanIDCodeError handler5;
+                    if((handler5 = destination as IElledorScanIDCodeError) != null)
+                    {
+                        ElledorScanIDCodeError += handler5.ElledorScanIDCodeError;
+                    }
+                }
+            }
+
+        }
+        private void EventDestinationDetach_private(IReadParserEventDestination destination)
+        {
+            IElledorScanIDCodeCreditCard handler6;
+            if((handler6 = destination as IElledorScanIDCodeCreditCard) != null)
+            {
+                ElledorScanIDCodeCreditCard -= handler6.ElledorScanIDCodeCreditCard;
+            }
+            IElledorScanIDCodeDriverLicense handler7;
+            if((handler7 = destination as IElledorScanIDCodeDriverLicense) != null)
+            {
+                ElledorScanIDCodeDriverLicense -= handler7.ElledorScanIDCodeDriverLicense;
+            }
+            IElledorScanIDCodeMilitaryID handler8;
+            if((handler8 = destination as IElledorScanIDCodeMilitaryID) != null)
+            {
+                ElledorScanIDCodeMilitaryID -= handler8.ElledorScanIDCodeMilitaryID;
+            }
+            IElledorScanIDCodeINSEmployeeAuthCard handler9;
+            if((handler9 = destination as IElledorScanIDCodeINSEmployeeAuthCard) != null)
+            {
+                ElledorScanIDCodeINSEmployeeAuthCard -= handler9.ElledorScanIDCodeINSEmployeeAuthCard;
+            }
+            IElledorScanIDCodeUnknown handler10;
+            if((handler10 = destination as IElledorScanIDCodeUnknown) != null)
+            {
+                ElledorScanIDCodeUnknown -= handler10.ElledorScanIDCodeUnknown;
+            }
+            IElledorScanIDCodeError handler11;
+            if((handler11 = destination as IElledorScanIDCodeError) != null)
+            {
+                ElledorScanIDCodeError -= handler11.ElledorScanIDCodeError;
+            }
+        }
+        public void EventDestinationDetach(IReadParserEventDestination destination)
+        {
+            lock(_ParserEventsDestinationslock)
+            {
+                if(_ParserEventsDestinations != null && _ParserEventsDestinations.ContainsKey(destination.iReadParserEventDestination_DestinationID)) 
+                {
+                    EventDestinationDetach_private(destination);
+                    _ParserEventsDestinations.Remove(destination.iReadParserEventDestination_DestinationID);
+                }
+            }
+        }
+
+        public String[] EventDestinationsAttached() 
+        {
+            List<String> eventinglist = null;
+            lock(_ParserEventsDestinationslock)
+            {
+                if(_ParserEventsDestinations != null) 
+                {
+                    eventinglist = new List<String>(_ParserEventsDestinations.Keys);
+                }
+            }
+            if(eventinglist != null) 
+            {
+                return eventinglist.ToArray();
+            }
+            return null;
+        }
+
+        public void EventDestinationDetachAll()
+        {
+            lock(_ParserEventsDestinationslock)
+            {
+                if(_ParserEventsDestinations != null)
+                {
+                    var eventinglist = new List<String>(_ParserEventsDestinations.Keys);
+                    foreach(var key in eventinglist) {
+                        EventDestinationDetach_private(_ParserEventsDestinations[key]);
+                    }
+                    _ParserEventsDestinations.Clear();
+                }
+            }
+        }
+        public Boolean OnDataParsed(ReadParserResult parsedresult) 
+        {
+            Boolean handled = false;
+            if(parsedresult.ResultCode == ReadParserResult.ParseCode.NoError)
+            {
+                switch(parsedresult.ResultType)
+                {
+                    case ReadParserResult.ParseType.ElledorScanIDCodeCreditCard :
+                        if(ElledorScanIDCodeCreditCard != null) 
+                        {
+                            ElledorScanIDCodeCreditCard(this,new IDecodeParserEventArgs<stCCItems>((IdTypeWrapper<stCCItems>)parsedresult.Result));
+                            handled = true;
+                        }
+                        break;
+                    case ReadParserResult.ParseType.ElledorScanIDCodeDriverLicense :
+                        if(ElledorScanIDCodeDriverLicense != null) 
+                        {
+                            ElledorScanIDCodeDriverLicense(this,new IDecodeParserEventArgs<stAllData>((IdTypeWrapper<stAllData>)parsedresult.Result));
+                            handled = true;
+                        }
+                        break;
+                    case ReadParserResult.ParseType.ElledorScanIDCodeMilitaryID :
+                        if(ElledorScanIDCodeMilitaryID != null) 
+                        {
+                            ElledorScanIDCodeMilitaryID(this,new IDecodeParserEventArgs<stDODItems>((IdTypeWrapper<stDODItems>)parsedresult.Result));
+                            handled = true;
+                        }
+                        break;
+                    case ReadParserResult.ParseType.ElledorScanIDCodeINSEmployeeAuthCard :
+                        if(ElledorScanIDCodeINSEmployeeAuthCard != null) 
+                        {
+                            ElledorScanIDCodeINSEmployeeAuthCard(this,new IDecodeParserEventArgs<stINSEmpAuthItems>((IdTypeWrapper<stINSEmpAuthItems>)parsedresult.Result));
+                            handled = true;
+                        }
+                        break;
+                    case ReadParserResult.ParseType.ElledorScanIDCodeUnknown :
+                        if(ElledorScanIDCodeUnknown != null) 
+                        {
+                            ElledorScanIDCodeUnknown(this,new IDecodeParserEventArgs<stAllData>((IdTypeWrapper<stAllData>)parsedresult.Result));
+                            handled = true;
+                        }
+                        break;
+                }
+            }
+            else if (parsedresult.ResultCode == ReadParserResult.ParseCode.NoIdentifiableText)
+            {
+                if (ElledorScanIDCodeError != null && parsedresult.Error != null)
+                {
+                    ElledorScanIDCodeError(this, new ParserScanEventArgs<Exception>(parsedresult.Error));
+                    handled = true;
+                }
+            }
+            return handled;
+        }
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store
+{
+  /// <summary>
+  /// Holds no members.
+  /// </summary>
+  public class InviteToken
+  {
+  }
+}

@@ -1,0 +1,6 @@
+namespace Elledor.Scanner.Reader
+{
+	public delegate void IReaderReadDataEventHandler(
+        object sender,
+        IReaderReadDataEventArgs e);
+}

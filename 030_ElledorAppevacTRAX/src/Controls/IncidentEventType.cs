@@ -1,0 +1,12 @@
+namespace Elledor.App.evacTRAX.Controls
+{
+	/// <summary>
+	/// The kind of incident change raised.
+	/// </summary>
+	public enum IncidentEventType
+	{
+		IncidentChanged,
+		IncidentStarted,
+		IncidentEnded
+	}
+}

@@ -1,0 +1,12 @@
+namespace Elledor.App.evacTRAX.Data
+{
+    /// <summary>
+    /// Ways to sort lists of named IDs.
+    /// </summary>
+    public enum NamedIDSortType
+    {
+        Ordinal,
+        Name,
+        Code
+    }
+}

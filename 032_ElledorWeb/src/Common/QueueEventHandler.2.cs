@@ -1,0 +1,3 @@
+namespace Elledor.Web.Common
+{
+}
