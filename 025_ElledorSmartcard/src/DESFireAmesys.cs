@@ -2,7 +2,6 @@
 
 
 using Elledor.Smartcard;
-using Elledor.Utils;
 
 namespace Elledor.Smartcard
 {

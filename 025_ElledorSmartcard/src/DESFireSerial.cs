@@ -3,7 +3,6 @@
 using System;
 
 using Elledor.Smartcard;
-using Elledor.Utils;
 
 namespace Elledor.Smartcard
 {

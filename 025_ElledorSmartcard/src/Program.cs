@@ -3,7 +3,6 @@ using System.Text;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 
-using Elledor.Smartcard.AmesysNfc;
 
 namespace Elledor.Smartcard
 {
@@ -18,7 +17,12 @@ namespace Elledor.Smartcard
         {
             PIVConnection pivConnection = new PIVConnection();
             string[] readers = pivConnection.GetReaders();
-            // Uses the first listed reader and throws when none is attached.
+            // Uses the first listed reader.
+            if (readers == null || readers.Length == 0)
+            {
+                Console.WriteLine("No smart card reader found.");
+                return;
+            }
             pivConnection.Open(readers[0]);
 
             int pinRetries = -1;
@@ -27,7 +31,7 @@ namespace Elledor.Smartcard
             pivConnection.VerifyPIN("123456", out pinRetries);
 
             PIVCardHolderUniqueId chuid = pivConnection.PIVCardHolderUniqueId;
-            Byte[] data = chuid.FascnDecode;
+            string data = chuid.FascnDecode;
 
             StringBuilder sb = new StringBuilder();
             sb.Append(" CHUID | ");

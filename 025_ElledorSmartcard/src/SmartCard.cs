@@ -1,4 +1,5 @@
 using System;
+using Container = Elledor.Smartcard.DataContainer.Container;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

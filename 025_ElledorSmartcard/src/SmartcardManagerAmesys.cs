@@ -1,6 +1,5 @@
 using System;
 
-using Elledor.Smartcard.AmesysNfc;
 
 namespace Elledor.Smartcard
 {
@@ -66,7 +65,7 @@ namespace Elledor.Smartcard
             UInt16 pbRecvLen = 0;
             ushort apHandle = 0;
             int ret = SmartcardAmesys.SH_SCARD_Discover(
-                                                    apHandle,       // slot number associated with SAM
+                                                    (byte)apHandle, // slot number associated with SAM
                                                     0,              // SCARD_POLLING_SYNCHRONOUS
                                                     18,             // Number of j-records in psTagsToDetect iso14443platform
                                                     pbBufferIn,     // buffer containing the tag list [in]        
@@ -139,7 +138,7 @@ namespace Elledor.Smartcard
             ushort apHandle = 0;
 
             // Try to close all the cards
-            SmartcardAmesys.SH_TAG_Deselect(apHandle, 80, 10, ref apHandle);
+            SmartcardAmesys.SH_TAG_Deselect((byte)apHandle, 80, 10, ref apHandle);
 
             // Set SAM driver back to Auto_PCB
             SmartcardAmesys.SH_Set_RFDriver(31, ref apHandle);

@@ -1,4 +1,5 @@
 using System;
+using Container = Elledor.Smartcard.DataContainer.Container;
 using System.Text;
 using System.Security.Cryptography;
 

@@ -1225,7 +1225,7 @@ namespace Elledor.Smartcard.Nfc
 
 		internal byte[] EncodeTag(byte[] data, int maxLen)
 		{
-			var ndefData = new NdefDataRecord(Tnf.Mime, TAG_MIME_TYPE, data);
+			var ndefData = new NdefDataRecord(Tnf.MIME_MEDIA, TAG_MIME_TYPE, data);
 			var ndefMsg = new NdefMessage(ndefData);
 			var msgBytes = ndefMsg.ToBytes();
 			int length = msgBytes.Length;
@@ -1261,7 +1261,7 @@ namespace Elledor.Smartcard.Nfc
 			return null;
 		}
 
-		private ApplicationKey_enum _ApplicationKey = ApplicationKey_enum.Telrivio;
+		private ApplicationKey_enum _ApplicationKey = ApplicationKey_enum.Salamander;
 
 		public ApplicationKey_enum GetApplicationKey()
 		{
