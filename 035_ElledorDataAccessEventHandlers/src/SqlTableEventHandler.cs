@@ -117,7 +117,7 @@ namespace Elledor.DataAccess.EventHandlers
                 }
 			}
             long end = Logger.GetTimeMilliSeconds();
-            Logger.PerfMon(start, end, "Table_RowUpdated :"  + e.Command.CommandText, LogType.Table);
+            Logger.PerfMon(start, end, "Table_RowUpdated :"  + e.Command.CommandText, LogType.TableEventHandler);
         
 		}
 
@@ -139,7 +139,7 @@ namespace Elledor.DataAccess.EventHandlers
                 updRows = Adapter.Update(e.Table); 
 			}
             long t2 = Logger.GetTimeMilliSeconds();
-            Logger.PerfMon(t1, t2, e.Table.TableName + " | UpdateEvent | Rows Updated= " + updRows, LogType.Table);
+            Logger.PerfMon(t1, t2, e.Table.TableName + " | UpdateEvent | Rows Updated= " + updRows, LogType.TableEventHandler);
 		}
 
 		public override void Fill(TableEventArgs e)
@@ -160,7 +160,7 @@ namespace Elledor.DataAccess.EventHandlers
             strMsg.Append(((SqlCommand)e.SelectCommand).Transaction != null);
             strMsg.Append(" | ");
             strMsg.Append(e.SelectCommand.CommandText);
-            Logger.PerfMon(t1, t2, strMsg.ToString(), LogType.Table);
+            Logger.PerfMon(t1, t2, strMsg.ToString(), LogType.TableEventHandler);
 		}
         public override void AddParameter(AddParameterEventArgs e)
         {

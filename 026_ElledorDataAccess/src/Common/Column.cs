@@ -52,12 +52,17 @@ namespace Elledor.DataAccess.Common
         /// <summary>
         /// Same as the six-argument overload except that Sync keeps its default of true.
         /// </summary>
-        public Column(string name, string type, string parameterName, bool isNullable, int maximumLength)
+        public Column(string name, string type, string parameterName, bool isNullable = false, int maximumLength = 0)
             : this(name, type)
         {
             this.DefaultParameterName = parameterName;
             this.IsNullable = isNullable;
             this.MaximumLength = maximumLength;
+        }
+
+        public Column(string name, Parameter.DataType type, string parameterName, bool isNullable, int maximumLength, bool sync)
+            : this(name, Parameter.TypeText(type), parameterName, isNullable, maximumLength, sync)
+        {
         }
 
         public string AliasedName

@@ -50,7 +50,7 @@ namespace Elledor.DataAccess.Common
                         throw new InvalidOperationException(string.Format("ConnectionPool cannot open a new connection! Maximum connection limit of {0} reached!", MaxConnections));
                 }
                 inUse.Add(connection);
-                Logger.Log("GetConnection | Available: " + available.Count + " In-use: " + inUse.Count + " Max: " + MaxConnections, LogType.Info);
+                Logger.Log("GetConnection | Available: " + available.Count + " In-use: " + inUse.Count + " Max: " + MaxConnections, LogType.ConnectionPool);
                 return connection;
             } //unlock
         }
@@ -80,9 +80,9 @@ namespace Elledor.DataAccess.Common
                 }
                 else
                 {
-                    Logger.Log("ReturnConnection | Returned connection not in use!", LogType.Info);
+                    Logger.Log("ReturnConnection | Returned connection not in use!", LogType.ConnectionPool);
                 }
-                Logger.Log("ReturnConnection | Available: " + available.Count + " In-use: " + inUse.Count + " Max: " + MaxConnections, LogType.Info);
+                Logger.Log("ReturnConnection | Available: " + available.Count + " In-use: " + inUse.Count + " Max: " + MaxConnections, LogType.ConnectionPool);
             } //unlock
         }
 

@@ -17,7 +17,9 @@ namespace Elledor.DataAccess.Common {
             String,
             Int32,
             Guid,
-            Boolean
+            Boolean,
+            Int16,
+            Decimal
         }
 
         public enum Operator {
@@ -90,13 +92,15 @@ namespace Elledor.DataAccess.Common {
         /// <summary>
         /// Unknown enum values give an empty type text and raise no error.
         /// </summary>
-        private static string TypeText(DataType t) {
+        internal static string TypeText(DataType t) {
             switch (t) {
                 case DataType.DateTime:     return "DateTime";
                 case DataType.String:       return "String";
                 case DataType.Int32:        return "Int32";
                 case DataType.Guid:         return "Guid";
                 case DataType.Boolean:      return "Boolean";
+                case DataType.Int16:        return "Int16";
+                case DataType.Decimal:      return "Decimal";
                 default:                    return String.Empty;
             }
         }

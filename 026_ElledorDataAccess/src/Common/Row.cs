@@ -11,6 +11,10 @@ namespace Elledor.DataAccess.Common
 		
 		protected Table _table = null;
 
+		public static readonly string C_ROWCREATED = "RowCreated";
+
+		public static readonly string C_ROWVERSION = "RowVersion";
+
 		public Row(Table table, DataRow row)
 		{
 			_row = row;
@@ -80,6 +84,16 @@ namespace Elledor.DataAccess.Common
 			}
 		}
 		
+		/// <summary>
+		/// Stores the value as given (a null as DBNull), writing only when it changes.
+		/// </summary>
+		protected void SetField< T >(String Name, T Value)
+		{
+			object value = (object)Value ?? DBNull.Value;
+			if(!value.Equals(_row[Name]))
+				_row[Name] = value;
+		}
+
 		/// <summary>
 		/// A null or empty string is stored as DBNull, so an empty string reads back as null. A
 		/// longer string throws before anything is written.

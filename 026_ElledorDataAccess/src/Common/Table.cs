@@ -707,6 +707,11 @@ namespace Elledor.DataAccess.Common
 		/// Filters the rows already loaded, not the database, with the parameters ANDed. Returns
 		/// null rather than an empty list when nothing matches.
 		/// </summary>
+		public List<T> SelectRows<T>(params Parameter[] parms) where T : Row, IRowSetter, new()
+		{
+			return SelectRows<T>((IEnumerable<Parameter>)parms);
+		}
+
 		public List<T> SelectRows<T>(IEnumerable<Parameter> parms) where T : Row, IRowSetter, new()
 		{
 			List<T> matchedRow = null;
@@ -917,7 +922,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | Sync(inSet, trans)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | Sync(inSet, trans)", LogType.TableSync);
 		}
 
 		/// <summary>
@@ -992,7 +997,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | SyncParent(inSet, trans)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | SyncParent(inSet, trans)", LogType.TableSync);
 		}
 
 		public void SyncChildren(DataSet inSet, IDictionary<string, IDictionary<int, int>> keyDict)
@@ -1011,7 +1016,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | SyncChildren(inSet, trans)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | SyncChildren(inSet, trans)", LogType.TableSync);
 		}
 
 		/// <summary>
@@ -1139,7 +1144,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | SyncChildren(inSet, inRow, trans)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | SyncChildren(inSet, inRow, trans)", LogType.TableSync);
 		}
 
 		public void SyncCorrelation(DataSet inSet, IDictionary<string, IDictionary<int, int>> keyDict)
@@ -1158,7 +1163,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | SyncCorrelation(inSet, trans)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | SyncCorrelation(inSet, trans)", LogType.TableSync);
 		}
 
 		/// <summary>
@@ -1217,7 +1222,7 @@ namespace Elledor.DataAccess.Common
 			SetDataRowSyncPk(TableName, (Int32)inRow[PrimaryKeyColumns[0]], (Int32)copyRow[PrimaryKeyColumns[0]]);
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | SyncCorrelation(inSet, inRow, trans)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | SyncCorrelation(inSet, inRow, trans)", LogType.TableSync);
 		}
 
 		/// <summary>
@@ -1281,7 +1286,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | SyncRelations(inSet, inRow, copyRow, trans)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | SyncRelations(inSet, inRow, copyRow, trans)", LogType.TableSync);
 		}
 
 		public void SyncParentRelation(DataSet inSet, IDictionary<string, IDictionary<int, int>> keyDict)
@@ -1311,7 +1316,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | SyncParentRelation(inSet, trans)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | SyncParentRelation(inSet, trans)", LogType.TableSync);
 		}
 
 		/// <summary>
@@ -1352,7 +1357,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | SyncParentRelation(inSet, inRow, copyRow, trans)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | SyncParentRelation(inSet, inRow, copyRow, trans)", LogType.TableSync);
 		}
 
 		/// <summary>
@@ -1382,7 +1387,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | SyncRecord(inRow, trans)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | SyncRecord(inRow, trans)", LogType.TableSync);
 
 			return copyRow;
 		}
@@ -1439,7 +1444,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | FillSet", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | FillSet", LogType.TableSync);
 		}
 
 		/// <summary>
@@ -1476,7 +1481,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, table.TableName + " | FillSet", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, table.TableName + " | FillSet", LogType.TableSync);
 		}
 
 		internal void FillRow(DataSet set, DataRow row, IDictionary<string, IDictionary<int, int>> keyDict)
@@ -1509,7 +1514,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | FillRelations(set)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | FillRelations(set)", LogType.TableSync);
 		}
 
 		/// <summary>
@@ -1565,7 +1570,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | FillRelations(set,outRow)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | FillRelations(set,outRow)", LogType.TableSync);
 		}
 
 		public void FillParent(DataSet set, IDictionary<string, IDictionary<int, int>> keyDict)
@@ -1584,7 +1589,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | FillParent(set)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | FillParent(set)", LogType.TableSync);
 		}
 
 		/// <summary>
@@ -1637,7 +1642,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | FillParent(set, outRow)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | FillParent(set, outRow)", LogType.TableSync);
 		}
 
 		/// <summary>
@@ -1680,7 +1685,7 @@ namespace Elledor.DataAccess.Common
 			}
 
 			long stopTime = Logger.GetTimeMilliSeconds();
-			Logger.PerfMon(startTime, stopTime, TableName + " | FillChildren(set, outRow)", LogType.GetEntities);
+			Logger.PerfMon(startTime, stopTime, TableName + " | FillChildren(set, outRow)", LogType.TableSync);
 		}
 
 		/// <summary>

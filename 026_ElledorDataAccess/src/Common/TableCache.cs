@@ -35,7 +35,7 @@ namespace Elledor.DataAccess.Common
 		/// The first request creates the table and needs the manager open, or SetTransaction
 		/// throws; later requests return the same instance.
 		/// </summary>
-		public T GetTable<T>( bool clearTable ) where T : Table, new()
+		public T GetTable<T>( bool clearTable = false ) where T : Table, new()
 		{
 			Table table;
 			if( !cache.TryGetValue( typeof( T ), out table ) )

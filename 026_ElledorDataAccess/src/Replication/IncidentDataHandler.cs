@@ -981,7 +981,7 @@ namespace Elledor.DataAccess.Replication {
 			taTable.Transaction = iaTable.Transaction;
 			try {
 				TraxAssignment ta =
-					taTable.FillByIdentityCode("On Scene");
+					taTable.FillByIdentityCode("On Scene", null);
 				// FillByIdentityCode is assumed to return a row; the caller relies on an On Scene
 				// assignment existing for every incident.
 				return iaTable.FillByUniqueID(incidentID, ta.TraxID);
@@ -1048,7 +1048,7 @@ namespace Elledor.DataAccess.Replication {
                     // when it reaches the assignment owned by the Trax being moved.
                     while (assignmentlevel != int.MinValue && assignmentlevel != traxrecordlevel)
                     {
-                        IncidentAssignment recs = iaTable.FillByPk(assignmentlevel);
+                        IncidentAssignment recs = iaTable.FillByPk(assignmentlevel, false);
                         assignmentlevel = (recs != null) ? recs.ParentID : int.MinValue;
                     }
                     // Reaching it means the target lies under the moved Trax, and the move would
@@ -1276,9 +1276,9 @@ namespace Elledor.DataAccess.Replication {
 
 			// New leader, clear current leader.
 			if (isLeader) {
-				IncidentTrax[] leaders =
+				IncidentTrax[] leaders = System.Linq.Enumerable.ToArray(
 					itTable.GetByLeadership(
-						incidentTrax.IncidentAssignmentID, true, false);
+						incidentTrax.IncidentAssignmentID, true, false));
 				foreach (IncidentTrax leader in leaders) {
 					leader.IsLeader = false;
 					leader.IsLeadershipUpdated = true;

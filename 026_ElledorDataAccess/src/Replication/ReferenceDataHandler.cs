@@ -348,15 +348,15 @@ namespace Elledor.DataAccess.Replication
                 refTable.Transaction = tn;
                 // All three tables fill the same dataset and share one key map. A null parameter
                 // list is passed.
-                refTable.FillSet(ds, null, pKeyMapping);
+                refTable.FillSet(ds, (Parameter[])null, pKeyMapping);
 
                 ReferenceCategoryTable refTable2 = new ReferenceCategoryTable();
                 refTable2.Transaction = tn;
-                refTable2.FillSet(ds, null, pKeyMapping);
+                refTable2.FillSet(ds, (Parameter[])null, pKeyMapping);
 
                 ReferenceTraxTypeTable refTable3 = new ReferenceTraxTypeTable();
                 refTable3.Transaction = tn;
-                refTable3.FillSet(ds, null, pKeyMapping);
+                refTable3.FillSet(ds, (Parameter[])null, pKeyMapping);
 
                 tn.Commit();
             }
@@ -750,7 +750,7 @@ namespace Elledor.DataAccess.Replication
 
                 orgBinder.SetReplicate();
                 orgBinder.SyncParent(updateSet, pKeyMapping, this.orgTraxID);
-                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-TraxOrganizationTable", LogType.Warning);
+                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-TraxOrganizationTable", LogType.ExternalReferenceSync);
 
                 // update app setting
                 timestamp = Logger.GetTimeMilliSeconds();
@@ -759,7 +759,7 @@ namespace Elledor.DataAccess.Replication
 
                 appBinder.SetReplicate();
                 appBinder.Sync(updateSet, pKeyMapping);
-                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-AppSettingTable", LogType.Warning);
+                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-AppSettingTable", LogType.ExternalReferenceSync);
 
                 // update external reference
                 timestamp = Logger.GetTimeMilliSeconds();
@@ -768,7 +768,7 @@ namespace Elledor.DataAccess.Replication
 
                 extRefBinder.SetReplicate();
                 extRefBinder.Sync(updateSet, pKeyMapping, this.orgTraxID);
-                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-ExternalReferenceTable", LogType.Warning);
+                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-ExternalReferenceTable", LogType.ExternalReferenceSync);
 
                 // update location
                 timestamp = Logger.GetTimeMilliSeconds();
@@ -777,7 +777,7 @@ namespace Elledor.DataAccess.Replication
 
                 locBinder.SetReplicate();
                 locBinder.Sync(updateSet, pKeyMapping, this.orgTraxID);
-                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-LocationTable", LogType.Warning);
+                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-LocationTable", LogType.ExternalReferenceSync);
 
                 // update incident
                 timestamp = Logger.GetTimeMilliSeconds();
@@ -786,7 +786,7 @@ namespace Elledor.DataAccess.Replication
 
                 incidentBinder.SetReplicate();
                 incidentBinder.Sync(updateSet, pKeyMapping, this.orgTraxID);
-                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-IncidentTable", LogType.Warning);
+                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-IncidentTable", LogType.ExternalReferenceSync);
 
                 // update incident assignment
                 timestamp = Logger.GetTimeMilliSeconds();
@@ -795,7 +795,7 @@ namespace Elledor.DataAccess.Replication
 
                 assignmentBinder.SetReplicate();
                 assignmentBinder.SyncParent(updateSet, pKeyMapping, this.orgTraxID);
-                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-TraxAssignmentTable", LogType.Warning);
+                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-TraxAssignmentTable", LogType.ExternalReferenceSync);
 
                 timestamp = Logger.GetTimeMilliSeconds();
                 IncidentAssignmentTable incAssignmentBinder = new IncidentAssignmentTable();
@@ -803,7 +803,7 @@ namespace Elledor.DataAccess.Replication
 
                 incAssignmentBinder.SetReplicate();
                 incAssignmentBinder.Sync(updateSet, pKeyMapping, this.orgTraxID);
-                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-IncidentAssignmentTable", LogType.Warning);
+                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-IncidentAssignmentTable", LogType.ExternalReferenceSync);
 
                 timestamp = Logger.GetTimeMilliSeconds();
                 IncidentReferenceTable incRefeBinder = new IncidentReferenceTable();
@@ -811,9 +811,9 @@ namespace Elledor.DataAccess.Replication
 
                 incRefeBinder.SetReplicate();
                 incRefeBinder.Sync(updateSet, pKeyMapping);
-                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-IncidentReferenceTable", LogType.Warning);
+                Logger.PerfMon(timestamp, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData-IncidentReferenceTable", LogType.ExternalReferenceSync);
 
-                Logger.PerfMon(entityEntry, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData Finish", LogType.Warning);
+                Logger.PerfMon(entityEntry, Logger.GetTimeMilliSeconds(), "UpdateExternalReferenceData Finish", LogType.ExternalReferenceSync);
 
                 tn.Commit();
             }

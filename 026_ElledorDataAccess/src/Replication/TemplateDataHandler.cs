@@ -13,7 +13,6 @@ using Elledor.Common;
 using Elledor.Common.Pii;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model.Incident;
-using Elledor.DataAccess.Model.System;
 using Elledor.DataAccess.Views.Incident;
 
 namespace Elledor.DataAccess.Replication

@@ -1,7 +1,6 @@
 namespace Elledor.DataAccess.Model.Incident
 {
     using Elledor.DataAccess.Common;
-    using Elledor.DataAccess.Provider;
     using System;
     using System.Collections.Generic;
     using System.Data;

@@ -280,7 +280,7 @@ namespace Elledor.DataAccess.Model.Incident
                 }
                 if (settings.Length == 1)
                 {
-                    Parameter p = new Parameter(SettingCol, settings[0], includeSettings ? Parameter.Operator.Equal : Parameter.Operator.NoEqual);                    AddSelectParameter(p);
+                    Parameter p = new Parameter(SettingCol, settings[0], includeSettings ? Parameter.Operator.EQ : Parameter.Operator.NEQ);                    AddSelectParameter(p);
                     sb.Append(p.Clause);
                 }
                 else

@@ -484,7 +484,7 @@ namespace Elledor.DataAccess.Model.Incident
             long tsEnd = Logger.GetTimeMilliSeconds();
             Logger.PerfMon(tsStart, tsEnd,
                 this.TableName + " | Sync(inSet, trans)",
-                LogType.DebugDetail);
+                LogType.TableSync);
         }
 
         /* -------------------------------------------------------------- *

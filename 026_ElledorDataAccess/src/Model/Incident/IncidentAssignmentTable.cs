@@ -420,9 +420,9 @@ namespace Elledor.DataAccess.Model.Incident
             }
         }
 
-        public void FillByUniqueID(int incidentID, int traxAssignmentID)
+        public IncidentAssignment FillByUniqueID(int incidentID, int traxAssignmentID)
         {
-            FillByUniqueID(incidentID, traxAssignmentID, true);
+            return FillByUniqueID(incidentID, traxAssignmentID, true);
         }
 
         public IncidentAssignment AddUpdateIncidentAssignment(int incidentID, int traxAssignmentID)
@@ -625,7 +625,7 @@ namespace Elledor.DataAccess.Model.Incident
 
             Update();
             long end = Logger.GetTimeMilliSeconds();
-            Logger.PerfMon(start, end, TableName + " | Sync(inSet, trans)", LogType.Sync);
+            Logger.PerfMon(start, end, TableName + " | Sync(inSet, trans)", LogType.TableSync);
         }
 
         public static IncidentAssignment GetOrCreateIncidentAssignment(int assignmentTraxID, TableCache tc, params int[] incidentIDs)

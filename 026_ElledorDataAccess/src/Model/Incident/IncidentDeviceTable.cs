@@ -223,9 +223,9 @@ namespace Elledor.DataAccess.Model.Incident
 		/// Gets all incidentdevices for the specified incident.
 		/// </summary>
 		/// <param name="incidentID">The incidentID.</param>
-		public void FillByIncidentID(int incidentID)
+		public IncidentDevice FillByIncidentID(int incidentID)
 		{
-			FillByIncidentID(incidentID, true);
+			return FillByIncidentID(incidentID, true);
 		}
 
 		/// <summary>

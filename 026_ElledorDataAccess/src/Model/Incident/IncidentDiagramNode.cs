@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model.Incident;
-using Elledor.DataAccess.Model.Incident.Proc;
 
 namespace Elledor.DataAccess.Model.Incident
 {

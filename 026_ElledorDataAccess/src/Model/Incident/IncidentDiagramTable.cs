@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.Common;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model.Incident;
-using Elledor.DataAccess.Model.Incident.Proc;
 
 namespace Elledor.DataAccess.Model.Incident
 {
@@ -336,7 +335,7 @@ namespace Elledor.DataAccess.Model.Incident
 		{ 
 			get 
 			{ 
-				return new Relation[]{new Relation("FR_IncidentDiagram.IncidentID.Incident", new IncidentTable(), "Incident", Incident.C_INCIDENTID, TableName, IncidentDiagram.C_INCIDENTID, Relation.CardinalityType.ToOne, Relation.RelationType.Foreign)};
+				return new Relation[]{new Relation("FR_IncidentDiagram.IncidentID.Incident", new IncidentTable(), "Incident", Incident.C_INCIDENTID, TableName, IncidentDiagram.C_INCIDENTID, "ToOne", "Foreign")};
 				 
 			} 
 		}

@@ -470,7 +470,7 @@ namespace Elledor.DataAccess.Model.Incident
 					new Relation( "FR_IncidentLog.IncidentID.Incident", 
 								new IncidentTable(), "Incident", Incident.C_INCIDENTID, 
 								TableName, IncidentLog.C_INCIDENTID,
-								RelationType.ToOne, RelationDirection.Foreign ),
+								"ToOne", "Foreign" ),
 					};
 			}
 		}

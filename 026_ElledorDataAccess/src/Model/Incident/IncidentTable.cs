@@ -178,16 +178,16 @@ namespace Elledor.DataAccess.Model.Incident
         /// </summary>
         public void FillWithExternalIncidents(int orgTraxID, bool inProgress)
         {
-            Parameter paramInProgress = new Parameter(this.InProgressCol, inProgress);
+            Parameter paramInProgress = new Parameter(InProgressCol, inProgress);
             this.AddSelectParameter(paramInProgress);
 
-            Parameter paramIsExternal = new Parameter(this.IsExternalCol, true);
+            Parameter paramIsExternal = new Parameter(IsExternalCol, true);
             this.AddSelectParameter(paramIsExternal);
 
-            Parameter paramIsObsolete = new Parameter(this.IsObsoleteCol, false);
+            Parameter paramIsObsolete = new Parameter(IsObsoleteCol, false);
             this.AddSelectParameter(paramIsObsolete);
 
-            Parameter paramOrgTraxID = new Parameter(this.OrgTraxIDCol, orgTraxID);
+            Parameter paramOrgTraxID = new Parameter(OrgTraxIDCol, orgTraxID);
             this.AddSelectParameter(paramOrgTraxID);
 
             this.SelectWhereText = new StringBuilder()
@@ -261,10 +261,10 @@ namespace Elledor.DataAccess.Model.Incident
         /// </summary>
         public void FillWithExternalIncidents(int OrgTraxID)
         {
-            Parameter paramIsExternal = new Parameter(this.IsExternalCol, true);
+            Parameter paramIsExternal = new Parameter(IsExternalCol, true);
             this.AddSelectParameter(paramIsExternal);
 
-            Parameter paramOrgTraxID = new Parameter(this.OrgTraxIDCol, OrgTraxID);
+            Parameter paramOrgTraxID = new Parameter(OrgTraxIDCol, OrgTraxID);
             this.AddSelectParameter(paramOrgTraxID);
 
             this.SelectWhereText = " WHERE " + paramOrgTraxID.Clause + " AND " + paramIsExternal.Clause;
@@ -287,7 +287,7 @@ namespace Elledor.DataAccess.Model.Incident
         {
             this.Clear();
 
-            Parameter paramInProgress = new Parameter(this.InProgressCol, true);
+            Parameter paramInProgress = new Parameter(InProgressCol, true);
             this.AddSelectParameter(paramInProgress);
 
             StringBuilder whereText = new StringBuilder()
@@ -318,7 +318,7 @@ namespace Elledor.DataAccess.Model.Incident
 
             if (orgTraxID != null)
             {
-                var paramOrgTraxID = new Parameter(this.OrgTraxIDCol, orgTraxID);
+                var paramOrgTraxID = new Parameter(OrgTraxIDCol, orgTraxID);
                 AddSelectParameter(paramOrgTraxID);
                 whereText.Append(" and ").Append(paramOrgTraxID.Clause);
             }
@@ -332,14 +332,14 @@ namespace Elledor.DataAccess.Model.Incident
         {
             Clear();
 
-            Parameter paramInProgress = new Parameter(this.InProgressCol, false);
+            Parameter paramInProgress = new Parameter(InProgressCol, false);
             this.AddSelectParameter(paramInProgress);
 
             StringBuilder whereText = new StringBuilder();
             whereText.Append(" where ");
             whereText.Append(paramInProgress.Clause);
             whereText.Append(" order by ");
-            whereText.Append(this.EndDateCol.Name);
+            whereText.Append(EndDateCol.Name);
 
             this.SelectWhereText = whereText.ToString();
 
@@ -352,13 +352,13 @@ namespace Elledor.DataAccess.Model.Incident
 
             Clear();
 
-            Parameter paramInProgress = new Parameter(this.InProgressCol, true, Parameter.Operator.EQ);
+            Parameter paramInProgress = new Parameter(InProgressCol, true, Parameter.Operator.EQ);
             this.AddSelectParameter(paramInProgress);
 
-            Parameter paramApplicationCode = new Parameter(this.ApplicationCodeCol, ApplicationCodeString(ac), Parameter.Operator.EQ);
+            Parameter paramApplicationCode = new Parameter(ApplicationCodeCol, ApplicationCodeString(ac), Parameter.Operator.EQ);
             this.AddSelectParameter(paramApplicationCode);
 
-            Parameter paramOrgTraxID = new Parameter(this.OrgTraxIDCol, OrgTraxID, Parameter.Operator.EQ);
+            Parameter paramOrgTraxID = new Parameter(OrgTraxIDCol, OrgTraxID, Parameter.Operator.EQ);
             this.AddSelectParameter(paramOrgTraxID);
 
             StringBuilder whereText = new StringBuilder();
@@ -369,7 +369,7 @@ namespace Elledor.DataAccess.Model.Incident
             whereText.Append(" AND ");
             whereText.Append(paramOrgTraxID.Clause);
             whereText.Append(" ORDER BY ");
-            whereText.Append(this.StartDateCol.Name);
+            whereText.Append(StartDateCol.Name);
             whereText.Append(" DESC");
 
             this.SelectWhereText = whereText.ToString();
@@ -384,7 +384,7 @@ namespace Elledor.DataAccess.Model.Incident
 
         public void FillWithDailyRunIncidents()
         {
-            Parameter paramApplicationCode = new Parameter(this.ApplicationCodeCol, APP_MEDTRAX);
+            Parameter paramApplicationCode = new Parameter(ApplicationCodeCol, APP_MEDTRAX);
             this.AddSelectParameter(paramApplicationCode);
 
             StringBuilder cmdText = new StringBuilder();
@@ -919,9 +919,9 @@ namespace Elledor.DataAccess.Model.Incident
             this.ClearSelectParameters();
             this.DataTable.Clear();
 
-            Parameter paramOrgTrax = new Parameter(this.OrgTraxIDCol, orgTraxID);
-            Parameter paramName = new Parameter(this.NameCol, name);
-            Parameter paramInProgress = new Parameter(this.InProgressCol, inProgress);
+            Parameter paramOrgTrax = new Parameter(OrgTraxIDCol, orgTraxID);
+            Parameter paramName = new Parameter(NameCol, name);
+            Parameter paramInProgress = new Parameter(InProgressCol, inProgress);
             this.AddSelectParameter(paramOrgTrax);
             this.AddSelectParameter(paramName);
             this.AddSelectParameter(paramInProgress);
@@ -934,7 +934,7 @@ namespace Elledor.DataAccess.Model.Incident
         {
             this.Clear();
 
-            Parameter paramID = new Parameter(this.RowIDCol, incidentRowID);
+            Parameter paramID = new Parameter(RowIDCol, incidentRowID);
             this.AddSelectParameter(paramID);
 
             this.SelectWhereText = " where " + paramID.Clause;
@@ -1129,7 +1129,7 @@ namespace Elledor.DataAccess.Model.Incident
 
 
             long msEnd = Logger.GetTimeMilliSeconds();
-            Logger.PerfMon(msStart, msEnd, TableName + " | Sync(inSet, trans)", LogType.Debug);
+            Logger.PerfMon(msStart, msEnd, TableName + " | Sync(inSet, trans)", LogType.TableSync);
         }
 
         public Incident[] SelectByInProgress(bool inProgress)

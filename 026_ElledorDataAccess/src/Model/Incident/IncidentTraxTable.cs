@@ -117,9 +117,9 @@ namespace Elledor.DataAccess.Model.Incident
             Fill();
         }
 
-        public void FillByIncidentAssignment(int incidentId, IEnumerable<int> incidentAssignmentIDs)
+        public IEnumerable<IncidentTrax> FillByIncidentAssignment(int incidentId, IEnumerable<int> incidentAssignmentIDs)
         {
-            FillByIncidentAssignment(incidentId, incidentAssignmentIDs, true);
+            return FillByIncidentAssignment(incidentId, incidentAssignmentIDs, true);
         }
 
         public IEnumerable<IncidentTrax> FillByIncidentAssignment(int incidentID, IEnumerable<int> incidentAssignmentIDs, bool clearTable)

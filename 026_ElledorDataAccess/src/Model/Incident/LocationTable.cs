@@ -6,8 +6,6 @@ using System.Data.SqlTypes;
 using System.Text;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Interface;
-using Elledor.DataAccess.Model.Admin;
-using Elledor.DataAccess.Provider;
 
 
 namespace Elledor.DataAccess.Model.Incident
@@ -429,7 +427,7 @@ public class LocationTable : Table
             // changes and the obsolete flags.
             this.Update();
             long s2 = Logger.GetTimeMilliSeconds();
-            Logger.PerfMon(s1, s2, TableName + " | Sync(inSet, trans)", LogType.INF);
+            Logger.PerfMon(s1, s2, TableName + " | Sync(inSet, trans)", LogType.TableSync);
         }
         #endregion
 

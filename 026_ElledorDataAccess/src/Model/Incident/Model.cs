@@ -1,5 +1,4 @@
 namespace Elledor.DataAccess.Model.Incident {
-    using Elledor.DataAccess.Client;
     using Elledor.DataAccess.Common;
     using System;
     using System.Data;
@@ -41,15 +40,15 @@ namespace Elledor.DataAccess.Model.Incident {
             // pass it so that values are capped at the width the table declares. The cast to
             // AppSettingTable assumes this row always belongs to that table type; wrapping it with
             // any other Table makes the cast throw on every text assignment.
-            set { SetField(C_APPNAME, value, ((AppSettingTable)Table).AppNameCol.MaximumLength); }
+            set { SetField(C_APPNAME, value, AppSettingTable.AppNameCol.MaximumLength); }
         }
         public string Setting {
             get { return GetField(C_SETTING, string.Empty); }
-            set { SetField(C_SETTING, value, ((AppSettingTable)Table).SettingCol.MaximumLength); }
+            set { SetField(C_SETTING, value, AppSettingTable.SettingCol.MaximumLength); }
         }
         public string Value {
             get { return GetField(C_VALUE, string.Empty); }
-            set { SetField(C_VALUE, value, ((AppSettingTable)Table).ValueCol.MaximumLength); }
+            set { SetField(C_VALUE, value, AppSettingTable.ValueCol.MaximumLength); }
         }
         public int OrgTraxID {
             get { return GetField(C_ORGTRAXID, int.MinValue); }
@@ -74,7 +73,7 @@ namespace Elledor.DataAccess.Model.Incident {
         }
         public override string RowStatus {
             get { return GetField(C_ROWSTATUS, string.Empty); }
-            set { SetField(C_ROWSTATUS, value, ((AppSettingTable)Table).RowStatusCol.MaximumLength); }
+            set { SetField(C_ROWSTATUS, value, AppSettingTable.RowStatusCol.MaximumLength); }
         }
         #endregion
         /// <summary>
@@ -143,11 +142,11 @@ namespace Elledor.DataAccess.Model.Incident {
         }
         public string Code {
             get { return GetField(C_CODE, string.Empty); }
-            set { SetField(C_CODE, value, ((ExternalReferenceTable)Table).CodeCol.MaximumLength); }
+            set { SetField(C_CODE, value, ExternalReferenceTable.CodeCol.MaximumLength); }
         }
         public string Description {
             get { return GetField(C_DESCRIPTION, string.Empty); }
-            set { SetField(C_DESCRIPTION, value, ((ExternalReferenceTable)Table).DescriptionCol.MaximumLength); }
+            set { SetField(C_DESCRIPTION, value, ExternalReferenceTable.DescriptionCol.MaximumLength); }
         }
         public int OrgTraxID {
             get { return GetField(C_ORGTRAXID, int.MinValue); }
@@ -155,7 +154,7 @@ namespace Elledor.DataAccess.Model.Incident {
         }
         public string Properties {
             get { return GetField(C_PROPERTIES, string.Empty); }
-            set { SetField(C_PROPERTIES, value, ((ExternalReferenceTable)Table).PropertiesCol.MaximumLength); }
+            set { SetField(C_PROPERTIES, value, ExternalReferenceTable.PropertiesCol.MaximumLength); }
         }
         public int SortOrder {
             get { return GetField(C_SORTORDER, int.MinValue); }
@@ -182,7 +181,7 @@ namespace Elledor.DataAccess.Model.Incident {
         }
         public override string RowStatus {
             get { return GetField(C_ROWSTATUS, string.Empty); }
-            set { SetField(C_ROWSTATUS, value, ((ExternalReferenceTable)Table).RowStatusCol.MaximumLength); }
+            set { SetField(C_ROWSTATUS, value, ExternalReferenceTable.RowStatusCol.MaximumLength); }
         }
         #endregion
         /// <summary>
@@ -260,15 +259,15 @@ namespace Elledor.DataAccess.Model.Incident {
         }
         public string GroupID {
             get { return GetField(C_GROUPID, string.Empty); }
-            set { SetField(C_GROUPID, value, ((GraceLogTable)Table).GroupIDCol.MaximumLength); }
+            set { SetField(C_GROUPID, value, GraceLogTable.GroupIDCol.MaximumLength); }
         }
         public string UserID {
             get { return GetField(C_USERID, string.Empty); }
-            set { SetField(C_USERID, value, ((GraceLogTable)Table).UserIDCol.MaximumLength); }
+            set { SetField(C_USERID, value, GraceLogTable.UserIDCol.MaximumLength); }
         }
         public string Name {
             get { return GetField(C_NAME, string.Empty); }
-            set { SetField(C_NAME, value, ((GraceLogTable)Table).NameCol.MaximumLength); }
+            set { SetField(C_NAME, value, GraceLogTable.NameCol.MaximumLength); }
         }
         public DateTime LastUpdate {
             get { return GetField(C_LASTUPDATE, DateTime.MinValue); }
@@ -314,11 +313,11 @@ namespace Elledor.DataAccess.Model.Incident {
         }
         public string LocationName {
             get { return GetField(C_LOCATIONNAME, string.Empty); }
-            set { SetField(C_LOCATIONNAME, value, ((GraceLogTable)Table).LocationNameCol.MaximumLength); }
+            set { SetField(C_LOCATIONNAME, value, GraceLogTable.LocationNameCol.MaximumLength); }
         }
         public string LocationDescription {
             get { return GetField(C_LOCATIONDESCRIPTION, string.Empty); }
-            set { SetField(C_LOCATIONDESCRIPTION, value, ((GraceLogTable)Table).LocationDescriptionCol.MaximumLength); }
+            set { SetField(C_LOCATIONDESCRIPTION, value, GraceLogTable.LocationDescriptionCol.MaximumLength); }
         }
         public int Temperature {
             // Temperature, Pressure and PressureTimeLeft use int.MinValue for "no reading". Any
@@ -362,7 +361,7 @@ namespace Elledor.DataAccess.Model.Incident {
         }
         public override string RowStatus {
             get { return GetField(C_ROWSTATUS, string.Empty); }
-            set { SetField(C_ROWSTATUS, value, ((GraceLogTable)Table).RowStatusCol.MaximumLength); }
+            set { SetField(C_ROWSTATUS, value, GraceLogTable.RowStatusCol.MaximumLength); }
         }
         #endregion
         /// <summary>
@@ -472,11 +471,11 @@ namespace Elledor.DataAccess.Model.Incident {
         }
         public string Name {
             get { return GetField(C_NAME, string.Empty); }
-            set { SetField(C_NAME, value, ((IncidentTable)Table).NameCol.MaximumLength); }
+            set { SetField(C_NAME, value, IncidentTable.NameCol.MaximumLength); }
         }
         public string RunNumber {
             get { return GetField(C_RUNNUMBER, string.Empty); }
-            set { SetField(C_RUNNUMBER, value, ((IncidentTable)Table).RunNumberCol.MaximumLength); }
+            set { SetField(C_RUNNUMBER, value, IncidentTable.RunNumberCol.MaximumLength); }
         }
         public bool IsTraining {
             get { return GetField(C_ISTRAINING, false); }
@@ -517,7 +516,7 @@ namespace Elledor.DataAccess.Model.Incident {
         }
         public string ApplicationCode {
             get { return GetField(C_APPLICATIONCODE, string.Empty); }
-            set { SetField(C_APPLICATIONCODE, value, ((IncidentTable)Table).ApplicationCodeCol.MaximumLength); }
+            set { SetField(C_APPLICATIONCODE, value, IncidentTable.ApplicationCodeCol.MaximumLength); }
         }
         public bool IsObsolete {
             get { return GetField(C_ISOBSOLETE, false); }
@@ -537,7 +536,7 @@ namespace Elledor.DataAccess.Model.Incident {
         }
         public override string RowStatus {
             get { return GetField(C_ROWSTATUS, string.Empty); }
-            set { SetField(C_ROWSTATUS, value, ((IncidentTable)Table).RowStatusCol.MaximumLength); }
+            set { SetField(C_ROWSTATUS, value, IncidentTable.RowStatusCol.MaximumLength); }
         }
         #endregion
         /// <summary>
@@ -616,7 +615,7 @@ namespace Elledor.DataAccess.Model.Incident {
         }
         public string Name {
             get { return GetField(C_NAME, string.Empty); }
-            set { SetField(C_NAME, value, ((IncidentChecklistTable)Table).NameCol.MaximumLength); }
+            set { SetField(C_NAME, value, IncidentChecklistTable.NameCol.MaximumLength); }
         }
         public short Ordinal {
             // -32768 is short.MinValue, used as the "no value" marker for Ordinal in the same way
@@ -660,7 +659,7 @@ namespace Elledor.DataAccess.Model.Incident {
         }
         public override string RowStatus {
             get { return GetField(C_ROWSTATUS, string.Empty); }
-            set { SetField(C_ROWSTATUS, value, ((IncidentChecklistTable)Table).RowStatusCol.MaximumLength); }
+            set { SetField(C_ROWSTATUS, value, IncidentChecklistTable.RowStatusCol.MaximumLength); }
         }
         #endregion
         /// <summary>

@@ -5,7 +5,6 @@ using System.Text;
 using System;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model;
-using Elledor.DataAccess.Model.Internal;
 
 namespace Elledor.DataAccess.Model.Incident
 {

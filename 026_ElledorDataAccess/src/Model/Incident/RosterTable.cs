@@ -4,7 +4,6 @@ using System.Data.Common;
 using System;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model;
-using Elledor.DataAccess.Model.Internal;
 
 namespace Elledor.DataAccess.Model.Incident
 {

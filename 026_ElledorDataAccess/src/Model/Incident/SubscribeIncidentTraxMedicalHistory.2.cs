@@ -250,17 +250,17 @@ namespace Elledor.DataAccess.Model.Incident
 				Relation[] relations = new Relation[]
 				{
 					new Relation( 
-					"FR_" + SubscribeIncidentTraxMedicalHistory.TableName + "." 
-					+ SubscribeIncidentTraxMedicalHistory.C_SUBSCRIBETRAXID + "." + SubscribeTrax.TableName, 
-					new SubscribeTraxTable(), SubscribeTrax.TableName, 
+					"FR_" + "SubscribeIncidentTraxMedicalHistory" + "." 
+					+ SubscribeIncidentTraxMedicalHistory.C_SUBSCRIBETRAXID + "." + "SubscribeTrax", 
+					new SubscribeTraxTable(), "SubscribeTrax", 
 					SubscribeTrax.C_SUBSCRIBETRAXID,
 					this.TableName, 
 					SubscribeIncidentTraxMedicalHistory.C_SUBSCRIBETRAXID, "ToOne", "Foreign"
 					),
 					new Relation( 
-					"FR_" + SubscribeIncidentTraxMedicalHistory.TableName + "." 
-					+ SubscribeIncidentTraxMedicalHistory.C_INCIDENTTRAXMEDICALHISTORYID + "." + IncidentTraxMedicalHistory.TableName, 
-					new IncidentTraxMedicalHistoryTable(), IncidentTraxMedicalHistory.TableName, 
+					"FR_" + "SubscribeIncidentTraxMedicalHistory" + "." 
+					+ SubscribeIncidentTraxMedicalHistory.C_INCIDENTTRAXMEDICALHISTORYID + "." + "IncidentTraxMedicalHistory", 
+					new IncidentTraxMedicalHistoryTable(), "IncidentTraxMedicalHistory", 
 					IncidentTraxMedicalHistory.C_INCIDENTTRAXMEDICALHISTORYID,
 					this.TableName, 
 					SubscribeIncidentTraxMedicalHistory.C_INCIDENTTRAXMEDICALHISTORYID, "ToOne", "Foreign"

@@ -40,7 +40,7 @@ namespace Elledor.DataAccess.Model.Incident
 		static readonly String _updateCommandText;
 		static readonly String _deleteCommandText;
 
-		public enum cc
+		public enum ColumnEnum
 		{
 			TraxID,
 			IdentityCode,
@@ -68,7 +68,7 @@ namespace Elledor.DataAccess.Model.Incident
         List<int> traxIDs  = new List<int>();
         foreach (DataRow dr in vw.DataTable.Rows)
         {
-          traxIDs.Add(vw.DataUtility.ReadInt32(dr[Trax.C_TRAXID]));
+          traxIDs.Add(DataUtility.ReadInt32(dr[Trax.C_TRAXID]));
         }
         if (traxIDs.Count > 0)
           this.FillByPk(traxIDs.ToArray());
@@ -573,7 +573,7 @@ namespace Elledor.DataAccess.Model.Incident
         this.Update();
 
         Int64 T1 = Logger.GetTimeMilliSeconds();
-        Logger.PerfMon(T0, T1, TableName + " | SyncParent(inSet, trans)", Elledor.DataAccess.Interface.LogType.UPDATE);
+        Logger.PerfMon(T0, T1, TableName + " | SyncParent(inSet, trans)", Elledor.DataAccess.Interface.LogType.TableSync);
       }
       catch (Exception ex) {
         throw ex;

@@ -205,7 +205,7 @@ namespace Elledor.DataAccess.Model.Incident
                 Trax trax = tc.GetTable<TraxTable>(false).AddNewRow();
                 trax.DecodeType = TraxType.Card.ToString();
                 trax.IsMachineRead = isMachineRead;
-                trax.ReferenceTraxTypeID = (int)Incident.TraxType.IdCardSwipe;
+                trax.ReferenceTraxTypeID = (int)TraxType.Card;
                 // Must run before card.TraxID is read below, so the key is the value assigned on
                 // save.
                 trax.Table.Update();

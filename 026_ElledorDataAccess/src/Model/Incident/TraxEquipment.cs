@@ -3,7 +3,6 @@ using System.Data;
 using System;
 using Elledor.DataAccess.Model.Incident;
 using Elledor.DataAccess.Common;
-using Elledor.DataAccess.Infrastructure;
 
 namespace Elledor.DataAccess.Model.Incident
 {

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using System.Collections.Generic;
 using Elledor.DataAccess.Common;
-using Elledor.DataAccess.Common.Exceptions;
 using System.Security.Permissions;
 
 namespace Elledor.DataAccess.Model.Incident

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using Elledor.DataAccess.Common;
-using Elledor.DataAccess.Common.Exceptions;
 using System.Text;
 
 namespace Elledor.DataAccess.Model.Incident

@@ -36,7 +36,7 @@ namespace Elledor.DataAccess.Model.Incident
         /// <summary>
         /// This enumeration represents columns of the table TraxOrganization.
         /// </summary>
-        public enum cm
+        public enum ColumnEnum
         {
             TraxID = 0,
             StateTerritoryCode = 1,
@@ -640,13 +640,13 @@ namespace Elledor.DataAccess.Model.Incident
             ReferenceTable refTable = new ReferenceTable();
             refTable.Transaction = Transaction;
 
-            refTable.FillByDescription((int)ReferenceType.OrganizationType, typeName);
+            refTable.FillByDescription((int)Enum_ReferenceCategory.Organization_Type, typeName);
             string typeCode = refTable[0].Code;
 
             ReferenceTable stateRefTable = new ReferenceTable();
             stateRefTable.Transaction = Transaction;
 
-            stateRefTable.FillByDescription((int)ReferenceType.State, stateTerritoryName);
+            stateRefTable.FillByDescription((int)Enum_ReferenceCategory.State, stateTerritoryName);
             string stateTerritoryCode = stateRefTable[0].Code;
 
             return FillByUniqueID(identityCode, stateTerritoryCode, typeCode);
@@ -750,7 +750,7 @@ namespace Elledor.DataAccess.Model.Incident
             // One Update at the end writes the copied rows and the obsolete flags together.
             Update();
             long t2 = Logger.GetTimeMilliSeconds();
-            Logger.PerfMon(t1, t2, TableName + " | SyncParent(inSet, trans)", LogType.Inf);
+            Logger.PerfMon(t1, t2, TableName + " | SyncParent(inSet, trans)", LogType.TableSync);
         }
         
         /// <summary>

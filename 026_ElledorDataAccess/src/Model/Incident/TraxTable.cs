@@ -439,7 +439,7 @@ namespace Elledor.DataAccess.Model.Incident
 			trx.ReferenceTraxTypeID = refType;
 			trx.IsMachineRead = isMachineRead;
 			if (!string.IsNullOrEmpty(decodeData))
-				trx.DecodeData = decodeData.ConvertToHex();
+				trx.DecodeData = DataUtility.ConvertToHex(decodeData);
 			Update();
 			return trx;
 		}

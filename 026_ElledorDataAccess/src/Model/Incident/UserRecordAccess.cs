@@ -3,9 +3,6 @@ using System.Text;
 using System.Data;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model;
-using Elledor.DataAccess.Model.Security;
-using Elledor.DataAccess.Model.Maintenance;
-using Elledor.DataAccess.Model.General;
 using Elledor.DataAccess.Model.Incident;
 
 

@@ -4,9 +4,6 @@ using System.Data;
 using System.Configuration;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model;
-using Elledor.DataAccess.Model.Security;
-using Elledor.DataAccess.Model.Maintenance;
-using Elledor.DataAccess.Model.General;
 using Elledor.DataAccess.Model.Incident;
 
 

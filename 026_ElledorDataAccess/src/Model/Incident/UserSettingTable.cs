@@ -15,22 +15,22 @@ namespace Elledor.DataAccess.Model.Incident
     {
 		static readonly string _model = "Incident";
         static readonly string _tableName = "UserSetting";
-        static readonly string _identityColumn = Incident.UserSetting.C_USERSETTINGID;
-        static readonly string[] _primaryKeyColumns = new string[] { Incident.UserSetting.C_USERSETTINGID };
+        static readonly string _identityColumn = UserSetting.C_USERSETTINGID;
+        static readonly string[] _primaryKeyColumns = new string[] { UserSetting.C_USERSETTINGID };
         /// <summary>
         /// Column arguments follow the order name, type name, parameter name, a flag, a size and a
         /// flag; the size matches the column width, so a value longer than 50 here may be rejected
         /// by the database.
         /// </summary>
-        internal static readonly Column UserSettingIDCol = new Column(Incident.UserSetting.C_USERSETTINGID, "Int32", "@" + Incident.UserSetting.C_USERSETTINGID, false, 0, false);
-        internal static readonly Column AppNameCol = new Column(Incident.UserSetting.C_APPNAME, "String", "@" + Incident.UserSetting.C_APPNAME, true, 50, false);
-        internal static readonly Column SettingCol = new Column(Incident.UserSetting.C_SETTING, "String", "@" + Incident.UserSetting.C_SETTING, false, 50, false);
-        internal static readonly Column ValueCol = new Column(Incident.UserSetting.C_VALUE, "String", "@" + Incident.UserSetting.C_VALUE, false, 200, false);
-        internal static readonly Column UserIDCol = new Column(Incident.UserSetting.C_USERID, "Int32", "@" + Incident.UserSetting.C_USERID, true, 0, false);
-        internal static readonly Column RowIDCol = new Column(Incident.UserSetting.C_ROWID, "Guid", "@" + Incident.UserSetting.C_ROWID, true, 0, false);
-        internal static readonly Column RowCreatedCol = new Column(Incident.UserSetting.C_ROWCREATED, "DateTime", "@" + Incident.UserSetting.C_ROWCREATED, true, 0, false);
-        internal static readonly Column RowVersionCol = new Column(Incident.UserSetting.C_ROWVERSION, "DateTime", "@" + Incident.UserSetting.C_ROWVERSION, true, 0, false);
-        internal static readonly Column RowStatusCol = new Column(Incident.UserSetting.C_ROWSTATUS, "String", "@" + Incident.UserSetting.C_ROWSTATUS, false, 1, false);
+        internal static readonly Column UserSettingIDCol = new Column(UserSetting.C_USERSETTINGID, "Int32", "@" + UserSetting.C_USERSETTINGID, false, 0, false);
+        internal static readonly Column AppNameCol = new Column(UserSetting.C_APPNAME, "String", "@" + UserSetting.C_APPNAME, true, 50, false);
+        internal static readonly Column SettingCol = new Column(UserSetting.C_SETTING, "String", "@" + UserSetting.C_SETTING, false, 50, false);
+        internal static readonly Column ValueCol = new Column(UserSetting.C_VALUE, "String", "@" + UserSetting.C_VALUE, false, 200, false);
+        internal static readonly Column UserIDCol = new Column(UserSetting.C_USERID, "Int32", "@" + UserSetting.C_USERID, true, 0, false);
+        internal static readonly Column RowIDCol = new Column(UserSetting.C_ROWID, "Guid", "@" + UserSetting.C_ROWID, true, 0, false);
+        internal static readonly Column RowCreatedCol = new Column(UserSetting.C_ROWCREATED, "DateTime", "@" + UserSetting.C_ROWCREATED, true, 0, false);
+        internal static readonly Column RowVersionCol = new Column(UserSetting.C_ROWVERSION, "DateTime", "@" + UserSetting.C_ROWVERSION, true, 0, false);
+        internal static readonly Column RowStatusCol = new Column(UserSetting.C_ROWSTATUS, "String", "@" + UserSetting.C_ROWSTATUS, false, 1, false);
         /// <summary>
         /// Filled once by the static constructor and shared by every instance, so it must not be
         /// changed after start-up.
@@ -39,15 +39,15 @@ namespace Elledor.DataAccess.Model.Incident
 
         static UserSettingTable()
         {
-            ColumnsDict[Incident.UserSetting.C_USERSETTINGID] = UserSettingIDCol;
-            ColumnsDict[Incident.UserSetting.C_APPNAME] = AppNameCol;
-            ColumnsDict[Incident.UserSetting.C_SETTING] = SettingCol;
-            ColumnsDict[Incident.UserSetting.C_VALUE] = ValueCol;
-            ColumnsDict[Incident.UserSetting.C_USERID] = UserIDCol;
-            ColumnsDict[Incident.UserSetting.C_ROWID] = RowIDCol;
-            ColumnsDict[Incident.UserSetting.C_ROWCREATED] = RowCreatedCol;
-            ColumnsDict[Incident.UserSetting.C_ROWVERSION] = RowVersionCol;
-            ColumnsDict[Incident.UserSetting.C_ROWSTATUS] = RowStatusCol;
+            ColumnsDict[UserSetting.C_USERSETTINGID] = UserSettingIDCol;
+            ColumnsDict[UserSetting.C_APPNAME] = AppNameCol;
+            ColumnsDict[UserSetting.C_SETTING] = SettingCol;
+            ColumnsDict[UserSetting.C_VALUE] = ValueCol;
+            ColumnsDict[UserSetting.C_USERID] = UserIDCol;
+            ColumnsDict[UserSetting.C_ROWID] = RowIDCol;
+            ColumnsDict[UserSetting.C_ROWCREATED] = RowCreatedCol;
+            ColumnsDict[UserSetting.C_ROWVERSION] = RowVersionCol;
+            ColumnsDict[UserSetting.C_ROWSTATUS] = RowStatusCol;
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace Elledor.DataAccess.Model.Incident
             AddSelectParameter(param2);
 
             // Results are ordered by setting name, so callers see settings alphabetically.
-            SelectWhereText = string.Format(" WHERE {0} AND {1} ORDER BY {2}", param1.Clause, param2.Clause, Incident.UserSetting.C_SETTING);
+            SelectWhereText = string.Format(" WHERE {0} AND {1} ORDER BY {2}", param1.Clause, param2.Clause, UserSetting.C_SETTING);
             Fill();
         }
         public void FillByApplicationUser(string appName, int userID, string[] settingnames)
@@ -114,14 +114,14 @@ namespace Elledor.DataAccess.Model.Incident
 
             // The setting names go into an IN list built by DataUtility rather than as parameters;
             // an empty string back means no filter.
-            string whereIN = DataUtility.ArrayToSQLInString(Incident.UserSetting.C_SETTING, settingnames);
+            string whereIN = DataUtility.ArrayToSQLInString(UserSetting.C_SETTING, settingnames);
 
             // With a null or empty name list every setting for the application and user is
             // returned, not none.
             if (!string.IsNullOrEmpty(whereIN))
-                SelectWhereText = string.Format(" WHERE {0} AND {1} and {2} ORDER BY {3}", param1.Clause, param2.Clause, whereIN, Incident.UserSetting.C_SETTING);
+                SelectWhereText = string.Format(" WHERE {0} AND {1} and {2} ORDER BY {3}", param1.Clause, param2.Clause, whereIN, UserSetting.C_SETTING);
             else
-                SelectWhereText = string.Format(" WHERE {0} AND {1} ORDER BY {2}", param1.Clause, param2.Clause, Incident.UserSetting.C_SETTING);
+                SelectWhereText = string.Format(" WHERE {0} AND {1} ORDER BY {2}", param1.Clause, param2.Clause, UserSetting.C_SETTING);
             
             Fill();
         }
@@ -192,17 +192,17 @@ namespace Elledor.DataAccess.Model.Incident
 		    this.InsertCommandText = UserSettingTable._insertCommandText;
 		    this.UpdateCommandText = UserSettingTable._updateCommandText;
 		    this.DeleteCommandText = UserSettingTable._deleteCommandText;
-		    _table.Columns.Add(new DataColumn(Incident.UserSetting.C_USERSETTINGID, typeof(int)));
-		    _table.Columns.Add(new DataColumn(Incident.UserSetting.C_APPNAME, typeof(string)));
-		    _table.Columns.Add(new DataColumn(Incident.UserSetting.C_SETTING, typeof(string)));
-		    _table.Columns.Add(new DataColumn(Incident.UserSetting.C_VALUE, typeof(string)));
-		    _table.Columns.Add(new DataColumn(Incident.UserSetting.C_USERID, typeof(int)));
-		    _table.Columns.Add(new DataColumn(Incident.UserSetting.C_ROWID, typeof(Guid)));
+		    _table.Columns.Add(new DataColumn(UserSetting.C_USERSETTINGID, typeof(int)));
+		    _table.Columns.Add(new DataColumn(UserSetting.C_APPNAME, typeof(string)));
+		    _table.Columns.Add(new DataColumn(UserSetting.C_SETTING, typeof(string)));
+		    _table.Columns.Add(new DataColumn(UserSetting.C_VALUE, typeof(string)));
+		    _table.Columns.Add(new DataColumn(UserSetting.C_USERID, typeof(int)));
+		    _table.Columns.Add(new DataColumn(UserSetting.C_ROWID, typeof(Guid)));
 		    // Dates are held as UTC so values do not shift with the local time zone when read or
 		    // written.
-		    _table.Columns.Add(new DataColumn(Incident.UserSetting.C_ROWCREATED, typeof(DateTime)){ DateTimeMode = DataSetDateTime.Utc});
-		    _table.Columns.Add(new DataColumn(Incident.UserSetting.C_ROWVERSION, typeof(DateTime)){ DateTimeMode = DataSetDateTime.Utc});
-		    _table.Columns.Add(new DataColumn(Incident.UserSetting.C_ROWSTATUS, typeof(string)));
+		    _table.Columns.Add(new DataColumn(UserSetting.C_ROWCREATED, typeof(DateTime)){ DateTimeMode = DataSetDateTime.Utc});
+		    _table.Columns.Add(new DataColumn(UserSetting.C_ROWVERSION, typeof(DateTime)){ DateTimeMode = DataSetDateTime.Utc});
+		    _table.Columns.Add(new DataColumn(UserSetting.C_ROWSTATUS, typeof(string)));
 		}
 
         public UserSetting NewRow()

@@ -1,4 +1,3 @@
-using Elledor.DataAccess.Exceptions;
 using Elledor.DataAccess.Common;
 
 // ReSharper disable RedundantUsingDirective

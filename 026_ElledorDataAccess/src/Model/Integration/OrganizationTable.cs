@@ -114,7 +114,7 @@ namespace Elledor.DataAccess.Model.Integration
             // Shares the caller's transaction so the lookups see uncommitted changes made in it.
             refTable.Transaction = this.Transaction;
             refTable.FillByDescription(
-                (int)Elledor.DataAccess.Model.Incident.ReferenceTable.dc.TerritoryType, typeName);
+                (int)Enum_ReferenceCategory.Organization_Type, typeName);
             // The type uses AlternateCode while the territory uses Code; swapping them would look
             // up the wrong values. Indexing row 0 throws if the description has no match, and a
             // duplicate description silently takes the first row.
@@ -123,7 +123,7 @@ namespace Elledor.DataAccess.Model.Integration
             // Lookup State Territory code
             refTable = new ReferenceTable();
             refTable.Transaction = this.Transaction;
-            refTable.FillByDescription((int)Elledor.DataAccess.Model.Incident.ReferenceTable.dc.Territory, stateTerritoryName);
+            refTable.FillByDescription((int)Enum_ReferenceCategory.State, stateTerritoryName);
             string stateTerritoryCode = refTable[0].Code;
 
             this.FillByUniqueID(identityCode, stateTerritoryCode, typeCode);

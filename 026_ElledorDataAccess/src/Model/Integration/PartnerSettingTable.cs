@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Diagnostics.CodeAnalysis;
 
 using Elledor.DataAccess.Common;
-using Elledor.DataAccess.Meta;
 
 namespace Elledor.DataAccess.Model.Integration
 {

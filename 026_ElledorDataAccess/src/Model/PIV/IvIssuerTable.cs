@@ -8,7 +8,6 @@ namespace Elledor.DataAccess.Model.PIV
 	using System.Collections;
 	using System.Collections.Generic;
 	using Elledor.DataAccess.Common;
-	using Elledor.DataAccess.Exceptions;
     using System.IO;
 
 	/// <summary>

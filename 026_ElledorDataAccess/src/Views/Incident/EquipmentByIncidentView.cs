@@ -43,7 +43,7 @@ namespace Elledor.DataAccess.Views.Incident
                     // Several credential rows can share a Trax id. Only the first is kept, which
                     // is the newest because the query sorts issue dates descending within a
                     // description.
-                    if (!dict.ContainsKey(DataUtility.ReadInt32(row[Model.Incident.Trax.C_TRAXID]).ToString()))
+                    if (!dict.ContainsKey(DataUtility.ReadInt32(row[global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID]).ToString()))
                     {
                         List<string> list = new List<string>();
 
@@ -92,7 +92,7 @@ namespace Elledor.DataAccess.Views.Incident
                             }
                         }
 
-                        dict.Add(DataUtility.ReadInt32(row[Model.Incident.Trax.C_TRAXID]).ToString(), list);
+                        dict.Add(DataUtility.ReadInt32(row[global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID]).ToString(), list);
                     }
                 }
             }
@@ -106,43 +106,43 @@ namespace Elledor.DataAccess.Views.Incident
 
             // Generate Sql statement
             sb.Append("SELECT");
-            sb.Append(string.Format(" Trax.{0}", Model.Incident.Trax.C_REFERENCETRAXTYPEID));
-            sb.Append(string.Format(", Trax.{0}", Model.Incident.Trax.C_TRAXID));
-            sb.Append(string.Format(", IncidentTrax.{0}", Model.Incident.IncidentTrax.C_INCIDENTID));
-            sb.Append(string.Format(", IncidentTrax.{0}", Model.Incident.IncidentTrax.C_INCIDENTTRAXID));
-            sb.Append(string.Format(", TraxEquipment.{0}", Model.Incident.TraxEquipment.C_DESCRIPTION));
-            sb.Append(string.Format(", TraxEquipment.{0}", Model.Incident.TraxEquipment.C_MFGMAKE));
-            sb.Append(string.Format(", TraxEquipment.{0}", Model.Incident.TraxEquipment.C_MODEL));
-            sb.Append(string.Format(", TraxEquipment.{0}", Model.Incident.TraxEquipment.C_TYPE));
-            sb.Append(string.Format(", TraxEquipment.{0}", Model.Incident.TraxEquipment.C_IDENTITYCODE));
-            sb.Append(string.Format(", IncidentCredential.{0}", Model.Incident.IncidentCredential.C_ACCESSROLE));
-            sb.Append(string.Format(", IncidentCredential.{0}", Model.Incident.IncidentCredential.C_ACCESSLEVEL));
-            sb.Append(string.Format(", IncidentCredential.{0}", Model.Incident.IncidentCredential.C_ISSUEDATE));
-            sb.Append(string.Format(", IncidentCredential.{0}", Model.Incident.IncidentCredential.C_EXPIREDATE));
+            sb.Append(string.Format(" Trax.{0}", global::Elledor.DataAccess.Model.Incident.Trax.C_REFERENCETRAXTYPEID));
+            sb.Append(string.Format(", Trax.{0}", global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID));
+            sb.Append(string.Format(", IncidentTrax.{0}", global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTID));
+            sb.Append(string.Format(", IncidentTrax.{0}", global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTTRAXID));
+            sb.Append(string.Format(", TraxEquipment.{0}", global::Elledor.DataAccess.Model.Incident.TraxEquipment.C_DESCRIPTION));
+            sb.Append(string.Format(", TraxEquipment.{0}", global::Elledor.DataAccess.Model.Incident.TraxEquipment.C_MFGMAKE));
+            sb.Append(string.Format(", TraxEquipment.{0}", global::Elledor.DataAccess.Model.Incident.TraxEquipment.C_MODEL));
+            sb.Append(string.Format(", TraxEquipment.{0}", global::Elledor.DataAccess.Model.Incident.TraxEquipment.C_TYPE));
+            sb.Append(string.Format(", TraxEquipment.{0}", global::Elledor.DataAccess.Model.Incident.TraxEquipment.C_IDENTITYCODE));
+            sb.Append(string.Format(", IncidentCredential.{0}", global::Elledor.DataAccess.Model.Incident.IncidentCredential.C_ACCESSROLE));
+            sb.Append(string.Format(", IncidentCredential.{0}", global::Elledor.DataAccess.Model.Incident.IncidentCredential.C_ACCESSLEVEL));
+            sb.Append(string.Format(", IncidentCredential.{0}", global::Elledor.DataAccess.Model.Incident.IncidentCredential.C_ISSUEDATE));
+            sb.Append(string.Format(", IncidentCredential.{0}", global::Elledor.DataAccess.Model.Incident.IncidentCredential.C_EXPIREDATE));
             // Here the assignment description is aliased as Assignment, so callers ask for that
             // column name rather than the TraxAssignment description name the other views use.
-            sb.Append(string.Format(", TraxAssignment.{0} as Assignment", Model.Incident.TraxAssignment.C_DESCRIPTION));
+            sb.Append(string.Format(", TraxAssignment.{0} as Assignment", global::Elledor.DataAccess.Model.Incident.TraxAssignment.C_DESCRIPTION));
             sb.Append(" FROM Trax INNER JOIN IncidentTrax ON");
             sb.Append(string.Format(" Trax.{0} = IncidentTrax.{1}",
-                Model.Incident.Trax.C_TRAXID, Model.Incident.IncidentTrax.C_TRAXID));
+                global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID, global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_TRAXID));
             // Inner joins drop any equipment that lacks a credential or an assignment.
             sb.Append(" INNER JOIN TraxEquipment ON");
             sb.Append(string.Format(" Trax.{0} = TraxEquipment.{1}",
-                Model.Incident.Trax.C_TRAXID, Model.Incident.TraxEquipment.C_TRAXID));
+                global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID, global::Elledor.DataAccess.Model.Incident.TraxEquipment.C_TRAXID));
             sb.Append(" INNER JOIN IncidentCredential ON");
             sb.Append(string.Format(" IncidentTrax.{0} = IncidentCredential.{1}",
-                Model.Incident.IncidentTrax.C_INCIDENTTRAXID, Model.Incident.IncidentCredential.C_INCIDENTTRAXID));
+                global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTTRAXID, global::Elledor.DataAccess.Model.Incident.IncidentCredential.C_INCIDENTTRAXID));
             sb.Append(" INNER JOIN IncidentAssignment ON");
             sb.Append(string.Format(" IncidentTrax.{0} = IncidentAssignment.{1}",
-                Model.Incident.IncidentTrax.C_INCIDENTASSIGNMENTID, Model.Incident.IncidentAssignment.C_INCIDENTASSIGNMENTID));
+                global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTASSIGNMENTID, global::Elledor.DataAccess.Model.Incident.IncidentAssignment.C_INCIDENTASSIGNMENTID));
             sb.Append(" INNER JOIN TraxAssignment ON");
             sb.Append(string.Format(" IncidentAssignment.{0} = TraxAssignment.{1}",
-                Model.Incident.IncidentAssignment.C_ASSIGNMENTTRAXID, Model.Incident.TraxAssignment.C_TRAXID));
+                global::Elledor.DataAccess.Model.Incident.IncidentAssignment.C_ASSIGNMENTTRAXID, global::Elledor.DataAccess.Model.Incident.TraxAssignment.C_TRAXID));
 
-            Parameter incidentPar = new Parameter(string.Format("IncidentTrax.{0}", Model.Incident.IncidentTrax.C_INCIDENTID),
+            Parameter incidentPar = new Parameter(string.Format("IncidentTrax.{0}", global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTID),
                                                     Parameter.DataType.Int32, (object)incidentID, "@IncidentID");
-            Parameter rttPar = new Parameter(string.Format("Trax.{0}", Model.Incident.Trax.C_REFERENCETRAXTYPEID),
-                                                    Parameter.DataType.Int32, (object)(int)Enum_ReferenceTraxType.EQUIPMENT, "@TraxType");
+            Parameter rttPar = new Parameter(string.Format("Trax.{0}", global::Elledor.DataAccess.Model.Incident.Trax.C_REFERENCETRAXTYPEID),
+                                                    Parameter.DataType.Int32, (object)(int)Enum_ReferenceTraxType.Equipment, "@TraxType");
 
             AddSelectParameter(incidentPar);
             AddSelectParameter(rttPar);
@@ -152,10 +152,10 @@ namespace Elledor.DataAccess.Views.Incident
             sb.Append(" AND ");
             sb.Append(rttPar.Clause);
             sb.Append(" ORDER BY  ");
-            sb.Append(string.Format(" TraxEquipment.{0}", Model.Incident.TraxEquipment.C_DESCRIPTION));
+            sb.Append(string.Format(" TraxEquipment.{0}", global::Elledor.DataAccess.Model.Incident.TraxEquipment.C_DESCRIPTION));
             // Newest issue date first within each description, which is what the first-row-wins
             // rule in GetIncidentEquipment relies on.
-            sb.Append(string.Format(", IncidentCredential.{0} DESC", Model.Incident.IncidentCredential.C_ISSUEDATE));
+            sb.Append(string.Format(", IncidentCredential.{0} DESC", global::Elledor.DataAccess.Model.Incident.IncidentCredential.C_ISSUEDATE));
 
 
             SelectCommandText = sb.ToString();

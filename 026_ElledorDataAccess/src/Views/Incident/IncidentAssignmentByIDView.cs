@@ -70,27 +70,27 @@ namespace Elledor.DataAccess.Views.Incident
             
             public int IncidentAssignmentID
             {
-                get { return GetField<int>(Model.Incident.IncidentAssignment.C_INCIDENTASSIGNMENTID, int.MinValue); }
+                get { return GetField<int>(global::Elledor.DataAccess.Model.Incident.IncidentAssignment.C_INCIDENTASSIGNMENTID, int.MinValue); }
             }
             
             public int AssignmentTraxID
             {
-                get { return GetField<int>(Model.Incident.IncidentAssignment.C_ASSIGNMENTTRAXID, int.MinValue); }
+                get { return GetField<int>(global::Elledor.DataAccess.Model.Incident.IncidentAssignment.C_ASSIGNMENTTRAXID, int.MinValue); }
             }
             
             public int ParentID
             {
-                get { return GetField<int>(Model.Incident.IncidentAssignment.C_PARENTID, int.MinValue); }
+                get { return GetField<int>(global::Elledor.DataAccess.Model.Incident.IncidentAssignment.C_PARENTID, int.MinValue); }
             }
 
             public int Level
             {
-                get { return GetField<int>(Model.Incident.TraxAssignment.C_LEVEL, int.MinValue); }
+                get { return GetField<int>(global::Elledor.DataAccess.Model.Incident.TraxAssignment.C_LEVEL, int.MinValue); }
             }
 
             public string Description
             {
-                get { return GetField<string>(Model.Incident.TraxAssignment.C_DESCRIPTION, string.Empty); }
+                get { return GetField<string>(global::Elledor.DataAccess.Model.Incident.TraxAssignment.C_DESCRIPTION, string.Empty); }
             }  
         }        
     }

@@ -5,7 +5,6 @@ using System.Linq;
 
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model;
-using Elledor.DataAccess.Views.Store;
 
 
 namespace Elledor.DataAccess.Views.Incident

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using Elledor.DataAccess.Common;
-using Elledor.DataAccess.Datasets.eCad;
 using Elledor.DataAccess.Model.Incident;
 
 namespace Elledor.DataAccess.Views.Incident

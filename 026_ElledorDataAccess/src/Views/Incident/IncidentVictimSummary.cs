@@ -54,10 +54,10 @@ namespace Elledor.DataAccess.Views.Incident
 
             // Each filter is a prefix match: "Smi" matches "Smith". A null or empty filter adds no
             // clause, so with every filter empty this returns the same rows as Fill.
-            AddLikeClause(sb, "tp", Model.Incident.TraxPerson.C_LASTNAME, lastName);
-            AddLikeClause(sb, "tp", Model.Incident.TraxPerson.C_FIRSTNAME, firstName);
-            AddLikeClause(sb, "tp", Model.Incident.TraxPerson.C_IDENTITYCODE, identityCode);
-            AddLikeClause(sb, "l", Model.Incident.Location.C_NAME, location);
+            AddLikeClause(sb, "tp", global::Elledor.DataAccess.Model.Incident.TraxPerson.C_LASTNAME, lastName);
+            AddLikeClause(sb, "tp", global::Elledor.DataAccess.Model.Incident.TraxPerson.C_FIRSTNAME, firstName);
+            AddLikeClause(sb, "tp", global::Elledor.DataAccess.Model.Incident.TraxPerson.C_IDENTITYCODE, identityCode);
+            AddLikeClause(sb, "l", global::Elledor.DataAccess.Model.Incident.Location.C_NAME, location);
 
             this.EndFill(sb);
         }
@@ -67,12 +67,12 @@ namespace Elledor.DataAccess.Views.Incident
             // Keeps only records whose reference type is Person, so other tracked kinds in the
             // incident are left out.
             var traxIdType = new Parameter(
-                Model.Incident.TraxTable.ColumnsDict[Model.Incident.Trax.C_REFERENCETRAXTYPEID],
-                (int)DAC.TraxType.Person,
+                global::Elledor.DataAccess.Model.Incident.TraxTable.ColumnsDict[global::Elledor.DataAccess.Model.Incident.Trax.C_REFERENCETRAXTYPEID],
+                (int)global::Elledor.DataAccess.Model.Incident.TraxType.Responder,
                 Parameter.Operator.EQ,
                 "t");
             var incidentParam = new Parameter(
-                Model.Incident.IncidentTraxTable.ColumnsDict[Model.Incident.IncidentTrax.C_INCIDENTID],
+                global::Elledor.DataAccess.Model.Incident.IncidentTraxTable.ColumnsDict[global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTID],
                 incidentID,
                 Parameter.Operator.EQ,
                 "it");
@@ -95,7 +95,7 @@ namespace Elledor.DataAccess.Views.Incident
         {
             // Results are always sorted by last name only, whichever filters were used.
             sb.Append(" order by tp.");
-            sb.Append(Model.Incident.TraxPerson.C_LASTNAME);
+            sb.Append(global::Elledor.DataAccess.Model.Incident.TraxPerson.C_LASTNAME);
 
             this.SelectWhereText = sb.ToString();
 
@@ -131,22 +131,22 @@ namespace Elledor.DataAccess.Views.Incident
 
         public int TraxID
         {
-            get { return this.GetField<int>(Model.Incident.TraxPerson.C_TRAXID, int.MinValue); }
+            get { return this.GetField<int>(global::Elledor.DataAccess.Model.Incident.TraxPerson.C_TRAXID, int.MinValue); }
         }
 
         public string IdentityCode
         {
-            get { return this.GetField<string>(Model.Incident.TraxPerson.C_IDENTITYCODE, string.Empty); }
+            get { return this.GetField<string>(global::Elledor.DataAccess.Model.Incident.TraxPerson.C_IDENTITYCODE, string.Empty); }
         }
 
         public string LastName
         {
-            get { return this.GetField<string>(Model.Incident.TraxPerson.C_LASTNAME, string.Empty); }
+            get { return this.GetField<string>(global::Elledor.DataAccess.Model.Incident.TraxPerson.C_LASTNAME, string.Empty); }
         }
 
         public string FirstName
         {
-            get { return this.GetField<string>(Model.Incident.TraxPerson.C_FIRSTNAME, string.Empty); }
+            get { return this.GetField<string>(global::Elledor.DataAccess.Model.Incident.TraxPerson.C_FIRSTNAME, string.Empty); }
         }
 
         public string Location

@@ -61,7 +61,7 @@ namespace Elledor.DataAccess.Views.Incident
         {
             this.Clear(true);
 
-            var ia = new Model.Incident.IncidentAssignmentTable();
+            var ia = new global::Elledor.DataAccess.Model.Incident.IncidentAssignmentTable();
             ia.Transaction = this.Transaction;
             ia.FillByPk(incidentAssignmentID);
             if (ia.Rows.Count == 0)
@@ -85,22 +85,22 @@ namespace Elledor.DataAccess.Views.Incident
             foreach (System.Data.DataRow hRow in _table.Rows)
             {
                 if (actDate != DateTime.MinValue
-                    && actDate != (DateTime)hRow[Model.Incident.IncidentTraxHistory.C_ACTIVITYDATE])
+                    && actDate != (DateTime)hRow[global::Elledor.DataAccess.Model.Incident.IncidentTraxHistory.C_ACTIVITYDATE])
                 {
                     break;
                 }
                 
-                actDate = (DateTime)hRow[Model.Incident.IncidentTraxHistory.C_ACTIVITYDATE];
+                actDate = (DateTime)hRow[global::Elledor.DataAccess.Model.Incident.IncidentTraxHistory.C_ACTIVITYDATE];
 
-                var it = new Model.Incident.IncidentTraxTable();
+                var it = new global::Elledor.DataAccess.Model.Incident.IncidentTraxTable();
                 it.Transaction = this.Transaction;
-                it.FillByPk((int)hRow[Model.Incident.IncidentTrax.C_INCIDENTTRAXID]);
+                it.FillByPk((int)hRow[global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTTRAXID]);
 
                 // True if any record at that latest date points back to traxID and marks it as
                 // leader.
                 if (it.Rows.Count == 1
                     && it[0].TraxID == traxID
-                    && (bool)hRow[Model.Incident.IncidentTraxHistory.C_ISLEADER])
+                    && (bool)hRow[global::Elledor.DataAccess.Model.Incident.IncidentTraxHistory.C_ISLEADER])
                 {
                     res = true;
                 }

@@ -31,11 +31,11 @@ namespace Elledor.DataAccess.Views.Incident
 
         public void Fill(DateTime minCreated, int parentIncidentID, bool includeAttached)
         {
-            var minTimeParam = new Parameter(IncidentTable.ColumnsDict[Model.Incident.Incident.C_ROWCREATED], minCreated, Parameter.Operator.GT, "id");
+            var minTimeParam = new Parameter(IncidentTable.ColumnsDict[global::Elledor.DataAccess.Model.Incident.Incident.C_ROWCREATED], minCreated, Parameter.Operator.GT, "id");
             // The null value is meant to match incidents with no link row, which the left join
             // returns as a null parent.
             var ourParentParam = new Parameter(IncidentLinkTable.ColumnsDict[IncidentLink.C_PARENTINCIDENTID], null, Parameter.Operator.EQ, "il");
-            var ourIDParam = new Parameter(IncidentTable.ColumnsDict[Model.Incident.Incident.C_INCIDENTID], parentIncidentID, Parameter.Operator.NEQ, "i");
+            var ourIDParam = new Parameter(IncidentTable.ColumnsDict[global::Elledor.DataAccess.Model.Incident.Incident.C_INCIDENTID], parentIncidentID, Parameter.Operator.NEQ, "i");
             
             this.AddSelectParameter(minTimeParam);
             this.AddSelectParameter(ourParentParam);

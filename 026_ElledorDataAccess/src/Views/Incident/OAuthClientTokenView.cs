@@ -189,9 +189,9 @@ namespace Elledor.DataAccess.Views.Incident
             // RequiresLogin is selected twice, under the aliases IssuerRequiresLogin and
             // UserRequiresLogin, so both names carry the same client-type value. The row class
             // must read these alias names, not the bare column names.
-            sql.Append(", OAuthClientType." + OAuthClientType.C_REQUIRESLOGIN + " as Issuer" + Model.Incident.OAuthClientType.C_REQUIRESLOGIN);
+            sql.Append(", OAuthClientType." + OAuthClientType.C_REQUIRESLOGIN + " as Issuer" + global::Elledor.DataAccess.Model.Incident.OAuthClientType.C_REQUIRESLOGIN);
             // Scope is returned under the alias IssuerScope, not under its own column name.
-            sql.Append(", OAuthClientType." + OAuthClientType.C_SCOPE + " as Issuer" + Model.Incident.OAuthClientType.C_SCOPE);
+            sql.Append(", OAuthClientType." + OAuthClientType.C_SCOPE + " as Issuer" + global::Elledor.DataAccess.Model.Incident.OAuthClientType.C_SCOPE);
             sql.Append(", Issuer." + Issuer.C_OWNINGISSUER);
             sql.Append(", Issuer." + Issuer.C_NAME);
             sql.Append(", [User]." + Elledor.DataAccess.Model.Incident.User.C_PRIMARYORG);
@@ -199,7 +199,7 @@ namespace Elledor.DataAccess.Views.Incident
             sql.Append(", [User]." + Elledor.DataAccess.Model.Incident.User.C_PASSWORD);
             sql.Append(", [User]." + Elledor.DataAccess.Model.Incident.User.C_INACTIVE);
             sql.Append(", [User]." + Elledor.DataAccess.Model.Incident.User.C_FULLNAME);
-            sql.Append(", OAuthClientType." + OAuthClientType.C_REQUIRESLOGIN + " as User" + Model.Incident.OAuthClientType.C_REQUIRESLOGIN);
+            sql.Append(", OAuthClientType." + OAuthClientType.C_REQUIRESLOGIN + " as User" + global::Elledor.DataAccess.Model.Incident.OAuthClientType.C_REQUIRESLOGIN);
             sql.Append(" FROM");
             sql.Append(" [" + TableName + "]");
             sql.Append(" INNER JOIN OAuthClientType ON");

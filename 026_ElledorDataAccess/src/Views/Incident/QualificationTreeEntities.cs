@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Elledor.DataAccess.Common;
-using Elledor.DataAccess.Model.Common;
 using Elledor.DataAccess.Model.Incident;
 
 namespace Elledor.DataAccess.Views.Incident
@@ -25,7 +24,7 @@ namespace Elledor.DataAccess.Views.Incident
             // many tree rows reference it.
             sbSQL.Append(string.Format("SELECT DISTINCT {0}", QualificationTree.C_ENTITYID));
             sbSQL.Append(string.Format(" FROM QualificationTree"));
-            sbSQL.Append(string.Format(" WHERE {0}={1}", QualificationTree.C_ENTITYTYPECODE, Convert.ToInt32(EntityTypeKey.Label) ));
+            sbSQL.Append(string.Format(" WHERE {0}={1}", QualificationTree.C_ENTITYTYPECODE, Convert.ToInt32(Enum_EntityTypeCode.Label) ));
 
             this.SelectCommandText = sbSQL.ToString();
             // Any error from Fill is discarded. The caller sees the view with whatever rows it

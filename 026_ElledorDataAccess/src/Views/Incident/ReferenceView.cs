@@ -5,7 +5,6 @@ using System.Data;
 using System.Linq;
 
 using Elledor.DataAccess.Common;
-using Elledor.DataAccess.Input;
 using Elledor.DataAccess.Model.Incident;
 
 namespace Elledor.DataAccess.Views.Incident

@@ -44,7 +44,7 @@ namespace Elledor.DataAccess.Views.Incident
                     // A responder can appear on several rows, one per credential. Rows come sorted
                     // by issue date descending within a name, so only the first row seen per Trax
                     // id is kept, which is the most recently issued credential.
-                    if (!dict.ContainsKey(DataUtility.ReadInt32(row[Model.Incident.Trax.C_TRAXID]).ToString()))
+                    if (!dict.ContainsKey(DataUtility.ReadInt32(row[global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID]).ToString()))
                     {
                         List<string> list = new List<string>();
 
@@ -94,7 +94,7 @@ namespace Elledor.DataAccess.Views.Incident
 							}
                         }
 
-                        dict.Add(DataUtility.ReadInt32(row[Model.Incident.Trax.C_TRAXID]).ToString(), list);
+                        dict.Add(DataUtility.ReadInt32(row[global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID]).ToString(), list);
                     }
                 }
             }
@@ -108,41 +108,41 @@ namespace Elledor.DataAccess.Views.Incident
 
             // Generate Sql statement
             sb.Append("SELECT");
-            sb.Append(string.Format(" Trax.{0}", Model.Incident.Trax.C_REFERENCETRAXTYPEID));
-            sb.Append(string.Format(", Trax.{0}", Model.Incident.Trax.C_TRAXID));
-            sb.Append(string.Format(", IncidentTrax.{0}", Model.Incident.IncidentTrax.C_INCIDENTID));
-            sb.Append(string.Format(", IncidentTrax.{0}", Model.Incident.IncidentTrax.C_INCIDENTTRAXID));
-            sb.Append(string.Format(", TraxPerson.{0}", Model.Incident.TraxPerson.C_LASTNAME));
-            sb.Append(string.Format(", TraxPerson.{0}", Model.Incident.TraxPerson.C_FIRSTNAME));
-            sb.Append(string.Format(", TraxPerson.{0}", Model.Incident.TraxPerson.C_IDENTITYCODE));
-            sb.Append(string.Format(", TraxPerson.{0}", Model.Incident.TraxPerson.C_ORGRANK));
-            sb.Append(string.Format(", IncidentCredential.{0}", Model.Incident.IncidentCredential.C_ACCESSROLE));
-            sb.Append(string.Format(", IncidentCredential.{0}", Model.Incident.IncidentCredential.C_ACCESSLEVEL));
-            sb.Append(string.Format(", IncidentCredential.{0}", Model.Incident.IncidentCredential.C_ISSUEDATE));
-            sb.Append(string.Format(", IncidentCredential.{0}", Model.Incident.IncidentCredential.C_EXPIREDATE));
-            sb.Append(string.Format(", TraxAssignment.{0}", Model.Incident.TraxAssignment.C_DESCRIPTION));
+            sb.Append(string.Format(" Trax.{0}", global::Elledor.DataAccess.Model.Incident.Trax.C_REFERENCETRAXTYPEID));
+            sb.Append(string.Format(", Trax.{0}", global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID));
+            sb.Append(string.Format(", IncidentTrax.{0}", global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTID));
+            sb.Append(string.Format(", IncidentTrax.{0}", global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTTRAXID));
+            sb.Append(string.Format(", TraxPerson.{0}", global::Elledor.DataAccess.Model.Incident.TraxPerson.C_LASTNAME));
+            sb.Append(string.Format(", TraxPerson.{0}", global::Elledor.DataAccess.Model.Incident.TraxPerson.C_FIRSTNAME));
+            sb.Append(string.Format(", TraxPerson.{0}", global::Elledor.DataAccess.Model.Incident.TraxPerson.C_IDENTITYCODE));
+            sb.Append(string.Format(", TraxPerson.{0}", global::Elledor.DataAccess.Model.Incident.TraxPerson.C_ORGRANK));
+            sb.Append(string.Format(", IncidentCredential.{0}", global::Elledor.DataAccess.Model.Incident.IncidentCredential.C_ACCESSROLE));
+            sb.Append(string.Format(", IncidentCredential.{0}", global::Elledor.DataAccess.Model.Incident.IncidentCredential.C_ACCESSLEVEL));
+            sb.Append(string.Format(", IncidentCredential.{0}", global::Elledor.DataAccess.Model.Incident.IncidentCredential.C_ISSUEDATE));
+            sb.Append(string.Format(", IncidentCredential.{0}", global::Elledor.DataAccess.Model.Incident.IncidentCredential.C_EXPIREDATE));
+            sb.Append(string.Format(", TraxAssignment.{0}", global::Elledor.DataAccess.Model.Incident.TraxAssignment.C_DESCRIPTION));
             sb.Append(" FROM Trax INNER JOIN IncidentTrax ON");
             sb.Append(string.Format(" Trax.{0} = IncidentTrax.{1}",
-                Model.Incident.Trax.C_TRAXID, Model.Incident.IncidentTrax.C_TRAXID));
+                global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID, global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_TRAXID));
             // All joins are inner, so a responder with no TraxPerson, credential or assignment row
             // is left out of the view entirely.
             sb.Append(" INNER JOIN TraxPerson ON");
             sb.Append(string.Format(" Trax.{0} = TraxPerson.{1}",
-                Model.Incident.Trax.C_TRAXID, Model.Incident.TraxPerson.C_TRAXID));
+                global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID, global::Elledor.DataAccess.Model.Incident.TraxPerson.C_TRAXID));
             sb.Append(" INNER JOIN IncidentCredential ON");
             sb.Append(string.Format(" IncidentTrax.{0} = IncidentCredential.{1}",
-                Model.Incident.IncidentTrax.C_INCIDENTTRAXID, Model.Incident.IncidentCredential.C_INCIDENTTRAXID));
+                global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTTRAXID, global::Elledor.DataAccess.Model.Incident.IncidentCredential.C_INCIDENTTRAXID));
             sb.Append(" INNER JOIN IncidentAssignment ON");
             sb.Append(string.Format(" IncidentTrax.{0} = IncidentAssignment.{1}",
-                Model.Incident.IncidentTrax.C_INCIDENTASSIGNMENTID, Model.Incident.IncidentAssignment.C_INCIDENTASSIGNMENTID));
+                global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTASSIGNMENTID, global::Elledor.DataAccess.Model.Incident.IncidentAssignment.C_INCIDENTASSIGNMENTID));
             sb.Append(" INNER JOIN TraxAssignment ON");
             sb.Append(string.Format(" IncidentAssignment.{0} = TraxAssignment.{1}",
-                Model.Incident.IncidentAssignment.C_ASSIGNMENTTRAXID, Model.Incident.TraxAssignment.C_TRAXID));
+                global::Elledor.DataAccess.Model.Incident.IncidentAssignment.C_ASSIGNMENTTRAXID, global::Elledor.DataAccess.Model.Incident.TraxAssignment.C_TRAXID));
 
-            Parameter incidentPar = new Parameter(string.Format("IncidentTrax.{0}", Model.Incident.IncidentTrax.C_INCIDENTID),
+            Parameter incidentPar = new Parameter(string.Format("IncidentTrax.{0}", global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTID),
                                                     Parameter.DataType.Int32, (object)incidentID, "@IncidentID");
-            Parameter rttPar = new Parameter(string.Format("Trax.{0}", Model.Incident.Trax.C_REFERENCETRAXTYPEID),
-                                                    Parameter.DataType.Int32, (object)(int)Enum_ReferenceTraxType.PERSON, "@TraxType");
+            Parameter rttPar = new Parameter(string.Format("Trax.{0}", global::Elledor.DataAccess.Model.Incident.Trax.C_REFERENCETRAXTYPEID),
+                                                    Parameter.DataType.Int32, (object)(int)Enum_ReferenceTraxType.Responder, "@TraxType");
 
             AddSelectParameter(incidentPar);
             AddSelectParameter(rttPar);
@@ -152,10 +152,10 @@ namespace Elledor.DataAccess.Views.Incident
             sb.Append(" AND ");
             sb.Append(rttPar.Clause);
             sb.Append(" ORDER BY  ");
-            sb.Append(string.Format(" TraxPerson.{0}", Model.Incident.TraxPerson.C_LASTNAME));
+            sb.Append(string.Format(" TraxPerson.{0}", global::Elledor.DataAccess.Model.Incident.TraxPerson.C_LASTNAME));
             // The descending issue-date order is what lets GetIncidentResponders keep the newest
             // credential per responder.
-            sb.Append(string.Format(", IncidentCredential.{0} DESC", Model.Incident.IncidentCredential.C_ISSUEDATE));
+            sb.Append(string.Format(", IncidentCredential.{0} DESC", global::Elledor.DataAccess.Model.Incident.IncidentCredential.C_ISSUEDATE));
 
             this.SelectCommandText = sb.ToString();
 

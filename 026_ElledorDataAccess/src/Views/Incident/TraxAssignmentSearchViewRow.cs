@@ -2,7 +2,6 @@ using System.Data;
 using System.Text;
 
 using Elledor.DataAccess.Common;
-using Elledor.SysFramework.IO;
 
 namespace Elledor.DataAccess.Views.Incident
 {

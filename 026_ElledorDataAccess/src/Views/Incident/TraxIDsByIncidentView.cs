@@ -21,19 +21,19 @@ namespace Elledor.DataAccess.Views.Incident
 
             // Generate Sql statement
             sb.Append("SELECT");
-            sb.Append(string.Format(" Trax.{0}", Model.Incident.Trax.C_REFERENCETRAXTYPEID));
-            sb.Append(string.Format(", Trax.{0}", Model.Incident.Trax.C_TRAXID));
-            sb.Append(string.Format(", IncidentTrax.{0}", Model.Incident.IncidentTrax.C_INCIDENTID));
-            sb.Append(string.Format(", IncidentTrax.{0}", Model.Incident.IncidentTrax.C_INCIDENTTRAXID));
+            sb.Append(string.Format(" Trax.{0}", global::Elledor.DataAccess.Model.Incident.Trax.C_REFERENCETRAXTYPEID));
+            sb.Append(string.Format(", Trax.{0}", global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID));
+            sb.Append(string.Format(", IncidentTrax.{0}", global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTID));
+            sb.Append(string.Format(", IncidentTrax.{0}", global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTTRAXID));
             sb.Append(" FROM Trax INNER JOIN IncidentTrax ON");
             // The trailing space matters: the WHERE appended below has no leading space of its
             // own.
             sb.Append(string.Format(" Trax.{0} = IncidentTrax.{1} ",
-                Model.Incident.Trax.C_TRAXID, Model.Incident.IncidentTrax.C_TRAXID));
+                global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID, global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_TRAXID));
 
-            Parameter incidentPar = new Parameter(string.Format("IncidentTrax.{0}", Model.Incident.IncidentTrax.C_INCIDENTID),
+            Parameter incidentPar = new Parameter(string.Format("IncidentTrax.{0}", global::Elledor.DataAccess.Model.Incident.IncidentTrax.C_INCIDENTID),
                                                     Parameter.DataType.Int32, (object)incidentID, "@IncidentID");
-            Parameter rttPar = new Parameter(string.Format("Trax.{0}", Model.Incident.Trax.C_REFERENCETRAXTYPEID),
+            Parameter rttPar = new Parameter(string.Format("Trax.{0}", global::Elledor.DataAccess.Model.Incident.Trax.C_REFERENCETRAXTYPEID),
                                                     Parameter.DataType.Int32, (object)(int)rtt, "@TraxType");
 
             // Parameters are registered before their Clause text is used, so the command carries a

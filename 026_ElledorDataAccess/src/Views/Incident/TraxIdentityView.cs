@@ -84,15 +84,15 @@ namespace Elledor.DataAccess.Views.Incident
             // union only the sub-selects those types need.
             if (traxTypes == null)
             {
-                SelectCommandText = "select distinct " + Model.Incident.Trax.C_REFERENCETRAXTYPEID + " from Trax";
+                SelectCommandText = "select distinct " + global::Elledor.DataAccess.Model.Incident.Trax.C_REFERENCETRAXTYPEID + " from Trax";
 
                 // limit to specific traxIDs
                 if (traxIDs != null)
                 {
-                    string itemsToSQLInString = DataUtility.ItemsToSQLInString(Model.Incident.Trax.C_TRAXID, traxIDs);
+                    string itemsToSQLInString = DataUtility.ItemsToSQLInString(global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID, traxIDs);
                     if (!String.IsNullOrEmpty(itemsToSQLInString))
                     {
-                        SelectWhereText = " WHERE " + DataUtility.ItemsToSQLInString(Model.Incident.Trax.C_TRAXID, traxIDs);
+                        SelectWhereText = " WHERE " + DataUtility.ItemsToSQLInString(global::Elledor.DataAccess.Model.Incident.Trax.C_TRAXID, traxIDs);
                     }
                 }
 
@@ -106,14 +106,14 @@ namespace Elledor.DataAccess.Views.Incident
                 // there throws for types it does not handle.
                 foreach (DataRow dataRow in DataTable.Rows)
                 {
-                    switch (DataUtility.ReadInt32(dataRow[Model.Incident.Trax.C_REFERENCETRAXTYPEID]))
+                    switch (DataUtility.ReadInt32(dataRow[global::Elledor.DataAccess.Model.Incident.Trax.C_REFERENCETRAXTYPEID]))
                     {
                         case (int)TraxTypes.Assignment:
                         case (int)TraxTypes.Equipment:
                         case (int)TraxTypes.Organization:
                         case (int)TraxTypes.Responder:
                         case (int)TraxTypes.Team:
-                            distinctTraxTypes.Add((TraxTypes)DataUtility.ReadInt32(dataRow[Model.Incident.Trax.C_REFERENCETRAXTYPEID]));
+                            distinctTraxTypes.Add((TraxTypes)DataUtility.ReadInt32(dataRow[global::Elledor.DataAccess.Model.Incident.Trax.C_REFERENCETRAXTYPEID]));
                             break;
                         case (int)TraxTypes.Card:
                         case (int)TraxTypes.Victim:
@@ -384,7 +384,7 @@ namespace Elledor.DataAccess.Views.Incident
                 + " from TraxAssignment ta left join TraxOrganization tao on ta.OrgTraxID = tao.TraxID "
                 + "left join Reference tar on tao.StateTerritoryCode = tar.Code and tar.ReferenceCategoryID = 2 "
                 + "left join Reference tarc on tar.ParentReferenceID = tarc.ReferenceID "
-                + "inner join Trax tax on ta.TraxID = tax.TraxID and tax." + Model.Incident.Trax.C_REFERENCETRAXTYPEID + " = " + (int)TraxTypes.Assignment + ")";
+                + "inner join Trax tax on ta.TraxID = tax.TraxID and tax." + global::Elledor.DataAccess.Model.Incident.Trax.C_REFERENCETRAXTYPEID + " = " + (int)TraxTypes.Assignment + ")";
         }
 
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
-using Elledor.ModelGenerator.Templates.IncidentViewList2;
-using NCG = Elledor.NameCase.Generic;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Interface;
 using Elledor.DataAccess.Model.Incident;

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Text;
 using Elledor.DataAccess.Common;
-using Elledor.DataAccess.Views.Incident.DataSet;
 
 namespace Elledor.DataAccess.Views.Incident
 {

@@ -1,0 +1,121 @@
+using System;
+using System.Data.Common;
+using Elledor.DataAccess.Common;
+using Elledor.DataAccess.Model.Incident;
+using Xunit;
+
+namespace DataAccess.Tests
+{
+    /// <summary>
+    /// The table classes over the Ce handler and the SQL Server Compact stand-in, as the programs use them.
+    /// </summary>
+    public class TableTests
+    {
+        public TableTests()
+        {
+            Database.Init();
+        }
+
+        private static Incident Start(string name, out int deviceID)
+        {
+            return new IncidentTable().StartIncident(name, "R1", "C", DateTime.UtcNow, false, 1, 1, "dev-1", "Device 1", false, out deviceID, int.MinValue);
+        }
+
+        [Fact]
+        public void InsertReturnsIdentityAndStamps()
+        {
+            int deviceID;
+            Incident incident = Start("Insert", out deviceID);
+
+            Assert.True(incident.IncidentID > 0);
+            Assert.True(deviceID > 0);
+            Assert.NotEqual(Guid.Empty, incident.RowID);
+            Assert.Equal("C", incident.RowStatus);
+            Assert.Equal(incident.RowCreated, incident.RowVersion);
+
+            // Read back from the database: the int identity and the stamps round-trip.
+            Incident read = new IncidentTable().FillByPk(incident.IncidentID, true);
+            Assert.Equal("Insert", read.Name);
+            Assert.Equal(incident.RowID, read.RowID);
+            Assert.Equal(incident.RowCreated, read.RowCreated);
+        }
+
+        [Fact]
+        public void FillByWhereClauseUpdateAndDelete()
+        {
+            int deviceID;
+            Incident incident = Start("Logs", out deviceID);
+            var logs = new IncidentLogTable();
+            IncidentLog first = logs.AddIncidentLog(incident.IncidentID, "first", "ALE");
+            logs.Update();
+            DateTime firstVersion = first.RowVersion;
+            System.Threading.Thread.Sleep(20);
+            logs.AddIncidentLog(incident.IncidentID, "second", "ALE");
+            logs.Update();
+
+            // "where IncidentID = @IncidentID and RowVersion > @RowVersion": only the later entry.
+            var later = new IncidentLogTable();
+            later.FillByIncident(firstVersion, incident.IncidentID);
+            Assert.Equal(1, later.DataTable.Rows.Count);
+            Assert.Equal("second", later[0].Entry);
+
+            // Update restamps RowVersion and marks the row "U".
+            later[0].Entry = "changed";
+            later.Update();
+            Assert.Equal("U", later[0].RowStatus);
+            var all = new IncidentLogTable();
+            all.FillByIncident(incident.IncidentID);
+            Assert.Equal(2, all.DataTable.Rows.Count);
+            Assert.Contains(all.Rows, r => ((IncidentLog)r).Entry == "changed");
+
+            // Delete.
+            all.Remove(all[0]);
+            all.Remove(all[1]);
+            all.Update();
+            var none = new IncidentLogTable();
+            none.FillByIncident(incident.IncidentID);
+            Assert.Equal(0, none.DataTable.Rows.Count);
+        }
+
+        [Fact]
+        public void TransactionRollbackDiscardsRows()
+        {
+            int deviceID;
+            Incident incident = Start("Rollback", out deviceID);
+            var tm = new TransactionManager();
+            var cache = new TableCache(tm);
+            tm.Open("Incident");
+            IncidentLogTable logs = cache.GetTable<IncidentLogTable>();
+            logs.AddIncidentLog(incident.IncidentID, "not kept", "ALE");
+            logs.Update();
+            Assert.True(logs[0].IncidentLogID > 0);
+            tm.Rollback();
+            cache.Dispose();
+            tm.Close();
+
+            var check = new IncidentLogTable();
+            check.FillByIncident(incident.IncidentID);
+            Assert.Equal(0, check.DataTable.Rows.Count);
+        }
+
+        [Fact]
+        public void ConnectionPoolStopsAtItsLimit()
+        {
+            var factory = new ConnectionFactory("Pool");
+            DbConnection first = factory.Open();
+            Assert.Throws<InvalidOperationException>(() => factory.Open());
+            factory.ReturnConnection(first);
+            DbConnection again = factory.Open();
+            Assert.Same(first, again);
+            factory.ReturnConnection(again);
+        }
+
+        [Fact]
+        public void DbConfigErrors()
+        {
+            Assert.ThrowsAny<Exception>(() => new ConnectionFactory("NoSuchModel"));
+            var e = Assert.Throws<ArgumentException>(() => new ConnectionFactory("BadType"));
+            Assert.Contains("NoSuchFactory", e.Message);
+        }
+    }
+}
