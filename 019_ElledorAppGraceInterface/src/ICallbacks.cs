@@ -9,12 +9,13 @@ namespace Elledor.App.GraceInterface {
 		/// <summary>
 		/// Called when a device's state changes
 		/// </summary>
-		[OperationContract]
+		// One-way: Mono's duplex server hands a callback's reply to its own dispatcher, so a two-way callback never completes.
+		[OperationContract(IsOneWay = true)]
 		void DeviceStateChanged(string state);
 		/// <summary>
 		/// Called when a broadcast message has been sent to the clients
 		/// </summary>
-		[OperationContract]
+		[OperationContract(IsOneWay = true)]
 		void BroadcastMessage(string message);
 	}
 }

@@ -20,6 +20,7 @@ namespace Elledor.App.GraceInterface {
 		internal ServerChildSocket(ServerSocket parent, Socket socket) {
 			Parent = parent;
 			Socket_ = socket;
+			RemoteEndPoint = (IPEndPoint)socket.RemoteEndPoint;
 
 			Timer_ = new Timer(TimerComplete, null, TimeSpan.FromSeconds(10), TimeSpan.FromMilliseconds(-1));
 
@@ -39,15 +40,15 @@ namespace Elledor.App.GraceInterface {
 					return;
 				}
 				GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 34,
-					"Timer completed for " + Socket_.RemoteEndPoint.ToString()
+					"Timer completed for " + RemoteEndPoint.ToString()
 					);
 				try {
 					var data = BitConverter.GetBytes(0);
 					GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Verbose, 30,
-						"Writing length 0 to " + Socket_.RemoteEndPoint.ToString()
+						"Writing length 0 to " + RemoteEndPoint.ToString()
 						);
 					GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Verbose, 31,
-						"Writing [" + BitConverter.ToString(data).Replace('-', ' ') + "] to " + Socket_.RemoteEndPoint.ToString()
+						"Writing [" + BitConverter.ToString(data).Replace('-', ' ') + "] to " + RemoteEndPoint.ToString()
 						);
 
 					Socket_.BeginSend(data, 0, 4, SocketFlags.None, WriteComplete, null);
@@ -55,7 +56,7 @@ namespace Elledor.App.GraceInterface {
 				}
 				catch(Exception ex) {
 					GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Error, 32,
-						"Error during send: [" + ex.GetType().Name + "] " + ex.Message + " for " + Socket_.RemoteEndPoint.ToString()
+						"Error during send: [" + ex.GetType().Name + "] " + ex.Message + " for " + RemoteEndPoint.ToString()
 						);
 					if(SocketError_ != null) {
 						SocketError_(ex);
@@ -78,7 +79,7 @@ namespace Elledor.App.GraceInterface {
 		public void Dispose() {
 			if(Socket_ == null) { return; }
 			GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 28,
-				"Disposing socket for " + Socket_.RemoteEndPoint.ToString()
+				"Disposing socket for " + RemoteEndPoint.ToString()
 				);
 
 			MessageReceived_ = null;
@@ -97,13 +98,13 @@ namespace Elledor.App.GraceInterface {
 		private void ContinueReading() {
 			if(dataBuffer == null) {
 				GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 9,
-					"Receiving into length buffer for " + Socket_.RemoteEndPoint.ToString()
+					"Receiving into length buffer for " + RemoteEndPoint.ToString()
 					);
 				Socket_.BeginReceive(lengthBuffer, bytesReceived, 4 - bytesReceived, SocketFlags.None, ReceiveComplete, null);
 			}
 			else {
 				GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 10,
-					"Receiving into data buffer for " + Socket_.RemoteEndPoint.ToString()
+					"Receiving into data buffer for " + RemoteEndPoint.ToString()
 					);
 				Socket_.BeginReceive(dataBuffer, bytesReceived, dataBuffer.Length - bytesReceived, SocketFlags.None, ReceiveComplete, null);
 			}
@@ -121,7 +122,7 @@ namespace Elledor.App.GraceInterface {
 					return;
 				}
 				GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 11,
-					"Receive completed for " + Socket_.RemoteEndPoint.ToString()
+					"Receive completed for " + RemoteEndPoint.ToString()
 					);
 				try {
 					var bytes = Socket_.EndReceive(result);
@@ -129,7 +130,7 @@ namespace Elledor.App.GraceInterface {
 
 					if(bytes == 0) {
 						GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 12,
-							"Graceful close detected for " + Socket_.RemoteEndPoint.ToString()
+							"Graceful close detected for " + RemoteEndPoint.ToString()
 							);
 						if(SocketClosed_ != null) {
 							SocketClosed_();
@@ -141,7 +142,7 @@ namespace Elledor.App.GraceInterface {
 					if(dataBuffer == null) {
 						if(bytesReceived != 4) {
 							GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 13,
-								"Length incomplete (has " + bytesReceived.ToString() + "; needs 4) for " + Socket_.RemoteEndPoint.ToString()
+								"Length incomplete (has " + bytesReceived.ToString() + "; needs 4) for " + RemoteEndPoint.ToString()
 								);
 							ContinueReading();
 						}
@@ -149,14 +150,14 @@ namespace Elledor.App.GraceInterface {
 							var length = BitConverter.ToUInt32(lengthBuffer, 0);
 							if(length == 0) {
 								GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 15,
-									"Keepalive block received for " + Socket_.RemoteEndPoint.ToString()
+									"Keepalive block received for " + RemoteEndPoint.ToString()
 									);
 								bytesReceived = 0;
 								ContinueReading();
 							}
 							else {
 								GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 16,
-									"Length received (" + length.ToString() + ") for " + Socket_.RemoteEndPoint.ToString()
+									"Length received (" + length.ToString() + ") for " + RemoteEndPoint.ToString()
 									);
 								dataLength = checked((int)length);
 								dataBuffer = new byte[Math.Min(dataLength, InitialDataBufferSize)];
@@ -168,7 +169,7 @@ namespace Elledor.App.GraceInterface {
 					else {
 						if(bytesReceived != dataLength) {
 							GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 14,
-								"Data incomplete (has " + bytesReceived.ToString() + "; needs " + dataLength.ToString() + ") for " + Socket_.RemoteEndPoint.ToString()
+								"Data incomplete (has " + bytesReceived.ToString() + "; needs " + dataLength.ToString() + ") for " + RemoteEndPoint.ToString()
 								);
 							if(bytesReceived == dataBuffer.Length) {
 								Array.Resize(ref dataBuffer, (int)Math.Min((long)dataLength, (long)dataBuffer.Length * 2));
@@ -177,11 +178,11 @@ namespace Elledor.App.GraceInterface {
 						}
 						else {
 							GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 17,
-								"Data complete for " + Socket_.RemoteEndPoint.ToString()
+								"Data complete for " + RemoteEndPoint.ToString()
 								);
 
 							GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Verbose, 18,
-								"Data: [" + BitConverter.ToString(dataBuffer).Replace('-', ' ') + "] from " + Socket_.RemoteEndPoint.ToString()
+								"Data: [" + BitConverter.ToString(dataBuffer).Replace('-', ' ') + "] from " + RemoteEndPoint.ToString()
 								);
 							using(var memory = new MemoryStream(dataBuffer)) {
 								using(var reader = new StreamReader(memory, Encoding.UTF8, false)) {
@@ -193,7 +194,7 @@ namespace Elledor.App.GraceInterface {
 										var message = XElement.Load(xmlReader);
 
 										GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Verbose, 19,
-											"Message: " + message.ToString(SaveOptions.DisableFormatting).Replace(Environment.NewLine, " ") + " from " + Socket_.RemoteEndPoint.ToString()
+											"Message: " + message.ToString(SaveOptions.DisableFormatting).Replace(Environment.NewLine, " ") + " from " + RemoteEndPoint.ToString()
 											);
 										if(MessageReceived_ != null) {
 											MessageReceived_(message);
@@ -210,7 +211,7 @@ namespace Elledor.App.GraceInterface {
 				}
 				catch(Exception ex) {
 					GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Error, 20,
-						"Error during receive: [" + ex.GetType().Name + "] " + ex.Message + " for " + Socket_.RemoteEndPoint.ToString()
+						"Error during receive: [" + ex.GetType().Name + "] " + ex.Message + " for " + RemoteEndPoint.ToString()
 						);
 					if(SocketError_ != null) {
 						SocketError_(ex);
@@ -232,14 +233,14 @@ namespace Elledor.App.GraceInterface {
 					return;
 				}
 				GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 21,
-					"Write completed for " + Socket_.RemoteEndPoint.ToString()
+					"Write completed for " + RemoteEndPoint.ToString()
 					);
 				try {
 					Socket_.EndSend(result);
 				}
 				catch(Exception ex) {
 					GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Error, 22,
-						"Error during write: [" + ex.GetType().Name + "] " + ex.Message + " for " + Socket_.RemoteEndPoint.ToString()
+						"Error during write: [" + ex.GetType().Name + "] " + ex.Message + " for " + RemoteEndPoint.ToString()
 						);
 					if(SocketError_ != null) {
 						SocketError_(ex);
@@ -256,7 +257,8 @@ namespace Elledor.App.GraceInterface {
 		/// <summary>
 		/// The remote end point that the socket is connected to
 		/// </summary>
-		public IPEndPoint RemoteEndPoint { get { return (IPEndPoint)Socket_.RemoteEndPoint; } }
+		// Kept from the accept: Mono's Socket.RemoteEndPoint throws once the peer has reset the connection.
+		public IPEndPoint RemoteEndPoint { get; private set; }
 
 		/// <summary>
 		/// The underlying server socket
@@ -268,7 +270,7 @@ namespace Elledor.App.GraceInterface {
 		/// </summary>
 		public void SendMessage(XElement message) {
 			GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Verbose, 23,
-				"Writing message " + message.ToString(SaveOptions.DisableFormatting) + " to " + Socket_.RemoteEndPoint.ToString()
+				"Writing message " + message.ToString(SaveOptions.DisableFormatting) + " to " + RemoteEndPoint.ToString()
 				);
 
 			byte[] buffer;
@@ -288,18 +290,18 @@ namespace Elledor.App.GraceInterface {
 			}
 			var len = BitConverter.GetBytes(buffer.Length);
 			GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Verbose, 24,
-				"Writing length " + buffer.Length.ToString() + " to " + Socket_.RemoteEndPoint.ToString()
+				"Writing length " + buffer.Length.ToString() + " to " + RemoteEndPoint.ToString()
 				);
 			GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Verbose, 25,
-				"Writing [" + BitConverter.ToString(len).Replace('-', ' ') + "] to " + Socket_.RemoteEndPoint.ToString()
+				"Writing [" + BitConverter.ToString(len).Replace('-', ' ') + "] to " + RemoteEndPoint.ToString()
 				);
 
 			Socket_.BeginSend(len, 0, 4, SocketFlags.None, WriteComplete, null);
 			GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 26,
-				"Writing message to " + Socket_.RemoteEndPoint.ToString()
+				"Writing message to " + RemoteEndPoint.ToString()
 				);
 			GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Verbose, 27,
-				"Writing [" + BitConverter.ToString(buffer).Replace('-', ' ') + "] to " + Socket_.RemoteEndPoint.ToString()
+				"Writing [" + BitConverter.ToString(buffer).Replace('-', ' ') + "] to " + RemoteEndPoint.ToString()
 				);
 
 			Socket_.BeginSend(buffer, 0, buffer.Length, SocketFlags.None, WriteComplete, null);

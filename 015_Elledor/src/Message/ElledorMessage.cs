@@ -27,7 +27,7 @@ namespace Elledor.Message
         /// The request body is _soap1, then the escaped input, then _soap2, so these two strings
         /// must stay balanced around the m:input element.
         /// </summary>
-        private string _soap1 = "<?xml version=\"1.0\" encoding=\"utf-8\"?><SOAP-ENV:Envelope xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:SOAP-ENC=\"http://schemas.xmlsoap.org/soap/encoding/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><SOAP-ENV:Body><m:input xmlns:m=\"urn:telrivio-technologies:services\">";
+        private string _soap1 = "<?xml version=\"1.0\" encoding=\"utf-8\"?><SOAP-ENV:Envelope xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:SOAP-ENC=\"http://schemas.xmlsoap.org/soap/encoding/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><SOAP-ENV:Body><m:input xmlns:m=\"urn:example-vendor:services\">";
 
         private string _soap2 = "</m:input></SOAP-ENV:Body></SOAP-ENV:Envelope>";
 
@@ -37,7 +37,7 @@ namespace Elledor.Message
 
         private const string NS_SOAP = "http://schemas.xmlsoap.org/soap/envelope/";
 
-        private const string NS_ITRAX = "urn:telrivio-technologies:services";
+        private const string NS_ITRAX = "urn:example-vendor:services";
 
         #endregion //Constants
 
@@ -291,8 +291,8 @@ namespace Elledor.Message
                 XmlNameTable nametable = new NameTable();
                 XmlNamespaceManager nsmgr = new XmlNamespaceManager(nametable);
                 nsmgr = new XmlNamespaceManager(nametable);
-                nsmgr.AddNamespace("m", "urn:telrivio-technologies:message");
-                nsmgr.AddNamespace("d", "urn:telrivio-technologies:document");
+                nsmgr.AddNamespace("m", "urn:example-vendor:message");
+                nsmgr.AddNamespace("d", "urn:example-vendor:document");
                 nsmgr.AddNamespace("s", NS_ITRAX);
                 return nsmgr;
             }

@@ -89,14 +89,14 @@ namespace Elledor.Web.Common {
 			//to post a message to EM Tracks to request their data
         public string NotifyUpdatePartnerInterfaceData() {
             string msgInit = 
-                @"<ElledorMessage xmlns=""urn:dalsator:message"">
+                @"<ElledorMessage xmlns=""urn:example-vendor:message"">
                     <MessageType>ReceivePartnerIntegrationData</MessageType>
                     <Message>
                         <PartnerInterface>{0}</PartnerInterface>
                     </Message>
                 </ElledorMessage>";
             string msgInit2 =
-                @"<ElledorMessage xmlns=""urn:dalsator:message"">
+                @"<ElledorMessage xmlns=""urn:example-vendor:message"">
                     <MessageType>ReceivePartnerIncidentData</MessageType>
                     <Message>
                         <PartnerInterface>{0}</PartnerInterface>
@@ -286,7 +286,7 @@ namespace Elledor.Web.Common {
 
             XmlWriter writer = XmlWriter.Create(sb, xmlSettings);
             try {
-                string namespaceMessage = "urn:dalsator:message";
+                string namespaceMessage = "urn:example-vendor:message";
                 writer.WriteStartElement("ElledorMessage", namespaceMessage);
                 writer.WriteElementString("MessageType", messageType.ToString());
                 // DateTime.ToString uses the server's culture, so receivers see a
@@ -333,7 +333,7 @@ namespace Elledor.Web.Common {
 
             XmlWriter writer = XmlWriter.Create(sb, xmlSettings);
             try {
-                string namespaceMessage = "urn:dalsator:message";
+                string namespaceMessage = "urn:example-vendor:message";
                 writer.WriteStartElement("ElledorMessage", namespaceMessage);
                 writer.WriteElementString("MessageType", messageType.ToString());
                 writer.WriteElementString("MessageDateTime", DateTime.UtcNow.ToString());
@@ -382,7 +382,7 @@ namespace Elledor.Web.Common {
 
                 writer.WriteStartElement("Message");
 
-                string namespaceDocument = "urn:dalsator:document";
+                string namespaceDocument = "urn:example-vendor:document";
                 foreach (System.Data.DataRow row in view.DataTable.Rows) {
                     writer.WriteStartElement(view.TableName, namespaceDocument);
                     for (int i = 0; i < view.DataTable.Columns.Count; i++) {
@@ -420,7 +420,7 @@ namespace Elledor.Web.Common {
 
                 writer.WriteStartElement("Message");
 
-                string namespaceDocument = "urn:dalsator:document";
+                string namespaceDocument = "urn:example-vendor:document";
                 foreach (System.Data.DataRow row in view.DataTable.Rows) {
                     writer.WriteStartElement(view.TableName, namespaceDocument);
                     for (int i = 0; i < view.DataTable.Columns.Count; i++) {
@@ -553,7 +553,7 @@ namespace Elledor.Web.Common {
                 XmlWriter writer = XmlWriter.Create(sw, xmlSettings);
                 try
                 {
-                    writer.WriteStartElement("ElledorMessage", "urn:dalsator:message");
+                    writer.WriteStartElement("ElledorMessage", "urn:example-vendor:message");
                     writer.WriteElementString("MessageType", MessageHandler.MessageType.ReceiveMessageDestination.ToString());
                     writer.WriteElementString("MessageDateTime", DateTime.UtcNow.ToString());
                     writer.WriteStartElement("MessageDestination");
@@ -620,7 +620,7 @@ namespace Elledor.Web.Common {
             xmlSettings.Indent = false;
             XmlWriter writer = XmlWriter.Create(sw, xmlSettings);
             try {
-                writer.WriteStartElement("ElledorMessage", "urn:dalsator:message");
+                writer.WriteStartElement("ElledorMessage", "urn:example-vendor:message");
                 writer.WriteElementString("MessageType", "SendIncidentData");
                 writer.WriteElementString("MessageDateTime", DateTime.UtcNow.ToString());
                 writer.WriteStartElement("MessageOrigin");
@@ -704,7 +704,7 @@ namespace Elledor.Web.Common {
                 sw = new StringWriter();
                 writer = XmlWriter.Create(sw, xmlSettings);
                 writer.WriteStartDocument();
-                writer.WriteStartElement("ElledorMessage", "urn:dalsator:message");
+                writer.WriteStartElement("ElledorMessage", "urn:example-vendor:message");
                 writer.WriteElementString("MessageType", "ReceiveIncidentData");
                 writer.WriteElementString("MessageDateTime", DateTime.UtcNow.ToString());
                 writer.WriteStartElement("MessageOrigin");
@@ -793,7 +793,7 @@ namespace Elledor.Web.Common {
                 xmlSettings.Indent = false;
                 sw = new StringWriter();
                 writer = XmlWriter.Create(sw, xmlSettings);
-                writer.WriteStartElement("ElledorMessage", "urn:dalsator:message");
+                writer.WriteStartElement("ElledorMessage", "urn:example-vendor:message");
                 writer.WriteElementString("MessageType", "ReceiveExternalReferenceData");
                 writer.WriteElementString("MessageDateTime", DateTime.UtcNow.ToString());
                 writer.WriteStartElement("MessageOrigin");
@@ -1136,7 +1136,7 @@ namespace Elledor.Web.Common {
                     // ETA 15 gives 10:15. A missing ActivityDate throws NullReferenceException.
                     DateTime etaDT = Convert.ToDateTime(transActivityDateNode.InnerText);
                     etaDT = etaDT.AddMinutes(Convert.ToDouble(transEtaNode.InnerText));
-                    XmlNode etaDateTime = doc.CreateElement("TransportETADateTime", "urn:dalsator:document");
+                    XmlNode etaDateTime = doc.CreateElement("TransportETADateTime", "urn:example-vendor:document");
                     imhistoryNode.InsertAfter(etaDateTime, transEtaNode);
                     // Convert.ToDateTime yields a local or unspecified time, which the Utc mode
                     // treats as local and shifts to UTC.
@@ -1165,25 +1165,25 @@ namespace Elledor.Web.Common {
                     IncidentTraxMedicalHistory theRow = theTable.GetMaxByIncidentIDAndTraxID(incidentSourceKey, personSourceKey);
                     if (theRow != null) {
                         //insert triage record
-                        XmlElement emhNode = doc.CreateElement("IncidentMedicalHistory", "urn:dalsator:document");
+                        XmlElement emhNode = doc.CreateElement("IncidentMedicalHistory", "urn:example-vendor:document");
                         XmlNode patNode = doc.SelectSingleNode("//d:ElledorPatient", NamespaceManager);
                         patNode.AppendChild(emhNode);
-                        XmlElement sourceNode = doc.CreateElement("SourceType", "urn:dalsator:document");
+                        XmlElement sourceNode = doc.CreateElement("SourceType", "urn:example-vendor:document");
                         sourceNode.InnerText = "IncidentTraxMedicalHistory";
                         emhNode.AppendChild(sourceNode);
-                        XmlElement sourceKeyNode = doc.CreateElement("SourceKey", "urn:dalsator:document");
+                        XmlElement sourceKeyNode = doc.CreateElement("SourceKey", "urn:example-vendor:document");
                         sourceKeyNode.InnerText = theRow.IncidentTraxMedicalHistoryID.ToString();
                         emhNode.AppendChild(sourceKeyNode);
-                        XmlElement typeNode = doc.CreateElement("TypeCode", "urn:dalsator:document");
+                        XmlElement typeNode = doc.CreateElement("TypeCode", "urn:example-vendor:document");
                         typeNode.InnerText = "TRIAGE";
                         emhNode.AppendChild(typeNode);
-                        XmlElement activityDateNode = doc.CreateElement("ActivityDate", "urn:dalsator:document");
+                        XmlElement activityDateNode = doc.CreateElement("ActivityDate", "urn:example-vendor:document");
                         activityDateNode.InnerText = XmlConvert.ToString(theRow.ActivityDate.ToUniversalTime(), XmlDateTimeSerializationMode.Utc);
                         emhNode.AppendChild(activityDateNode);
-                        XmlElement triCodeNode = doc.CreateElement("TriagePriorityCode", "urn:dalsator:document");
+                        XmlElement triCodeNode = doc.CreateElement("TriagePriorityCode", "urn:example-vendor:document");
                         triCodeNode.InnerText = theRow.TriagePriorityCode;
                         emhNode.AppendChild(triCodeNode);
-                        XmlElement triDescNode = doc.CreateElement("TriagePriority", "urn:dalsator:document");
+                        XmlElement triDescNode = doc.CreateElement("TriagePriority", "urn:example-vendor:document");
                         triDescNode.InnerText = theRow.TriagePriority;
                         emhNode.AppendChild(triDescNode);
 
@@ -1260,7 +1260,7 @@ namespace Elledor.Web.Common {
                 //locate the node in view and convert it to SourceKey
                 XmlNode skNode = node.SelectSingleNode("d:SourceKey", NamespaceManager);
                 if (skNode == null) {
-                    skNode = doc.CreateElement("SourceKey", "urn:dalsator:document");
+                    skNode = doc.CreateElement("SourceKey", "urn:example-vendor:document");
                     node.PrependChild(skNode);
                 }
                 skNode.InnerText = (string)view.DataTable.Rows[0]["SourceKey"];
@@ -1268,7 +1268,7 @@ namespace Elledor.Web.Common {
                 //check for the sourcekey, and create it if it doesn't exist
                 XmlNode svNode = node.SelectSingleNode("d:SourceValue", NamespaceManager);
                 if (svNode == null) {
-                    svNode = doc.CreateElement("SourceValue", "urn:dalsator:document");
+                    svNode = doc.CreateElement("SourceValue", "urn:example-vendor:document");
                     node.InsertAfter(svNode, skNode);
                 }
                 svNode.InnerText = (string)view.DataTable.Rows[0]["SourceValue"];
@@ -1276,7 +1276,7 @@ namespace Elledor.Web.Common {
                 //check for the key, and create it if it doesn't exist
                 XmlNode kNode = node.SelectSingleNode("d:Key", NamespaceManager);
                 if (kNode == null) {
-                    kNode = doc.CreateElement("Key", "urn:dalsator:document");
+                    kNode = doc.CreateElement("Key", "urn:example-vendor:document");
                     node.InsertAfter(kNode, svNode);
                 }
                 kNode.InnerText = (string)view.DataTable.Rows[0]["TargetKey"];
@@ -1284,7 +1284,7 @@ namespace Elledor.Web.Common {
                 //check for the value, and create it if it doesn't exist
                 XmlNode vNode = node.SelectSingleNode("d:Value", NamespaceManager);
                 if (vNode == null) {
-                    vNode = doc.CreateElement("Value", "urn:dalsator:document");
+                    vNode = doc.CreateElement("Value", "urn:example-vendor:document");
                     node.InsertAfter(vNode, kNode);
                 }
                 vNode.InnerText = (string)view.DataTable.Rows[0]["TargetValue"];
@@ -1338,7 +1338,7 @@ namespace Elledor.Web.Common {
                 //locate the node in view and convert it to SourceKey
                 XmlNode skNode = node.SelectSingleNode("d:SourceKey", NamespaceManager);
                 if (skNode == null) {
-                    skNode = doc.CreateElement("SourceKey", "urn:dalsator:document");
+                    skNode = doc.CreateElement("SourceKey", "urn:example-vendor:document");
                     node.PrependChild(skNode);
                 }
                 skNode.InnerText = (string)view.DataTable.Rows[0]["SourceKey"];
@@ -1346,7 +1346,7 @@ namespace Elledor.Web.Common {
                 //check for the sourcekey, and create it if it doesn't exist
                 XmlNode svNode = node.SelectSingleNode("d:SourceValue", NamespaceManager);
                 if (svNode == null) {
-                    svNode = doc.CreateElement("SourceValue", "urn:dalsator:document");
+                    svNode = doc.CreateElement("SourceValue", "urn:example-vendor:document");
                     node.InsertAfter(svNode, skNode);
                 }
                 svNode.InnerText = (string)view.DataTable.Rows[0]["SourceValue"];
@@ -1354,7 +1354,7 @@ namespace Elledor.Web.Common {
                 //check for the key, and create it if it doesn't exist
                 XmlNode kNode = node.SelectSingleNode("d:Key", NamespaceManager);
                 if (kNode == null) {
-                    kNode = doc.CreateElement("Key", "urn:dalsator:document");
+                    kNode = doc.CreateElement("Key", "urn:example-vendor:document");
                     node.InsertAfter(kNode, svNode);
                 }
                 kNode.InnerText = (string)view.DataTable.Rows[0]["TargetKey"];
@@ -1362,7 +1362,7 @@ namespace Elledor.Web.Common {
                 //check for the value, and create it if it doesn't exist
                 XmlNode vNode = node.SelectSingleNode("d:Value", NamespaceManager);
                 if (vNode == null) {
-                    vNode = doc.CreateElement("Value", "urn:dalsator:document");
+                    vNode = doc.CreateElement("Value", "urn:example-vendor:document");
                     node.InsertAfter(vNode, kNode);
                 }
                 vNode.InnerText = (string)view.DataTable.Rows[0]["TargetValue"];
@@ -1386,7 +1386,7 @@ namespace Elledor.Web.Common {
                 //locate the node in view and convert it to SourceKey
                 XmlNode skNode = node.SelectSingleNode("d:SourceKey", NamespaceManager);
                 if (skNode == null) {
-                    skNode = doc.CreateElement("SourceKey", "urn:dalsator:document");
+                    skNode = doc.CreateElement("SourceKey", "urn:example-vendor:document");
                     node.PrependChild(skNode);
                 }
                 skNode.InnerText = (string)view.DataTable.Rows[0]["ParentSourceKey"];
@@ -1394,7 +1394,7 @@ namespace Elledor.Web.Common {
                 //check for the sourcekey, and create it if it doesn't exist
                 XmlNode svNode = node.SelectSingleNode("d:SourceValue", NamespaceManager);
                 if (svNode == null) {
-                    svNode = doc.CreateElement("SourceValue", "urn:dalsator:document");
+                    svNode = doc.CreateElement("SourceValue", "urn:example-vendor:document");
                     node.InsertAfter(svNode, skNode);
                 }
                 svNode.InnerText = (string)view.DataTable.Rows[0]["ParentSourceValue"];
@@ -1402,7 +1402,7 @@ namespace Elledor.Web.Common {
                 //check for the key, and create it if it doesn't exist
                 XmlNode kNode = node.SelectSingleNode("d:Key", NamespaceManager);
                 if (kNode == null) {
-                    kNode = doc.CreateElement("Key", "urn:dalsator:document");
+                    kNode = doc.CreateElement("Key", "urn:example-vendor:document");
                     node.InsertAfter(kNode, svNode);
                 }
                 kNode.InnerText = (string)view.DataTable.Rows[0]["ParentTargetKey"];
@@ -1410,7 +1410,7 @@ namespace Elledor.Web.Common {
                 //check for the value, and create it if it doesn't exist
                 XmlNode vNode = node.SelectSingleNode("d:Value", NamespaceManager);
                 if (vNode == null) {
-                    vNode = doc.CreateElement("Value", "urn:dalsator:document");
+                    vNode = doc.CreateElement("Value", "urn:example-vendor:document");
                     node.InsertAfter(vNode, kNode);
                 }
                 vNode.InnerText = (string)view.DataTable.Rows[0]["ParentTargetValue"];
@@ -1945,7 +1945,7 @@ namespace Elledor.Web.Common {
 
         //this function returns a TraxOrganization bo, for a partner EM Tracks instance
         private TraxOrganization WritePartnerInterfaceOrganizationData(PartnerInterface pi, DbTransaction itTrans, DbTransaction iTrans) {
-            OrganizationView oView = new OrganizationView();
+            Elledor.DataAccess.Views.Integration.OrganizationView oView = new Elledor.DataAccess.Views.Integration.OrganizationView();
             oView.Transaction = itTrans;
             oView.FillByPartnerInterface(pi.PartnerInterfaceID);
             // Zero or several organizations for one partner interface both abort, so a partner
@@ -2764,7 +2764,7 @@ namespace Elledor.Web.Common {
                     XmlDocument elledorQueryDoc = new XmlDocument(NamespaceManager.NameTable);
                     // The document shares the manager's name table so the "d" prefix resolves when
                     // the root is selected with the same manager.
-                    elledorQueryDoc.AppendChild(elledorQueryDoc.CreateElement("d", "ElledorQuery", "urn:dalsator:document"));
+                    elledorQueryDoc.AppendChild(elledorQueryDoc.CreateElement("d", "ElledorQuery", "urn:example-vendor:document"));
                     XmlNode elledorQueryNode = elledorQueryDoc.SelectSingleNode("d:ElledorQuery", NamespaceManager);
                     foreach (XmlNode filterNode in filterNodeList) {
                         string elementName = filterNode.Attributes["name"].Value;
@@ -2782,10 +2782,10 @@ namespace Elledor.Web.Common {
                             }
                             foreach (ElementData ed in edt.Rows) {
                                 XmlElement keyNode = elledorQueryDoc.CreateElement("d", elementName, NamespaceManager.LookupNamespace("d"));
-                                XmlElement xmlKeyNode = elledorQueryDoc.CreateElement("d:Key", "urn:dalsator:document");
+                                XmlElement xmlKeyNode = elledorQueryDoc.CreateElement("d:Key", "urn:example-vendor:document");
                                 xmlKeyNode.InnerText = ed.TargetKey;
                                 keyNode.AppendChild(xmlKeyNode);
-                                XmlElement valueNode = elledorQueryDoc.CreateElement("d:Value", "urn:dalsator:document");
+                                XmlElement valueNode = elledorQueryDoc.CreateElement("d:Value", "urn:example-vendor:document");
                                 valueNode.InnerText = ed.TargetValue;
                                 keyNode.AppendChild(valueNode);
                                 elledorQueryNode.AppendChild(keyNode);
@@ -3272,7 +3272,7 @@ namespace Elledor.Web.Common {
             {
                 writer = XmlWriter.Create(sb, xmlSettings);
 
-                string namespaceDocument = "urn:dalsator:document";
+                string namespaceDocument = "urn:example-vendor:document";
                 foreach (System.Data.DataRow row in piView.DataTable.Rows)
                 {
                     writer.WriteStartElement(piView.TableName, namespaceDocument);

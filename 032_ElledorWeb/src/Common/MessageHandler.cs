@@ -22,7 +22,6 @@ namespace Elledor.Web.Common {
     using Elledor.DataAccess.Model.Integration;
     using Elledor.DataAccess.Replication;
     using Elledor.DataAccess.Views.Integration;
-    using Elledor.DataAccess.Views.Reference;
     using Elledor.Message;
 using System.Web;
 
@@ -68,7 +67,8 @@ using System.Web;
             SendPatientData,
             ReceiveConnectionStatus,
             ReceiveIvConfig,
-            QueryData
+            QueryData,
+            ReceiveMessageDestination
         }
 
         #endregion //--- enums

@@ -15,7 +15,7 @@ namespace Elledor.Web.Common
 	    public string ReceivePivSubscriberFiles(XmlDocument elledorMsg) {
             XmlNamespaceManager xmlns = NamespaceManager;
 
-            string msgTemplate = @"<ElledorMessage xmlns=""urn:vendor-example:message""><MessageType/><MessageVersion/><MessageDateTime/><MessageOrigin/><MessageDesination/>	<MessageContentType/><MessageObjectType/><Message/><MessageStatus/></ElledorMessage>";
+            string msgTemplate = @"<ElledorMessage xmlns=""urn:example-vendor:message""><MessageType/><MessageVersion/><MessageDateTime/><MessageOrigin/><MessageDesination/>	<MessageContentType/><MessageObjectType/><Message/><MessageStatus/></ElledorMessage>";
 
             DataSet ds = new DataSet();
 
@@ -88,7 +88,7 @@ namespace Elledor.Web.Common
                 var nt = new NameTable();
                 var xmlns = new System.Xml.XmlNamespaceManager(nt);
                 xmlns = new System.Xml.XmlNamespaceManager(nt);
-                xmlns.AddNamespace("m", "urn:vendor-example:message");
+                xmlns.AddNamespace("m", "urn:example-vendor:message");
                 return xmlns;
             }
         }
@@ -122,7 +122,7 @@ namespace Elledor.Web.Common
             XmlWriter writer = XmlWriter.Create(output, settings);
             try
             {
-                string ns = "urn:vendor-example:message";
+                string ns = "urn:example-vendor:message";
                 string pivns = "http://www.vendor.example/identityVerification/config";
                 
                 writer.WriteStartElement("ElledorMessage", ns);

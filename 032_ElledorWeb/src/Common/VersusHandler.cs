@@ -6,7 +6,6 @@ using Elledor.Message;
 using Elledor.Web.CommandServer.VersusTech;
 using System.ServiceModel;
 using Elledor.DataAccess.Model.Integration;
-using Elledor.DataAccess.Model.Patient;
 
 namespace Elledor.Web.Common
 {

@@ -177,10 +177,10 @@ namespace Elledor.Application.CommandTimer
                     XmlNamespaceManager nsmgr = new XmlNamespaceManager(nametable);
 
                     nsmgr = new XmlNamespaceManager(nametable);
-                    nsmgr.AddNamespace("m", "urn:telrivio-technologies:message");
-                    nsmgr.AddNamespace("d", "urn:telrivio-technologies:document");
-                    nsmgr.AddNamespace("p", "urn:telrivio-technologies:partner");
-                    nsmgr.AddNamespace("s", "urn:telrivio-technologies:services");
+                    nsmgr.AddNamespace("m", "urn:example-vendor:message");
+                    nsmgr.AddNamespace("d", "urn:example-vendor:document");
+                    nsmgr.AddNamespace("p", "urn:example-vendor:partner");
+                    nsmgr.AddNamespace("s", "urn:example-vendor:services");
                     this._namespaceManager = nsmgr;
                 }
                 return this._namespaceManager;
@@ -400,7 +400,7 @@ namespace Elledor.Application.CommandTimer
             try
             {
                 //Use string.Format manual call to build the message!
-                response = msg.Notify(string.Format("<ElledorMessage xmlns=\"urn:telrivio-technologies:message\"><MessageType>{0}</MessageType>{1}</ElledorMessage>", notifyType, messageElement));
+                response = msg.Notify(string.Format("<ElledorMessage xmlns=\"urn:example-vendor:message\"><MessageType>{0}</MessageType>{1}</ElledorMessage>", notifyType, messageElement));
             }
             catch (Exception ex)
             {
