@@ -1,4 +1,3 @@
-using IControl;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

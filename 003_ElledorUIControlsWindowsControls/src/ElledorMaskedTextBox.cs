@@ -6,7 +6,6 @@ using System.Data.OleDb;
 using System.ComponentModel;
 
 using Elledor.App.Common.Validate;
-using ELLEDORControlManager;
 
 namespace Elledor.UIControls.Windows.Controls
 {

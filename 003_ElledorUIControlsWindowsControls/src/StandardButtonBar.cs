@@ -15,7 +15,21 @@ namespace Elledor.UIControls.Windows.Controls
 		Standard,
 
 		/// <summary>An image-driven look and feel for an ELLEDOR-specific command bar.</summary>
-		ElledorCommand
+		ElledorCommand,
+
+		// The styles the other parts set on HoverButtons and on this bar. StyledButtonBar has
+		// its own settings only for the two above; the others use the Standard settings.
+		Flat,
+		ControlOut,
+		Default,
+		VisualStudio,
+		System,
+		RegistryLAF,
+		NetFramework,
+		Office2003,
+		Office2k7SilverAlt,
+		Style_HoverImage,
+		WhiteMinimalist
 	}
 
 	/// <summary>
@@ -58,6 +72,13 @@ namespace Elledor.UIControls.Windows.Controls
 			// Default settings for Cancel
 			_cancelSettings[LookAndFeel.Standard] = new HoverButtonSettings(Resources.BtnTxtCancel, null, null);
 			_cancelSettings[LookAndFeel.ElledorCommand] = new HoverButtonSettings(string.Empty, Resources.ImgBackOn, Resources.ImgBackOff);
+
+			// Every other style takes the Standard settings, so the maps hold every value.
+			foreach (LookAndFeel laf in System.Enum.GetValues(typeof(LookAndFeel)))
+			{
+				if (!_okSettings.ContainsKey(laf)) _okSettings[laf] = _okSettings[LookAndFeel.Standard];
+				if (!_cancelSettings.ContainsKey(laf)) _cancelSettings[laf] = _cancelSettings[LookAndFeel.Standard];
+			}
 
 			// Replaces the designer's literal button text with the Standard defaults above.
 			ApplyButtonSettings();

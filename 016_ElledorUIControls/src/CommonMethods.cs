@@ -351,7 +351,7 @@ namespace Elledor.UIControls
         /// All Read* helpers turn DBNull or a failed conversion into a default instead of throwing,
         /// so a bad value cannot be told apart from the default itself.
         /// </summary>
-        public static string ReadString(object o)/*{{{*/
+        public static string ReadString(this object o)/*{{{*/
         {
             string s = string.Empty;
             try
@@ -367,7 +367,7 @@ namespace Elledor.UIControls
             }
             return s;
         }/*}}}*/
-        public static bool Readbool(object o)/*{{{*/
+        public static bool Readbool(this object o)/*{{{*/
         {
             bool b = false;
             try
@@ -383,7 +383,7 @@ namespace Elledor.UIControls
             return b;
         }/*}}}*/
         #region Int16
-        public static Int16 ReadInt16(object o)
+        public static Int16 ReadInt16(this object o)
         {
             // Int16.MinValue means "no value"; ReadToText and SetFromText depend on this, so a
             // real MinValue in the data reads as empty.
@@ -406,7 +406,7 @@ namespace Elledor.UIControls
         }/*}}}*/
         #endregion Int16
         #region Int32
-        public static Int32 ReadInt32(object o)/*{{{*/
+        public static Int32 ReadInt32(this object o)/*{{{*/
         {
             // Int32.MinValue means "no value"; ReadToText and SetFromText test for it.
             Int32 iRetn = Int32.MinValue;
@@ -768,7 +768,7 @@ namespace Elledor.UIControls
         /// Every child is checked even after a failure, so each invalid control gets its own error
         /// message in the same pass.
         /// </summary>
-        public static bool ValidateControls(Form me)
+        public static bool ValidateControls(this Form me)
         {
             bool b = true;
             if (me is IPrePostValidate)
@@ -1637,7 +1637,7 @@ namespace Elledor.UIControls
         }/*}}}*/
         #endregion Native Controls
         #region Fill Stored Procedure Controls
-        public static bool Fill(Control ctl, Dictionary<string, List<string>> source)
+        public static bool Fill(this Control ctl, Dictionary<string, List<string>> source)
         {
           return Fill(ctl, source, (-1));
         }
@@ -1646,7 +1646,7 @@ namespace Elledor.UIControls
             return Fill(ctl, source, (-1));
         }
 
-        public static bool Fill(Control ctl, Dictionary<string, List<string>> source, int SortMember)/*{{{*/
+        public static bool Fill(this Control ctl, Dictionary<string, List<string>> source, int SortMember)/*{{{*/
         {
             #region Setup
             string[] DisplayMembers = new string[]{};
@@ -1745,7 +1745,7 @@ namespace Elledor.UIControls
             }
             return Fill(ctl, lstStrings);
         }
-        public static bool Fill(Control ctl, List<string> source)/*{{{*/
+        public static bool Fill(this Control ctl, List<string> source)/*{{{*/
         {
             if (source == null)
             {
@@ -1873,7 +1873,7 @@ namespace Elledor.UIControls
                 IsDirtyClear(item);
             }
         }/*}}}*/
-        public static string SelectedValue(Control ctl)
+        public static string SelectedValue(this Control ctl)
         {
             return SelectedValue(ctl, "");
         }

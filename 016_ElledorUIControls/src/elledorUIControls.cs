@@ -550,6 +550,14 @@ namespace Elledor.UIControls
 
     #endregion
 
+    #region IControlTextBox
+
+    public interface IControlTextBox : IControlText, IControlErrorProvider, IControl
+    {
+    }
+
+    #endregion
+
     #region IControlMaskedTextBox
 
     public interface IControlMaskedTextBox : IControlTextBox, IControlText, IControlErrorProvider, IControl

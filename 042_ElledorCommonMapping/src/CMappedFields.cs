@@ -1,15 +1,35 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Elledor.App.Common.Validate;
 
 namespace Elledor.Common.Mapping
 {
-    public class FieldDefinition
+    /// <summary>
+    /// One class for both shapes 021 uses: the mapping column (name, type, length) and the print
+    /// field of Elledor.App.Common.Validate (content type, MaxLength, size, ID Works field type).
+    /// A MaxLength of zero or less means no limit. Sorts by Name.
+    /// </summary>
+    public class FieldDefinition : IComparable<FieldDefinition>
     {
         private string _Name = string.Empty;
         private Type _Type = typeof(string);
         private int _Length = 255;
         private string _Description = "";
+
+        public FieldDefinition() { }
+
+        public FieldDefinition(string sName)
+        {
+            _Name = sName;
+        }
+
+        public FieldDefinition(string sName, ContentValidationType content, int iMaxLength)
+        {
+            _Name = sName;
+            Content = content;
+            MaxLength = iMaxLength;
+        }
 
         /// <summary>
         /// Type defaults to string.
@@ -36,6 +56,18 @@ namespace Elledor.Common.Mapping
         public string Name
         {
             get { return _Name; }
+            set { _Name = value; }
+        }
+
+        public ContentValidationType Content { get; set; }
+        public int MaxLength { get; set; } = int.MinValue;
+        public int Width { get; set; }
+        public int Height { get; set; }
+        public short fieldtype { get; set; }
+
+        public int CompareTo(FieldDefinition other)
+        {
+            return other == null ? 1 : string.Compare(_Name, other._Name, StringComparison.OrdinalIgnoreCase);
         }
 
         public Type Type
