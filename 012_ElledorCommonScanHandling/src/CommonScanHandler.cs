@@ -2,7 +2,6 @@ using System;
 using System.Text;
 
 using Elledor.App.Common.Barcode;
-using Elledor.App.Common.Ocr.OCR;
 using Elledor.Common.ReadParsing;
 using Elledor.Tags;
 
@@ -26,28 +25,28 @@ namespace Elledor.Common.ScanHandling
 
 		protected override void OnDataParsed(ReadParserResult result)
 		{
-			if (result.ResultCode == ReadParserResult.ParseCode.Success) {
+			if (result.ResultCode == ReadParserResult.ParseCode.OK) {
 				switch (result.ResultType) {
-				case ReadParserResult.ParseType.CompanyBarcode:
+				case ReadParserResult.ParseType.Company:
 					// The company result is passed on unwrapped, unlike every other type.
 					this.OnScanEvent(this.CompanyScanned, (Company)result.Result);
 					break;
-				case ReadParserResult.ParseType.Driverslicense:
+				case ReadParserResult.ParseType.PersonnelBarcode:
 					this.OnScanEvent(this.ResponderScanned, new ResponderWrapper(result.Result));
 					break;
-				case ReadParserResult.ParseType.ECBarcode:
+				case ReadParserResult.ParseType.PatientBarcode:
 					this.OnScanEvent(this.PatientScanned, new PatientWrapper(result.Result));
 					break;
-				case ReadParserResult.ParseType.EIDBarcode:
+				case ReadParserResult.ParseType.EquipmentBarcode:
 					this.OnScanEvent(this.EquipmentScanned, new EquipmentWrapper(result.Result));
 					break;
-				case ReadParserResult.ParseType.GeneralMagstripe:
+				case ReadParserResult.ParseType.AssignmentBarcode:
 					this.OnScanEvent(this.AssignmentScanned, new AssignmentWrapper(result.Result));
 					break;
-				case ReadParserResult.ParseType.MedicationBarcode:
+				case ReadParserResult.ParseType.MedicalBarcode:
 					this.OnScanEvent(this.MedicalScanned, new MedicalWrapper(result.Result));
 					break;
-				case ReadParserResult.ParseType.DOD_2D_FDIC2007:
+				case ReadParserResult.ParseType.FDIC2007:
 					{
 						// Code to use CBarcodeFDIC2007 object to update the result
 						// to a CBarcodePersonV2 object
@@ -108,13 +107,13 @@ namespace Elledor.Common.ScanHandling
 					this.OnUnhandledData(result);
 					break;
 				}
-			} else if (result.ResultCode == ReadParserResult.ParseCode.Unknown) {
+			} else if (result.ResultCode == ReadParserResult.ParseCode.NoParsersFound) {
 				// On Unknown the result holds the original ReadParserInput, so the cast relies on
 				// the parser keeping that.
 				this.OnScanEvent(this.UnknownScanned, ((ReadParserInput)result.Result).GetReadDataAsString());
 			} else if (result.ResultCode == ReadParserResult.ParseCode.InvalidBarcode) {
 				this.OnScanEvent(this.InvalidBarcodeScanned, new InvalidBarcodeScannedEventArgs(result));
-			} else if (result.ResultCode == ReadParserResult.ParseCode.Exception && result.Error != null) {
+			} else if (result.ResultCode == ReadParserResult.ParseCode.ParserException && result.Error != null) {
 				this.OnScanEvent(this.ScanError, result.Error);
 			}
 		}

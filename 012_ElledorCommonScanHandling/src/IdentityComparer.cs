@@ -42,7 +42,7 @@ namespace Elledor.Common.ScanHandling {
 			// throws here on b.Length.
 			var result = parserManager.Parse(new ReadParserInput(b.Length, String.Empty, b));
 			
-			return (result.ResultCode == ReadParserResult.ParseCode.Match) ? result.ResultIdentityDescription : null;
+			return (result.ResultCode == ReadParserResult.ParseCode.OK) ? result.ResultIdentityDescription : null;
 		}
 	}
 }

@@ -130,7 +130,7 @@ namespace Elledor.Common.ScanHandling
                                         // Barcode phone numbers carry no class, so they are always
                                         // recorded as a work phone.
                                         Number = (PhoneNumber)medical.EmergencyContactPhone,
-                                        NumberClass = PhoneNumberClass.WorkPhone
+                                        NumberClass = PhoneNumberClass.Work
                                     }
                                 }
                             }
@@ -309,7 +309,7 @@ namespace Elledor.Common.ScanHandling
                                 new PhoneNumberInformation
                                 {
                                     Number = (PhoneNumber)medical.PhysicianPhone,
-                                    NumberClass = PhoneNumberClass.WorkPhone
+                                    NumberClass = PhoneNumberClass.Work
                                 }
                             }
                         };

@@ -112,7 +112,7 @@ namespace Elledor.Common.ScanHandling
 
                 // Reached only if the source is neither type. It returns the enum name rather than
                 // an alternate code.
-                return ResourceCategory.Unspecified.ToString();
+                return ResourceCategory.None.ToString();
             }
         }
 
@@ -124,7 +124,7 @@ namespace Elledor.Common.ScanHandling
         {
             get
             {
-                var category = ResourceCategory.Unspecified;
+                var category = ResourceCategory.None;
                 var source = this.Source;
 
                 if (source is Organization)

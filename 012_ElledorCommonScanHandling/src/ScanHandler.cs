@@ -150,7 +150,7 @@ namespace Elledor.Common.ScanHandling
 				return;
 			}
 			Object readScan;
-			// READ_STRING_AND_TRACKS and READ_STRING_NON_UNIFORM match both tests; string data
+			// StringTrack and StringBinaryTrack match both tests; string data
 			// wins because it is checked first.
 			if (IsString(e)) {
 				readScan = e.Data;
@@ -165,17 +165,17 @@ namespace Elledor.Common.ScanHandling
 		}
 		private Boolean IsString(IReaderReadDataEventArgs e)
 		{
-			return e.ReaderDataReturnType == Enum_ReaderDataReturnType.READ_STRING ||
-				e.ReaderDataReturnType == Enum_ReaderDataReturnType.READ_STRING_UNIFORM ||
-				e.ReaderDataReturnType == Enum_ReaderDataReturnType.READ_STRING_AND_TRACKS ||
-				e.ReaderDataReturnType == Enum_ReaderDataReturnType.READ_STRING_NON_UNIFORM;
+			return e.ReaderDataReturnType == Enum_ReaderDataReturnType.String ||
+				e.ReaderDataReturnType == Enum_ReaderDataReturnType.StringBinary ||
+				e.ReaderDataReturnType == Enum_ReaderDataReturnType.StringTrack ||
+				e.ReaderDataReturnType == Enum_ReaderDataReturnType.StringBinaryTrack;
 		}
 		private Boolean IsTrack(IReaderReadDataEventArgs e)
 		{
-			return e.ReaderDataReturnType == Enum_ReaderDataReturnType.READ_TRACKS ||
-				e.ReaderDataReturnType == Enum_ReaderDataReturnType.READ_STRING_AND_TRACKS ||
-				e.ReaderDataReturnType == Enum_ReaderDataReturnType.READ_STRING_NON_UNIFORM ||
-				e.ReaderDataReturnType == Enum_ReaderDataReturnType.TRACK_UNIFORM;
+			return e.ReaderDataReturnType == Enum_ReaderDataReturnType.Track ||
+				e.ReaderDataReturnType == Enum_ReaderDataReturnType.StringTrack ||
+				e.ReaderDataReturnType == Enum_ReaderDataReturnType.StringBinaryTrack ||
+				e.ReaderDataReturnType == Enum_ReaderDataReturnType.BinaryTrack;
 		}
 
 		protected abstract void OnDataParsed(ReadParserResult result);

@@ -328,18 +328,18 @@ namespace Elledor.Common.ScanHandling
         /// </summary>
         bool IsString(IReaderReadDataEventArgs e)
         {
-            return e.ReaderDataReturnType == Enum_ReaderDataReturnType.Type_String
-                   || e.ReaderDataReturnType == Enum_ReaderDataReturnType.Type_StringAndTracks
-                   || e.ReaderDataReturnType == Enum_ReaderDataReturnType.Type_StringAndBinary
-                   || e.ReaderDataReturnType == Enum_ReaderDataReturnType.Type_StringAndTracksAndBinary;
+            return e.ReaderDataReturnType == Enum_ReaderDataReturnType.String
+                   || e.ReaderDataReturnType == Enum_ReaderDataReturnType.StringTrack
+                   || e.ReaderDataReturnType == Enum_ReaderDataReturnType.StringBinary
+                   || e.ReaderDataReturnType == Enum_ReaderDataReturnType.StringBinaryTrack;
         }
 
         bool IsTrack(IReaderReadDataEventArgs e)
         {
-            return e.ReaderDataReturnType == Enum_ReaderDataReturnType.Type_Tracks
-                   || e.ReaderDataReturnType == Enum_ReaderDataReturnType.Type_StringAndTracks
-                   || e.ReaderDataReturnType == Enum_ReaderDataReturnType.Type_StringAndTracksAndBinary
-                   || e.ReaderDataReturnType == Enum_ReaderDataReturnType.Type_TracksAndBinary;
+            return e.ReaderDataReturnType == Enum_ReaderDataReturnType.Track
+                   || e.ReaderDataReturnType == Enum_ReaderDataReturnType.StringTrack
+                   || e.ReaderDataReturnType == Enum_ReaderDataReturnType.StringBinaryTrack
+                   || e.ReaderDataReturnType == Enum_ReaderDataReturnType.BinaryTrack;
         }
 
         #endregion

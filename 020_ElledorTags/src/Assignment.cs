@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using Elledor.Tags.Validation;
+using Elledor.Tags.IO;
 using ProtoBuf;
 
 namespace Elledor.Tags
@@ -47,9 +48,9 @@ namespace Elledor.Tags
 		protected override FieldCollection GetFields()
 		{
 			var result = base.GetFields();
-			result.Add(new StringField(FLD_IDENTITYCODE, 0, MAXL_ASSIGNMENTNAME, required: true) { Value = identityCode });
-			result.Add(new StringField(FLD_NAME, 0, MAXL_ASSIGNMENTNAME, required: false) { Value = name });
-			result.Add(new Field<Organization>(FLD_ORGANIZATION, required: true) { Value = organization });
+			result.Add(new StringField(FLD_IDENTITYCODE, 0, MAXL_ASSIGNMENTNAME, isRequired: true) { Value = identityCode });
+			result.Add(new StringField(FLD_NAME, 0, MAXL_ASSIGNMENTNAME, isRequired: false) { Value = name });
+			result.Add(new Field<Organization>(FLD_ORGANIZATION, isRequired: true) { Value = organization });
 			result.Add(new Field<int>(FLD_LEVEL) { Value = level });
 			return result;
 		}

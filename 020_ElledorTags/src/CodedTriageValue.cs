@@ -40,8 +40,8 @@ namespace Elledor.Tags
 		protected override FieldCollection GetFields()
 		{
 			var result = base.GetFields();
-			result.Add(new StringField(FLD_CODE, 0, MAXL_IDENTITYCODE, required: true) { Value = code });
-			result.Add(new StringField(FLD_DESCRIPTION, 0, MAXL_DESCRIPTION, required: false) { Value = this.Description });
+			result.Add(new StringField(FLD_CODE, 0, MAXL_IDENTITYCODE, isRequired: true) { Value = code });
+			result.Add(new StringField(FLD_DESCRIPTION, 0, MAXL_DESCRIPTION, isRequired: false) { Value = this.Description });
 			return result;
 		}
 

@@ -437,12 +437,12 @@ namespace Elledor.Tags
             // value. A class set through the property is therefore checked as stored, in upper
             // case.
             fields.Add(new StringField(FLD_CLASS, Characters.Lowercase) { Value = pclass });
-            fields.Add(new StringField("FirstName", maxLength: 25) { Value = firstName });
+            fields.Add(new StringField("FirstName", 0, 25) { Value = firstName });
             // IdentityCode is the only required string. Since blank input is stored as null, a
             // blank code fails here.
-            fields.Add(new StringField(FLD_IDENTITYCODE, maxLength: 15, isRequired: true) { Value = identityCode });
-            fields.Add(new StringField("LastName", maxLength: 25) { Value = lastName });
-            fields.Add(new StringField(FLD_PARENTIDENTITYCODE, maxLength: 15) { Value = parentIdentityCode });
+            fields.Add(new StringField(FLD_IDENTITYCODE, 0, 15, true) { Value = identityCode });
+            fields.Add(new StringField("LastName", 0, 25) { Value = lastName });
+            fields.Add(new StringField(FLD_PARENTIDENTITYCODE, 0, 15) { Value = parentIdentityCode });
             fields.Add(new EnumerableField<string>(FLD_SPECIALNEEDS, CheckNeed)
                            { Value = specialNeeds });
             fields.Add(new DateTimeField(FLD_TRIAGETIME, true) { Value = triageTime });

@@ -158,12 +158,12 @@ namespace Elledor.Tags {
 
       var fields = base.GetFields();
 
-      fields.Add( new StringField( FLD_IDENTITYCODE, 0, 15, required: true ) { Value = IdentityCode } );
+      fields.Add( new StringField( FLD_IDENTITYCODE, 0, 15, isRequired: true ) { Value = IdentityCode } );
 
       fields.Add( new DateField( "BirthDate" ) { Value = birthDate } );
 
-      fields.Add( new StringField( "FirstName", 0, 25, required: true ) { Value = firstName } );
-      fields.Add( new StringField( "LastName", 0, 25, required: true ) { Value = lastName } );
+      fields.Add( new StringField( "FirstName", 0, 25, isRequired: true ) { Value = firstName } );
+      fields.Add( new StringField( "LastName", 0, 25, isRequired: true ) { Value = lastName } );
       fields.Add( new StringField( FLD_RANK, 0, 25 ) { Value = rank } );
       fields.Add( new StringField( FLD_ROLE, 0, 25 ) { Value = role } );
       fields.Add( new StringField( FLD_SEATPOSITION, 0, 25 ) { Value = seatPosition } );

@@ -3,13 +3,8 @@ using System.Text.RegularExpressions;
 
 namespace Elledor.Tags
 {
-    public static class StringExtensions
+    public static partial class StringExtensions
     {
-        public static string ParseIdentifier(this string self)
-        {
-            return self.ParseIdentifier(null);
-        }
-
         public static string ParseIdentifier(this string self, Func<string, string> transform)
         {
             if (String.IsNullOrEmpty(self))

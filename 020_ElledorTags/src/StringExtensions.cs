@@ -13,16 +13,15 @@ namespace Elledor.Tags
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "3")]
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "4")]
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "5")]
-    public static class StringExtensions
+    public static partial class StringExtensions
     {
         /// <summary>
         /// Normalizes identifiers. Null, empty and whitespace-only input all map to null; anything
-        /// else is upper-cased with the invariant culture and is not trimmed, so " ab " becomes "
-        /// AB ".
+        /// else is trimmed and upper-cased with the invariant culture, so " ab " becomes "AB".
         /// </summary>
         public static string ParseIdentifier(this string source)
         {
-            return string.IsNullOrWhiteSpace(source) ? null : source.ToUpperInvariant();
+            return source.ParseIdentifier(s => s.ToUpperInvariant());
         }
     }
 }

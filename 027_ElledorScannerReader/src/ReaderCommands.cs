@@ -17,7 +17,10 @@ namespace Elledor.Scanner.Reader
     Reset,
     Ping,
     ShowSettings,
-		AttachedReaderIDs
+		AttachedReaderIDs,
+    SupportedCommands,
+    StartFailed,
+    StopFailed
   } // Enum_ReaderCommand
 
   /// <summary>

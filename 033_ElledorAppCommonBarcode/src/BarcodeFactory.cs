@@ -55,12 +55,11 @@ namespace Elledor.App.Common.Barcode
             }
             else if (barcodeData.StartsWith("ELLEDOR"))
             {
-                // The type byte sits at index 3, and "ELLEDOR" is longer than 3 characters, so the
-                // length test always passes once StartsWith has matched.
-                if (barcodeData.Length > 3 && Enum.IsDefined(typeof(BarcodeType), (byte)barcodeData[3]))
+                // The type byte follows the 7-character "ELLEDOR" prefix, at index 7.
+                if (barcodeData.Length > 7 && Enum.IsDefined(typeof(BarcodeType), (byte)barcodeData[7]))
                 {
                     version = 2;
-                    type = (BarcodeType)barcodeData[3];
+                    type = (BarcodeType)barcodeData[7];
                 }
             }
 

@@ -11,6 +11,6 @@ namespace Elledor.App.Common.Barcode
         /// Numeric is pinned to 0 so a default value reads as numeric; the others count up from
         /// there, so inserting a member shifts every later value.
         /// </summary>
-        Numeric = 0, Year, Alpha, Date, DateTime, Time, Constant, DateTimeString, YearDateTimeString 
+        Numeric = 0, Year, Alpha, Date, DateTime, Time, Constant, DateTimeString, YearDateTimeString, Unknown 
     }
 }

@@ -38,7 +38,7 @@ namespace Elledor.App.Common.Barcode {
         }
 
         public CBarcodeField(string fieldDescription, string fieldName, string fieldValue, BarcodeValueType valueType,
-                                int minLength, int maxLength, string[] validConstants) {
+                                int minLength, int maxLength, params string[] validConstants) {
             _FieldDescription = fieldDescription;
             _FieldName = fieldName;
             _FieldValue = fieldValue;
@@ -55,7 +55,7 @@ namespace Elledor.App.Common.Barcode {
         }
 
         public CBarcodeField(string fieldDescription, string fieldName, string fieldValue, BarcodeValueType valueType,
-                                int minLength, int maxLength, bool required, bool forceUpperCase, string[] validConstants) {
+                                int minLength, int maxLength, bool required, bool forceUpperCase, params string[] validConstants) {
             _FieldDescription = fieldDescription;
             _FieldName = fieldName;
             _FieldValue = fieldValue;

@@ -26,7 +26,7 @@ namespace Elledor.App.Common.Barcode {
         }
 
         public CBarcodeGroup(string groupDescription, string groupName,
-                            int minLength, int maxLength, bool multipleFields, CBarcodeField[] groupFields) {
+                            int minLength, int maxLength, bool multipleFields, params CBarcodeField[] groupFields) {
             _GroupDescription = groupDescription;
             _GroupName = groupName;
 

@@ -272,7 +272,7 @@ namespace Elledor.App.Common.Barcode
             // When the text is longer than the allowed barcode length, an empty string is returned
             // instead of cut-down data. Passing true skips this so the caller can measure the full
             // length.
-            if (!bIgnoreLength && sb.Length > CBarcodeBase.BarcodeLength)
+            if (!bIgnoreLength && sb.Length > BarcodeLength)
                 return string.Empty;
 
             return sb.ToString();
@@ -420,9 +420,9 @@ namespace Elledor.App.Common.Barcode
 
             // The full length is measured only when every field check has passed. Measuring with
             // true returns the whole text, so the length can be compared.
-            if (bOk && this.GenerateBarcodeString(true).Length > CBarcodeBase.BarcodeLength)
+            if (bOk && this.GenerateBarcodeString(true).Length > BarcodeLength)
             {
-                sMsg.Add(string.Format("Barcode Length Exceeds {0} Chars", CBarcodeBase.BarcodeLength.ToString()));
+                sMsg.Add(string.Format("Barcode Length Exceeds {0} Chars", BarcodeLength.ToString()));
                 bOk = false;
             }
 

@@ -46,7 +46,7 @@ namespace Elledor.App.Common.Barcode
             // The group is 2 to 11 long, but its two fields allow 1 + 15 = 16. The group bound is
             // its own limit, separate from the sum of its fields.
             AddGroup(new CBarcodeGroup("Triage Priority", GRPNAME_PRIORITY, 2, 11, false,
-                new CBarcodeField("Triage Priority Code", FLDNAME_PRIORITYCODE, string.Empty, BarcodeValueType.Num, 1, 1, true, false, "0", "1", "2", "3", "4"),
+                new CBarcodeField("Triage Priority Code", FLDNAME_PRIORITYCODE, string.Empty, BarcodeValueType.Numeric, 1, 1, true, false, "0", "1", "2", "3", "4"),
                 new CBarcodeField("Triage Priority", FLDNAME_PRIORITY, string.Empty, BarcodeValueType.Alpha, 1, 15, true, false)
                 ));
 
@@ -60,7 +60,7 @@ namespace Elledor.App.Common.Barcode
             // The gender code field is typed Num but its allowed values are the letters F, M and
             // U. The group limit of 11 is the 1-character code plus the 10-character text.
             AddGroup(new CBarcodeGroup(GRPNAME_GENDER, GRPNAME_GENDER, 0, 11, false,
-                new CBarcodeField("Gender Code", FLDNAME_GENDERCODE, string.Empty, BarcodeValueType.Num, 0, 1, "F", "M", "U"),
+                new CBarcodeField("Gender Code", FLDNAME_GENDERCODE, string.Empty, BarcodeValueType.Numeric, 0, 1, "F", "M", "U"),
                 new CBarcodeField("Gender", FLDNAME_GENDER, string.Empty, BarcodeValueType.Alpha, 0, 10)
                 ));
             AddGroup(new CBarcodeGroup("Birth Date", FLDNAME_BIRTHDATE, 0, 10, false, new CBarcodeField("Birth Date", FLDNAME_BIRTHDATE, string.Empty, BarcodeValueType.Date, 0, 10)));

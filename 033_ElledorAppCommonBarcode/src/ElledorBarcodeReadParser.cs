@@ -97,8 +97,8 @@ namespace Elledor.App.Common.Barcode
             catch (Exception ex)
             {
                 result.Error = ex;
-                result.ResultCode = ReadParserResult.ParseCode.Error;
-                result.ResultType = ReadParserResult.ParseType.BarcodeError;
+                result.ResultCode = ReadParserResult.ParseCode.ParserException;
+                result.ResultType = ReadParserResult.ParseType.Error;
 
                 // Returning true claims the read even though parsing threw; OnDataParsed then
                 // routes it to ScanError because ResultCode is Error.
@@ -120,30 +120,30 @@ namespace Elledor.App.Common.Barcode
                 switch (ParsedBarcode.BarcodeType)
                 {
                     case BarcodeFactory.BarcodeType.Assignment: 
-                        result.ResultType = ReadParserResult.ParseType.BarcodeTypeAssignment;
+                        result.ResultType = ReadParserResult.ParseType.AssignmentBarcode;
                         break;
                     case BarcodeFactory.BarcodeType.Equipment:
-                        result.ResultType = ReadParserResult.ParseType.BarcodeTypeEquipment;            
+                        result.ResultType = ReadParserResult.ParseType.EquipmentBarcode;            
                         break;
                     case BarcodeFactory.BarcodeType.FDIC2007:
-                        result.ResultType = ReadParserResult.ParseType.BarcodeTypeFDIC2007;
+                        result.ResultType = ReadParserResult.ParseType.FDIC2007;
                         break;
                     case BarcodeFactory.BarcodeType.Medical:
-                        result.ResultType = ReadParserResult.ParseType.BarcodeTypeMedical;            
+                        result.ResultType = ReadParserResult.ParseType.MedicalBarcode;            
                         break;
                     case BarcodeFactory.BarcodeType.Patient:
-                        result.ResultType = ReadParserResult.ParseType.BarcodeTypePatient;
+                        result.ResultType = ReadParserResult.ParseType.PatientBarcode;
                         break;
                     case BarcodeFactory.BarcodeType.Personnel:
-                        result.ResultType = ReadParserResult.ParseType.BarcodeTypePersonnel;            
+                        result.ResultType = ReadParserResult.ParseType.PersonnelBarcode;            
                         break;
                 }
 
                 // set the result code indicating success or failure
                 if (ParsedBarcode.IsValid)
-                { result.ResultCode = ReadParserResult.ParseCode.Success; }
+                { result.ResultCode = ReadParserResult.ParseCode.OK; }
                 else
-                { result.ResultCode = ReadParserResult.ParseCode.FailureData; } 
+                { result.ResultCode = ReadParserResult.ParseCode.InvalidBarcode; } 
 
                 return true;
             }
@@ -163,44 +163,44 @@ namespace Elledor.App.Common.Barcode
             bool bOkay = false;
 
         // NOTE: the types we service "must" be mapped have been mapped to event destinations in the application code
-            if (parsedResult.ResultCode == ReadParserResult.ParseCode.Success)
+            if (parsedResult.ResultCode == ReadParserResult.ParseCode.OK)
             {
                 // Each cast relies on Parse having set ResultType from the factory's BarcodeType,
                 // so the object must implement the matching interface or the cast throws.
                 switch (parsedResult.ResultType)
                 {
-                    case ReadParserResult.ParseType.BarcodeTypePersonnel:
+                    case ReadParserResult.ParseType.PersonnelBarcode:
                         bOkay = OnEvent<IPersonnelBarcode>(ElledorScanResponder, (IPersonnelBarcode)parsedResult.Result);
                         break;
 
-                    case ReadParserResult.ParseType.BarcodeTypePatient:
+                    case ReadParserResult.ParseType.PatientBarcode:
                         bOkay = OnEvent<IPatientBarcode>(ElledorScanPatient, (IPatientBarcode)parsedResult.Result);
                         break;
 
-                    case ReadParserResult.ParseType.BarcodeTypeEquipment:
+                    case ReadParserResult.ParseType.EquipmentBarcode:
                         bOkay = OnEvent<IEquipmentBarcode>(ElledorScanEquipment, (IEquipmentBarcode)parsedResult.Result);
                         break;
 
-                    case ReadParserResult.ParseType.BarcodeTypeAssignment:
+                    case ReadParserResult.ParseType.AssignmentBarcode:
                         bOkay = OnEvent<IAssignmentBarcode>(ElledorScanAssignment, (IAssignmentBarcode)parsedResult.Result);
                         break;
 
-                    case ReadParserResult.ParseType.BarcodeTypeMedical:
+                    case ReadParserResult.ParseType.MedicalBarcode:
                         bOkay = OnEvent<IMedicalBarcode>(ElledorScanMedical, (IMedicalBarcode)parsedResult.Result);
                         break;
 
-                    case ReadParserResult.ParseType.BarcodeTypeFDIC2007:
+                    case ReadParserResult.ParseType.FDIC2007:
                         bOkay = OnEvent<CBarcodeFDIC2007>(ElledorScanFDIC2007, (CBarcodeFDIC2007)parsedResult.Result);
                         break;
                 }// end of switch (parseResult)
             }
-            else if (parsedResult.ResultCode == ReadParserResult.ParseCode.FailureData)
+            else if (parsedResult.ResultCode == ReadParserResult.ParseCode.InvalidBarcode)
             {
                 // The whole parse result goes into the args so listeners can read the validation
                 // errors behind the failure.
                 bOkay = OnEvent<ElledorInvalidScanEventArgs>(InvalidScan, new ElledorInvalidScanEventArgs(parsedResult));            
             }
-            else if (parsedResult.ResultCode == ReadParserResult.ParseCode.Error)
+            else if (parsedResult.ResultCode == ReadParserResult.ParseCode.ParserException)
             {
                 // Raised only for exceptions captured in Parse; this does not mean the barcode
                 // failed to parse.
@@ -208,6 +208,33 @@ namespace Elledor.App.Common.Barcode
             }
 
             return bOkay;
+        }
+
+        /// <summary>
+        /// Wires each event to a destination that implements the matching interface.
+        /// </summary>
+        protected override void AttachDestination(IReadParserEventDestination d)
+        {
+            if (d is IElledorScanAssignment) ElledorScanAssignment += ((IElledorScanAssignment)d).ElledorScanAssignment;
+            if (d is IElledorScanEquipment) ElledorScanEquipment += ((IElledorScanEquipment)d).ElledorScanEquipment;
+            if (d is IElledorScanMedical) ElledorScanMedical += ((IElledorScanMedical)d).ElledorScanMedical;
+            if (d is IElledorScanPatient) ElledorScanPatient += ((IElledorScanPatient)d).ElledorScanPatient;
+            if (d is IElledorScanResponder) ElledorScanResponder += ((IElledorScanResponder)d).ElledorScanResponder;
+            if (d is IElledorScanFDIC2007) ElledorScanFDIC2007 += ((IElledorScanFDIC2007)d).ElledorScanFDIC2007;
+            if (d is IInvalidScanDestination) InvalidScan += ((IInvalidScanDestination)d).InvalidScan;
+            if (d is IScanErrorDestination) ScanError += ((IScanErrorDestination)d).ScanError;
+        }
+
+        protected override void DetachDestination(IReadParserEventDestination d)
+        {
+            if (d is IElledorScanAssignment) ElledorScanAssignment -= ((IElledorScanAssignment)d).ElledorScanAssignment;
+            if (d is IElledorScanEquipment) ElledorScanEquipment -= ((IElledorScanEquipment)d).ElledorScanEquipment;
+            if (d is IElledorScanMedical) ElledorScanMedical -= ((IElledorScanMedical)d).ElledorScanMedical;
+            if (d is IElledorScanPatient) ElledorScanPatient -= ((IElledorScanPatient)d).ElledorScanPatient;
+            if (d is IElledorScanResponder) ElledorScanResponder -= ((IElledorScanResponder)d).ElledorScanResponder;
+            if (d is IElledorScanFDIC2007) ElledorScanFDIC2007 -= ((IElledorScanFDIC2007)d).ElledorScanFDIC2007;
+            if (d is IInvalidScanDestination) InvalidScan -= ((IInvalidScanDestination)d).InvalidScan;
+            if (d is IScanErrorDestination) ScanError -= ((IScanErrorDestination)d).ScanError;
         }
     }
 }

@@ -293,7 +293,7 @@ using System.Reflection;
 			ReaderDataQueueAdd(new ReadDataArgs(sender, e));
 
 			IReaderReadDataEventArgs returnEvent = new IReaderReadDataEventArgs(e.BytesRead, string.Empty);
-                returnEvent.ReaderDataReturnType = Enum_ReaderDataReturnType.ReaderDataQueue;
+                returnEvent.ReaderDataReturnType = Enum_ReaderDataReturnType.ReaderManagerQueue;
                 OnReaderReadDataEvent(sender, returnEvent);
 			return;
 		}
@@ -542,7 +542,7 @@ using System.Reflection;
 	{
 		// During shutdown no event is raised, and an empty args is returned.
 		if (!this.Shutdown)
-			return OnReaderCommandEvent(Enum_ReaderCommand.ReaderPing);
+			return OnReaderCommandEvent(Enum_ReaderCommand.Ping);
 		else
 			return new IReaderCommandEventArgs();
 	}
@@ -567,7 +567,7 @@ using System.Reflection;
 				, iReader.ReaderStatus
 				, iReader.ReaderType
 				, iReader.ReaderPortIDs
-				, iReader.ReaderStart() == true ? Enum_ReaderResponses.Complete : Enum_ReaderResponses.CommandNotValidatedByReader
+				, iReader.ReaderStart() == true ? Enum_ReaderResponses.Success : Enum_ReaderResponses.Fail
 				, ""
 				, iReader.ConfigurationNames
 				, new Enum_ReaderCommand[] { }
@@ -597,7 +597,7 @@ using System.Reflection;
 				, iReader.ReaderStatus
 				, iReader.ReaderType
 				, iReader.ReaderPortIDs
-				, iReader.ReaderStart() == true ? Enum_ReaderResponses.Complete : Enum_ReaderResponses.CommandNotValidatedByReader
+				, iReader.ReaderStart() == true ? Enum_ReaderResponses.Success : Enum_ReaderResponses.Fail
 				, ""
 				, iReader.ConfigurationNames
 				, new Enum_ReaderCommand[] { }
@@ -633,7 +633,7 @@ using System.Reflection;
 						, iReader.ReaderStatus
 						, iReader.ReaderType
 						, iReader.ReaderPortIDs
-						, iReader.ReaderStart() == true ? Enum_ReaderResponses.Complete : Enum_ReaderResponses.CommandNotValidatedByReader
+						, iReader.ReaderStart() == true ? Enum_ReaderResponses.Success : Enum_ReaderResponses.Fail
 						, ""
 						, iReader.ConfigurationNames
 						, new Enum_ReaderCommand[] { }
@@ -643,7 +643,7 @@ using System.Reflection;
 			}
 		}
 		else
-			rtn = new IReaderCommandEventArgs(Enum_ReaderCommand.ReaderStartFailed);
+			rtn = new IReaderCommandEventArgs(Enum_ReaderCommand.StartFailed);
 
 		return rtn;
 	}
@@ -668,7 +668,7 @@ using System.Reflection;
 				, iReader.ReaderStatus
 				, iReader.ReaderType
 				, iReader.ReaderPortIDs
-				, iReader.ReaderStop() == true ? Enum_ReaderResponses.Complete : Enum_ReaderResponses.CommandNotValidatedByReader
+				, iReader.ReaderStop() == true ? Enum_ReaderResponses.Success : Enum_ReaderResponses.Fail
 				, ""
 				, iReader.ConfigurationNames
 				, new Enum_ReaderCommand[] { }
@@ -698,7 +698,7 @@ using System.Reflection;
 				, iReader.ReaderStatus
 				, iReader.ReaderType
 				, iReader.ReaderPortIDs
-				, iReader.ReaderStop() == true ? Enum_ReaderResponses.Complete : Enum_ReaderResponses.CommandNotValidatedByReader
+				, iReader.ReaderStop() == true ? Enum_ReaderResponses.Success : Enum_ReaderResponses.Fail
 				, ""
 				, iReader.ConfigurationNames
 				, new Enum_ReaderCommand[] { }
@@ -734,7 +734,7 @@ using System.Reflection;
 						, iReader.ReaderStatus
 						, iReader.ReaderType
 						, iReader.ReaderPortIDs
-						, iReader.ReaderStop() == true ? Enum_ReaderResponses.Complete : Enum_ReaderResponses.CommandNotValidatedByReader
+						, iReader.ReaderStop() == true ? Enum_ReaderResponses.Success : Enum_ReaderResponses.Fail
 						, ""
 						, iReader.ConfigurationNames
 						, new Enum_ReaderCommand[] { }
@@ -744,7 +744,7 @@ using System.Reflection;
 			}
 		}
 		else
-			rtn = new IReaderCommandEventArgs(Enum_ReaderCommand.ReaderStopFailed);
+			rtn = new IReaderCommandEventArgs(Enum_ReaderCommand.StopFailed);
 
 		return rtn;
 	}
@@ -755,7 +755,7 @@ using System.Reflection;
 	/// </summary>
 	public IReaderCommandEventArgs ReaderAttachedReaderIDs()
 	{
-		return OnReaderCommandEvent(Enum_ReaderCommand.ReaderAttachedReaderIDs);
+		return OnReaderCommandEvent(Enum_ReaderCommand.AttachedReaderIDs);
 
 	}
 
@@ -776,7 +776,7 @@ using System.Reflection;
 				, iReader.ReaderStatus
 				, iReader.ReaderType
 				, iReader.ReaderPortIDs
-				, Enum_ReaderResponses.Complete
+				, Enum_ReaderResponses.Success
 				, ""
 				, iReader.ConfigurationNames
 				, new Enum_ReaderCommand[] { }
@@ -798,9 +798,9 @@ using System.Reflection;
 		// When no reader of this source is loaded, no event is raised and an args with no
 		// responding readers is returned.
 		if (tmpL.Count > 0)
-			return OnReaderCommandEvent(tmpL.ToArray(), Enum_ReaderCommand.ReaderAttachedReaderIDs);
+			return OnReaderCommandEvent(tmpL.ToArray(), Enum_ReaderCommand.AttachedReaderIDs);
 
-		return new IReaderCommandEventArgs(Enum_ReaderCommand.ReaderAttachedReaderIDs);
+		return new IReaderCommandEventArgs(Enum_ReaderCommand.AttachedReaderIDs);
 	}
 
 	/// <summary>
@@ -820,7 +820,7 @@ using System.Reflection;
 				, iReader.ReaderStatus
 				, iReader.ReaderType
 				, iReader.ReaderPortIDs
-				, Enum_ReaderResponses.Complete
+				, Enum_ReaderResponses.Success
 				, ""
 				, iReader.ConfigurationNames
 				, new Enum_ReaderCommand[] { }
@@ -848,7 +848,7 @@ using System.Reflection;
 			if (!SettingsVisible.Contains(_Readers[ReaderID].ReaderSourceObject))
 			{
 				SettingsVisible.Add(_Readers[ReaderID].ReaderSourceObject);
-				rtn = OnReaderCommandEvent(ReaderID, Enum_ReaderCommand.ReaderShowSettings);
+				rtn = OnReaderCommandEvent(ReaderID, Enum_ReaderCommand.ShowSettings);
 			}
 		}
 		catch (Exception ex)

@@ -57,16 +57,7 @@ namespace Elledor.Scanner.Reader
 
         private bool IsSmartCardReader(Enum_ReaderSourceObject reader)
         {
-            switch (reader)
-            {
-                case Enum_ReaderSourceObject.SmartCardExternal:
-                case Enum_ReaderSourceObject.SmartCardInternal:
-                case Enum_ReaderSourceObject.SmartCardiPocket:
-                case Enum_ReaderSourceObject.SmartCardiPocketChip:
-                case Enum_ReaderSourceObject.SmartCardiPocketCTL:
-                    return true;
-            }
-            return false;
+            return DefinedReaders.IsSmartCardSource(reader);
         }
 
         /// <summary>
@@ -78,7 +69,7 @@ namespace Elledor.Scanner.Reader
         {
             if (this.ReaderMgr != null)
             {
-                string rootPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                string rootPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 IEnumerable<ReaderAssembly> readers = this.ReaderMgr.GetAvailableReaders(this.ReadersSpecificPlatform);
                 if (!this.ReadersSupportSmartCard)
                 {

@@ -53,13 +53,13 @@ namespace Elledor.Common.IDecode
                 // next call.
                 if (status > -1)
                 {
-                    result.ResultCode = ReadParserResult.ParseCode.Success;
+                    result.ResultCode = ReadParserResult.ParseCode.OK;
                     switch (_checker.AllData.CardType)
                     {
                         // Card types 0 to 3 follow the order of DEFAULT_CARDTYPES (DL, CC, DOD,
                         // INS). Any other value falls through to a basic ID with the full data.
                         case 0:
-                            result.ResultType = ReadParserResult.ParseType.DriversLicense;
+                            result.ResultType = ReadParserResult.ParseType.DriverLicense;
                             result.Result = new IdTypeWrapper<global::IDecode.PC.stAllData>(_checker.AllData);
                             break;
                         case 1:
@@ -67,15 +67,15 @@ namespace Elledor.Common.IDecode
                             result.Result = new IdTypeWrapper<global::IDecode.PC.stCCItems>(_checker.CreditCardItems);
                             break;
                         case 2:
-                            result.ResultType = ReadParserResult.ParseType.MilitaryId;
+                            result.ResultType = ReadParserResult.ParseType.MilitaryID;
                             result.Result = new IdTypeWrapper<global::IDecode.PC.stDODItems>(_checker.MilitaryCardItems);
                             break;
                         case 3:
-                            result.ResultType = ReadParserResult.ParseType.InsEmployeeAuth;
+                            result.ResultType = ReadParserResult.ParseType.INSEmployeeAuthCard;
                             result.Result = new IdTypeWrapper<global::IDecode.PC.stINSEmpAuthItems>(_checker.INSEmployeeAuthItems);
                             break;
                         default:
-                            result.ResultType = ReadParserResult.ParseType.BasicID;
+                            result.ResultType = ReadParserResult.ParseType.Unknown;
                             result.Result = new IdTypeWrapper<global::IDecode.PC.stAllData>(_checker.AllData);
                             break;
                     }
@@ -85,8 +85,8 @@ namespace Elledor.Common.IDecode
                 // shows the error rather than trying another parser.
                 if (status == -100)
                 {
-                    result.ResultType = ReadParserResult.ParseType.Other;
-                    result.ResultCode = ReadParserResult.ParseCode.Error;
+                    result.ResultType = ReadParserResult.ParseType.Error;
+                    result.ResultCode = ReadParserResult.ParseCode.ParserException;
                     result.Error = new IDReadParserException(status, "A GA license was scanned but no USB dongle was found, or the USB dongle is malfunctioning.");
                     return true;
                 }

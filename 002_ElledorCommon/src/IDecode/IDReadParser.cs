@@ -145,39 +145,39 @@ namespace Elledor.Common.IDecode
         public Boolean OnDataParsed(ReadParserResult parsedresult) 
         {
             Boolean handled = false;
-            if(parsedresult.ResultCode == ReadParserResult.ParseCode.NoError)
+            if(parsedresult.ResultCode == ReadParserResult.ParseCode.OK)
             {
                 switch(parsedresult.ResultType)
                 {
-                    case ReadParserResult.ParseType.ElledorScanIDCodeCreditCard :
+                    case ReadParserResult.ParseType.CreditCard :
                         if(ElledorScanIDCodeCreditCard != null) 
                         {
                             ElledorScanIDCodeCreditCard(this,new IDecodeParserEventArgs<stCCItems>((IdTypeWrapper<stCCItems>)parsedresult.Result));
                             handled = true;
                         }
                         break;
-                    case ReadParserResult.ParseType.ElledorScanIDCodeDriverLicense :
+                    case ReadParserResult.ParseType.DriverLicense :
                         if(ElledorScanIDCodeDriverLicense != null) 
                         {
                             ElledorScanIDCodeDriverLicense(this,new IDecodeParserEventArgs<stAllData>((IdTypeWrapper<stAllData>)parsedresult.Result));
                             handled = true;
                         }
                         break;
-                    case ReadParserResult.ParseType.ElledorScanIDCodeMilitaryID :
+                    case ReadParserResult.ParseType.MilitaryID :
                         if(ElledorScanIDCodeMilitaryID != null) 
                         {
                             ElledorScanIDCodeMilitaryID(this,new IDecodeParserEventArgs<stDODItems>((IdTypeWrapper<stDODItems>)parsedresult.Result));
                             handled = true;
                         }
                         break;
-                    case ReadParserResult.ParseType.ElledorScanIDCodeINSEmployeeAuthCard :
+                    case ReadParserResult.ParseType.INSEmployeeAuthCard :
                         if(ElledorScanIDCodeINSEmployeeAuthCard != null) 
                         {
                             ElledorScanIDCodeINSEmployeeAuthCard(this,new IDecodeParserEventArgs<stINSEmpAuthItems>((IdTypeWrapper<stINSEmpAuthItems>)parsedresult.Result));
                             handled = true;
                         }
                         break;
-                    case ReadParserResult.ParseType.ElledorScanIDCodeUnknown :
+                    case ReadParserResult.ParseType.Unknown :
                         if(ElledorScanIDCodeUnknown != null) 
                         {
                             ElledorScanIDCodeUnknown(this,new IDecodeParserEventArgs<stAllData>((IdTypeWrapper<stAllData>)parsedresult.Result));
@@ -186,7 +186,7 @@ namespace Elledor.Common.IDecode
                         break;
                 }
             }
-            else if (parsedresult.ResultCode == ReadParserResult.ParseCode.NoIdentifiableText)
+            else if (parsedresult.ResultCode == ReadParserResult.ParseCode.ParserException)
             {
                 if (ElledorScanIDCodeError != null && parsedresult.Error != null)
                 {

@@ -25,6 +25,14 @@ namespace Elledor.Common.IDecode
         public const string DATETIME_FORMAT = "MMddyyyy";
 
         /// <summary>
+        /// Status values of a credit-card name (<see cref="IDecode.PC.stCCName.Status"/>).
+        /// </summary>
+        public static class CCNameStatus
+        {
+            public const int SUCCESSFUL = 0;
+        }
+
+        /// <summary>
         /// The singleton instance of the IDecodeManager class.
         /// </summary>
         private static IDecodeManager _instance;
@@ -61,7 +69,7 @@ namespace Elledor.Common.IDecode
             // Registration is skipped when the licence is OK or Trial, or when the key is already
             // registered, so repeat calls with the same key do nothing.
             IDecodeLicenseStatus status = _instance.LicenseStatus;
-            if (status != IDecodeLicenseStatus.OK && status != IDecodeLicenseStatus.Trial && key != _instance.RegistrationKey)
+            if (status != IDecodeLicenseStatus.Registered && status != IDecodeLicenseStatus.Trial && key != _instance.RegistrationKey)
             {
                 IDecodeRegistrationResult result = _instance.Register(key);
                 // Only a negative engine result (RegistrationError) starts the elevated process.
@@ -320,7 +328,7 @@ namespace Elledor.Common.IDecode
             // Setup runs now only when the engine is already licensed. Otherwise it waits until
             // Register succeeds.
             var status = LicenseStatus;
-            if (status == IDecodeLicenseStatus.OK || status == IDecodeLicenseStatus.Trial)
+            if (status == IDecodeLicenseStatus.Registered || status == IDecodeLicenseStatus.Trial)
             {
                 int status2 = _checker.Setup(_trackFmt, _cardTypes);
                 if (status2 != 0)

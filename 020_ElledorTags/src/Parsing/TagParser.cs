@@ -77,8 +77,8 @@ namespace Elledor.Tags.Parsing
             catch (Exception ex)
             {
                 result.Error = ex;
-                result.ResultCode = ReadParserResult.ParseCode.InvalidInput;
-                result.ResultType = ReadParserResult.ParseType.Exception;
+                result.ResultCode = ReadParserResult.ParseCode.ParserException;
+                result.ResultType = ReadParserResult.ParseType.Error;
                 return true;
             }
 
@@ -89,35 +89,35 @@ namespace Elledor.Tags.Parsing
                 // ValidationErrors.
                 case ReadResultCode.EmptyPayload:
                     result.ResultType = ReadParserResult.ParseType.Unknown;
-                    result.ResultCode = ReadParserResult.ParseCode.ValidationFailure;
+                    result.ResultCode = ReadParserResult.ParseCode.InvalidBarcode;
                     result.ValidationErrors = new object[] {"Tag did not contain a payload."};
                     return true;
                 case ReadResultCode.UnsupportedPayload:
                     result.ResultType = ReadParserResult.ParseType.Unknown;
-                    result.ResultCode = ReadParserResult.ParseCode.ValidationFailure;
+                    result.ResultCode = ReadParserResult.ParseCode.InvalidBarcode;
                     result.ValidationErrors = new object[] { "Tag contained an unsupported payload." };
                     return true;
                 case ReadResultCode.Ok:
                     Tag tag = readResult.Tag;
                     result.Result = tag;
-                    result.ResultCode = ReadParserResult.ParseCode.Success;
+                    result.ResultCode = ReadParserResult.ParseCode.OK;
 
                     // Patient sits last in this chain, and OnDataParsed has no case for it. A
                     // parsed patient gets a ResultType but raises no scan event.
                     if (tag is Assignment)
-                        result.ResultType = ReadParserResult.ParseType.Assignment;
+                        result.ResultType = ReadParserResult.ParseType.AssignmentBarcode;
                     else if (tag is Personnel)
-                        result.ResultType = ReadParserResult.ParseType.Personnel;
+                        result.ResultType = ReadParserResult.ParseType.PersonnelBarcode;
                     else if (tag is Equipment)
-                        result.ResultType = ReadParserResult.ParseType.Equipment;
+                        result.ResultType = ReadParserResult.ParseType.EquipmentBarcode;
                     else if (tag is Medical)
-                        result.ResultType = ReadParserResult.ParseType.Medical;
+                        result.ResultType = ReadParserResult.ParseType.MedicalBarcode;
                     else if (tag is Company)
                         result.ResultType = ReadParserResult.ParseType.Company;
                     else if (tag is Crew)
                         result.ResultType = ReadParserResult.ParseType.Crew;
                     else if (tag is Patient)
-                        result.ResultType = ReadParserResult.ParseType.Patient;
+                        result.ResultType = ReadParserResult.ParseType.PatientBarcode;
 
                     // Organizational tags are described as type name, then country, territory,
                     // category alt code and organization identity joined by dots, followed by a
@@ -153,11 +153,11 @@ namespace Elledor.Tags.Parsing
             bool handled = false;
             // Exactly one event is raised per result, chosen from ResultCode first and then
             // ResultType. Unknown codes and types leave handled false.
-            if (parsedResult.ResultCode == ReadParserResult.ParseCode.Success)
+            if (parsedResult.ResultCode == ReadParserResult.ParseCode.OK)
             {
                 switch (parsedResult.ResultType)
                 {
-                    case ReadParserResult.ParseType.Assignment:
+                    case ReadParserResult.ParseType.AssignmentBarcode:
                         handled = OnEvent(ElledorScanAssignmentTag, (Assignment)parsedResult.Result);
                         break;
                     case ReadParserResult.ParseType.Company:
@@ -166,27 +166,54 @@ namespace Elledor.Tags.Parsing
                     case ReadParserResult.ParseType.Crew:
                         handled = OnEvent(ElledorScanCrewTag, (Crew) parsedResult.Result);
                         break;
-                    case ReadParserResult.ParseType.Medical:
+                    case ReadParserResult.ParseType.MedicalBarcode:
                         handled = OnEvent(ElledorScanMedicalTag, (Medical) parsedResult.Result);
                         break;
-                    case ReadParserResult.ParseType.Personnel:
+                    case ReadParserResult.ParseType.PersonnelBarcode:
                         handled = OnEvent(ElledorScanPersonnelTag, (Personnel) parsedResult.Result);
                         break;
-                    case ReadParserResult.ParseType.Equipment:
+                    case ReadParserResult.ParseType.EquipmentBarcode:
                         handled = OnEvent(ElledorScanEquipmentTag, (Equipment) parsedResult.Result);
                         break;
                 }
             }
-            else if (parsedResult.ResultCode == ReadParserResult.ParseCode.ValidationFailure)
+            else if (parsedResult.ResultCode == ReadParserResult.ParseCode.InvalidBarcode)
             {
                 handled = OnEvent(InvalidScan, new ElledorInvalidScanEventArgs(parsedResult));
             }
-            else if (parsedResult.ResultCode == ReadParserResult.ParseCode.InvalidInput)
+            else if (parsedResult.ResultCode == ReadParserResult.ParseCode.ParserException)
             {
                 handled = OnEvent(ScanError, parsedResult.Error);
             }
 
             return handled;
+        }
+
+        /// <summary>
+        /// Wires each event to a destination that implements the matching interface.
+        /// </summary>
+        protected override void AttachDestination(IReadParserEventDestination d)
+        {
+            if (d is IElledorScanAssignmentTag) ElledorScanAssignmentTag += ((IElledorScanAssignmentTag)d).ElledorScanAssignment;
+            if (d is IElledorScanCompanyTag) ElledorScanCompanyTag += ((IElledorScanCompanyTag)d).ElledorScanCompanyTag;
+            if (d is IElledorScanCrewTag) ElledorScanCrewTag += ((IElledorScanCrewTag)d).ElledorScanCrewTag;
+            if (d is IElledorScanEquipmentTag) ElledorScanEquipmentTag += ((IElledorScanEquipmentTag)d).ElledorScanEquipmentTag;
+            if (d is IElledorScanMedicalTag) ElledorScanMedicalTag += ((IElledorScanMedicalTag)d).ElledorScanMedical;
+            if (d is IElledorScanPersonnelTag) ElledorScanPersonnelTag += ((IElledorScanPersonnelTag)d).ElledorScanPersonnelTag;
+            if (d is IScanErrorDestination) ScanError += ((IScanErrorDestination)d).ScanError;
+            if (d is IInvalidScanDestination) InvalidScan += ((IInvalidScanDestination)d).InvalidScan;
+        }
+
+        protected override void DetachDestination(IReadParserEventDestination d)
+        {
+            if (d is IElledorScanAssignmentTag) ElledorScanAssignmentTag -= ((IElledorScanAssignmentTag)d).ElledorScanAssignment;
+            if (d is IElledorScanCompanyTag) ElledorScanCompanyTag -= ((IElledorScanCompanyTag)d).ElledorScanCompanyTag;
+            if (d is IElledorScanCrewTag) ElledorScanCrewTag -= ((IElledorScanCrewTag)d).ElledorScanCrewTag;
+            if (d is IElledorScanEquipmentTag) ElledorScanEquipmentTag -= ((IElledorScanEquipmentTag)d).ElledorScanEquipmentTag;
+            if (d is IElledorScanMedicalTag) ElledorScanMedicalTag -= ((IElledorScanMedicalTag)d).ElledorScanMedical;
+            if (d is IElledorScanPersonnelTag) ElledorScanPersonnelTag -= ((IElledorScanPersonnelTag)d).ElledorScanPersonnelTag;
+            if (d is IScanErrorDestination) ScanError -= ((IScanErrorDestination)d).ScanError;
+            if (d is IInvalidScanDestination) InvalidScan -= ((IInvalidScanDestination)d).InvalidScan;
         }
     }
 }

@@ -114,6 +114,11 @@ namespace Elledor.Tags.Validation
     {
         private readonly Func<T, ValidationResult> elementValidator;
 
+        public EnumerableField(string name)
+            : this(name, false, null)
+        {
+        }
+
         public EnumerableField(string name, Func<T, ValidationResult> elementValidator)
             : this(name, false, elementValidator)
         {
@@ -141,7 +146,7 @@ namespace Elledor.Tags.Validation
                 foreach (var item in this.Value)
                 {
                     var result = this.elementValidator(item);
-                    if (result != ValidationResult.None)
+                    if (result != ValidationResult.Ok)
                         list.AddLast(new ValidationError(contextTag, new Field<T>(i.ToString()) { Value = item }, result));
 
                     ++i;

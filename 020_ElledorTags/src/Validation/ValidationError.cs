@@ -347,6 +347,31 @@ namespace Elledor.Tags.Validation
 	internal class StringField : LengthValidatedField<string>
 	{
 		private Func<string, string> transform;
+		private Elledor.Tags.Variables.Characters invalidCharacters;
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="StringField"/> class whose value may not
+		/// hold characters of the given kinds (its length is not limited).
+		/// </summary>
+		/// <param name="name">The field name.</param>
+		/// <param name="invalidCharacters">The kinds of characters the value may not hold.</param>
+		public StringField(string name, Elledor.Tags.Variables.Characters invalidCharacters)
+			: base(name, 0, int.MaxValue)
+		{
+			this.invalidCharacters = invalidCharacters;
+		}
+
+		internal override ValidationError Validate(Tag contextTag)
+		{
+			ValidationError test = base.Validate(contextTag);
+			if (test == null && IsSet && (invalidCharacters & Elledor.Tags.Variables.Characters.Lowercase) != 0
+				&& System.Linq.Enumerable.Any(Value, char.IsLower))
+			{
+				return new ValidationError(contextTag, this, ValidationResult.OutOfRange);
+			}
+
+			return test;
+		}
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="StringField"/> class.
