@@ -107,33 +107,33 @@ namespace Elledor.Scanner.Reader
 			_Timer_Tick_Processing = true;
 
 			// check if there is a card present
-			Elledor.Smartcard.CardType cardType = Elledor.Smartcard.CardType.None;
+			Elledor.Smartcard.CardType cardType = Elledor.Smartcard.CardType.UNKNOWN;
 			// The once-per-card rule rests on _Timer_TickLastHashCode. int.MinValue means no read
 			// has been done for the current card. It is only reset when a tick finds no card, so a
 			// card is read once and again only after it is removed and reinserted.
-			if (_SmartcardManagerSerial.IsCardPresent(ref cardType))
+			if (_SmartcardManagerSerial.IsCardPresent(out cardType))
 			{
 				// this is to ensure only one read per card is made
 				if (_Timer_TickLastHashCode == int.MinValue)
 				{
 					// by default
-					Elledor.Smartcard.CardContainer cardContainer = Elledor.Smartcard.CardContainer.PersonnelBC;
+					Elledor.Smartcard.CardContainer cardContainer = Elledor.Smartcard.CardContainer.General;
 					// if medical is specifically requested
 					if ((ContainerItemPriority != null) && (ContainerItemPriority.Length > 0) && ContainerItemPriority[0].Equals("MedicalBC"))	
 					{
-						cardContainer = Elledor.Smartcard.CardContainer.MedicalBC;
+						cardContainer = Elledor.Smartcard.CardContainer.Medical;
 					}
 						
 					// get the connection for this inserted card
 					Elledor.Smartcard.ISerialConnection card = _SmartcardManagerSerial.GetConnection(cardType);
 					// returnable items list
-					CardContainer readerContainsItem = card.ContainerItems();
+					CardContainer readerContainsItem = (CardContainer)card.ContainerItems();
 
 					// read
 					byte[] data = null;
 					// A failed read or null data leaves the marker at int.MinValue, so the next
 					// tick retries the same card.
-					if (card.ReadData(cardContainer, ref data) == Elledor.Smartcard.SmartcardResult.Success)
+					if (card.ReadData(cardContainer, out data) == Elledor.Smartcard.SmartcardResult.Success)
 					{
 						if (data != null)
 						{
@@ -175,7 +175,7 @@ namespace Elledor.Scanner.Reader
 			if (_ReaderReadDataEvent != null)
 			{
 				IReaderReadDataEventArgs args = new IReaderReadDataEventArgs(bytesRead, data, barcodeType, readerContainsItems);
-				args.ReaderDataReturnType = Enum_ReaderDataReturnType.String;
+				args.ReaderDataReturnType = Enum_ReaderDataReturnType.Binary;
 				
 				//
 				// Pass back the data to the core read manager (the core of the system).
@@ -245,7 +245,7 @@ namespace Elledor.Scanner.Reader
 			ScanManagerMessage = "";
 
 			// assume error
-			Enum_ReaderResponses readerResponse = Enum_ReaderResponses.Error;
+			Enum_ReaderResponses readerResponse = Enum_ReaderResponses.Fail;
 			// default to no change
 			Enum_ReaderCommand[] readerAvailableCommands = new Enum_ReaderCommand[0];
 			// default to no change
@@ -259,7 +259,7 @@ namespace Elledor.Scanner.Reader
 				//
 				// Get a list of attached reader IDs.
 				//
-				case Enum_ReaderCommand.GetAttachedReaderIDs:
+				case Enum_ReaderCommand.AttachedReaderIDs:
 					// only 'this' reader is attached
 					readerAttachedIDs = this.AttachedReaderIDs;
 					break;
@@ -267,7 +267,7 @@ namespace Elledor.Scanner.Reader
 				//
 				// Show status.
 				//
-				case Enum_ReaderCommand.GetReaderStatus:
+				case Enum_ReaderCommand.Ping:
 					// Status needs no action. ReaderStatus goes back in the response below.
 					readerResponse = Enum_ReaderResponses.Success;
 					break;
@@ -275,15 +275,15 @@ namespace Elledor.Scanner.Reader
 				//
 				// Configuration.
 				//
-				case Enum_ReaderCommand.ReaderConfigure:
+				case Enum_ReaderCommand.SupportedCommands:
                     // this is a special case of a command that enables/disables commands
-                    readerAvailableCommands = new Enum_ReaderCommand[]{ Enum_ReaderCommand.GetAttachedReaderIDs
-                            , Enum_ReaderCommand.GetReaderStatus
-                            , Enum_ReaderCommand.ReaderConfigure
-                            , Enum_ReaderCommand.ReaderShowSettings
-                            , Enum_ReaderCommand.ReaderStart 
-                            , Enum_ReaderCommand.ReaderStop
-                            , Enum_ReaderCommand.ReaderQuit};
+                    readerAvailableCommands = new Enum_ReaderCommand[]{ Enum_ReaderCommand.AttachedReaderIDs
+                            , Enum_ReaderCommand.Ping
+                            , Enum_ReaderCommand.SupportedCommands
+                            , Enum_ReaderCommand.ShowSettings
+                            , Enum_ReaderCommand.Start 
+                            , Enum_ReaderCommand.Stop
+                            , Enum_ReaderCommand.Terminate};
                     readerAttachedIDs = this.AttachedReaderIDs;
 					readerResponse = Enum_ReaderResponses.Success;
 
@@ -292,25 +292,25 @@ namespace Elledor.Scanner.Reader
 				//
 				// Show settings.
 				//
-				case Enum_ReaderCommand.ReaderShowSettings:
+				case Enum_ReaderCommand.ShowSettings:
 					// take action?
 					if (this.ReaderShowSettings())
 					{
 						// ok
-						readerResponse = Enum_ReaderResponses.SettingsChanged;
+						readerResponse = Enum_ReaderResponses.OK;
 						// tell anyone who wants to know that the settings have changed
 						this.OnReaderSettingsChangedEvent();
 					}
 					else
 					{
-						readerResponse = Enum_ReaderResponses.Ignored;
+						readerResponse = Enum_ReaderResponses.Ignore;
 					}
 					break;
 					
 				//
 				// Start.
 				//
-				case Enum_ReaderCommand.ReaderStart:
+				case Enum_ReaderCommand.Start:
 					// take action?
 					if (this.ReaderStart())
 					{
@@ -320,14 +320,14 @@ namespace Elledor.Scanner.Reader
 					else 
 					{
 						// failed
-						readerResponse = Enum_ReaderResponses.Failed;
+						readerResponse = Enum_ReaderResponses.Fail;
 					}
 					break;
 					
 				//
 				// Stop.
 				//
-				case Enum_ReaderCommand.ReaderStop:
+				case Enum_ReaderCommand.Stop:
 					// take action?
 					if (this.ReaderStop())
 					{
@@ -337,14 +337,14 @@ namespace Elledor.Scanner.Reader
 					else 
 					{
 						// failed
-						readerResponse = Enum_ReaderResponses.Failed;
+						readerResponse = Enum_ReaderResponses.Fail;
 					}
 					break;
 					
 				//
 				// Complete.
 				//
-				case Enum_ReaderCommand.ReaderQuit:
+				case Enum_ReaderCommand.Terminate:
 					// The response below is still added after disposal. It only reads fields that
 					// Dispose leaves intact.
 					this.Dispose();
@@ -519,7 +519,7 @@ namespace Elledor.Scanner.Reader
 			//
 			// Stop the operations.
 			//
-			_ReaderStatus = Enum_ReaderStatus.Idle;
+			_ReaderStatus = Enum_ReaderStatus.Initialized;
 			// Tell anyone who wants to know, what the status is
 			OnReaderStatusEvent();
 
@@ -762,7 +762,7 @@ namespace Elledor.Scanner.Reader
 
 		#endregion
 		#region private
-		private Enum_ReaderSourceObject _ReaderSourceObject = Enum_ReaderSourceObject.Program;
+		private Enum_ReaderSourceObject _ReaderSourceObject = Enum_ReaderSourceObject.SmartCardSerial;
 		private string _ReaderName = "SmartCard Serial";
 		private string _ReaderID = Guid.NewGuid().ToString();
 		private Enum_ReaderStatus _ReaderStatus;
@@ -854,28 +854,28 @@ namespace Elledor.Scanner.Reader
 		/// </summary>
 		public void RequestRead(string containerItem)
 		{
-			Elledor.Smartcard.CardType cardType = Elledor.Smartcard.CardType.None;
+			Elledor.Smartcard.CardType cardType = Elledor.Smartcard.CardType.UNKNOWN;
 			if (!string.IsNullOrEmpty(ReaderName) && (_SmartcardManagerSerial != null))
 			{
 				// check if there is a card present
-				if (_SmartcardManagerSerial.IsCardPresent(ref cardType))
+				if (_SmartcardManagerSerial.IsCardPresent(out cardType))
 				{
 					// by default
-					Elledor.Smartcard.CardContainer cardContainer = Elledor.Smartcard.CardContainer.PersonnelBC;
+					Elledor.Smartcard.CardContainer cardContainer = Elledor.Smartcard.CardContainer.General;
 					// if medical is specifically requested
 					if (containerItem.Equals("MedicalBC"))
 					{
-						cardContainer = Elledor.Smartcard.CardContainer.MedicalBC;
+						cardContainer = Elledor.Smartcard.CardContainer.Medical;
 					}
 						
 					// get the connection for this inserted card
 					Elledor.Smartcard.ISerialConnection card = _SmartcardManagerSerial.GetConnection(cardType);
 					// returnable items list
-					CardContainer readerContainsItem = card.ContainerItems();
+					CardContainer readerContainsItem = (CardContainer)card.ContainerItems();
 
 					// read
 					byte[] data = null;
-					if (card.ReadData(cardContainer, ref data) == Elledor.Smartcard.SmartcardResult.Success)
+					if (card.ReadData(cardContainer, out data) == Elledor.Smartcard.SmartcardResult.Success)
 					{
 						if (data != null)
 						{

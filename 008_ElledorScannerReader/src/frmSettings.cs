@@ -53,7 +53,8 @@ namespace Elledor.Scanner.Reader
 			// 
 			this.btnOK.Location = new System.Drawing.Point(84, 234);
 			this.btnOK.Name = "btnOK";
-			this.btnOK.Size = new System.Drawing.Size(72, 20);
+			// 22 high, not 20: Mono draws no text on a button less than 22 pixels high.
+			this.btnOK.Size = new System.Drawing.Size(72, 22);
 			this.btnOK.TabIndex = 2;
 			this.btnOK.Text = "OK";
 			this.btnOK.Click += new System.EventHandler(this.btnOK_Click);

@@ -15,7 +15,7 @@ namespace Elledor.Scanner.Reader
         #region Properties
         public override Enum_ReaderSourceObject ReaderSourceObject
         {
-            get { return Enum_ReaderSourceObject.READER_AmesysAntenna; }
+            get { return Enum_ReaderSourceObject.SmartCardAmesys; }
         }
         #endregion
 
@@ -38,8 +38,10 @@ namespace Elledor.Scanner.Reader
         {
             bool res = base.ReaderStop();
             // The vendor library is shut down after the base reader has stopped, so base shutdown
-            // never runs against an exited library; the base result is still returned.
-            SH_Exit_Library();
+            // never runs against an exited library; the base result is still returned. Off the
+            // Motorola handheld the vendor library is absent, and there is nothing to shut down.
+            try { SH_Exit_Library(); }
+            catch (DllNotFoundException) { }
             return res;
         }
 

@@ -121,9 +121,9 @@ namespace Elledor.Scanner.Reader
                         }
 
                         List<byte[]> dataReads = new List<byte[]>();
-                        CardContainer containersRead = CardContainer.None;
+                        Elledor.Smartcard.CardContainer containersRead = Elledor.Smartcard.CardContainer.None;
 
-                        // With no priority list set, only the Pns container is read.
+                        // With no priority list set, only the General container is read.
                         if (ContainerItemPriority == null || ContainerItemPriority.Length == 0)
                         {
                             try
@@ -142,7 +142,7 @@ namespace Elledor.Scanner.Reader
 
                                 containersRead = connection.ContainerItems();
                                 byte[] dataRead = null;
-                                Elledor.Smartcard.SmartcardResult result = connection.ReadData(CardContainer.Pns, out dataRead);
+                                Elledor.Smartcard.SmartcardResult result = connection.ReadData(Elledor.Smartcard.CardContainer.General, out dataRead);
                                 if (result != Elledor.Smartcard.SmartcardResult.Success)
                                 {
                                     throw new Exception(string.Format("SmartCard Read Failed. {0}", result.ToString()));
@@ -181,9 +181,9 @@ namespace Elledor.Scanner.Reader
                                     switch (container_Name)
                                     {
                                         case "PersonnelBC":
-                                            if ((containersRead & CardContainer.PersonnelBounded) == CardContainer.PersonnelBounded)
+                                            if ((containersRead & Elledor.Smartcard.CardContainer.General) == Elledor.Smartcard.CardContainer.General)
                                             {
-                                                result = connection.ReadData(CardContainer.PersonnelBounded, out dataRead);
+                                                result = connection.ReadData(Elledor.Smartcard.CardContainer.General, out dataRead);
                                                 if (result != Elledor.Smartcard.SmartcardResult.Success)
                                                 {
                                                     throw new Exception(string.Format("SmartCard Read Failed. {0}", result.ToString()));
@@ -191,9 +191,9 @@ namespace Elledor.Scanner.Reader
                                             }
                                             break;
                                         case "MedicalBC":
-                                            if ((containersRead & CardContainer.MedicalBounded) == CardContainer.MedicalBounded)
+                                            if ((containersRead & Elledor.Smartcard.CardContainer.Medical) == Elledor.Smartcard.CardContainer.Medical)
                                             {
-                                                result = connection.ReadData(CardContainer.MedicalBounded, out dataRead);
+                                                result = connection.ReadData(Elledor.Smartcard.CardContainer.Medical, out dataRead);
                                                 if (result != Elledor.Smartcard.SmartcardResult.Success)
                                                 {
                                                     throw new Exception(string.Format("SmartCard Read Failed. {0}", result.ToString()));
@@ -201,9 +201,9 @@ namespace Elledor.Scanner.Reader
                                             }
                                             break;
                                         case "CompanyBC":
-                                            if ((containersRead & CardContainer.CompanyBounded) == CardContainer.CompanyBounded)
+                                            if ((containersRead & Elledor.Smartcard.CardContainer.Company) == Elledor.Smartcard.CardContainer.Company)
                                             {
-                                                result = connection.ReadData(CardContainer.CompanyBounded, out dataRead);
+                                                result = connection.ReadData(Elledor.Smartcard.CardContainer.Company, out dataRead);
                                                 if (result != Elledor.Smartcard.SmartcardResult.Success)
                                                 {
                                                     throw new Exception(string.Format("SmartCard Read Failed. {0}", result.ToString()));
@@ -274,54 +274,54 @@ namespace Elledor.Scanner.Reader
 
             ScanManagerMessage = string.Empty;
 
-            Enum_ReaderResponses responseType = Enum_ReaderResponses.CommandFailed;
+            Enum_ReaderResponses responseType = Enum_ReaderResponses.Fail;
             Enum_ReaderCommand[] commands = new Enum_ReaderCommand[0];
             string[] attachedReaderIDs = new string[0];
             switch (e.ReaderCommand)
             {
                 case Enum_ReaderCommand.Reset:
-                    responseType = Enum_ReaderResponses.Succeeded;
+                    responseType = Enum_ReaderResponses.Success;
                     break;
-                case Enum_ReaderCommand.GetCapabilities:
+                case Enum_ReaderCommand.AttachedReaderIDs:
                     attachedReaderIDs = AttachedReaderIDs;
                     break;
-                case Enum_ReaderCommand.GetStatus:
+                case Enum_ReaderCommand.SupportedCommands:
                     // Index 1 is never assigned and keeps the default enum value.
                     commands = new Enum_ReaderCommand[6];
-                    commands[0] = Enum_ReaderCommand.GetCapabilities;
-                    commands[2] = Enum_ReaderCommand.GetStatus;
+                    commands[0] = Enum_ReaderCommand.AttachedReaderIDs;
+                    commands[2] = Enum_ReaderCommand.SupportedCommands;
                     commands[3] = Enum_ReaderCommand.Start;
                     commands[4] = Enum_ReaderCommand.Stop;
-                    commands[5] = Enum_ReaderCommand.Shutdown;
+                    commands[5] = Enum_ReaderCommand.Terminate;
                     attachedReaderIDs = AttachedReaderIDs;
-                    responseType = Enum_ReaderResponses.Succeeded;
+                    responseType = Enum_ReaderResponses.Success;
                     break;
-                case Enum_ReaderCommand.SettingsChanged:
+                case Enum_ReaderCommand.ShowSettings:
                     if (ReaderShowSettings())
                     {
-                        responseType = Enum_ReaderResponses.SettingsHaveChanged;
+                        responseType = Enum_ReaderResponses.OK;
                         OnReaderSettingsChangedEvent();
                     }
                     else
-                        responseType = Enum_ReaderResponses.SettingsHaveNotChanged;
+                        responseType = Enum_ReaderResponses.Cancel;
                     break;
                 case Enum_ReaderCommand.Start:
                     if (ReaderStart())
-                        responseType = Enum_ReaderResponses.Succeeded;
+                        responseType = Enum_ReaderResponses.Success;
                     else
-                        responseType = Enum_ReaderResponses.Failed;
+                        responseType = Enum_ReaderResponses.Fail;
                     break;
                 case Enum_ReaderCommand.Stop:
                     if (ReaderStop())
-                        responseType = Enum_ReaderResponses.Succeeded;
+                        responseType = Enum_ReaderResponses.Success;
                     else
-                        responseType = Enum_ReaderResponses.Failed;
+                        responseType = Enum_ReaderResponses.Fail;
                     break;
-                case Enum_ReaderCommand.Shutdown:
+                case Enum_ReaderCommand.Terminate:
                     // Disposes before the response is built, so the response is still read from
                     // properties of the disposed reader.
                     Dispose();
-                    responseType = Enum_ReaderResponses.Succeeded;
+                    responseType = Enum_ReaderResponses.Success;
                     break;
             }
             // One response is always added, even for an unhandled command; in that case it reports
@@ -341,7 +341,7 @@ namespace Elledor.Scanner.Reader
             get { return _ReaderSourceObject; }
         }
 
-        Enum_ReaderSourceObject _ReaderSourceObject = Enum_ReaderSourceObject.LocalSoftware;
+        Enum_ReaderSourceObject _ReaderSourceObject = Enum_ReaderSourceObject.SmartCard;
         string _ReaderName = "OMNIKEY CardMan 5x21-CL 0";
 
         public string ReaderName
@@ -373,7 +373,7 @@ namespace Elledor.Scanner.Reader
             }
         }
 
-        Enum_ReaderType _ReaderType = Enum_ReaderType.OemiKey;
+        Enum_ReaderType _ReaderType = Enum_ReaderType.SmartCard;
 
         public Enum_ReaderType ReaderType
         {
@@ -432,7 +432,7 @@ namespace Elledor.Scanner.Reader
             _SkipInitialCardPresent = true;
             if (_Timer != null)
                 _Timer.StartTimer();
-            _ReaderStatus = Enum_ReaderStatus.On;
+            _ReaderStatus = Enum_ReaderStatus.Started;
             result = true;
             OnReaderStatusEvent();
             return result;
@@ -441,7 +441,7 @@ namespace Elledor.Scanner.Reader
         {
             if (_Timer != null)
                 _Timer.StopTimer();
-            _ReaderStatus = Enum_ReaderStatus.Off;
+            _ReaderStatus = Enum_ReaderStatus.Initialized;
             OnReaderStatusEvent();
 
             return true;
@@ -602,15 +602,15 @@ namespace Elledor.Scanner.Reader
             }
         }
 
-        private void OnReaderReadDataEvent(int bytesRead, byte[] data, string barcodeType, CardContainer readerContainsItems)
+        private void OnReaderReadDataEvent(int bytesRead, byte[] data, string barcodeType, Elledor.Smartcard.CardContainer readerContainsItems)
         {
             if (ReaderReadDataEventIgnore)
                 return;
 
             if (ReaderReadDataEvent != null)
             {
-                IReaderReadDataEventArgs e = new IReaderReadDataEventArgs(bytesRead, data, barcodeType, readerContainsItems);
-                e.ReaderDataReturnType = Enum_ReaderDataReturnType.Char;
+                IReaderReadDataEventArgs e = new IReaderReadDataEventArgs(bytesRead, data, barcodeType, (CardContainer)readerContainsItems);
+                e.ReaderDataReturnType = Enum_ReaderDataReturnType.Binary;
                 // Subscriber exceptions are swallowed so a bad listener cannot break the polling
                 // tick.
                 try { ReaderReadDataEvent(this, e); }
@@ -644,7 +644,7 @@ namespace Elledor.Scanner.Reader
 
         public void RequestRead()
         {
-            // The no-argument request reads PersonnelBC, which the branch below maps to the Pns
+            // The no-argument request reads PersonnelBC, which the branch below maps to the General
             // container.
             RequestRead("PersonnelBC");
         }
@@ -671,7 +671,7 @@ namespace Elledor.Scanner.Reader
 
         /// <summary>
         /// A one-off read of a single container that keeps the same skip and same-card rules as the
-        /// timer poll. Only "MedicalBC" picks a specific container; any other name reads Pns.
+        /// timer poll. Only "MedicalBC" picks a specific container; any other name reads General.
         /// </summary>
         public void RequestRead(string containerItem)
         {
@@ -695,14 +695,14 @@ namespace Elledor.Scanner.Reader
                     return;
                 }
 
-                CardContainer container = CardContainer.Pns;
+                Elledor.Smartcard.CardContainer container = Elledor.Smartcard.CardContainer.General;
 
                 if (containerItem.Equals("MedicalBC"))
                 {
-                    container = CardContainer.MedicalBounded;
+                    container = Elledor.Smartcard.CardContainer.Medical;
                 }
 
-                CardContainer containersRead = CardContainer.None;
+                Elledor.Smartcard.CardContainer containersRead = Elledor.Smartcard.CardContainer.None;
                 byte[] data = null;
                 try
                 {

@@ -24,7 +24,7 @@ namespace Elledor.Scanner.Reader
 
         public override Enum_ReaderSourceObject ReaderSourceObject
         {
-            get { return Enum_ReaderSourceObject.READER_SmartCardAntenna; }
+            get { return Enum_ReaderSourceObject.SmartCardAntenna; }
         }
         #endregion
 
