@@ -26,7 +26,8 @@ namespace Elledor.License
 							MaxOrganizations, MaxResponders, MaxEquipment, 
 							SerialNumber,
 							AllowICS, AllowEMS, AllowCompany, AllowPIV, AllowMap, AllowImage, 
-                            AllowEMSTransport, AllowSmartCard, AllowBarcode, AllowWebOptions
+                            AllowEMSTransport, AllowSmartCard, AllowBarcode, AllowWebOptions,
+                            SERVER_DATE, DATE_OFFSET
 		}
 
         private readonly Dictionary<Columns, Type> columnTypes;
@@ -73,10 +74,12 @@ namespace Elledor.License
             types.Add(Columns.ExpireDate, typeof(DateTime));
             types.Add(Columns.MaintenanceExpireDate, typeof(DateTime));
             types.Add(Columns.PurchaseDate, typeof(DateTime));
+            types.Add(Columns.SERVER_DATE, typeof(DateTime));
 
             // Time spans
             types.Add(Columns.Term, typeof(TimeSpan));
             types.Add(Columns.ActivationDays, typeof(TimeSpan));
+            types.Add(Columns.DATE_OFFSET, typeof(TimeSpan));
 
             // Byte arrays
             types.Add(Columns.IEngineLicense, typeof(byte[]));

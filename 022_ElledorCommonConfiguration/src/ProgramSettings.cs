@@ -489,7 +489,7 @@ namespace Elledor.Common.Configuration
             this.AddSetting("OrgCountryName", typeof(string), string.Empty, false, false);
             
             // AppRules is stored per organization, keyed by the current OrgID.
-            this.AddSetting("AppRules", typeof(int), (int)Elledor.DataAccess.Common.AppRules.None, true, true);
+            this.AddSetting("AppRules", typeof(int), (int)default(Elledor.DataAccess.Common.AppRules), true, true);
         }
 
         /// <summary>
@@ -659,14 +659,14 @@ namespace Elledor.Common.Configuration
         {
             get
             {
-                // A null or non-int stored value falls back to AppRules.None instead of throwing.
+                // A null or non-int stored value falls back to no rules (0) instead of throwing.
                 try
                 {
                     return (AppRules)((int)this["AppRules"]);
                 }
                 catch
                 {
-                    return AppRules.None;
+                    return default(AppRules);
                 }
             }
             set
@@ -890,7 +890,7 @@ namespace Elledor.Common.Configuration
                 type_ref_table.Transaction = t;
                 // The type is looked up by alternate code. If nothing is found, OrgTypeName keeps
                 // its previous value.
-                type_ref_table.FillByAlternateCode((int)Elledor.DataAccess.Model.Incident.ReferenceType.TraxOrganizationType, OrgType);
+                type_ref_table.FillByAlternateCode((int)Elledor.DataAccess.Common.Enum_ReferenceCategory.Organization_Type, OrgType);
                 if (type_ref_table.DataTable.Rows.Count > 0)
                 {
                     OrgTypeName = type_ref_table[0].Description;
@@ -898,7 +898,7 @@ namespace Elledor.Common.Configuration
 
                 var state_ref_table = new ReferenceTable();
                 state_ref_table.Transaction = t;
-                state_ref_table.FillByCode((int)Elledor.DataAccess.Model.Incident.ReferenceType.State, OrgState);
+                state_ref_table.FillByCode((int)Elledor.DataAccess.Common.Enum_ReferenceCategory.State, OrgState);
                 // State and country names start empty, so an unknown state clears them instead of
                 // keeping stale names.
                 var state_ref = "";
@@ -980,7 +980,7 @@ namespace Elledor.Common.Configuration
                 trax_table.Transaction = t;
                 // A new record first takes an ID from the trax table, using state, type and code
                 // concatenated. For example, state "A", type "B" and code "C" give "ABC".
-                org_id = trax_table.GetNewTrax(TraxType.TraxOrganization, org_state + org_type + org_code, false).TraxID;
+                org_id = trax_table.GetNewTrax(TraxType.Organization, org_state + org_type + org_code, false).TraxID;
                 org = org_table.AddNewRow();
                 org.IdentityCode = org_code;
                 org.Name = org_name;
@@ -1009,7 +1009,7 @@ namespace Elledor.Common.Configuration
 
             var type_ref_table = new ReferenceTable();
             type_ref_table.Transaction = t;
-            type_ref_table.FillByAlternateCode((int)Elledor.DataAccess.Model.Incident.ReferenceType.TraxOrganizationType, org_type);
+            type_ref_table.FillByAlternateCode((int)Elledor.DataAccess.Common.Enum_ReferenceCategory.Organization_Type, org_type);
             if (type_ref_table.DataTable.Rows.Count > 0)
             {
                 OrgTypeName = type_ref_table[0].Description;
@@ -1017,7 +1017,7 @@ namespace Elledor.Common.Configuration
 
             var state_ref_table = new ReferenceTable();
             state_ref_table.Transaction = t;
-            state_ref_table.FillByCode((int)Elledor.DataAccess.Model.Incident.ReferenceType.State, org_state);
+            state_ref_table.FillByCode((int)Elledor.DataAccess.Common.Enum_ReferenceCategory.State, org_state);
             var state_ref = "";
             var state_ref_country_code = "";
             var state_ref_country_name = "";

@@ -54,7 +54,7 @@ namespace Elledor.Common.Startup
       {
         // Each license value falls back to a default when it is absent, so a missing date column
         // does not throw here.
-        DateTime expDate = (DateTime)l.ValueGet(CLicense.Columns.TRIAL_EXPIRATION_DATE, DateTime.Now);
+        DateTime expDate = (DateTime)l.ValueGet(CLicense.Columns.ExpireDate, DateTime.Now);
         DateTime serverDate = (DateTime)l.ValueGet(CLicense.Columns.SERVER_DATE, DateTime.Today);
         TimeSpan dateOffset = (TimeSpan)l.ValueGet(CLicense.Columns.DATE_OFFSET, new TimeSpan());
         // The expiry shown to the user is the stored expiry plus the license date offset. For
@@ -66,11 +66,11 @@ namespace Elledor.Common.Startup
         // trial that is also expired gets the expired text.
         if (l.IsExpired())
         {
-          spl.Message = String.Format(Properties.Resources.MsgLicenseExpired, serverDate.ToShortDateString(), Environment.NewLine, l.ValueGet(CLicense.Columns.ERROR_SILENT));
+          spl.Message = String.Format(Properties.Resources.MsgLicenseExpired, serverDate.ToShortDateString(), Environment.NewLine, l.ValueGet(CLicense.Columns.ExpireMsg));
         }
         else if (l.IsTrialExpired())
         {
-          spl.Message = String.Format(Properties.Resources.MsgTrialExpired, expLongDate, Environment.NewLine, l.ValueGet(CLicense.Columns.ERROR_SILENT));
+          spl.Message = String.Format(Properties.Resources.MsgTrialExpired, expLongDate, Environment.NewLine, l.ValueGet(CLicense.Columns.ExpireMsg));
         }
         else if (l.IsTrial())
         {
@@ -109,8 +109,10 @@ namespace Elledor.Common.Startup
       {
         CreateParams cp = base.CreateParams;
         // Parent -3 is HWND_MESSAGE, which makes this a message-only window. It owns the other
-        // forms and pumps their messages but is never drawn.
-        cp.Parent = (IntPtr)(-3); // HWND_MESSAGE keeps our form from being visible
+        // forms and pumps their messages but is never drawn. Mono has no message-only windows (it
+        // crashes creating one), so there the form is a 1x1 borderless popup placed off-screen.
+        if (Type.GetType("Mono.Runtime") == null) cp.Parent = (IntPtr)(-3); // HWND_MESSAGE keeps our form from being visible
+        else { cp.X = cp.Y = -32000; cp.Width = cp.Height = 1; cp.Style = unchecked((int)0x80000000); } // WS_POPUP
         return cp;
       }
     }

@@ -322,7 +322,7 @@ namespace Elledor.Common.Startup
 
       // The expiry is computed the same way as for the WinForms splash: stored expiry plus the
       // date offset.
-      DateTime expDate = (DateTime)settings.License.ValueGet(CLicense.Columns.TRIAL_EXPIRATION_DATE, DateTime.Now);
+      DateTime expDate = (DateTime)settings.License.ValueGet(CLicense.Columns.ExpireDate, DateTime.Now);
       DateTime serverDate = (DateTime)settings.License.ValueGet(CLicense.Columns.SERVER_DATE, DateTime.Today);
       TimeSpan dateOffset = (TimeSpan)settings.License.ValueGet(CLicense.Columns.DATE_OFFSET, new TimeSpan());
       DateTime expCurrent = expDate.Add(dateOffset);
@@ -333,12 +333,12 @@ namespace Elledor.Common.Startup
         // Only the expired states use the caller's timeout. Other states keep whatever timeout the
         // splash form already has.
         splashform.DisplayTimeOut = expiredtimeout;
-        splashform.Message = String.Format(Properties.Resources.MsgLicenseExpired, serverDate.ToShortDateString(), Environment.NewLine, settings.License.ValueGet(CLicense.Columns.ERROR_SILENT));
+        splashform.Message = String.Format(Properties.Resources.MsgLicenseExpired, serverDate.ToShortDateString(), Environment.NewLine, settings.License.ValueGet(CLicense.Columns.ExpireMsg));
       }
       else if (settings.License.IsTrialExpired())
       {
         splashform.DisplayTimeOut = expiredtimeout;
-        splashform.Message = String.Format(Properties.Resources.MsgTrialExpired, expLongDate, Environment.NewLine, settings.License.ValueGet(CLicense.Columns.ERROR_SILENT));
+        splashform.Message = String.Format(Properties.Resources.MsgTrialExpired, expLongDate, Environment.NewLine, settings.License.ValueGet(CLicense.Columns.ExpireMsg));
       }
       else if (settings.License.IsTrial())
       {
@@ -350,9 +350,9 @@ namespace Elledor.Common.Startup
         if (about)
         {
           string key = string.Empty;
-          if (settings.License.ValueGet(CLicense.Columns.KEY) != null)
+          if (settings.License.ValueGet(CLicense.Columns.Key) != null)
           {
-            key = (string)settings.License.ValueGet(CLicense.Columns.KEY);
+            key = (string)settings.License.ValueGet(CLicense.Columns.Key);
           }
           splashform.Message = String.Format("Version: {0}{1}Key: {2}",settings.ApplicationVersion.ToString(), Environment.NewLine, key);
         }
@@ -381,7 +381,7 @@ namespace Elledor.Common.Startup
 
       // The key value is cast to Guid and printed without hyphens. A license without that value
       // fails the cast.
-      SplashForm spl = new SplashForm(timeout, true, string.Format(Properties.Resources.MsgVersionAbout, applicationVersion, Environment.NewLine, ((Guid)l.ValueGet(CLicense.Columns.KEY)).ToString("N")));
+      SplashForm spl = new SplashForm(timeout, true, string.Format(Properties.Resources.MsgVersionAbout, applicationVersion, Environment.NewLine, ((Guid)l.ValueGet(CLicense.Columns.Key)).ToString("N")));
       spl.Font = font;
       spl.MessageColor = textColor;
       spl.BackgroundImage = SplashBackgroundImage;
@@ -414,7 +414,7 @@ namespace Elledor.Common.Startup
 
         try
         {
-          DateTime expDate = (DateTime)l.ValueGet(CLicense.Columns.TRIAL_EXPIRATION_DATE, DateTime.Now);
+          DateTime expDate = (DateTime)l.ValueGet(CLicense.Columns.ExpireDate, DateTime.Now);
           TimeSpan dateOffset = (TimeSpan)l.ValueGet(CLicense.Columns.DATE_OFFSET, new TimeSpan());
           // This method uses the long date format, while the main splash uses the short date
           // format.
@@ -423,13 +423,13 @@ namespace Elledor.Common.Startup
           if (l.IsExpired())
           {
             status = LicenseStatus.Expired;
-            spl.Message = String.Format(Properties.Resources.MsgVersionLicenseExpired, applicationVersion, Environment.NewLine, ApplicationName, expLongDate, l.ValueGet(CLicense.Columns.ERROR_SILENT));
+            spl.Message = String.Format(Properties.Resources.MsgVersionLicenseExpired, applicationVersion, Environment.NewLine, ApplicationName, expLongDate, l.ValueGet(CLicense.Columns.ExpireMsg));
           }
           else if (l.IsTrialExpired())
           {
             status = LicenseStatus.TrialExpired;
             spl.DisplayTimeOut = 5000;
-            spl.Message = String.Format(Properties.Resources.MsgVersionTrialExpired, applicationVersion, Environment.NewLine, ApplicationName, expLongDate, l.ValueGet(CLicense.Columns.ERROR_SILENT));
+            spl.Message = String.Format(Properties.Resources.MsgVersionTrialExpired, applicationVersion, Environment.NewLine, ApplicationName, expLongDate, l.ValueGet(CLicense.Columns.ExpireMsg));
           }
           else if (l.IsTrial())
           {

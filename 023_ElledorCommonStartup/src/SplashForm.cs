@@ -132,8 +132,10 @@ namespace Elledor.Common.Startup
             if (BackgroundImage != null)
             {
                 // The image and message are pushed once, when the form is shown. A later change to
-                // Message or the image is not redrawn by this class.
-                Imports.UpdateSplash(this);
+                // Message or the image is not redrawn by this class. Mono has no user32/gdi32 layered
+                // windows, so there the message is drawn on a copy that the form paints as background.
+                if (Type.GetType("Mono.Runtime") == null) Imports.UpdateSplash(this);
+                else { Bitmap bmp = new Bitmap(BackgroundImage); DrawMessage(bmp); BackgroundImage = bmp; }
             }
 
             base.OnShown(e);

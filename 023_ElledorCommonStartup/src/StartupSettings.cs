@@ -274,7 +274,7 @@ namespace Elledor.Common.Startup
                 // leaves any previously stored key in place.
                 IsLicensed = _lic.IsActive();
                 if (IsLicensed)
-                    ApplicationKey = _lic.ValueGet(CLicense.Columns.ApplicationKey).ToString().Replace("-", null);
+                    ApplicationKey = _lic.ValueGet(CLicense.Columns.Key).ToString().Replace("-", null);
 
                 // Express means the license name is exactly the application name followed by "
                 // Express". The comparison is case-sensitive. It uses ApplicationName, not

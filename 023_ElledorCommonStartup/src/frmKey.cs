@@ -91,7 +91,7 @@ namespace Elledor.Common.Startup
                 this.messages.Text = 
                     string.Format(
                         "Your license expired on {0:yyyy/MM/dd}. Enter your new license key in the field provided below and click the 'Activate' button.",
-                        license.ValueGet(CLicense.Columns.ActiveDateThrough) as DateTime?
+                        license.ValueGet(CLicense.Columns.ExpireDate) as DateTime?
                     );
             }
         }
@@ -172,7 +172,7 @@ namespace Elledor.Common.Startup
             // or method response to explain it.
             if (lrslt == LicensingResult.Unknown)
             {
-                lrslt = LicensingResult.FailUnknown;
+                lrslt = LicensingResult.OtherError;
                 WriteLog("No license was returned from the server, but no information was available to determine why.",
                     LogLevel.Warning);
             }
@@ -203,23 +203,23 @@ namespace Elledor.Common.Startup
 
             switch (result.Result)
             {
-                case LicensingResult.ErrorExpired:
+                case LicensingResult.ExpiredLicense:
                     this.messages.Text = "The license has expired and is no longer valid.";
                     break;
 
-                case LicensingResult.ErrorInvalid:
+                case LicensingResult.InvalidLicense:
                     this.messages.Text = "The license is invalid and cannot be used.";
                     break;
 
-                case LicensingResult.ErrorReadServer:
+                case LicensingResult.LicenseError:
                     this.messages.Text = "The license received from the server could not be read.";
                     break;
 
-                case LicensingResult.FailUnknown:
+                case LicensingResult.OtherError:
                     this.messages.Text = "An error prevented the licensing process from completing successfully.";
                     break;
 
-                case LicensingResult.FailWebError:
+                case LicensingResult.ServerError:
                     this.urlLbl.Enabled            = true;
                     this.url.Enabled               = true;
                     // Builds the address from the directory part of the service path, so the page
@@ -239,7 +239,7 @@ namespace Elledor.Common.Startup
                     this.messages.Text = "Activation failed, most likely from a lack of internet connectivity. If the machine cannot be connected, visit the URL below from another machine and paste the activation string into the field provided.";
                     break;
 
-                case LicensingResult.FailWebMethod:
+                case LicensingResult.ServerFailed:
                     var msg = this.server.MethodResponse;
 
                     if (!string.IsNullOrEmpty(msg))
@@ -265,11 +265,11 @@ namespace Elledor.Common.Startup
                     this.messages.Text = "Activation could not be completed successfully at this time. Please contact technical support.";
                     break;
 
-                case LicensingResult.Undefined:
+                case LicensingResult.UserCanceled:
                     this.messages.Text = "The application requires a valid license to continue. Enter your license key in the field provided below and click the 'Activate' button.";
                     break;
 
-                case LicensingResult.Success:
+                case LicensingResult.ValidLicense:
                     // Setting DialogResult on a modal form closes it, which runs OnClosing; the
                     // worker has already set the event by then.
                     this.DialogResult = DialogResult.OK;
@@ -400,17 +400,17 @@ namespace Elledor.Common.Startup
             {
                 if (this.server.RequestCanceled)
                 {
-                    result = LicensingResult.Undefined;
+                    result = LicensingResult.UserCanceled;
                     WriteLog("A license request was canceled by the user.", LogLevel.Information);
                 }
                 else if (this.server.Error != null)
                 {
-                    result = LicensingResult.FailWebError;
+                    result = LicensingResult.ServerError;
                     WriteLog("An error occurred while contacting the license server: " + server.Error.ToString(), LogLevel.Error);
                 }
                 else if (!string.IsNullOrEmpty(this.server.MethodResponse))
                 {
-                    result = LicensingResult.FailWebMethod;
+                    result = LicensingResult.ServerFailed;
                     WriteLog(string.Format(@"The licensing server returned the following message: ""{0}"".",
                         this.server.MethodResponse), LogLevel.Warning);
                 }
@@ -421,7 +421,7 @@ namespace Elledor.Common.Startup
                 try { this.license.LicenseData = licenseData; }
                 catch (Exception ex)
                 {
-                    result = LicensingResult.ErrorReadServer;
+                    result = LicensingResult.LicenseError;
                     WriteLog("The license data returned by the server appears to be invalid. " + ex.ToString(), LogLevel.Error);
                 }
 
@@ -431,12 +431,12 @@ namespace Elledor.Common.Startup
                     // result is not.
                     bool writeData = true;
                     if (this.license.IsActive())
-                    { result = LicensingResult.Success; }
+                    { result = LicensingResult.ValidLicense; }
                     else if (this.license.IsExpired() || this.license.IsTrialExpired())
-                    { result = LicensingResult.ErrorExpired; }
+                    { result = LicensingResult.ExpiredLicense; }
                     else
                     {
-                        result = LicensingResult.ErrorInvalid;
+                        result = LicensingResult.InvalidLicense;
                         writeData = false;
                     }
 

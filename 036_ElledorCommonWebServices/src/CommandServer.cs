@@ -16,8 +16,8 @@ namespace Elledor.Common.WebServices
 	public sealed class CommandServer : ElledorService
 	{
 		private const string DEFAULT_URL = "http://localhost/CommandServer/Services.svc";
-		private const string NS_ITRAX = "urn:salamander-technologies:services";
-		private const string NS_STIMSG = "urn:salamander-technologies:message";
+		private const string NS_ITRAX = "urn:example-vendor:services";
+		private const string NS_STIMSG = "urn:example-vendor:message";
 
 		public CommandServer(IOrganization org, string deviceUID) : this (org, deviceUID, CommandServer.DEFAULT_URL) { }
 		public CommandServer(IOrganization org, string deviceUID, string url) : this(org, deviceUID, new Uri(url)) { }
