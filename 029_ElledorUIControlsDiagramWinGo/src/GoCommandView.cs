@@ -7,12 +7,8 @@ using Northwoods.Go;
 using Northwoods.Go.Layout;
 using System.Drawing;
 using System.Data;
-using Elledor.UIControls.Diagram.WinGo.Data;
 using Elledor.App.Command.Conduit;
-using Elledor.App.Command.Conduit.Services;
-using traxAPI;
 using Elledor.UIControls.Diagram.Events;
-using Elledor.UIControls.Diagram.Servers;
 
 namespace Elledor.UIControls.Diagram.WinGo
 {
@@ -781,7 +777,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                         // they are equipment resources or assignment items, so a team only takes
                         // people and other non-equipment resources.
                         if (!(pNode is GoNestedTeamItem)
-                            || !((item.SourceType == ItemType.Resource &&
+                            || !((item.SourceType == ItemType.Equipment &&
                             item.ResourceType == CommandResourceType.Equipment) ||
                             (item.ResourceType == CommandResourceType.Assignment)))
                         {
@@ -795,7 +791,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                             // parent, so a leader never carries that role into another team.
                             if (item.ResourceType == CommandResourceType.Person)
                             {
-                                manager.ChangeTeamEntityLeader(item, false, pNode.Data.TraxID);
+                                manager.ChangeTeamEntityLeader(item, false, pNode.Data.TraxID, true);
                             }
                         }
                     }
@@ -815,7 +811,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                         // decides whether the move goes ahead. MoveAssignment is only reached
                         // through that check.
                         if (manager.AllowCreateLink(aNode, wNode))
-                            manager.MoveAssignment(wNode.Data.TraxID, null, aNode.Data.TraxID, false, true);
+                            manager.MoveAssignment(wNode.Data.TraxID, null, aNode.Data.TraxID, false, true, int.MinValue);
 
                         // OnSelectionMoved is called on both sides of the refresh, so the layout
                         // refresh runs before and after the manager rebuilds the tree.
@@ -831,7 +827,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                     // AllowTeamDrop alone guards the use of pNode, which may be null when a team
                     // is dropped away from any parent.
                     if (manager.AllowTeamDrop(item, pNode))
-                        manager.MoveAssignment(item.Data.TraxID, null, pNode.Data.TraxID, false, true);
+                        manager.MoveAssignment(item.Data.TraxID, null, pNode.Data.TraxID, false, true, int.MinValue);
 
                     manager.Refresh();
                     manager.OnNodeChanged(item);
@@ -922,7 +918,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                                     GoAssignmentNode aNode = wNode as GoAssignmentNode;
 
                                     if (manager.AllowCreateLink(hoverNode, aNode))
-                                        manager.MoveAssignment(aNode.Data.TraxID, null, hoverNode.Data.TraxID, false, true);
+                                        manager.MoveAssignment(aNode.Data.TraxID, null, hoverNode.Data.TraxID, false, true, int.MinValue);
 
                                     this.OnSelectionMoved(EventArgs.Empty); manager.Refresh(); this.OnSelectionMoved(EventArgs.Empty);
 

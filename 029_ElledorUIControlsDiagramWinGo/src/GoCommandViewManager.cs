@@ -669,8 +669,8 @@ namespace Elledor.UIControls.Diagram.WinGo
             {
                 ActiveView = assignmentNode.Data.CommandView;
                 assignmentNode.Data.CommandView.Selection.Clear();
-                assignmentNode.Data.CommandView.Selection.Add(assignmentNode);
-                assignmentNode.Data.CommandView.ScrollRectangleToVisible(assignmentNode.Bounds);
+                assignmentNode.Data.CommandView.Selection.Add((GoObject)assignmentNode);
+                assignmentNode.Data.CommandView.ScrollRectangleToVisible(((GoObject)assignmentNode).Bounds);
                 // The parent of a node found by id is expanded. The node itself is left as it is.
                 ExpandToParent(assignmentNode.Data.Parent);
             }
@@ -1544,7 +1544,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                 var pInfo = (IPersonInfo)rinfo;
                 resource.SourceType = pInfo.PersonType;
 
-                if (pInfo.PersonType == ItemType.Patient)
+                if (pInfo.PersonType == ItemType.Victim)
                 {
                     imageArgs.ResourceType = CommandResourceType.Patient;
                     if (pInfo.Triage != null)
@@ -2370,7 +2370,7 @@ namespace Elledor.UIControls.Diagram.WinGo
             else if (item is IPersonInfo)
             {
                 var pInfo = (IPersonInfo)item;
-                if (pInfo.PersonType == ItemType.Person)
+                if (pInfo.PersonType == ItemType.Responder)
                 {
                     var strBuilder = new StringBuilder();
                     // A null LastName throws. A first name adds the "Last, First" form.

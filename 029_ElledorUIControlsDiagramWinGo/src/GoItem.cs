@@ -216,7 +216,7 @@ namespace Elledor.UIControls.Diagram.WinGo
 
         #region IGoCommandResource implementation
 
-        ItemType IGoCommandResource.SourceType { get { return ItemType.Triage; } }
+        ItemType IGoCommandResource.SourceType { get { return ItemType.Victim; } }
 
         string IGoCommandResource.Text { get { return name; } }
         CommandPatientTriage IGoCommandResource.Triage { get { return triage; } }

@@ -984,7 +984,7 @@ namespace Elledor.UIControls.Map
                     {
                         switch (triage.PersonType)
                         {
-                            case ItemType.Patient:
+                            case ItemType.Victim:
                                 {
                                     // Patients without triage data keep their current colour.
                                     if (triage.Triage != null)

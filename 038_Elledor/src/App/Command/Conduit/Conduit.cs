@@ -152,11 +152,11 @@ namespace Elledor.App.Command.Conduit
 		private readonly TableCache tc;
 		/// <summary>
 		/// Per-type sets of qualification codes gathered while items are written; only these three
-		/// types collect codes, so Visitor and Card qualifications are never gathered.
+		/// types collect codes, so Victim and Card qualifications are never gathered.
 		/// </summary>
 		private readonly Dictionary<TraxType, ICollection<string>> incidentQuals = new Dictionary<TraxType, ICollection<string>>(3)
 		{
-			{ TraxType.Person,   new QualCollection() },
+			{ TraxType.Responder,new QualCollection() },
 			{ TraxType.Equipment,new QualCollection() },
 			{ TraxType.Team,     new QualCollection() },
 		};

@@ -33,14 +33,14 @@ namespace Elledor.App.Command.Conduit
 			else if(self is IPersonInfo)
 			{
 				var p = (IPersonInfo) self;
-				// Any person type other than Responder is stored as a Visitor.
-				traxType = (p.PersonType == ItemType.Responder) ? TraxType.Person : TraxType.Visitor;
+				// Any person type other than Responder is stored as a Victim.
+				traxType = (p.PersonType == ItemType.Responder) ? TraxType.Responder : TraxType.Victim;
 				var trax = TraxPersonTable.GetOrCreatePerson(traxType, p.IdentityCode, p.LastName, p.FirstName, p.MiddleName, p.NameTitle, p.NameSuffix, nimsCat != null ? (int?) nimsCat.TraxID : null, p.Rank, p.Class != 0 ? p.Class.ToString() : null, true, null, tc);
 				trax.TraxOrganization = nimsCat;
 				PersonPii pii;
 
 				trax.InitializePii(tc, out pii);
-				string piiString = p.Pii.GetPiiString();
+				string piiString = PiiHelper.GetPiiString(p.Pii);
 
 				// The PII row is only updated when its text changes, which avoids a write for
 				// every add.

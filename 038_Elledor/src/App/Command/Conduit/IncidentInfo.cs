@@ -129,15 +129,6 @@ namespace Elledor.App.Command.Conduit
 
 	#region "IIncidentLogEntry"
 
-	public interface IIncidentLogEntry
-	{
-		int IncidentLogId { get; }
-		int IncidentId { get; }
-		DateTime EntryTime { get; }
-		string Entry { get; }
-		string TypeCode { get; }
-	}
-
 	/// <summary>
 	/// Read-only view of an incident log row; before Set is called the ids are Int32.MinValue and
 	/// the strings are empty.

@@ -1,7 +1,6 @@
 namespace Elledor.App.Command.Conduit
 {
     #region Imports
-    using IElledor.Model.Incident;
     using System;
     using PIV = Elledor.PIV;
     #endregion Imports

@@ -552,12 +552,12 @@ namespace Elledor.App.Command.Conduit
 					if (status == ItemStatus.New)
 					{
 						_peopleNew.Add(card);
-						Debug.WriteLine("Card '{0}' (ID = {1}) added to new list.", card.Header, card.TraxID);
+						Debug.WriteLine("Card '{0}' (ID = {1}) added to new list.", card.CardholderName, card.TraxID);
 					}
 					else
 					{
 						_peopleUpdated.Add(card);
-						Debug.WriteLine("Card '{0}' (ID = {1}) added to updated list.", card.Header, card.TraxID);
+						Debug.WriteLine("Card '{0}' (ID = {1}) added to updated list.", card.CardholderName, card.TraxID);
 					}
 				}
 			}
@@ -1055,18 +1055,17 @@ namespace Elledor.App.Command.Conduit
 			{
 				switch ((TraxType)trax.ReferenceTraxTypeID)
 				{
-					case TraxType.TraxAssign:
+					case TraxType.Assignment:
 						return ItemType.Assignment;
-					case TraxType.TraxFormSigAttribute:
+					case TraxType.Card:
 						return ItemType.Card;
-					case TraxType.TraxEquipment:
+					case TraxType.Equipment:
 						return ItemType.Equipment;
-					case TraxType.TraxFormFrontMdpi:
-					case TraxType.TraxPersonMdpi:
+					case TraxType.Victim:
 						return ItemType.Victim;
-					case TraxType.TraxPerson:
+					case TraxType.Responder:
 						return ItemType.Responder;
-					case TraxType.TraxTeam:
+					case TraxType.Team:
 						return ItemType.Team;
 				}
 			}

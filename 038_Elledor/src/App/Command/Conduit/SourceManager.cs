@@ -333,7 +333,7 @@ namespace Elledor.App.Command.Conduit
                                                 (TraxType) ttResource[0].ReferenceTraxTypeID;
                                             switch (ttrType)
                                             {
-                                                case TraxType.Person:
+                                                case TraxType.Responder:
                                                     PersonInfo pi = RequestInfoHandlerPerson(e,
                                                                                              i.TraxID, ttrType);
                                                     if (pi != null)
@@ -360,9 +360,9 @@ namespace Elledor.App.Command.Conduit
                             e.Result = teamInfo;
                             break;
 
-                        case TraxType.Person:
-                        case TraxType.PersonPresent:
-                        case TraxType.Patient:
+                        case TraxType.Responder:
+                        case TraxType.Evacuee:
+                        case TraxType.Victim:
                             PersonInfo personInfo = RequestInfoHandlerPerson(e, t.TraxID, type);
                             // A person or equipment item that cannot be loaded leaves e.Result
                             // unset instead of raising an error.
@@ -435,8 +435,8 @@ namespace Elledor.App.Command.Conduit
         }
 
         /// <summary>
-        /// Returns null unless exactly one person row exists. PersonPresent maps to
-        /// ItemType.Present; Person and Patient both map to Personnel.
+        /// Returns null unless exactly one person row exists. Evacuee maps to
+        /// ItemType.Victim; Responder and Victim both map to ItemType.Responder.
         /// </summary>
         private PersonInfo RequestInfoHandlerPerson(RequestInfoUIEventArgs e, Int32 traxid, TraxType type)
         {
@@ -447,7 +447,7 @@ namespace Elledor.App.Command.Conduit
 
             // organization
             PersonInfo personInfo = new PersonInfo(person, 
-                (type == TraxType.PersonPresent) ? ItemType.Present : ItemType.Personnel);
+                (type == TraxType.Evacuee) ? ItemType.Victim : ItemType.Responder);
             personInfo.SetItemOrganization(person.OrgTraxID, e.Transaction);
 
             // set QPLs
@@ -825,7 +825,7 @@ namespace Elledor.App.Command.Conduit
                                                                      itr.IncidentDeviceID,
                                                                      iaID,
                                                                      null, null,
-                                                                     null, null);
+                                                                     null, null, null);
 
                     // History is written only when the update really changed the movement.
                     // Otherwise the move is only traced.
