@@ -11,8 +11,6 @@ using System.Resources;
 using Elledor.Common.Pii;
 using Elledor.DataAccess.Model.Incident;
 using Elledor.DataAccess.Views.Incident;
-using DataSourceAccessUpgrade;
-using Elledor.DataAccess.Config;
 
 namespace Elledor.Report.ReportObjects
 {
@@ -490,13 +488,13 @@ namespace Elledor.Report.ReportObjects
                 total += count;
                 switch ( verifyResult )
                 {
-                    case (int)TraxVerify.eIdentityVerificationResults.Invalid:
+                    case (int)IncidentTraxVerifyHistory.eIdentityVerificationResults.Invalid:
                         drSummary["Invalid"] = count;
                         break;
-                    case (int)TraxVerify.eIdentityVerificationResults.ValidWithWarning:
+                    case (int)IncidentTraxVerifyHistory.eIdentityVerificationResults.ValidWithWarning:
                         drSummary["ValidWithWarnings"] = count;
                         break;
-                    case (int)TraxVerify.eIdentityVerificationResults.Valid:
+                    case (int)IncidentTraxVerifyHistory.eIdentityVerificationResults.Valid:
                         drSummary["Valid"] = count;
                         break;
                 }
@@ -635,7 +633,7 @@ namespace Elledor.Report.ReportObjects
             // Person-only and card-only sources start as empty tables. This way every data source
             // the RDLC expects is always supplied, whatever the reference type. TT[0] requires the
             // TraxID to exist.
-            if ( TT[0].ReferenceTraxTypeID == (int)TraxTable.eReferenceType.Person )
+            if ( TT[0].ReferenceTraxTypeID == (int)TraxType.Responder )
             {
                 TraxPersonTable PT = new TraxPersonTable();
                 PT.FillByPk( traxID );
@@ -682,7 +680,7 @@ namespace Elledor.Report.ReportObjects
                 dtVerifyHistory = VH.DataTable;
             }
 
-            if ( TT[0].ReferenceTraxTypeID == (int)TraxTable.eReferenceType.Card )
+            if ( TT[0].ReferenceTraxTypeID == (int)TraxType.Card )
             {
                 TraxCardTable TCT = new TraxCardTable();
                 TCT.FillByPk( traxID );

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Security;
 using System.Security.Permissions;
 using System.Windows.Forms;
-using CDataAccess;
 
 
 namespace Elledor.Report.ReportObjects

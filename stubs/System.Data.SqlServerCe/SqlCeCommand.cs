@@ -11,6 +11,10 @@ namespace System.Data.SqlServerCe
     {
         private static readonly Regex Identity = new Regex(@"@@IDENTITY", RegexOptions.IgnoreCase);
         private static readonly Regex IsNull = new Regex(@"\bISNULL\s*\(", RegexOptions.IgnoreCase);
+        // T-SQL reads a number run into a keyword ("1union") and the "alias = ROW_NUMBER() OVER (...)" column form;
+        // SQLite needs "1 union" and "ROW_NUMBER() OVER (...) AS alias".
+        private static readonly Regex NumberKeyword = new Regex(@"(?<=\b\d+)(?=union\b)", RegexOptions.IgnoreCase);
+        private static readonly Regex RowNumberAlias = new Regex(@"(\w+)\s*=\s*(ROW_NUMBER\(\)\s*OVER\s*\([^)]*\))", RegexOptions.IgnoreCase);
         private static readonly Regex Top = new Regex(@"^(\s*SELECT\s+(?:DISTINCT\s+)?)TOP\s*\(?\s*(\d+)\s*\)?\s", RegexOptions.IgnoreCase);
 
         private readonly SqlCeParameterCollection parameters = new SqlCeParameterCollection();
@@ -91,6 +95,8 @@ namespace System.Data.SqlServerCe
             // SQLite's last_insert_rowid() is per connection, as @@IDENTITY is in SQL Server Compact.
             text = Identity.Replace(text, "last_insert_rowid()");
             text = IsNull.Replace(text, "IFNULL(");
+            text = NumberKeyword.Replace(text, " ");
+            text = RowNumberAlias.Replace(text, "$2 AS $1");
             Match top = Top.Match(text);
             if (top.Success)
                 text = top.Groups[1].Value + text.Substring(top.Length).TrimEnd().TrimEnd(';') + " LIMIT " + top.Groups[2].Value;

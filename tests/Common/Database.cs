@@ -8,7 +8,7 @@ using Elledor.DataAccess.Common;
 /// naming it (the data layer caches one connection factory per model for the whole process). Besides "Incident",
 /// the config holds a pool of one connection ("Pool") and a model with a factory type that does not exist ("BadType").
 /// </summary>
-internal static class Database
+internal static partial class Database
 {
     internal static readonly string Dir = Path.Combine(Path.GetTempPath(), "elledor-test-" + Guid.NewGuid().ToString("N"));
 

@@ -29,6 +29,9 @@ namespace Elledor.DataAccess.Model.Incident {
 		public static readonly string C_ROWVERSION                  = "RowVersion";
 		public static readonly string C_ROWSTATUS                   = "RowStatus";
 
+		/// <summary>Values of VerifyResult (read as Elledor.PIV.CardResult by 038's PersonInfo).</summary>
+		public enum eIdentityVerificationResults { Invalid = 0, ValidWithWarning = 1, Valid = 2 }
+
 		public int IncidentTraxVerifyHistoryID {
 			get { return GetField<int>(C_INCIDENTTRAXVERIFYHISTORYID, int.MinValue); }
 			set { SetField(C_INCIDENTTRAXVERIFYHISTORYID, value, int.MinValue); }

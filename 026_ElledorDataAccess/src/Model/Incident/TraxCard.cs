@@ -31,6 +31,9 @@ namespace Elledor.DataAccess.Model.Incident
         public static readonly string C_ROWVERSION = "RowVersion";
         public static readonly string C_ROWSTATUS = "RowStatus";
 
+        /// <summary>Values of IncidentTraxCardHistory.CardResult (as Elledor.PIV.CardResult in 038).</summary>
+        public enum eCardVerificationResults { Invalid = 0, ValidWithWarning = 1, Valid = 2 }
+
         public TraxCard(Table table, DataRow row) : base(table, row)
         {
         }
