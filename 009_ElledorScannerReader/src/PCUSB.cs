@@ -10,10 +10,10 @@ using Elledor.Scanner.Reader.ReaderPCExt;
 
 namespace Elledor.Scanner.Reader
 {
-    public class PCUSB : IReader
+    public class PCUSB : IReader, IReaderShowSettings
     {
         protected Dictionary<string, USBAttachedDevices> lastAttachedDevices = new Dictionary<string, USBAttachedDevices>();
-        protected Enum_ReaderSourceObject _ReaderSourceObject = Enum_ReaderSourceObject.RSO_PCUSB;
+        protected Enum_ReaderSourceObject _ReaderSourceObject = Enum_ReaderSourceObject.PCUSB;
         protected string _ReaderName = "PCUSB";
         protected string _ReaderID = Guid.NewGuid().ToString();
         protected IDictionary<string, string> _ReaderSettings = new Dictionary<string, string>();
@@ -175,7 +175,7 @@ namespace Elledor.Scanner.Reader
                 return ids.ToArray();
             }
         }
-        protected Enum_ReaderStatus _ReaderStatus = Enum_ReaderStatus.RS_CLOSE;
+        protected Enum_ReaderStatus _ReaderStatus = Enum_ReaderStatus.UnInitialized;
         public Enum_ReaderStatus ReaderStatus { get { return _ReaderStatus; } }
         protected Enum_ReaderType _ReaderType;
         public Enum_ReaderType ReaderType { get { return _ReaderType; } }
@@ -198,7 +198,7 @@ namespace Elledor.Scanner.Reader
         #region IReaderCommands implementation
         /// <summary>
         /// Calling this while already running returns true and changes nothing. Each configuration
-        /// starts on its own: one failing sets RS_ERROR, but the others continue, and RS_OPEN
+        /// starts on its own: one failing sets Failed, but the others continue, and Started
         /// replaces that error if any of them started.
         /// </summary>
         public bool ReaderStart()
@@ -232,13 +232,13 @@ namespace Elledor.Scanner.Reader
                             catch
                             {
                                 ScanManagerMessage = "failed to InitializeReader.";
-                                _ReaderStatus = Enum_ReaderStatus.RS_ERROR;
+                                _ReaderStatus = Enum_ReaderStatus.Failed;
                             }
                         }
 
                         if (_scanner.Count > 0)
                         {
-                            _ReaderStatus = Enum_ReaderStatus.RS_OPEN;
+                            _ReaderStatus = Enum_ReaderStatus.Started;
                             ret = true;
                             OnReaderStatusEvent();
                         }
@@ -253,7 +253,7 @@ namespace Elledor.Scanner.Reader
                 catch (Exception ex)
                 {
                     ScanManagerMessage = ex.Message;
-                    _ReaderStatus = Enum_ReaderStatus.RS_ERROR;
+                    _ReaderStatus = Enum_ReaderStatus.Failed;
                 }
             }
             else { ret = true; }
@@ -291,7 +291,7 @@ namespace Elledor.Scanner.Reader
                 if (!skipmsg)
                 {
                     ScanManagerMessage = "Device Stopped";
-                    _ReaderStatus = Enum_ReaderStatus.RS_CLOSE;
+                    _ReaderStatus = Enum_ReaderStatus.UnInitialized;
                 }
                 ret = true;
                 if (!skipmsg)
@@ -426,66 +426,66 @@ namespace Elledor.Scanner.Reader
                 return;
             }
 
-            // Results default to RESP_ERROR, so a command not handled in the switch is answered
+            // Results default to Fail, so a command not handled in the switch is answered
             // with an error.
             ScanManagerMessage = string.Empty;
-            Enum_ReaderResponses cmdResult = Enum_ReaderResponses.RESP_ERROR;
+            Enum_ReaderResponses cmdResult = Enum_ReaderResponses.Fail;
             Enum_ReaderCommand[] supportedCommands = new Enum_ReaderCommand[] { };
             string[] deviceIDs = new string[] { };
 
             switch (e.ReaderCommand)
             {
-                case Enum_ReaderCommand.RC_DEVICE_QUERY:
+                case Enum_ReaderCommand.AttachedReaderIDs:
                     deviceIDs = this.AttachedReaderIDs;
                     break;
-                case Enum_ReaderCommand.RC_NONE:
-                    cmdResult = Enum_ReaderResponses.RESP_SUCCESS;
+                case Enum_ReaderCommand.Ping:
+                    cmdResult = Enum_ReaderResponses.Success;
                     break;
-                case Enum_ReaderCommand.RC_SUPPORTED_CMDS_QUERY:
-                    supportedCommands = new Enum_ReaderCommand[] { Enum_ReaderCommand.RC_SUPPORTED_CMDS_QUERY, 
-                                                                    Enum_ReaderCommand.RC_NONE, 
-                                                                    Enum_ReaderCommand.RC_DISPOSE, 
-                                                                    Enum_ReaderCommand.RC_START, 
-                                                                    Enum_ReaderCommand.RC_STOP, 
-                                                                    Enum_ReaderCommand.RC_SHOW_SETTINGS_START };
+                case Enum_ReaderCommand.SupportedCommands:
+                    supportedCommands = new Enum_ReaderCommand[] { Enum_ReaderCommand.SupportedCommands, 
+                                                                    Enum_ReaderCommand.Ping, 
+                                                                    Enum_ReaderCommand.Terminate, 
+                                                                    Enum_ReaderCommand.Start, 
+                                                                    Enum_ReaderCommand.Stop, 
+                                                                    Enum_ReaderCommand.ShowSettings };
                     deviceIDs = this.AttachedReaderIDs;
-                    cmdResult = Enum_ReaderResponses.RESP_SUCCESS;
+                    cmdResult = Enum_ReaderResponses.Success;
                     break;
-                case Enum_ReaderCommand.RC_SHOW_SETTINGS_START:
+                case Enum_ReaderCommand.ShowSettings:
                     if (this.ReaderShowSettings())
                     {
-                        cmdResult = Enum_ReaderResponses.RESP_COMPLETING;
+                        cmdResult = Enum_ReaderResponses.OK;
                         OnReaderSettingsChangedEvent();
                     }
                     else
                     {
-                        cmdResult = Enum_ReaderResponses.RESP_INTERRUPTED;
+                        cmdResult = Enum_ReaderResponses.Cancel;
                     }
                     break;
-                case Enum_ReaderCommand.RC_START:
+                case Enum_ReaderCommand.Start:
                     if (this.ReaderStart())
                     {
-                        cmdResult = Enum_ReaderResponses.RESP_SUCCESS;
+                        cmdResult = Enum_ReaderResponses.Success;
                     }
                     else
                     {
-                        cmdResult = Enum_ReaderResponses.RESP_REJECTED;
+                        cmdResult = Enum_ReaderResponses.Fail;
                     }
                     break;
-                case Enum_ReaderCommand.RC_STOP:
+                case Enum_ReaderCommand.Stop:
                     if (this.ReaderStop())
                     {
-                        cmdResult = Enum_ReaderResponses.RESP_SUCCESS;
+                        cmdResult = Enum_ReaderResponses.Success;
                     }
                     else
                     {
-                        cmdResult = Enum_ReaderResponses.RESP_REJECTED;
+                        cmdResult = Enum_ReaderResponses.Fail;
                     }
                     break;
                 // A response is still added after disposing, using the fields' current values.
-                case Enum_ReaderCommand.RC_DISPOSE:
+                case Enum_ReaderCommand.Terminate:
                     this.Dispose();
-                    cmdResult = Enum_ReaderResponses.RESP_SUCCESS;
+                    cmdResult = Enum_ReaderResponses.Success;
                     break;
             }
             // Whether or not a reader will add a response to the response array depends on the source reader management
@@ -500,13 +500,12 @@ namespace Elledor.Scanner.Reader
 
         private void MonitorForDevices()
         {
-            ManagementScope theScope = new ManagementScope("root\\CIMV2");
-            theScope.Options.EnablePrivileges = true;
-
             // Any failure while setting up the watcher is swallowed, and the reader then runs
-            // without hot-plug notifications.
+            // without hot-plug notifications (as under Mono, whose WMI is not implemented).
             try
             {
+                ManagementScope theScope = new ManagementScope("root\\CIMV2");
+                theScope.Options.EnablePrivileges = true;
                 WqlEventQuery theEvent = new WqlEventQuery();
                 // __InstanceOperationEvent covers creation, deletion and modification, so any PnP
                 // change triggers a full compare in OnReaderDeviceAdded.
@@ -668,7 +667,11 @@ namespace Elledor.Scanner.Reader
 
 
             ManagementScope Scope = new ManagementScope("root\\CIMV2");
-            ObjectQuery Query = new WqlObjectQuery("Select * From Win32_USBControllerDevice");
+            ObjectQuery Query;
+            // Mono's System.Management has no WMI (its WqlObjectQuery throws NotImplementedException),
+            // so no device can be listed there and the result stays empty.
+            try { Query = new WqlObjectQuery("Select * From Win32_USBControllerDevice"); }
+            catch (NotImplementedException) { return result; }
             EnumerationOptions enumOpt = new EnumerationOptions();
             // This bounds the WMI enumeration so a stalled query cannot block for long.
             enumOpt.Timeout = new TimeSpan(0, 0, 10);
@@ -754,7 +757,7 @@ namespace Elledor.Scanner.Reader
                 try
                 {
                     readerData = new IReaderReadDataEventArgs(inputData.Length, inputData, e.BarcodeType);
-                    readerData.ReaderDataReturnType = Enum_ReaderDataReturnType.RDT_DATA_DECODED;
+                    readerData.ReaderDataReturnType = Enum_ReaderDataReturnType.Binary;
                     this.ReaderReadDataEvent(this, readerData);
                 }
                 catch

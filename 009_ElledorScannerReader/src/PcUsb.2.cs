@@ -145,22 +145,22 @@ namespace Elledor.Scanner.Reader
                 E = rt.ToString();
                 switch (rt)
                 {
-                    case Enum_ReaderType.CONTACTLESS:
+                    case Enum_ReaderType.ContactlessReader:
                         this.Readers[E] = "Contact-less Reader";
                         break;
-                    case Enum_ReaderType.DIP:
+                    case Enum_ReaderType.ContactReader:
                         this.Readers[E] = "Contact Reader";
                         break;
-                    case Enum_ReaderType.FP:
+                    case Enum_ReaderType.FingerPrint:
                         this.Readers[E] = "Finger Print Scanner";
                         break;
-                    case Enum_ReaderType.IRIS:
+                    case Enum_ReaderType.Iris:
                         this.Readers[E] = "Iris Scanner";
                         break;
-                    case Enum_ReaderType.MAG:
+                    case Enum_ReaderType.MagStripe:
                         this.Readers[E] = "Magnetic Stripe Reader";
                         break;
-                    case Enum_ReaderType.SCR:
+                    case Enum_ReaderType.SmartCard:
                         this.Readers[E] = "Smart Card Reader";
                         break;
                     default:

@@ -124,69 +124,69 @@ namespace Elledor.Scanner.Reader
                 return;
 
             ScanManagerMessage = string.Empty;
-            Enum_ReaderResponses readerReturn = Enum_ReaderResponses.ERROR;
+            Enum_ReaderResponses readerReturn = Enum_ReaderResponses.Fail;
             Enum_ReaderCommand[] commandList = new Enum_ReaderCommand[] { };
             String[] readerList = new string[] { };
 
             switch (e.ReaderCommand)
             {
-                case Enum_ReaderCommand.GET_READER_LIST:
+                case Enum_ReaderCommand.AttachedReaderIDs:
                     // return the list of readers
                     readerList = AttachedReaderIDs;
                     break;
-                case Enum_ReaderCommand.RESET:
-                    readerReturn = Enum_ReaderResponses.SUCCESS;
+                case Enum_ReaderCommand.Ping:
+                    readerReturn = Enum_ReaderResponses.Success;
                     break;
-                case Enum_ReaderCommand.GET_READER_INFO:
+                case Enum_ReaderCommand.SupportedCommands:
                     // return the list of readers
                     commandList = new Enum_ReaderCommand[]
                     {
-                        Enum_ReaderCommand.GET_READER_INFO,
-                        Enum_ReaderCommand.RESET,
-                        Enum_ReaderCommand.UNLOAD,
-                        Enum_ReaderCommand.START_READ,
-                        Enum_ReaderCommand.STOP_READ,
-                        Enum_ReaderCommand.SHOW_SETTINGS
+                        Enum_ReaderCommand.SupportedCommands,
+                        Enum_ReaderCommand.Ping,
+                        Enum_ReaderCommand.Terminate,
+                        Enum_ReaderCommand.Start,
+                        Enum_ReaderCommand.Stop,
+                        Enum_ReaderCommand.ShowSettings
                     };
                     readerList = AttachedReaderIDs;
-                    readerReturn = Enum_ReaderResponses.SUCCESS;
+                    readerReturn = Enum_ReaderResponses.Success;
                     break;
-                case Enum_ReaderCommand.SHOW_SETTINGS:
+                case Enum_ReaderCommand.ShowSettings:
                     if (ReaderShowSettings())
                     {
-                        readerReturn = Enum_ReaderResponses.RELOAD_CONFIG;
+                        readerReturn = Enum_ReaderResponses.OK;
                         OnReaderSettingsChangedEvent();
                     }
                     else
                     {
-                        readerReturn = Enum_ReaderResponses.CANCEL;
+                        readerReturn = Enum_ReaderResponses.Cancel;
                     }
                     break;
-                case Enum_ReaderCommand.START_READ:
+                case Enum_ReaderCommand.Start:
                     if (ReaderStart())
                     {
-                        readerReturn = Enum_ReaderResponses.SUCCESS;
+                        readerReturn = Enum_ReaderResponses.Success;
                     }
                     else
                     {
-                        readerReturn = Enum_ReaderResponses.FAILURE;
+                        readerReturn = Enum_ReaderResponses.Fail;
                     }
                     break;
-                case Enum_ReaderCommand.STOP_READ:
+                case Enum_ReaderCommand.Stop:
                     if (ReaderStop())
                     {
-                        readerReturn = Enum_ReaderResponses.SUCCESS;
+                        readerReturn = Enum_ReaderResponses.Success;
                     }
                     else
                     {
-                        readerReturn = Enum_ReaderResponses.FAILURE;
+                        readerReturn = Enum_ReaderResponses.Fail;
                     }
                     break;
-                case Enum_ReaderCommand.UNLOAD:
+                case Enum_ReaderCommand.Terminate:
                     // Dispose sets _ReadManager to null, but the response below still uses the
                     // reader's own fields, which stay valid.
                     Dispose();
-                    readerReturn = Enum_ReaderResponses.SUCCESS;
+                    readerReturn = Enum_ReaderResponses.Success;
                     break;
             }
             // Add my response to the Command Args Collection

@@ -28,7 +28,7 @@ namespace Elledor.Scanner.Reader {
             if ((e.ReaderID.Count > 0) && (!e.ReaderID.Contains(_ReaderID))) return;
             // Cleared so that text left by an earlier command is not reported with this one.
             ScanManagerMessage = string.Empty;
-            Enum_ReaderResponses ReaderResponse = Enum_ReaderResponses.Undefined;
+            Enum_ReaderResponses ReaderResponse = Enum_ReaderResponses.None;
             Enum_ReaderCommand[] SuportedCommands = new Enum_ReaderCommand[] {};
             string[] AttachedReaderID = new string[] { };
             switch (e.ReaderCommand)
@@ -38,74 +38,74 @@ namespace Elledor.Scanner.Reader {
                         AttachedReaderID = this.AttachedReaderIDs;
                     }
                     break;
-                case Enum_ReaderCommand.NoAction:
+                case Enum_ReaderCommand.Ping:
                     {
-                        ReaderResponse = Enum_ReaderResponses.NoAction;
+                        ReaderResponse = Enum_ReaderResponses.Success;
                     }
                     break;
                 case Enum_ReaderCommand.SupportedCommands:
                     {
                         SuportedCommands = new Enum_ReaderCommand[]{
                             Enum_ReaderCommand.SupportedCommands,
-                            Enum_ReaderCommand.NoAction,
-                            Enum_ReaderCommand.Dispose, 
-                            Enum_ReaderCommand.ReaderStart, 
-                            Enum_ReaderCommand.ReaderStop, 
-                            Enum_ReaderCommand.ReaderShowSettings,
+                            Enum_ReaderCommand.Ping,
+                            Enum_ReaderCommand.Terminate, 
+                            Enum_ReaderCommand.Start, 
+                            Enum_ReaderCommand.Stop, 
+                            Enum_ReaderCommand.ShowSettings,
                         };
                         AttachedReaderID = this.AttachedReaderIDs;
-                        ReaderResponse = Enum_ReaderResponses.NoAction;
+                        ReaderResponse = Enum_ReaderResponses.Success;
                     }
                     break;
-                case Enum_ReaderCommand.ReaderShowSettings:
+                case Enum_ReaderCommand.ShowSettings:
                     {
-                        // A cancelled dialog is reported as Busy.
+                        // A cancelled dialog is reported as Cancel.
                         if (this.ReaderShowSettings())
                         {
-                            ReaderResponse = Enum_ReaderResponses.SettingChanged;
+                            ReaderResponse = Enum_ReaderResponses.OK;
                             OnReaderSettingsChangedEvent();
                         }
                         else
                         {
-                            ReaderResponse = Enum_ReaderResponses.Busy;
+                            ReaderResponse = Enum_ReaderResponses.Cancel;
                         }
                     }
                     break;
-                case Enum_ReaderCommand.ReaderStart:
+                case Enum_ReaderCommand.Start:
                     {
                         if (this.ReaderStart())
                         {
-                            ReaderResponse = Enum_ReaderResponses.NoAction;
+                            ReaderResponse = Enum_ReaderResponses.Success;
                         }
                         else
                         {
-                            ReaderResponse = Enum_ReaderResponses.CommandFailure;
+                            ReaderResponse = Enum_ReaderResponses.Fail;
                         }
                     }
                     break;
-                case Enum_ReaderCommand.ReaderStop:
+                case Enum_ReaderCommand.Stop:
                     {
                         if (this.ReaderStop())
                         {
-                            ReaderResponse = Enum_ReaderResponses.NoAction;
+                            ReaderResponse = Enum_ReaderResponses.Success;
                         }
                         else
                         {
-                            ReaderResponse = Enum_ReaderResponses.CommandFailure;
+                            ReaderResponse = Enum_ReaderResponses.Fail;
                         }
                     }
                     break;
-                case Enum_ReaderCommand.Dispose:
+                case Enum_ReaderCommand.Terminate:
                     {
                         // The response below is still built after disposal. By then _scanner is
                         // null, so the port list is empty.
                         this.Dispose();
-                        ReaderResponse = Enum_ReaderResponses.NoAction;
+                        ReaderResponse = Enum_ReaderResponses.Success;
                     }
                     break;
             }
             // A response is added for every command, including ones not handled above, which
-            // report Undefined. The field is passed directly, so no lazy reload of configuration
+            // report None. The field is passed directly, so no lazy reload of configuration
             // names happens here.
             e.AddRespondingReader(new Elledor.Scanner.Reader.ReaderResponse(this._ReaderSourceObject, this._ReaderName, this._ReaderID,
                 this._ReaderStatus, this._ReaderType, ReaderPortIDs, ReaderResponse, ScanManagerMessage,
@@ -237,7 +237,7 @@ namespace Elledor.Scanner.Reader {
                     byte[] data = e.Data;
                     try
                     {
-                        ReaderReadDataEvent(this, new IReaderReadDataEventArgs(data.Length, data, e.BarcodeType) { ReaderDataReturnType = Enum_ReaderDataReturnType.ByteArray });
+                        ReaderReadDataEvent(this, new IReaderReadDataEventArgs(data.Length, data, e.BarcodeType) { ReaderDataReturnType = Enum_ReaderDataReturnType.Binary });
                     }
                     catch
                     {
@@ -430,11 +430,11 @@ namespace Elledor.Scanner.Reader {
                             }
                         }
                     }
-                    // The Running status and its event are raised only when at least one scanner
+                    // The Started status and its event are raised only when at least one scanner
                     // started.
                     if (_scanner.Count > 0)
                     {
-                        _ReaderStatus = Enum_ReaderStatus.Running;
+                        _ReaderStatus = Enum_ReaderStatus.Started;
                         val = true; OnReaderStatusEvent();
                     }
                     else { _scanner = null; }
@@ -470,7 +470,7 @@ namespace Elledor.Scanner.Reader {
                 _scanner = null;
                 if (!skipmsg)
                 {
-                    ScanManagerMessage = "Device Stopped"; _ReaderStatus = Enum_ReaderStatus.Uninitialized;
+                    ScanManagerMessage = "Device Stopped"; _ReaderStatus = Enum_ReaderStatus.UnInitialized;
                 }
                 val = true;
                 if (!skipmsg) { OnReaderStatusEvent(); }
@@ -530,7 +530,7 @@ namespace Elledor.Scanner.Reader {
             get { return "Serial"; }
         }
 
-        protected Enum_ReaderSourceObject _ReaderSourceObject = Enum_ReaderSourceObject.Directory;
+        protected Enum_ReaderSourceObject _ReaderSourceObject = Enum_ReaderSourceObject.PCSerial;
         public Enum_ReaderSourceObject ReaderSourceObject
         {
             get { return this._ReaderSourceObject; }
@@ -624,7 +624,7 @@ namespace Elledor.Scanner.Reader {
             }
             else {
                 if (null != _scanner) { ReaderStop(true); }
-                ScanManagerMessage = "Device Stopped"; _ReaderStatus = Enum_ReaderStatus.Uninitialized;
+                ScanManagerMessage = "Device Stopped"; _ReaderStatus = Enum_ReaderStatus.UnInitialized;
             }
             PortScanner.SerialPortEvent -= PCSerial_SerialPortEvent;
             PortScanner.Dispose();

@@ -45,7 +45,7 @@ using Elledor.Scanner.Reader.ReaderPCExt;
             else
             {
                 if (null != _scanner) { ReaderStop(true); }
-                ScanManagerMessage = "Device Stopped"; _ReaderStatus = Enum_ReaderStatus.Uninitialized;
+                ScanManagerMessage = "Device Stopped"; _ReaderStatus = Enum_ReaderStatus.UnInitialized;
             }
             PortScanner.SerialPortEvent -= PCSerial_SerialPortEvent;
             PortScanner.Dispose();
@@ -67,7 +67,7 @@ using Elledor.Scanner.Reader.ReaderPCExt;
             PcSerial wpfWinForm = new PcSerial(_ReaderSettings);
             bool? x = wpfWinForm.Show();
             // A null or false result leaves the configuration names untouched, so the method
-            // returns false and the host reports Busy.
+            // returns false and the host reports Cancel.
             if (x != null) { if (((bool)x) && ((bool)x)) { LoadConfigurationNames(); val = true; } }
             if (readerStarted)
             {
@@ -84,7 +84,7 @@ using Elledor.Scanner.Reader.ReaderPCExt;
         {
             if ((e.ReaderID.Count > 0) && (!e.ReaderID.Contains(_ReaderID))) return;
             ScanManagerMessage = string.Empty;
-            Enum_ReaderResponses ReaderResponse = Enum_ReaderResponses.Undefined;
+            Enum_ReaderResponses ReaderResponse = Enum_ReaderResponses.None;
             Enum_ReaderCommand[] SuportedCommands = new Enum_ReaderCommand[] { };
             string[] AttachedReaderID = new string[] { };
             switch (e.ReaderCommand)
@@ -94,66 +94,66 @@ using Elledor.Scanner.Reader.ReaderPCExt;
                         AttachedReaderID = this.AttachedReaderIDs;
                     }
                     break;
-                case Enum_ReaderCommand.NoAction:
+                case Enum_ReaderCommand.Ping:
                     {
-                        ReaderResponse = Enum_ReaderResponses.NoAction;
+                        ReaderResponse = Enum_ReaderResponses.Success;
                     }
                     break;
                 case Enum_ReaderCommand.SupportedCommands:
                     {
                         SuportedCommands = new Enum_ReaderCommand[]{
                             Enum_ReaderCommand.SupportedCommands,
-                            Enum_ReaderCommand.NoAction,
-                            Enum_ReaderCommand.Dispose, 
-                            Enum_ReaderCommand.ReaderStart, 
-                            Enum_ReaderCommand.ReaderStop, 
-                            Enum_ReaderCommand.ReaderShowSettings,
+                            Enum_ReaderCommand.Ping,
+                            Enum_ReaderCommand.Terminate, 
+                            Enum_ReaderCommand.Start, 
+                            Enum_ReaderCommand.Stop, 
+                            Enum_ReaderCommand.ShowSettings,
                         };
                         AttachedReaderID = this.AttachedReaderIDs;
-                        ReaderResponse = Enum_ReaderResponses.NoAction;
+                        ReaderResponse = Enum_ReaderResponses.Success;
                     }
                     break;
-                case Enum_ReaderCommand.ReaderShowSettings:
+                case Enum_ReaderCommand.ShowSettings:
                     {
                         if (this.ReaderShowSettings())
                         {
-                            ReaderResponse = Enum_ReaderResponses.SettingChanged;
+                            ReaderResponse = Enum_ReaderResponses.OK;
                             OnReaderSettingsChangedEvent();
                         }
                         else
                         {
-                            ReaderResponse = Enum_ReaderResponses.Busy;
+                            ReaderResponse = Enum_ReaderResponses.Cancel;
                         }
                     }
                     break;
-                case Enum_ReaderCommand.ReaderStart:
+                case Enum_ReaderCommand.Start:
                     {
                         if (this.ReaderStart())
                         {
-                            ReaderResponse = Enum_ReaderResponses.NoAction;
+                            ReaderResponse = Enum_ReaderResponses.Success;
                         }
                         else
                         {
-                            ReaderResponse = Enum_ReaderResponses.CommandFailure;
+                            ReaderResponse = Enum_ReaderResponses.Fail;
                         }
                     }
                     break;
-                case Enum_ReaderCommand.ReaderStop:
+                case Enum_ReaderCommand.Stop:
                     {
                         if (this.ReaderStop())
                         {
-                            ReaderResponse = Enum_ReaderResponses.NoAction;
+                            ReaderResponse = Enum_ReaderResponses.Success;
                         }
                         else
                         {
-                            ReaderResponse = Enum_ReaderResponses.CommandFailure;
+                            ReaderResponse = Enum_ReaderResponses.Fail;
                         }
                     }
                     break;
-                case Enum_ReaderCommand.Dispose:
+                case Enum_ReaderCommand.Terminate:
                     {
                         this.Dispose();
-                        ReaderResponse = Enum_ReaderResponses.NoAction;
+                        ReaderResponse = Enum_ReaderResponses.Success;
                     }
                     break;
             }

@@ -387,22 +387,22 @@ namespace Elledor.Scanner.Reader.ReaderPCExt
 				sDeviceType = deviceType.ToString();
 				switch (deviceType)
 				{
-					case Enum_ReaderType.ContactLessReader:
+					case Enum_ReaderType.ContactlessReader:
 						DeviceType[sDeviceType] = "Contact-less Reader";
 						break;
 					case Enum_ReaderType.ContactReader:
 						DeviceType[sDeviceType] = "Contact Reader";
 						break;
-					case Enum_ReaderType.FingerPrintScanner:
+					case Enum_ReaderType.FingerPrint:
 						DeviceType[sDeviceType] = "Finger Print Scanner";
 						break;
-					case Enum_ReaderType.IRISReader:
+					case Enum_ReaderType.Iris:
 						DeviceType[sDeviceType] = "Iris Scanner";
 						break;
-					case Enum_ReaderType.MSRReader:
+					case Enum_ReaderType.MagStripe:
 						DeviceType[sDeviceType] = "Magnetic Stripe Reader";
 						break;
-					case Enum_ReaderType.SmartCardReader:
+					case Enum_ReaderType.SmartCard:
 						DeviceType[sDeviceType] = "Smart Card Reader";
 						break;
 					default:

@@ -6,8 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using Elledor.App.Common;
-using Elledor.App.Common.Resources;
-using Elledor.App.Common.Util;
 using Elledor.App.Common.Validate;
 using Elledor.UIControls;
 using Elledor.UIControls.Windows.Controls;
