@@ -164,7 +164,7 @@ namespace Elledor.UIControls.Windows.Forms
 
             //org types
             ReferenceTable cTypeTable = new ReferenceTable();
-            cTypeTable.FillByCategory( (int)ReferenceCategory.ORGTYPE );
+            cTypeTable.FillByCategory( (int)Elledor.DataAccess.Common.Enum_ReferenceCategory.Organization_Type );
 
             this._cboType.DataSource = cTypeTable.DataTable;
             // Before Init, values given through OrgType were buffered in _type; an empty one shows
@@ -173,7 +173,7 @@ namespace Elledor.UIControls.Windows.Forms
 
             //countries
             _countries = new ReferenceTable();
-            _countries.FillByCategory( (int)ReferenceCategory.COUNTRY );
+            _countries.FillByCategory( (int)Elledor.DataAccess.Common.Enum_ReferenceCategory.Country );
 
             this._cboCountry.DataSource = _countries.DataTable;
             // Binding and selecting a country raises SelectedValueChanged, so

@@ -69,7 +69,7 @@ namespace Elledor.UIControls.Windows.Forms
 			// Sort so edited or added items move to their place.
 			Sorting = SortOrder.Ascending;
 			UseCompatibleStateImageBehavior = false;
-			View = View.Details;
+			View = System.Windows.Forms.View.Details;
 		}
 
 		#endregion Constructors

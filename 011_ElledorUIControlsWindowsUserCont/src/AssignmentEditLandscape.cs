@@ -6,7 +6,6 @@ using Elledor.App.Common;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model;
 using Elledor.DataAccess.Model.Incident;
-using Elledor.DataAccess.Common.ReferenceController;
 using Elledor.UIControls.Windows;
 
 namespace Elledor.UIControls.Windows.UserControls.Incident

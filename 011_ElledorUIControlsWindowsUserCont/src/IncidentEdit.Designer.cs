@@ -1,6 +1,5 @@
 using Elledor.UIControls.Windows.Controls;
 
-using ELLEDORValidate;
 
 namespace Elledor.UIControls.Windows.UserControls.Incident
 {
@@ -170,7 +169,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             this.timeEnd.elledorTableFieldName = "";
             this.timeEnd.elledorTableName = "";
             this.timeEnd.elledorTextContentType = Elledor.App.Common.Validate.ContentValidationType.None;
-            this.timeEnd.ElledorTextMaskFormat = Enum_MaskFormat.None;
+            this.timeEnd.ElledorTextMaskFormat = Enum_MaskFormat.ExcludePromptAndLiterals;
             this.timeEnd.elledorTextMaximum = "";
             this.timeEnd.elledorTextMinimum = "";
             this.timeEnd.elledorTextRegularExpression = "";
@@ -203,7 +202,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             this.timeStart.elledorTableFieldName = "";
             this.timeStart.elledorTableName = "";
             this.timeStart.elledorTextContentType = Elledor.App.Common.Validate.ContentValidationType.None;
-            this.timeStart.ElledorTextMaskFormat = Enum_MaskFormat.None;
+            this.timeStart.ElledorTextMaskFormat = Enum_MaskFormat.ExcludePromptAndLiterals;
             this.timeStart.elledorTextMaximum = "";
             this.timeStart.elledorTextMinimum = "";
             this.timeStart.elledorTextRegularExpression = "";

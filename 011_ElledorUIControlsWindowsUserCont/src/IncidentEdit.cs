@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Elledor.App.Common.Validate;
 using Elledor.UIControls.Windows.Controls;
 
-using ELLEDORValidate;
 
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model.Incident;
@@ -89,19 +88,19 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             #region txtRunNumber
             txtRunNumber.elledorModel = "Incident";
             txtRunNumber.elledorTableName = "Incident";
-            txtRunNumber.elledorTableFieldName = IncidentTable.ColumnEnum.RunNumber.ToString();
+            txtRunNumber.elledorTableFieldName = IncidentTable.IncidentColumn.RunNumber.ToString();
             txtRunNumber.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
             #endregion
 
             #region txtName
             txtName.elledorModel = "Incident";
             txtName.elledorTableName = "Incident";
-            txtName.elledorTableFieldName = IncidentTable.ColumnEnum.Name.ToString();
+            txtName.elledorTableFieldName = IncidentTable.IncidentColumn.Name.ToString();
             txtName.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
             #endregion
 
             #region cboType
-            CControl.FillIncidentReference(cboType, Enum_ReferenceCategory.INCIDENT_TYPE, Reference.C_DESCRIPTION, "<Select Type>");
+            CControl.FillIncidentReference(cboType, Enum_ReferenceCategory.Incident_Type, Reference.C_DESCRIPTION, "<Select Type>");
             // Int32.MaxValue is the value given to unselectable placeholder rows in this control
             // (as in FillIncidentLocation), so listing it here makes leaving the placeholder
             // selected fail validation.
@@ -112,7 +111,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             #region dtStart
             dtStart.elledorModel = "Incident";
             dtStart.elledorTableName = "Incident";
-            dtStart.elledorTableFieldName = IncidentTable.ColumnEnum.StartDate.ToString();
+            dtStart.elledorTableFieldName = IncidentTable.IncidentColumn.StartDate.ToString();
             // Both limits are taken from the clock at init time, so a panel left open keeps the
             // old "now"; e.g. init at 10:00 still rejects a start of 10:05.
             dtStart.ElledorMinDate = DateTime.Now.AddYears(-120);   // Set Min Date to about 120 years
@@ -124,7 +123,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             #region dtEnd
             dtEnd.elledorModel = "Incident";
             dtEnd.elledorTableName = "Incident";
-            dtEnd.elledorTableFieldName = IncidentTable.ColumnEnum.EndDate.ToString();
+            dtEnd.elledorTableFieldName = IncidentTable.IncidentColumn.EndDate.ToString();
             dtEnd.ElledorMinDate = DateTime.Now.AddYears(-120);   // Set Min Date to about 120 years
             // The end date may run up to one year ahead, while the start date stops at now.
             dtEnd.ElledorMaxDate = DateTime.Now.AddYears(1);      // Set Max Date to one year from now
@@ -356,13 +355,13 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             {
                 // Fillter for Location Type is Incident
                 LocationTable tbl = new LocationTable();
-                tbl.FillByLocationType(Enum_LocationTypeCode.Incident);
+                tbl.FillByLocationType(Enum_LocationTypeCode.INCIDENT);
 
                 // With no rows and no placeholder text nothing is filled and false is returned.
                 if (tbl.Rows.Count > 0 || UnSelectableItemEntry.Length > 0)
                 {
                     //--- Sort Location by Name
-                    if (SortStatement.Length <= 0) { SortStatement = LocationTable.ColumnEnum.Name.ToString(); }
+                    if (SortStatement.Length <= 0) { SortStatement = LocationTable.bi.Name.ToString(); }
                     DataTable dtView = new DataView(tbl.DataTable, "", SortStatement, DataViewRowState.CurrentRows).ToTable();
                     if (UnSelectableItemEntry.Length > 0)
                     {

@@ -2,14 +2,12 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Elledor.App.Common.Validate;
-using Elledor.DataAccess.Command;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model.Incident;
-using IControl = Elledor.UIControls.Interface;
 
 namespace Elledor.UIControls.Windows.UserControls.Incident
 {
-    public partial class IncidentStartStop : UserControl, IControl.IUserControl
+    public partial class IncidentStartStop : UserControl, IUserControl
     {
         public event System.EventHandler IncidentStartClick;
         private bool bInit;
@@ -249,14 +247,14 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
                 // table binding here.
                 txtName.elledorModel = "Incident";
                 txtName.elledorTableName = "Incident";
-                txtName.elledorTableFieldName = IncidentTable.ColumnEnum.Name.ToString();
+                txtName.elledorTableFieldName = IncidentTable.IncidentColumn.Name.ToString();
                 // The error icon is moved to the left, replacing the designer's MiddleRight, which
                 // sits against the right column.
                 txtName.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
                 txtNumber.elledorModel = "Incident";
                 txtNumber.elledorTableName = "Incident";
-                txtNumber.elledorTableFieldName = IncidentTable.ColumnEnum.Number.ToString();
+                txtNumber.elledorTableFieldName = IncidentTable.IncidentColumn.RunNumber.ToString();
                 txtNumber.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
 

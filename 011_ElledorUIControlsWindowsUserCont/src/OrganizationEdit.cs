@@ -43,7 +43,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             // member. Marking that value invalid below stops the placeholder from passing as a
             // real state.
             state.InsertAt(referenceNew, 0);
-            CommonMethods.Fill(this.cboState, state.DataTable, ReferenceTable.ColumnEnum.Description.ToString(), ReferenceTable.ColumnEnum.Code.ToString());
+            CommonMethods.Fill(this.cboState, state.DataTable, ReferenceTable.ReferenceColumn.Description.ToString(), ReferenceTable.ReferenceColumn.Code.ToString());
             cboState.elledorInValidValues = new string[] { int.MinValue.ToString() };
         }
         #endregion
@@ -86,7 +86,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             cboType.elledorErrPrvdrIconAlignment = ErrorIconAlignment.BottomRight;
 
             ReferenceTable reference = new ReferenceTable();
-            reference.FillByCategory(Enum_ReferenceCategory.Organization, ReferenceTable.ColumnEnum.Description, true);
+            reference.FillByCategory(Enum_ReferenceCategory.Organization_Type, ReferenceTable.ReferenceColumn.Description, true);
             Reference referenceNew = reference.NewRow();
             referenceNew.Description = "<Select Type>";
             // The type list's value member is AlternateCode, so the placeholder's int.MinValue
@@ -95,14 +95,14 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             referenceNew.ReferenceCategoryID = 3;
             referenceNew.ReferenceID = int.MinValue;
             reference.InsertAt(referenceNew, 0);
-            CommonMethods.Fill(this.cboType, reference.DataTable, ReferenceTable.ColumnEnum.Description.ToString(), ReferenceTable.ColumnEnum.AlternateCode.ToString());
+            CommonMethods.Fill(this.cboType, reference.DataTable, ReferenceTable.ReferenceColumn.Description.ToString(), ReferenceTable.ReferenceColumn.AlternateCode.ToString());
             cboType.elledorInValidValues = new string[] { int.MinValue.ToString() };
 
             cboCountry.elledorSelectedMin = 1;
             cboCountry.elledorErrPrvdrIconAlignmentControl = lblCountry;
             cboCountry.elledorErrPrvdrIconAlignment = ErrorIconAlignment.BottomRight;
             reference = new ReferenceTable();
-            reference.FillByCategory(Enum_ReferenceCategory.Country, ReferenceTable.ColumnEnum.Description, true);
+            reference.FillByCategory(Enum_ReferenceCategory.Country, ReferenceTable.ReferenceColumn.Description, true);
             referenceNew = reference.NewRow();
             referenceNew.Description = "<Select Country>";
             // The country list's value member is ReferenceID, so its placeholder uses int.MaxValue
@@ -111,7 +111,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             referenceNew.ReferenceID = int.MaxValue;
             referenceNew.ReferenceCategoryID = 1;
             reference.InsertAt(referenceNew, 0);
-            CommonMethods.Fill(this.cboCountry, reference.DataTable, ReferenceTable.ColumnEnum.Description.ToString(), ReferenceTable.ColumnEnum.ReferenceID.ToString());
+            CommonMethods.Fill(this.cboCountry, reference.DataTable, ReferenceTable.ReferenceColumn.Description.ToString(), ReferenceTable.ReferenceColumn.ReferenceID.ToString());
             cboCountry.elledorInValidValues = new string[] { int.MaxValue.ToString() };
 
             cboState.elledorSelectedMin = 1;

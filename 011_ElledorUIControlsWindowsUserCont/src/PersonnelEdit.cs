@@ -63,41 +63,41 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             // are offered.
             CControl.FillIncidentTraxOrganization(cboOrganization,
                 string.Format("{0} IS NULL",
-                TraxOrganizationTable.ColumnEnum.parentTraxOrgID.ToString()),
+                TraxOrganizationTable.ColumnEnum.ParentOrgTraxID.ToString()),
                 TraxOrganization.C_NAME, "");
 
             // Saving requires at least one organization.
             cboOrganization.elledorSelectedMin = 1; // Select at least one
             cboOrganization.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
-            txtIdentityCode.elledorModel = Elledor.DataAccess.Common.Enum.Model.Incident.ToString();
-            txtIdentityCode.elledorTableName = Elledor.DataAccess.Common.Enum.TableName.TraxPerson.ToString();
-            txtIdentityCode.elledorTableFieldName = TraxPersonTable.ColumnEnum.traxPersonUID.ToString();
+            txtIdentityCode.elledorModel = Elledor.DataAccess.Common.Model.INCIDENT;
+            txtIdentityCode.elledorTableName = person.TableName;
+            txtIdentityCode.elledorTableFieldName = TraxPersonTable.cn.IdentityCode.ToString();
             txtIdentityCode.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
-            txtLastName.elledorModel = Elledor.DataAccess.Common.Enum.Model.Incident.ToString();
-            txtLastName.elledorTableName = Elledor.DataAccess.Common.Enum.TableName.TraxPerson.ToString();
-            txtLastName.elledorTableFieldName = TraxPersonTable.ColumnEnum.LastName.ToString();
+            txtLastName.elledorModel = Elledor.DataAccess.Common.Model.INCIDENT;
+            txtLastName.elledorTableName = person.TableName;
+            txtLastName.elledorTableFieldName = TraxPersonTable.cn.LastName.ToString();
             txtLastName.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
-            txtFirstName.elledorModel = Elledor.DataAccess.Common.Enum.Model.Incident.ToString();
-            txtFirstName.elledorTableName = Elledor.DataAccess.Common.Enum.TableName.TraxPerson.ToString();
-            txtFirstName.elledorTableFieldName = TraxPersonTable.ColumnEnum.FirstName.ToString();
+            txtFirstName.elledorModel = Elledor.DataAccess.Common.Model.INCIDENT;
+            txtFirstName.elledorTableName = person.TableName;
+            txtFirstName.elledorTableFieldName = TraxPersonTable.cn.FirstName.ToString();
             txtFirstName.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
-            cboRank.elledorModel = Elledor.DataAccess.Common.Enum.Model.Incident.ToString();
-            cboRank.elledorTableName = Elledor.DataAccess.Common.Enum.TableName.TraxPerson.ToString();
-            cboRank.elledorTableFieldName = TraxPersonTable.ColumnEnum.OrgRank.ToString();
+            cboRank.elledorModel = Elledor.DataAccess.Common.Model.INCIDENT;
+            cboRank.elledorTableName = person.TableName;
+            cboRank.elledorTableFieldName = TraxPersonTable.cn.OrgRank.ToString();
             cboRank.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
             // Rank, Fill the existing ones 
-            incRefT.FillByCategory(IncidentID, Elledor.DataAccess.Common.Enum.ReferenceCategory.TraxRank, IncidentReferenceTable.ColumnEnum.Value, true);
-            cboRank.ValueMember = IncidentReferenceTable.ColumnEnum.Value.ToString();
-            cboRank.DisplayMember = IncidentReferenceTable.ColumnEnum.Value.ToString();
+            incRefT.FillByCategory(IncidentID, Enum_ReferenceCategory.IncidentRank, IncidentReferenceTable.Enum_Columns.Description, true);
+            cboRank.ValueMember = IncidentReferenceTable.Enum_Columns.Description.ToString();
+            cboRank.DisplayMember = IncidentReferenceTable.Enum_Columns.Description.ToString();
 
             // The rank list is built from IncidentID, so IncidentID has to be set before this
             // method runs. Ranks are sorted by value.
             cboRank.DataSource = new DataView(incRefT.DataTable, "",
-                IncidentReferenceTable.ColumnEnum.Value.ToString(), DataViewRowState.CurrentRows).ToTable();
+                IncidentReferenceTable.Enum_Columns.Description.ToString(), DataViewRowState.CurrentRows).ToTable();
 
 
             dtDOB.ElledorMinDate = new DateTime(1900, 1, 1);
@@ -107,7 +107,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             dtDOB.ShowCheckBox = true;
 
             //-----------------------------------
-            lvQuals.View = View.Details;
+            lvQuals.View = System.Windows.Forms.View.Details;
             lvQuals.MultiSelect = true;
             lvQuals.HideSelection = false;
             lvQuals.FullRowSelect = true;
@@ -117,10 +117,10 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             lvQuals.Columns.Add("Code");
             lvQuals.Columns.Add("Description");
 
-            CommonMethods.Fill(lvQuals, tableQualificationTable, new [] {QualificationTable.ColumnEnum.code.ToString(), QualificationTable.ColumnEnum.description.ToString()}, QualificationTable.ColumnEnum.code.ToString());
+            CommonMethods.Fill(lvQuals, tableQualificationTable, new [] {Qualification.C_CODE.ToString(), Qualification.C_DESCRIPTION.ToString()}, Qualification.C_CODE.ToString());
 
             //-----------------------------------
-            lvSelectedQuals.View = View.Details;
+            lvSelectedQuals.View = System.Windows.Forms.View.Details;
             lvSelectedQuals.MultiSelect = true;
             lvSelectedQuals.HideSelection = false;
             lvSelectedQuals.FullRowSelect = true;

@@ -6,7 +6,6 @@ using Elledor.DataAccess.Model.Incident;
 
 using Elledor.App.Common;
 using Elledor.App.Common.Validate;
-using Elledor.UIControls.Windows.Common;
 
 using Elledor.UIControls.Windows.Controls;
 
@@ -60,51 +59,51 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             this.cboOrganization.elledorErrPrvdrIconAlignmentControl = this.lblOrganization;
 
             this.txtIdentityCode.elledorModel = "Incident"; this.txtIdentityCode.elledorTableName = "TraxTeam";
-            this.txtIdentityCode.elledorTableFieldName = TraxTeamTable.ColumnEnum.IdentityCode.ToString();
+            this.txtIdentityCode.elledorTableFieldName = TraxTeamTable.cr.IdentityCode.ToString();
             this.txtIdentityCode.elledorErrPrvdrIconAlignmentControl = this.lblIdentityCode;
 
             this.txtName.elledorModel = "Incident"; this.txtName.elledorTableName = "TraxTeam";
-            this.txtName.elledorTableFieldName = TraxTeamTable.ColumnEnum.Name.ToString();
+            this.txtName.elledorTableFieldName = TraxTeamTable.cr.Name.ToString();
             this.txtName.elledorErrPrvdrIconAlignmentControl = this.lblName;
             txtName.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
             this.cboNIMSType.elledorErrPrvdrIconAlignmentControl = this.lblNIMSType;
             cboNIMSType.elledorModel = "Incident"; cboNIMSType.elledorTableName = "TraxTeam";
-            cboNIMSType.elledorTableFieldName = TraxTeamTable.ColumnEnum.NIMSType.ToString();
+            cboNIMSType.elledorTableFieldName = TraxTeamTable.cr.NIMSType.ToString();
             cboNIMSType.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
-            dtNIMSType.FillByCategory(Enum_ReferenceCategory.IncidentTraxTeamType,
-                ReferenceTable.ColumnEnum.SortOrder, true);
-            cboNIMSType.ValueMember = ReferenceTable.ColumnEnum.ReferenceKey.ToString();
-            cboNIMSType.DisplayMember = ReferenceTable.ColumnEnum.ReferenceValue.ToString();
+            dtNIMSType.FillByCategory(Enum_ReferenceCategory.ResourceType,
+                ReferenceTable.ReferenceColumn.SortOrder, true);
+            cboNIMSType.ValueMember = ReferenceTable.ReferenceColumn.Code.ToString();
+            cboNIMSType.DisplayMember = ReferenceTable.ReferenceColumn.Description.ToString();
             // Each data source is a sorted copy of the reference table made with ToTable, so the
             // combo binds to a snapshot in the view's order.
-            cboNIMSType.DataSource = new DataView(dtNIMSType.DataTable, "", ReferenceTable.ColumnEnum.SortOrder.ToString(), DataViewRowState.CurrentRows).ToTable();
+            cboNIMSType.DataSource = new DataView(dtNIMSType.DataTable, "", ReferenceTable.ReferenceColumn.SortOrder.ToString(), DataViewRowState.CurrentRows).ToTable();
 
             this.cboDesignation.elledorIsNullable = true;
             this.cboDesignation.elledorErrPrvdrIconAlignmentControl = this.lblDesignation;
             cboDesignation.elledorModel = "Incident"; cboDesignation.elledorTableName = "TraxTeam";
-            cboDesignation.elledorTableFieldName = TraxTeamTable.ColumnEnum.Designation.ToString();
+            cboDesignation.elledorTableFieldName = TraxTeamTable.cr.Designation.ToString();
             cboDesignation.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
             // The designation and kind lists depend on IncidentID. It must be set before this
             // method runs, or the default int.MinValue is used.
             dtDesignation.FillByCategory(IncidentID,
-                Enum_ReferenceCategory.IncidentTraxTeamDesignation,
-                IncidentReferenceTable.ColumnEnum.ReferenceValue, true);
-            cboDesignation.ValueMember = IncidentReferenceTable.ColumnEnum.ReferenceKey.ToString();
-            cboDesignation.DisplayMember = IncidentReferenceTable.ColumnEnum.ReferenceValue.ToString();
-            cboDesignation.DataSource = new DataView(dtDesignation.DataTable, "", ReferenceTable.ColumnEnum.ReferenceValue.ToString(), DataViewRowState.CurrentRows).ToTable();
+                Enum_ReferenceCategory.TeamDesignation,
+                IncidentReferenceTable.Enum_Columns.Description, true);
+            cboDesignation.ValueMember = IncidentReferenceTable.Enum_Columns.Code.ToString();
+            cboDesignation.DisplayMember = IncidentReferenceTable.Enum_Columns.Description.ToString();
+            cboDesignation.DataSource = new DataView(dtDesignation.DataTable, "", ReferenceTable.ReferenceColumn.Description.ToString(), DataViewRowState.CurrentRows).ToTable();
 
             this.cboSubKind.elledorIsNullable = true;
             this.cboSubKind.elledorErrPrvdrIconAlignmentControl = this.lblSubKind;
             cboSubKind.elledorModel = "Incident"; cboSubKind.elledorTableName = "TraxTeam";
-            cboSubKind.elledorTableFieldName = TraxTeamTable.ColumnEnum.SubKind.ToString();
+            cboSubKind.elledorTableFieldName = TraxTeamTable.cr.SubKind.ToString();
             cboSubKind.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
             dtSubKind.FillByCategory(IncidentID,
-                Enum_ReferenceCategory.IncidentTraxTeamSubKind,
-                IncidentReferenceTable.ColumnEnum.ReferenceValue, true);
-            cboSubKind.ValueMember = IncidentReferenceTable.ColumnEnum.ReferenceKey.ToString();
-            cboSubKind.DisplayMember = IncidentReferenceTable.ColumnEnum.ReferenceValue.ToString();
-            cboSubKind.DataSource = new DataView(dtSubKind.DataTable, "", ReferenceTable.ColumnEnum.ReferenceValue.ToString(), DataViewRowState.CurrentRows).ToTable();
+                Enum_ReferenceCategory.SubKind,
+                IncidentReferenceTable.Enum_Columns.Description, true);
+            cboSubKind.ValueMember = IncidentReferenceTable.Enum_Columns.Code.ToString();
+            cboSubKind.DisplayMember = IncidentReferenceTable.Enum_Columns.Description.ToString();
+            cboSubKind.DataSource = new DataView(dtSubKind.DataTable, "", ReferenceTable.ReferenceColumn.Description.ToString(), DataViewRowState.CurrentRows).ToTable();
 
             // Runs after every field's model, table and field name are set, because it receives
             // the team table those settings refer to.
