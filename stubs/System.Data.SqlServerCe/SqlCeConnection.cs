@@ -106,7 +106,9 @@ namespace System.Data.SqlServerCe
         {
             if (this.inner == null)
                 throw new InvalidOperationException("The connection is not open.");
-            return new SqlCeTransaction(this, this.inner.BeginTransaction());
+            // Compact's transactions (ReadCommitted) lock nothing when they begin: a deferred SQLite transaction, so a
+            // second connection can still write while one has begun (026 FillSubscriptions/UpdateDeviceSubscriptions).
+            return new SqlCeTransaction(this, this.inner.BeginTransaction(true));
         }
 
         public new SqlCeCommand CreateCommand()
