@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using AxElledor.IDsPlus.Badge;
 using Elledor.App.Common.Validate;
+using Elledor.Common.Mapping;
 
 namespace Elledor.Common.BadgePrinting
 {

@@ -857,6 +857,17 @@ namespace Elledor.Common.BadgePrinting
 
 		#region IPrintControl3 Members
 
+		/// <summary>
+		/// Written for the build (IManagedPrint asks for it; nothing outside 021 calls it): runs ProcessData
+		/// and reports its result through UpdateResult.
+		/// </summary>
+		public void ProcessDataAsync(string sSpoolDescription, short iStartingRecordNumber, short iNumCopies, bool bForceDeleteRecordImages,
+			string sDestinationPrinter, List<CPrintData> data, out string errormsg, bool automated)
+		{
+			OnUpdateResult(this, new UpdateResultEventArgs(ProcessData(null, sSpoolDescription, iStartingRecordNumber, iNumCopies,
+				bForceDeleteRecordImages, sDestinationPrinter, data, out errormsg, automated)));
+		}
+
 		public event UpdateResultHandler UpdateResult;
 		/// <summary>
 		/// Copies are not taken before invoking. Handlers are called on the caller's thread.

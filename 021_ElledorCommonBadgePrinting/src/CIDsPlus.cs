@@ -375,6 +375,25 @@ namespace Elledor.Common.BadgePrinting
             return _frm.shortAddData(sFieldName, data);
         }
 
+        /// <summary>
+        /// Written for the build (IPrintControl asks for it): the control takes images only from the
+        /// clipboard, so image bytes go through it; other bytes are added as ISO-8859-1 text.
+        /// </summary>
+        public short shortAddData(string sFieldName, string dataType, string dataFormat, byte[] data)
+        {
+            try
+            {
+                using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data))
+                using (System.Drawing.Image image = System.Drawing.Image.FromStream(ms))
+                    Clipboard.SetImage(image);
+            }
+            catch (ArgumentException)
+            {
+                return _frm.shortAddData(sFieldName, System.Text.Encoding.GetEncoding("iso-8859-1").GetString(data));
+            }
+            return _frm.shortAddImageFromClipboard(sFieldName, true);
+        }
+
         public void CancelOutput()
         {
             if (!LoadForm())

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using Elledor;
 using Elledor.Common;
-using Elledor.Common.Interfaces;
 using Microsoft.Win32;
 
 namespace Elledor.Common.BadgePrinting 

@@ -828,24 +828,9 @@ namespace Elledor.Common.BadgePrinting
                             // the Windows Forms dialog regardless of the platform.
                             if (platform == "WPF")
                             {
-                                // The WPF control is not given PrevUID. Its PrevUID is only read
-                                // back after Show returns.
-                                SmartCardPersonWPF smartcardpersonX = new SmartCardPersonWPF();
-
-                                smartcardpersonX.SmartCardReaderName = _sDestinationPrinter;
-                                smartcardpersonX.SmartCardReaderEncoding = _SelectedBadge;
-                                smartcardpersonX.CardIdentityPersonnelBarcodeComparer = CardIdentityPersonnelBarcodeComparer;
-                                smartcardpersonX.Values = outputData;
-
-                                Elledor.Wpf.Controls.ModalContent dlg = new Elledor.Wpf.Controls.ModalContent();
-                                dlg.Content = smartcardpersonX;
-                                // The dialog is owned by the first window of the current WPF
-                                // application, so a WPF Application with at least one window must
-                                // exist.
-                                dlg.Show(System.Windows.Application.Current.Windows[0]);
-
-                                errorCode = NoError;
-                                PreviousUID = smartcardpersonX.PrevUID;
+                                // The WPF dialog sits in its own method, so that Mono (which has no WPF) can
+                                // compile this method for the Windows Forms projects.
+                                errorCode = ShowCompanyEncodingWpf();
                             }
                             else
                             {
@@ -890,6 +875,31 @@ namespace Elledor.Common.BadgePrinting
             return errorCode;
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private short ShowCompanyEncodingWpf()
+        {
+            short errorCode;
+            // The WPF control is not given PrevUID. Its PrevUID is only read
+            // back after Show returns.
+            SmartCardPersonWPF smartcardpersonX = new SmartCardPersonWPF();
+
+            smartcardpersonX.SmartCardReaderName = _sDestinationPrinter;
+            smartcardpersonX.SmartCardReaderEncoding = _SelectedBadge;
+            smartcardpersonX.CardIdentityPersonnelBarcodeComparer = CardIdentityPersonnelBarcodeComparer;
+            smartcardpersonX.Values = outputData;
+
+            Elledor.Wpf.Controls.ModalContent dlg = new Elledor.Wpf.Controls.ModalContent();
+            dlg.Content = smartcardpersonX;
+            // The dialog is owned by the first window of the current WPF
+            // application, so a WPF Application with at least one window must
+            // exist.
+            dlg.Show(System.Windows.Application.Current.Windows[0]);
+
+            errorCode = NoError;
+            PreviousUID = smartcardpersonX.PrevUID;
+            return errorCode;
+        }
+
         public string ReturnCodeDescription(short error)
         {
             return CErrorCodes.ReturnCodeDescription(error);
@@ -929,7 +939,7 @@ namespace Elledor.Common.BadgePrinting
             // GeneralError.
             if (automated)
             {
-                SmartcardResult result = SmartcardResult.FAILED_GENERAL_ERROR;
+                SmartcardResult result = SmartcardResult.Error_Default;
                 //BEGIN ISSUE 4569 Writing Smartcards without system configured as board 01/20/2012
                 if (!string.IsNullOrEmpty(sDestinationPrinter))
                 {
@@ -981,13 +991,13 @@ namespace Elledor.Common.BadgePrinting
                                     // write, and asks for another card.
                                     result = CheckMaxSize(reader, SelectedBadge(), pvtBarcode, pvtMedicalBarcode);
 
-                                    if (result != SmartcardResult.SUCCESS_NO_ERROR && result != SmartcardResult.WARNING_NOTHING_TO_DO)
+                                    if (result != SmartcardResult.Success && result != SmartcardResult.Warning_NothingToDo)
                                     {
                                         errorCode = CardSwapRequired;
                                     }
 
                                     //Second: Read the card to be sure this is the card that is supposed to be written
-                                    if (errorCode != CardSwapRequired && result != SmartcardResult.WARNING_NOTHING_TO_DO)
+                                    if (errorCode != CardSwapRequired && result != SmartcardResult.Warning_NothingToDo)
                                     {
                                         if (CardIdentityValidate && CardIdentityPersonnelBarcodeComparer != null)
                                         {
@@ -997,18 +1007,18 @@ namespace Elledor.Common.BadgePrinting
                                                 // Reads the identity from the personnel and 3DES
                                                 // containers combined, so cards written by either
                                                 // barcode path can be compared.
-                                                SmartcardResult r = reader.ReadData(CardContainer.PERSONNELBARCODE | CardContainer.TRIPLEDESBARCODE, ref barcode);
+                                                SmartcardResult r = reader.ReadData(CardContainer.General | CardContainer.Company, out barcode);
 
                                                 errormsg = SmartcardManager.ErrorText(r);
 
-                                                // FAILED_NO_DATA counts as a blank card and passes
+                                                // FAILED_NO_DATA (025: Error_FileNotFound, none of the containers on the card) counts as a blank card and passes
                                                 // the check. Any other failure throws and ends the
                                                 // automated attempt.
-                                                if (r != SmartcardResult.SUCCESS_NO_ERROR && r != SmartcardResult.FAILED_NO_DATA)
+                                                if (r != SmartcardResult.Success && r != SmartcardResult.Error_FileNotFound)
                                                 {
                                                     throw new Exception("SmartCard Read Failed. " + r.ToString());
                                                 }
-                                                else if (r == SmartcardResult.SUCCESS_NO_ERROR)
+                                                else if (r == SmartcardResult.Success)
                                                 {
                                                     if (barcode != null)
                                                     {
@@ -1048,12 +1058,12 @@ namespace Elledor.Common.BadgePrinting
                                                     // text medical barcodes keep their character count
                                                     // on the card.
                                                     byte[] medicalBarcode = System.Text.Encoding.GetEncoding("iso-8859-1").GetBytes(data[0].TextData["MedicalBarcode"].Data);
-                                                    result = reader.WriteData(medicalBarcode, CardContainer.PERSONNELMEDICALBARCODE);
+                                                    result = reader.WriteData(medicalBarcode, CardContainer.Medical);
                                                     errormsg = SmartcardManager.ErrorText(result);
                                                 }
                                                 else if (data[0].ByteData != null && data[0].ByteData.ContainsKey("MedicalBarcode") && data[0].ByteData["MedicalBarcode"].Data.Length > 0)
                                                 {
-                                                    result = reader.WriteData(data[0].ByteData["MedicalBarcode"].Data, CardContainer.PERSONNELMEDICALBARCODE);
+                                                    result = reader.WriteData(data[0].ByteData["MedicalBarcode"].Data, CardContainer.Medical);
 
                                                     errormsg = SmartcardManager.ErrorText(result);
                                                 }
@@ -1068,11 +1078,11 @@ namespace Elledor.Common.BadgePrinting
                                                     // The medical barcode is written only after the
                                                     // personnel barcode succeeds. A failure on the first
                                                     // write leaves the medical container untouched.
-                                                    result = reader.WriteData(data[0].ByteData["Barcode"].Data, CardContainer.PERSONNELBARCODE);
+                                                    result = reader.WriteData(data[0].ByteData["Barcode"].Data, CardContainer.General);
                                                     errormsg = SmartcardManager.ErrorText(result);
-                                                    if (result == SmartcardResult.SUCCESS_NO_ERROR)
+                                                    if (result == SmartcardResult.Success)
                                                     {
-                                                        result = reader.WriteData(data[0].ByteData["MedicalBarcode"].Data, CardContainer.PERSONNELMEDICALBARCODE);
+                                                        result = reader.WriteData(data[0].ByteData["MedicalBarcode"].Data, CardContainer.Medical);
                                                         errormsg = SmartcardManager.ErrorText(result);
                                                     }
                                                 }
@@ -1084,7 +1094,7 @@ namespace Elledor.Common.BadgePrinting
                                             case "Evacuees":
                                                 if (data[0].ByteData != null && data[0].ByteData.ContainsKey("Barcode") && data[0].ByteData["Barcode"].Data.Length > 0)
                                                 {
-                                                    result = reader.WriteData(data[0].ByteData["Barcode"].Data, CardContainer.PERSONNELBARCODE);
+                                                    result = reader.WriteData(data[0].ByteData["Barcode"].Data, CardContainer.General);
                                                     errormsg = SmartcardManager.ErrorText(result);
                                                 }
                                                 else
@@ -1095,7 +1105,7 @@ namespace Elledor.Common.BadgePrinting
                                             case "Equipment":
                                                 if (data[0].ByteData != null && data[0].ByteData.ContainsKey("Barcode") && data[0].ByteData["Barcode"].Data.Length > 0)
                                                 {
-                                                    result = reader.WriteData(data[0].ByteData["Barcode"].Data, CardContainer.PERSONNELBARCODE);
+                                                    result = reader.WriteData(data[0].ByteData["Barcode"].Data, CardContainer.General);
                                                     errormsg = SmartcardManager.ErrorText(result);
                                                 }
                                                 else
@@ -1106,7 +1116,7 @@ namespace Elledor.Common.BadgePrinting
                                             case "Assignment":
                                                 if (data[0].ByteData != null && data[0].ByteData.ContainsKey("Barcode") && data[0].ByteData["Barcode"].Data.Length > 0)
                                                 {
-                                                    result = reader.WriteData(data[0].ByteData["Barcode"].Data, CardContainer.PERSONNELBARCODE);
+                                                    result = reader.WriteData(data[0].ByteData["Barcode"].Data, CardContainer.General);
                                                     errormsg = SmartcardManager.ErrorText(result);
                                                 }
                                                 else
@@ -1120,7 +1130,7 @@ namespace Elledor.Common.BadgePrinting
                                                     // Company data goes to the 3DES container. All other
                                                     // single-barcode badges go to the personnel
                                                     // container.
-                                                    result = reader.WriteData(data[0].ByteData["Barcode"].Data, CardContainer.TRIPLEDESBARCODE);
+                                                    result = reader.WriteData(data[0].ByteData["Barcode"].Data, CardContainer.Company);
                                                     errormsg = SmartcardManager.ErrorText(result);
                                                 }
                                                 else
@@ -1131,7 +1141,7 @@ namespace Elledor.Common.BadgePrinting
                                             default:
                                                 if (data[0].ByteData != null && data[0].ByteData.ContainsKey("Barcode") && data[0].ByteData["Barcode"].Data.Length > 0)
                                                 {
-                                                    result = reader.WriteData(data[0].ByteData["Barcode"].Data, CardContainer.PERSONNELBARCODE);
+                                                    result = reader.WriteData(data[0].ByteData["Barcode"].Data, CardContainer.General);
                                                     errormsg = SmartcardManager.ErrorText(result);
                                                 }
                                                 else
@@ -1142,7 +1152,7 @@ namespace Elledor.Common.BadgePrinting
                                         }
 
                                         //Third: Assign the approriate error code depending on the result from the write.
-                                        if (result == SmartcardResult.SUCCESS_NO_ERROR)
+                                        if (result == SmartcardResult.Success)
                                             errorCode = NoError;
                                         else
                                             errorCode = CardSwapRequired;
@@ -1254,7 +1264,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         private SmartcardResult CheckMaxSize(IConnection conn, string readerEncoding, byte[] pvtbarcode, byte[] pvtmedicalbarcode)
         {
-            SmartcardResult result = SmartcardResult.FAILED_UNKNOWN_ERROR;
+            SmartcardResult result = SmartcardResult.Error_Default;
 
             // containerLength is reused. For "Personnel and Medical" the second GetMaxSize
             // overwrites the personnel size before the medical comparison.
@@ -1267,106 +1277,106 @@ namespace Elledor.Common.BadgePrinting
                 case "Evacuees":
                     if (pvtbarcode == null)
                     {
-                        return SmartcardResult.FAILED_MAX_SIZE_EXCEEDED;
+                        return SmartcardResult.Error_MemoryTooSmall;
                     }
-                    result = conn.GetMaxSize(CardContainer.PERSONNELBARCODE, ref containerLength);
-                    if (result == SmartcardResult.FAILED_USING_ZLIB_UNCOMPRESS)
-                        return SmartcardResult.FAILED_USING_WRITER_ZLIB_UNCOMPRESS;
-                    else if (result != SmartcardResult.SUCCESS_NO_ERROR)
+                    result = conn.GetMaxSize(CardContainer.General, out containerLength);
+                    if (result == SmartcardResult.Error_ReadingBlock)
+                        return SmartcardResult.Error_WritingBlock;
+                    else if (result != SmartcardResult.Success)
                         return result;
                     else if (pvtbarcode.Length > containerLength)
                     {
-                        return SmartcardResult.FAILED_MAX_SIZE_EXCEEDED;
+                        return SmartcardResult.Error_MemoryTooSmall;
                     }
                     break;
                 case "Company":
                     if (pvtbarcode == null)
                     {
-                        return SmartcardResult.FAILED_MAX_SIZE_EXCEEDED;
+                        return SmartcardResult.Error_MemoryTooSmall;
                     }
-                    result = conn.GetMaxSize(CardContainer.TRIPLEDESBARCODE, ref containerLength);
-                    if (result == SmartcardResult.FAILED_USING_TRIPLEDES_DECRYPT)
-                        return SmartcardResult.FAILED_USING_EVACUEES_3DES_DECRYPT;
-                    else if (result != SmartcardResult.SUCCESS_NO_ERROR)
+                    result = conn.GetMaxSize(CardContainer.Company, out containerLength);
+                    if (result == SmartcardResult.Error_ReadingBlock)
+                        return SmartcardResult.Error_WritingBlock;
+                    else if (result != SmartcardResult.Success)
                         return result;
                     else if (pvtbarcode.Length > containerLength)
                     {
-                        return SmartcardResult.FAILED_MAX_SIZE_EXCEEDED;
+                        return SmartcardResult.Error_MemoryTooSmall;
                     }
                     break;
 //BEGIN ISSUE 5342
                 case "Personnel":
                     if (pvtbarcode == null)
                     {
-                        return SmartcardResult.FAILED_EMPTY_PERSONNELBARCODE;
+                        return SmartcardResult.Error_EmptyPayload;
                     }
-                    result = conn.GetMaxSize(CardContainer.PERSONNELBARCODE, ref containerLength);
-                    if (result == SmartcardResult.FAILED_USING_ZLIB_UNCOMPRESS)
-                        return SmartcardResult.FAILED_USING_WRITER_ZLIB_UNCOMPRESS;
-                    else if (result != SmartcardResult.SUCCESS_NO_ERROR)
+                    result = conn.GetMaxSize(CardContainer.General, out containerLength);
+                    if (result == SmartcardResult.Error_ReadingBlock)
+                        return SmartcardResult.Error_WritingBlock;
+                    else if (result != SmartcardResult.Success)
                         return result;
                     else if (pvtbarcode.Length > containerLength)
                     {
-                        return SmartcardResult.FAILED_EMPTY_PERSONNELBARCODE;
+                        return SmartcardResult.Error_EmptyPayload;
                     }
                     break;
                 case "Medical":
                     if (pvtmedicalbarcode == null)
                     {
-                        return SmartcardResult.FAILED_EMPTY_PERSONNELMEDICALBARCODE;
+                        return SmartcardResult.Error_EmptyPayload;
                     }
-                    result = conn.GetMaxSize(CardContainer.PERSONNELMEDICALBARCODE, ref containerLength);
-                    if (result == SmartcardResult.FAILED_USING_3DES_DECRYPT)
-                        return SmartcardResult.FAILED_USING_WRITER_ZLIB_UNCOMPRESS;
-                    else if (result != SmartcardResult.SUCCESS_NO_ERROR)
+                    result = conn.GetMaxSize(CardContainer.Medical, out containerLength);
+                    if (result == SmartcardResult.Error_ReadingBlock)
+                        return SmartcardResult.Error_WritingBlock;
+                    else if (result != SmartcardResult.Success)
                         return result;
                     else if (pvtmedicalbarcode.Length > containerLength)
                     {
-                        return SmartcardResult.FAILED_EMPTY_PERSONNELMEDICALBARCODE;
+                        return SmartcardResult.Error_EmptyPayload;
                     }
                     break;
                 case "Personnel and Medical":
                     // Both barcodes must be present before either container is queried.
                     if (pvtbarcode == null)
                     {
-                        return SmartcardResult.FAILED_EMPTY_PERSONNELBARCODE;
+                        return SmartcardResult.Error_EmptyPayload;
                     }
                     else if (pvtmedicalbarcode == null)
                     {
-                        return SmartcardResult.FAILED_EMPTY_PERSONNELMEDICALBARCODE;
+                        return SmartcardResult.Error_EmptyPayload;
                     }
                     
-                    result = conn.GetMaxSize(CardContainer.PERSONNELBARCODE, ref containerLength);
-                    if (result == SmartcardResult.FAILED_USING_ZLIB_UNCOMPRESS)
-                        return SmartcardResult.FAILED_USING_WRITER_ZLIB_UNCOMPRESS;
-                    else if (result != SmartcardResult.SUCCESS_NO_ERROR)
+                    result = conn.GetMaxSize(CardContainer.General, out containerLength);
+                    if (result == SmartcardResult.Error_ReadingBlock)
+                        return SmartcardResult.Error_WritingBlock;
+                    else if (result != SmartcardResult.Success)
                         return result;
                     else if (pvtbarcode.Length > containerLength)
                     {
-                        return SmartcardResult.FAILED_EMPTY_PERSONNELBARCODE;
+                        return SmartcardResult.Error_EmptyPayload;
                     }
 
-                    result = conn.GetMaxSize(CardContainer.PERSONNELMEDICALBARCODE, ref containerLength);
-                    if (result == SmartcardResult.FAILED_USING_3DES_DECRYPT)
-                        return SmartcardResult.FAILED_USING_WRITER_ZLIB_UNCOMPRESS;
-                    else if (result != SmartcardResult.SUCCESS_NO_ERROR)
+                    result = conn.GetMaxSize(CardContainer.Medical, out containerLength);
+                    if (result == SmartcardResult.Error_ReadingBlock)
+                        return SmartcardResult.Error_WritingBlock;
+                    else if (result != SmartcardResult.Success)
                         return result;
                     else if (pvtmedicalbarcode.Length > containerLength)
                     {
-                        return SmartcardResult.FAILED_EMPTY_PERSONNELMEDICALBARCODE;
+                        return SmartcardResult.Error_EmptyPayload;
                     }
                     break;
 //END ISSUE 5342
                 default:
                     if (pvtbarcode == null)
                     {
-                        return SmartcardResult.FAILED_MAX_SIZE_EXCEEDED;
+                        return SmartcardResult.Error_MemoryTooSmall;
                     }
 
                     break;
             }
 
-            return SmartcardResult.SUCCESS_NO_ERROR;
+            return SmartcardResult.Success;
         }
 
         /// <summary>

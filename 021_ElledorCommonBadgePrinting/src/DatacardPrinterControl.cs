@@ -442,7 +442,7 @@ namespace Elledor.Common.BadgePrinting
 		private void CancelJob(BidiSplWrap bidiSpl, int printerJobID, int errorCode)
 		{
 			string cancelCmd = "<?xml version=\"1.0\"?><!--printer command xml--><PrinterAction><Action>{0}</Action><PrinterJobID>{1}</PrinterJobID><ErrorCode>{2}</ErrorCode></PrinterAction>";
-			string cancelCmdString = string.Format(cancelCmd, (int)Action.ActionCancel, printerJobID, errorCode);
+			string cancelCmdString = string.Format(cancelCmd, (int)Actions.Cancel, printerJobID, errorCode);
 			bidiSpl.SetPrinterData(@"\Printer.Action:Set", cancelCmdString);
 		}
 
@@ -453,7 +453,7 @@ namespace Elledor.Common.BadgePrinting
 			if (!_ResumeJob)
 			{
 				string cancelCmd = "<?xml version=\"1.0\"?><!--printer command xml--><PrinterAction><Action>{0}</Action><PrinterJobID>{1}</PrinterJobID><ErrorCode>{2}</ErrorCode></PrinterAction>";
-				string cancelCmdString = string.Format(cancelCmd, (int)Action.ActionResume, printerJobID, errorCode);
+				string cancelCmdString = string.Format(cancelCmd, (int)Actions.Resume, printerJobID, errorCode);
 				bidiSpl.SetPrinterData(@"\Printer.Action:Set", cancelCmdString);
 				_ResumeJob = true;
 			}

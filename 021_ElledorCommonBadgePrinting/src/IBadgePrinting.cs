@@ -4,7 +4,6 @@ using System.Data;
 using Elledor.App.Common.Validate;
 using Elledor.Common.Mapping;
 using System.Windows.Forms;
-using Elledor.App.Common.Validate.Tokens;
 using Elledor.App.Common.Validate.Interfaces;
 namespace Elledor.Common.BadgePrinting
 {

@@ -6,7 +6,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Documents.Serialization;
 using System.Windows.Media;
-using Mapping;
+using Elledor.Common.Mapping;
 using Elledor.App.Common.Validate;
 using Elledor.Smartcard;
 using Message = Elledor.App.Common.Validate.Interfaces.IUIMessage;
@@ -322,7 +322,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         SmartcardResult CheckMaxSize(IConnection conn, string readerEncoding, byte[] pvtbarcode, byte[] pvtmedicalbarcode)
         {
-            SmartcardResult result = SmartcardResult.Unknown;
+            SmartcardResult result = SmartcardResult.Error_Default;
             int startOffset = 0;
             switch (readerEncoding)
             {
@@ -330,105 +330,105 @@ namespace Elledor.Common.BadgePrinting
                 case Strings.Equipment:
                 case Strings.Evacuees:
                     if (pvtbarcode == null)
-                        return SmartcardResult.WriteDataInitializationError;
+                        return SmartcardResult.Error_EmptyPayload;
                     // startOffset is passed by ref and overwritten with the container size, so its
                     // starting value of 0 does not matter.
-                    result = conn.GetMaxSize(CardContainer.Standard, ref startOffset);
+                    result = conn.GetMaxSize(CardContainer.General, out startOffset);
 
-                    if (result == SmartcardResult.StandardCardDetectionError)
-                        return SmartcardResult.PersonnelCardDetectionError;
+                    if (result == SmartcardResult.Error_ContainerNotFound)
+                        return SmartcardResult.Error_ContainerNotFound;
 
                     if (result != SmartcardResult.Success)
                         return result;
 
                     if (pvtbarcode.Length > startOffset)
-                        return SmartcardResult.WriteDataInitializationError;
+                        return SmartcardResult.Error_EmptyPayload;
 
                     break;
                 case Strings.Team:
                     if (pvtbarcode == null)
-                        return SmartcardResult.WriteDataInitializationError;
-                    result = conn.GetMaxSize(CardContainer.Extended, ref startOffset);
+                        return SmartcardResult.Error_EmptyPayload;
+                    result = conn.GetMaxSize(CardContainer.Company, out startOffset);
 
-                    if (result == SmartcardResult.ExtendedCardDetectionError)
-                        return SmartcardResult.TeamCardDetectionError;
+                    if (result == SmartcardResult.Error_CompanyContainerNotFound)
+                        return SmartcardResult.Error_CompanyContainerNotFound;
 
                     if (result != SmartcardResult.Success)
                         return result;
 
                     if (pvtbarcode.Length > startOffset)
-                        return SmartcardResult.WriteDataInitializationError;
+                        return SmartcardResult.Error_EmptyPayload;
 
                     break;
                 case Strings.Personnel:
                     // Personnel encodings report a missing barcode as a capacity error, while the
                     // other types report it as an initialization error.
                     if (pvtbarcode == null)
-                        return SmartcardResult.SmartcardCapacityExceeded;
-                    result = conn.GetMaxSize(CardContainer.Standard, ref startOffset);
+                        return SmartcardResult.Error_PersonnelExceedsCapacity;
+                    result = conn.GetMaxSize(CardContainer.General, out startOffset);
 
-                    if (result == SmartcardResult.StandardCardDetectionError)
-                        return SmartcardResult.PersonnelCardDetectionError;
+                    if (result == SmartcardResult.Error_ContainerNotFound)
+                        return SmartcardResult.Error_ContainerNotFound;
 
                     if (result != SmartcardResult.Success)
                         return result;
 
                     if (pvtbarcode.Length > startOffset)
-                        return SmartcardResult.SmartcardCapacityExceeded;
+                        return SmartcardResult.Error_PersonnelExceedsCapacity;
 
                     break;
                 case Strings.Medical:
                     if (pvtmedicalbarcode == null)
-                        return SmartcardResult.MedicalCapacityExceeded;
-                    result = conn.GetMaxSize(CardContainer.Medical, ref startOffset);
+                        return SmartcardResult.Error_MedicalExceedsCapacity;
+                    result = conn.GetMaxSize(CardContainer.Medical, out startOffset);
 
-                    if (result == SmartcardResult.MedicalCardDetectionError)
-                        return SmartcardResult.PersonnelCardDetectionError;
+                    if (result == SmartcardResult.Error_MedicalContainerNotFound)
+                        return SmartcardResult.Error_ContainerNotFound;
 
                     if (result != SmartcardResult.Success)
                         return result;
 
                     if (pvtmedicalbarcode.Length > startOffset)
-                        return SmartcardResult.MedicalCapacityExceeded;
+                        return SmartcardResult.Error_MedicalExceedsCapacity;
 
                     break;
                 case Strings.PersonnelandMedical:
                     if (pvtbarcode == null)
-                        return SmartcardResult.SmartcardCapacityExceeded;
+                        return SmartcardResult.Error_PersonnelExceedsCapacity;
 
                     if (pvtmedicalbarcode == null)
-                        return SmartcardResult.MedicalCapacityExceeded;
+                        return SmartcardResult.Error_MedicalExceedsCapacity;
 
-                    result = conn.GetMaxSize(CardContainer.Standard, ref startOffset);
+                    result = conn.GetMaxSize(CardContainer.General, out startOffset);
 
-                    if (result == SmartcardResult.StandardCardDetectionError)
-                        return SmartcardResult.PersonnelCardDetectionError;
+                    if (result == SmartcardResult.Error_ContainerNotFound)
+                        return SmartcardResult.Error_ContainerNotFound;
 
                     if (result != SmartcardResult.Success)
                         return result;
 
                     if (pvtbarcode.Length > startOffset)
-                        return SmartcardResult.SmartcardCapacityExceeded;
+                        return SmartcardResult.Error_PersonnelExceedsCapacity;
 
                     // startOffset is reused; the medical query overwrites the standard capacity,
                     // which has already been checked.
-                    result = conn.GetMaxSize(CardContainer.Medical, ref startOffset);
+                    result = conn.GetMaxSize(CardContainer.Medical, out startOffset);
 
-                    if (result == SmartcardResult.MedicalCardDetectionError)
-                        return SmartcardResult.PersonnelCardDetectionError;
+                    if (result == SmartcardResult.Error_MedicalContainerNotFound)
+                        return SmartcardResult.Error_ContainerNotFound;
 
                     if (result != SmartcardResult.Success)
                         return result;
 
                     if (pvtmedicalbarcode.Length > startOffset)
-                        return SmartcardResult.MedicalCapacityExceeded;
+                        return SmartcardResult.Error_MedicalExceedsCapacity;
                     break;
                 // Unknown encodings, including Equipment... are only checked for a missing
                 // barcode; they get no capacity check, although the write step still writes the
                 // standard container.
                 default:
                     if (pvtbarcode == null)
-                        return SmartcardResult.WriteDataInitializationError;
+                        return SmartcardResult.Error_EmptyPayload;
 
                     break;
             }
@@ -448,29 +448,29 @@ namespace Elledor.Common.BadgePrinting
                 switch (SmartCardReaderEncoding)
                 {
                     case Strings.Personnel:
-                        result = conn.WriteData(_Barcode, CardContainer.Standard);
+                        result = conn.WriteData(_Barcode, CardContainer.General);
                         break;
                     case Strings.Team:
-                        result = conn.WriteData(_Barcode, CardContainer.Extended);
+                        result = conn.WriteData(_Barcode, CardContainer.Company);
                         break;
                     case Strings.Assignment:
-                        result = conn.WriteData(_Barcode, CardContainer.Standard);
+                        result = conn.WriteData(_Barcode, CardContainer.General);
                         break;
                     case Strings.Evacuees:
-                        result = conn.WriteData(_Barcode, CardContainer.Standard);
+                        result = conn.WriteData(_Barcode, CardContainer.General);
                         break;
                     case Strings.Medical:
                         result = conn.WriteData(_BarcodeMedical, CardContainer.Medical);
                         break;
                     case Strings.PersonnelandMedical:
-                        result = conn.WriteData(_Barcode, CardContainer.Standard);
+                        result = conn.WriteData(_Barcode, CardContainer.General);
                         // The medical part is only written after the standard part succeeds; a
                         // failure in the second write leaves a card with only the personnel data.
                         if (result == SmartcardResult.Success) result = conn.WriteData(_BarcodeMedical, CardContainer.Medical);
                         break;
                     // This also covers Equipment and any unknown encoding.
                     default:/*Personnel*/
-                        result = conn.WriteData(_Barcode, CardContainer.Standard);
+                        result = conn.WriteData(_Barcode, CardContainer.General);
                         break;
                 }
             }
@@ -505,28 +505,20 @@ namespace Elledor.Common.BadgePrinting
                 // "place next card" prompt.
                 case SmartcardResult.PersonnelAndMedical:
 
-                case SmartcardResult.StandardCardDetectionError:
-                case SmartcardResult.ExtendedCardDetectionError:
-                case SmartcardResult.MedicalCardDetectionError:
+                case SmartcardResult.Error_ContainerNotFound:
+                case SmartcardResult.Error_CompanyContainerNotFound:
+                case SmartcardResult.Error_MedicalContainerNotFound:
 
-                case SmartcardResult.AssignmentCardDetectionError:
-                case SmartcardResult.TeamCardDetectionError:
-                case SmartcardResult.PersonnelCardDetectionError:
 
-                case SmartcardResult.Init:
-                case SmartcardResult.ReleaseContext:
+                case SmartcardResult.Error_EstablishingContext:
 
-                case SmartcardResult.InitializationError:
-                case SmartcardResult.SmartcardTypeUnknown:
-                case SmartcardResult.SmartcardCapacityExceeded:
-                case SmartcardResult.CardReadError:
-                case SmartcardResult.CardWriteError:
+                case SmartcardResult.Error_ConnectingCard:
+                case SmartcardResult.Error_PersonnelExceedsCapacity:
+                case SmartcardResult.Error_ReadingBlock:
+                case SmartcardResult.Error_WritingBlock:
 
-                case SmartcardResult.WriteDataInitializationError:
-                case SmartcardResult.EmptyPayloadError:
-                case SmartcardResult.WriteBinaryResultError:
-                case SmartcardResult.WriteBinaryError:
-                case SmartcardResult.MedicalCapacityExceeded:
+                case SmartcardResult.Error_EmptyPayload:
+                case SmartcardResult.Error_MedicalExceedsCapacity:
 
                     Status = SmartcardManager.ErrorText(result);
                     break;
@@ -575,7 +567,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         private MessageBoxResult CheckIdentity(IConnection conn)
         {
-            SmartcardResult result = SmartcardResult.Unknown;
+            SmartcardResult result = SmartcardResult.Error_Default;
              byte[] id;
 
             if (PART_ValidateId != null && PART_ValidateId.IsChecked == true && CardIdentityPersonnelBarcodeComparer != null)
@@ -583,11 +575,11 @@ namespace Elledor.Common.BadgePrinting
                 if (_Barcode != null)
                 {
                     id = null;
-                    result = conn.ReadData(CardContainer.Standard | CardContainer.Extended, ref id);
+                    result = conn.ReadData(CardContainer.General | CardContainer.Company, out id);
 
                     // Empty or combined results are not errors; only a plain Success is compared
                     // below.
-                    if (result == SmartcardResult.Success || result == SmartcardResult.CardEmpty || result == SmartcardResult.PersonnelAndMedical)
+                    if (result == SmartcardResult.Success || result == SmartcardResult.Error_FileNotFound || result == SmartcardResult.PersonnelAndMedical)
                     {
                         /*no identity to compare on card*/
                     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Elledor.App.Common.Validate;
+using Elledor.Common.Mapping;
 
 namespace Elledor.Common.BadgePrinting
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Elledor.App.Common.Validate;
-using Elledor.App.Common.Print;
 using Elledor.Smartcard;
 using Elledor.UIControls;
 using Elledor.UIControls.Windows.Controls;

@@ -10,7 +10,7 @@ using System.Windows;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Elledor.Common.BadgePrinting;
-using Elledor.Common.Controls;
+using Elledor.Common.Mapping;
 using Elledor.IDsPlus.Badge;
 using Elledor.IDsPlus.Print;
 using Elledor.App.Common.Validate;
@@ -731,8 +731,8 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
                 clsDesign _Data = new clsDesign();
                 // Strips the folder and the last four characters, so "C:\Designs\Front.BDX"
                 // becomes "Front". The length is the file name's length minus five, minus the
-                // backslash position, which leaves out the dot and the three-letter extension.
-                if (clsCommon.Init(_FieldOutput, filename.Substring(filename.LastIndexOf("\\") + 1, filename.Length - 5 - filename.LastIndexOf("\\")), out _Data))
+                // separator position ('\' or, on Linux, '/'), which leaves out the dot and the three-letter extension.
+                if (clsCommon.Init(_FieldOutput, filename.Substring(filename.LastIndexOfAny(@"\/".ToCharArray()) + 1, filename.Length - 5 - filename.LastIndexOfAny(@"\/".ToCharArray())), out _Data))
                     AddDesign(_Data);
             }
         }

@@ -1,0 +1,20 @@
+// Written for the build: 021's SmartCardPersonWPF asks through Elledor.Wpf.Controls.MessageBox, which no part ships.
+using System.Windows;
+
+namespace Elledor.Wpf.Controls
+{
+    public static class MessageBox
+    {
+        /// <summary>
+        /// The WPF message box with the message above the detail text; without an owner it is
+        /// shown on its own.
+        /// </summary>
+        public static MessageBoxResult Show(Window owner, string caption, string message, string text, MessageBoxImage image, MessageBoxButton button)
+        {
+            string body = string.IsNullOrEmpty(text) ? message : message + "\n\n" + text;
+            return owner == null
+                ? System.Windows.MessageBox.Show(body, caption, button, image)
+                : System.Windows.MessageBox.Show(owner, body, caption, button, image);
+        }
+    }
+}
