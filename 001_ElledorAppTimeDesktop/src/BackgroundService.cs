@@ -16,6 +16,8 @@ using Elledor.Common.Time.Desktop.Contracts;
 using Elledor.Common.Time.Desktop.Utility;
 
 using Timer = System.Timers.Timer;
+// Mono has no Service Control Manager: the Windows Time service is the stand-in in stubs/W32Time.
+using ServiceController = W32Time.ServiceController;
 
 namespace Elledor.App.Time.Desktop {
 	internal sealed class BackgroundService : IDisposable
@@ -150,10 +152,10 @@ namespace Elledor.App.Time.Desktop {
 			OpResult status;
 
 			if(_instance == null) {
-				status = OpResult.ServiceStopped;
+				status = OpResult.NotInitialized;
 			}
 			else if(_instance.IsShutdownPending) {
-				status = OpResult.ServicePending;
+				status = OpResult.ShutdownPending;
 			}
 			else {
 				session = _instance._sessionManager.EndSession(sessionId);
@@ -162,14 +164,14 @@ namespace Elledor.App.Time.Desktop {
 						status = OpResult.SessionEnded;
 					}
 					else if(_instance._sessionManager.IsSessionTimeOut(sessionId)) {
-						status = OpResult.SessionTimeOut;
+						status = OpResult.SessionTimedOut;
 					}
 					else {
-                        status = OpResult.SessionNotFound;
+                        status = OpResult.SessionEnded;
                     }
 				}
 				else {
-					status = OpResult.Ok;
+					status = OpResult.Success;
 				}
 			}
 
@@ -188,15 +190,15 @@ namespace Elledor.App.Time.Desktop {
 			OpResult status;
 
 			if(_instance == null) {
-				status = OpResult.ServiceStopped;
+				status = OpResult.NotInitialized;
 			}
 			else if(_instance.IsShutdownPending) {
-				status = OpResult.ServicePending;
+				status = OpResult.ShutdownPending;
 			}
 			else {
 				if(!String.IsNullOrEmpty(applicationId)) {
 					session = _instance._sessionManager.StartSession(applicationId);
-					status = OpResult.Ok;
+					status = OpResult.Success;
 				}
 				else {
 					session = _instance._sessionManager[sessionId];
@@ -205,14 +207,14 @@ namespace Elledor.App.Time.Desktop {
 							status = OpResult.SessionEnded;
 						}
 						else if(_instance._sessionManager.IsSessionTimeOut(sessionId)) {
-							status = OpResult.SessionTimeOut;
+							status = OpResult.SessionTimedOut;
 						}
 						else {
-                            status = OpResult.SessionNotFound;
+                            status = OpResult.SessionEnded;
                         }
 					}
 					else {
-						status = OpResult.Ok;
+						status = OpResult.Success;
 					}
 				}
 			}
@@ -379,13 +381,13 @@ namespace Elledor.App.Time.Desktop {
 							_logger.WriteEntry(LogLevel.Error, 
 								Properties.Resources.ErrTimeSvcWin32, 
 								"stop", _svcControl.ServiceName, ex.ErrorCode, ex.Message, Environment.NewLine);
-							return OpResult.ServiceError;
+							return OpResult.Error;
 						}
 						catch(InvalidOperationException ex) {
 							// Es un error al executar la comanda.
 							_logger.WriteEntry(LogLevel.Error, Properties.Resources.ErrTimeSvc, 
 								_svcControl.ServiceName, "stopped", ex.Message, Environment.NewLine);
-							return OpResult.ServiceError;
+							return OpResult.Error;
 						}
 
 						# endregion
@@ -397,16 +399,16 @@ namespace Elledor.App.Time.Desktop {
 						}
 						catch(System.ServiceProcess.TimeoutException) {
 							// El servei ha fet timeout.
-							_logger.WriteEntry(LogLevel.Warn, Properties.Resources.ErrTimeSvcTO, 
+							_logger.WriteEntry(LogLevel.Warning, Properties.Resources.ErrTimeSvcTO, 
 								_svcControl.ServiceName, "stop");
 
-							return OpResult.ServiceTimeOut;
+							return OpResult.Failed;
 						}
 
 						# endregion
 					}
 					else {
-						_logger.WriteEntry(LogLevel.Info, Properties.Resources.ErrTimeSvcNotRunning, 
+						_logger.WriteEntry(LogLevel.Information, Properties.Resources.ErrTimeSvcNotRunning, 
 							_svcControl.ServiceName);
 					}
 				}
@@ -427,12 +429,12 @@ namespace Elledor.App.Time.Desktop {
 							_logger.WriteEntry(LogLevel.Error,
 								Properties.Resources.ErrTimeSvcWin32, 
 								"start", _svcControl.ServiceName, ex.ErrorCode, ex.Message, Environment.NewLine);
-							return OpResult.ServiceError;
+							return OpResult.Error;
 						}
 						catch(InvalidOperationException ex) {
 							_logger.WriteEntry(LogLevel.Error, Properties.Resources.ErrTimeSvc,
 								_svcControl.ServiceName, "started", ex.Message, Environment.NewLine);
-							return OpResult.ServiceError;
+							return OpResult.Error;
 						}
 
 						# endregion
@@ -443,21 +445,21 @@ namespace Elledor.App.Time.Desktop {
 							_svcControl.WaitForStatus(ServiceControllerStatus.Running, _svcTimeout);
 						}
 						catch(System.ServiceProcess.TimeoutException) {
-							_logger.WriteEntry(LogLevel.Warn, Properties.Resources.ErrTimeSvcTO, 
+							_logger.WriteEntry(LogLevel.Warning, Properties.Resources.ErrTimeSvcTO, 
 								_svcControl.ServiceName, "start");
-							return OpResult.ServiceTimeOut;
+							return OpResult.Failed;
 						}
 
 						# endregion
 					}
 					else {
-						_logger.WriteEntry(LogLevel.Info,
+						_logger.WriteEntry(LogLevel.Information,
 							Properties.Resources.ErrTimeSvcNotStopped, _svcControl.ServiceName);
 					}
 				}
 				# endregion
 
-				return OpResult.Ok;
+				return OpResult.Success;
 			}
 		}
 
@@ -515,7 +517,7 @@ namespace Elledor.App.Time.Desktop {
 
 			return flag == -1 || clientEnab == -1 || serverEnab == -1 || inter == 0 ||
 				negCorrection <= 0 || posCorrection <= 0 || String.IsNullOrEmpty(mode) || peers == null ?
-				OpResult.RegistryError : OpResult.Ok;
+				OpResult.Error : OpResult.Success;
 		}
 
 		private T GetValue<T>(object value, T defaultValue) {
@@ -545,15 +547,15 @@ namespace Elledor.App.Time.Desktop {
 					}
 				}
 				catch(SecurityException) {
-					_logger.WriteEntry(LogLevel.Warn, 
+					_logger.WriteEntry(LogLevel.Warning, 
 						Properties.Resources.ErrRegKeyReadPerms, key.Name);
 				}
 				catch(IOException) {
-					_logger.WriteEntry(LogLevel.Warn,
+					_logger.WriteEntry(LogLevel.Warning,
 						Properties.Resources.ErrRegKeyReadDeleted, key.Name);
 				}
 				catch(UnauthorizedAccessException) {
-					_logger.WriteEntry(LogLevel.Warn,
+					_logger.WriteEntry(LogLevel.Warning,
 						Properties.Resources.ErrRegKeyReadNoRights, key.Name);
 				}
 				finally {
@@ -588,7 +590,7 @@ namespace Elledor.App.Time.Desktop {
 			dict[VAL_ENABLED] = config.IsServer ? 1 : 0;
 			this.WriteValuesToKey(Registry.LocalMachine, KEY_SERVER, dict);
 
-			return result ? OpResult.Ok : OpResult.RegistryError;
+			return result ? OpResult.Success : OpResult.Error;
 		}
 
 		private bool WriteValuesToKey(RegistryKey root, String keyName, IDictionary<String, object> values) {
@@ -616,7 +618,7 @@ namespace Elledor.App.Time.Desktop {
 							key.SetValue(pair.Key, pair.Value, RegistryValueKind.String);
 						}
 						else {
-							_logger.WriteEntry(LogLevel.Warn, Properties.Resources.WrnRegUnexpectedType,
+							_logger.WriteEntry(LogLevel.Warning, Properties.Resources.WrnRegUnexpectedType,
 								pair.Key, pair.Value.GetType(), pair.Value);
 						}
 					}
@@ -624,11 +626,11 @@ namespace Elledor.App.Time.Desktop {
 					result = true;
 				}
 				catch(UnauthorizedAccessException) {
-					_logger.WriteEntry(LogLevel.Warn,
+					_logger.WriteEntry(LogLevel.Warning,
 						Properties.Resources.ErrRegKeyReadOnly, key.Name);
 				}
 				catch(SecurityException) {
-					_logger.WriteEntry(LogLevel.Warn,
+					_logger.WriteEntry(LogLevel.Warning,
 						Properties.Resources.ErrRegKeyWritePerms, key.Name);
 				}
 				catch(Exception ex) {

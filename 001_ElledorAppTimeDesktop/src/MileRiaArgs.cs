@@ -4,8 +4,8 @@ namespace Elledor.App.Time.Desktop {
 	internal sealed class MileRiaArgs : ArgParser {
 
 		public MileRiaArgs() : base() {
-			base.AddArgument(new BooleanArgument("RunAsService", false, "background", "b"));
-			base.AddArgument(new BooleanArgument("UseGui", true, "gui"));
+			base.AddArgument(new BooleanArgument("RunAsService", false, new[] { "background", "b" }));
+			base.AddArgument(new BooleanArgument("UseGui", true, new[] { "gui" }));
 		}
 
 		public bool RunAsService { 

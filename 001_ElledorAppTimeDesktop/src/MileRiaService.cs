@@ -9,7 +9,7 @@ namespace Elledor.App.Time.Desktop {
             if (BackgroundService.IsInitialized && !BackgroundService.Current.IsShutdownPending) {
                 var status = BackgroundService.GetSessionStatus(Guid.Empty, applicationId);
 
-                if (status.Result == OpResult.NoErrors) {
+                if (status.Result == OpResult.Success) {
                     status.Session.Release();
                     return status.Session.Id;
                 }
@@ -25,7 +25,7 @@ namespace Elledor.App.Time.Desktop {
         public OpResult GetConfiguration(Guid sessionId, out MileRiaSettings configuration) {
             var status = BackgroundService.GetSessionStatus(sessionId, null);
 
-            if (status.Result == OpResult.NoErrors) {
+            if (status.Result == OpResult.Success) {
                 configuration = status.Session.Settings;
                 status.Session.LastSeen = DateTime.UtcNow;
                 status.Session.Release();
@@ -39,7 +39,7 @@ namespace Elledor.App.Time.Desktop {
         public OpResult SetConfiguration(Guid sessionId, MileRiaSettings configuration) {
             var status = BackgroundService.GetSessionStatus(sessionId, null);
 
-            if (status.Result == OpResult.NoErrors) {
+            if (status.Result == OpResult.Success) {
                 status.Session.Settings = configuration;
                 status.Session.LastSeen = DateTime.UtcNow;
                 status.Session.Release();
@@ -51,13 +51,13 @@ namespace Elledor.App.Time.Desktop {
         public OpResult RefreshConfiguration(Guid sessionId) {
             var status = BackgroundService.GetSessionStatus(sessionId, null);
 
-            if (status.Result == OpResult.NoErrors) {
+            if (status.Result == OpResult.Success) {
                 status.Session.LastSeen = DateTime.UtcNow;
 
                 MileRiaSettings configuration;
                 var result = BackgroundService.Current.ReadFromRegistry(out configuration);
 
-                if (result == OpResult.NoErrors) {
+                if (result == OpResult.Success) {
                     status.Session.Settings = configuration;
                 }
 
@@ -71,7 +71,7 @@ namespace Elledor.App.Time.Desktop {
         public OpResult ClearConfiguration(Guid sessionId) {
             var status = BackgroundService.GetSessionStatus(sessionId, null);
 
-            if (status.Result == OpResult.NoErrors) {
+            if (status.Result == OpResult.Success) {
                 status.Session.Settings.SetDefaults();
                 status.Session.LastSeen = DateTime.UtcNow;
                 status.Session.Release();
@@ -83,7 +83,7 @@ namespace Elledor.App.Time.Desktop {
         public OpResult CommitConfiguration(Guid sessionId) {
             var status = BackgroundService.GetSessionStatus(sessionId, null);
 
-            if (status.Result == OpResult.NoErrors) {
+            if (status.Result == OpResult.Success) {
                 status.Session.LastSeen = DateTime.UtcNow;
                 var result = BackgroundService.Current.WriteToRegistry(status.Session.Settings);
                 status.Session.Release();
@@ -96,7 +96,7 @@ namespace Elledor.App.Time.Desktop {
         public OpResult Ping(Guid sessionId) {
             var status = BackgroundService.GetSessionStatus(sessionId, null);
 
-            if (status.Result == OpResult.NoErrors) {
+            if (status.Result == OpResult.Success) {
                 status.Session.LastSeen = DateTime.UtcNow;
                 status.Session.Release();
             }
@@ -107,7 +107,7 @@ namespace Elledor.App.Time.Desktop {
         public OpResult StartTimeService(Guid sessionId) {
             var status = BackgroundService.GetSessionStatus(sessionId, null);
 
-            if (status.Result == OpResult.NoErrors) {
+            if (status.Result == OpResult.Success) {
                 status.Session.LastSeen = DateTime.UtcNow;
                 status.Session.Release();
 
@@ -120,7 +120,7 @@ namespace Elledor.App.Time.Desktop {
         public OpResult StopTimeService(Guid sessionId) {
             var status = BackgroundService.GetSessionStatus(sessionId, null);
 
-            if (status.Result == OpResult.NoErrors) {
+            if (status.Result == OpResult.Success) {
                 status.Session.LastSeen = DateTime.UtcNow;
                 status.Session.Release();
 
@@ -133,7 +133,7 @@ namespace Elledor.App.Time.Desktop {
         public OpResult RestartTimeService(Guid sessionId) {
             var status = BackgroundService.GetSessionStatus(sessionId, null);
 
-            if (status.Result == OpResult.NoErrors) {
+            if (status.Result == OpResult.Success) {
                 status.Session.LastSeen = DateTime.UtcNow;
                 status.Session.Release();
 
@@ -145,21 +145,21 @@ namespace Elledor.App.Time.Desktop {
 
         public OpResult ShutdownService() {
             if (!BackgroundService.Current.Shutdown()) {
-                return OpResult.Timeout;
+                return OpResult.Failed;
             }
 
-            return OpResult.NoErrors;
+            return OpResult.Success;
         }
 
         public OpResult GetTimeServiceStatus(Guid sessionId, out TimeServiceStatus result) {
             var status = BackgroundService.GetSessionStatus(sessionId, null);
 
-            if (status.Result == OpResult.NoErrors) {
+            if (status.Result == OpResult.Success) {
                 status.Session.LastSeen = DateTime.UtcNow;
                 status.Session.Release();
                 result = BackgroundService.Current.GetW32TimeStatus();
             } else {
-                result = TimeServiceStatus.NotFound;
+                result = TimeServiceStatus.Unknown;
             }
 
             return status.Result;

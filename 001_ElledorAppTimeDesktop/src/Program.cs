@@ -13,6 +13,7 @@ namespace Elledor.App.Time.Desktop {
 	/// </summary>
 	public static class Program {
 		private static Mutex _mutex;
+		private static FileStream _lockFile;
 
 		[STAThread]
 		public static int Main(string[] args) {
@@ -47,7 +48,9 @@ namespace Elledor.App.Time.Desktop {
 				AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 				// Waits MutexWaitTime milliseconds (500 by default); if another instance holds the
 				// mutex, exits with code 2.
-				if(_mutex.WaitOne(Properties.Settings.Default.MutexWaitTime, false)) {
+				// Mono does not share a named mutex between processes, so the instance also holds
+				// ServiceHelper's lock file, released when the process ends.
+				if(_mutex.WaitOne(Properties.Settings.Default.MutexWaitTime, false) && (_lockFile = Elledor.Common.Time.Desktop.Utility.ServiceHelper.LockWinTime()) != null) {
 					BackgroundService.Configuration cfg = new BackgroundService.Configuration {
 						AutoShutdownInterval = Properties.Settings.Default.AutoShutdown,
 						LogSourceName = Path.GetFileName(typeof(Program).Assembly.Location),

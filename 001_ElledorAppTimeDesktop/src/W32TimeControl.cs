@@ -2,7 +2,6 @@ namespace Elledor.App.Time.Desktop {
     using Elledor.Common.Time.Desktop;
     using Elledor.Common.Time.Desktop.Contracts;
     using Elledor.Common.Time.Desktop.Utility;
-    using Elledor.Core;
 
     internal enum W32TimeControl {
         Start,

@@ -138,8 +138,9 @@ namespace Elledor.Common.Time.Desktop.Ui
                     _txtAddress.Focus();
 
                     // Resetting the result to None keeps the modal dialog open so the user can
-                    // correct the entry.
+                    // correct the entry (Mono closes it unless the closing is cancelled too).
                     DialogResult = DialogResult.None;
+                    e.Cancel = true;
                 }
             }
 

@@ -1484,7 +1484,9 @@ namespace Elledor.Common.Time.Desktop.Ui
             _tableServiceControlsLayout.Controls.Add(_btnStart, 0, 0);
             _tableServiceControlsLayout.Controls.Add(_btnStop, 1, 0);
             _tableServiceControlsLayout.Controls.Add(_btnRestart, 2, 0);
-            _tableServiceControlsLayout.Dock = DockStyle.Fill;
+            // Top, not Fill: under Mono a filling table in an auto-sized group box grows the box
+            // on every layout pass and squeezes the server list to nothing.
+            _tableServiceControlsLayout.Dock = DockStyle.Top;
             _tableServiceControlsLayout.Location = new Point(3, 16);
             _tableServiceControlsLayout.Name = "_tableServiceControlsLayout";
             _tableServiceControlsLayout.RowCount = 1;
@@ -1657,7 +1659,9 @@ namespace Elledor.Common.Time.Desktop.Ui
             _tableSettingsLayout.Controls.Add(_pnlSyncMethod, 3, 0);
             _tableSettingsLayout.Controls.Add(_lblSyncMethod, 2, 0);
             _tableSettingsLayout.Controls.Add(_btnRefresh, 3, 4);
-            _tableSettingsLayout.Dock = DockStyle.Fill;
+            // Top, not Fill: under Mono a filling table in an auto-sized group box grows the box
+            // on every layout pass and squeezes the server list to nothing.
+            _tableSettingsLayout.Dock = DockStyle.Top;
             _tableSettingsLayout.Location = new Point(3, 16);
             _tableSettingsLayout.Name = "_tableSettingsLayout";
             _tableSettingsLayout.RowCount = 5;

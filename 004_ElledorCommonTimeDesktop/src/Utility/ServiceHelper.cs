@@ -21,6 +21,27 @@ namespace Elledor.Common.Time.Desktop.Utility {
         public const string WINTIME_MUTEX_NAME = "Elledor.App.Time.Desktop.WinTime.Mutex";
 
         /// <summary>
+        /// Mono does not share a named mutex between processes: the MileRia application also holds
+        /// a lock on this file while it runs, which other processes see.
+        /// </summary>
+        public static readonly string WINTIME_LOCK_PATH = Path.Combine(Path.GetTempPath(), WINTIME_MUTEX_NAME);
+
+        /// <summary>
+        /// Takes the lock on <see cref="WINTIME_LOCK_PATH"/>; <see langword="null"/> if another process holds it.
+        /// </summary>
+        public static FileStream LockWinTime() {
+            var file = new FileStream(WINTIME_LOCK_PATH, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            try {
+                file.Lock(0, 1);
+                return file;
+            }
+            catch (IOException) {
+                file.Close();
+                return null;
+            }
+        }
+
+        /// <summary>
         /// The GUID of the MSI component that is typically installed for the MileRia application.
         /// </summary>
         public const string WINTIME_COMPONENT_GUID = "{FA91BD56-77E8-45B1-8A2C-B08E2E64E550}";
@@ -65,6 +86,9 @@ namespace Elledor.Common.Time.Desktop.Utility {
         /// </summary>
         public static bool IsWinTimeRunning {
             get {
+                if (Type.GetType("Mono.Runtime") != null)
+                    using (var file = LockWinTime())
+                        return file == null;
                 // If OpenExisting returns without throwing, m is non-null and the getter reports
                 // true; it is only closed, never waited on or owned.
                 Mutex m = null;
