@@ -8,9 +8,9 @@ namespace Elledor.App.evacTRAX
         {
             // Each argument is registered under the key its property reads. The third value is the
             // command-line switch name, and the second is the default.
-            AddArgument(new BooleanArgument("ForceCreateDbConfig", false, "dbconfig"));
-            AddArgument(new BooleanArgument("ForceCreateDb", false, "forcedb"));
-            AddArgument(new StringArgument("IDParserKey", string.Empty, "idparserkey"));
+            AddArgument(new BooleanArgument("ForceCreateDbConfig", false, new[] { "dbconfig" }));
+            AddArgument(new BooleanArgument("ForceCreateDb", false, new[] { "forcedb" }));
+            AddArgument(new StringArgument("IDParserKey", string.Empty, new[] { "idparserkey" }));
         }
 
         public bool ForceCreateDbConfig

@@ -209,7 +209,7 @@ namespace Elledor.App.evacTRAX.Controls
             if (evacueeInfo == null)
             {
                 _evacueeInfo = new EvacueeInfo();
-                _evacueeInfo.InitializePii();
+                _evacueeInfo.InitializePii(null);
                 _evacueeInfo.SaveSourceTriageValues();
             }
             else if (selectedTraxID != evacueeInfo.TraxID && selectedTraxID > 0)
@@ -359,11 +359,11 @@ namespace Elledor.App.evacTRAX.Controls
 
             _ctrlDLInfo.WriteTo(_evacueeInfo.PersonPii.DriverLicense);
 
-            // A license from source Id3 that holds a number is marked Manual once it has been
+            // A license from source IDecode that holds a number is marked User once it has been
             // written back from this form.
-            if (_evacueeInfo.PersonPii.DriverLicense.Source == IdSource.Id3 && !String.IsNullOrEmpty(_evacueeInfo.PersonPii.DriverLicense.Number))
+            if (_evacueeInfo.PersonPii.DriverLicense.Source == IdSource.IDecode && !String.IsNullOrEmpty(_evacueeInfo.PersonPii.DriverLicense.Number))
             {
-                _evacueeInfo.PersonPii.DriverLicense.Source = IdSource.Manual;
+                _evacueeInfo.PersonPii.DriverLicense.Source = IdSource.User;
             }
 
             _evacueeInfo.PersonPii.SocialSecurityNumber = _ctrlMiscInfo.SSN;
@@ -847,10 +847,10 @@ namespace Elledor.App.evacTRAX.Controls
             // A New request switches to a blank evacuee. If validation fails, the switch is
             // refused and the add is cancelled. Other kinds add the supplied evacuees to the
             // parent without changing the selection.
-            if (args.ModType == FamilyModificationType.New)
+            if (args.ModType == FamilyModType.AddedNew)
             {
                 EvacueeInfo evacInfo = new EvacueeInfo();
-                evacInfo.InitializePii();
+                evacInfo.InitializePii(null);
                 args.Cancel = !SelectFamilyMember(evacInfo, false);
             }
             else

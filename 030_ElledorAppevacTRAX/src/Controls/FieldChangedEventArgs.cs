@@ -8,4 +8,20 @@ namespace Elledor.App.evacTRAX.Controls
 	public delegate void FieldChangedEventHandler(object sender, FieldChangedEventArgs args);
 
 	#endregion Delegates (2)
+
+	/// <summary>
+	/// The field that changed and its new text.
+	/// </summary>
+	public sealed class FieldChangedEventArgs : System.EventArgs
+	{
+		public FieldChangedEventArgs(FieldType field, string value)
+		{
+			Field = field;
+			Value = value;
+		}
+
+		public FieldType Field { get; private set; }
+
+		public string Value { get; private set; }
+	}
 }

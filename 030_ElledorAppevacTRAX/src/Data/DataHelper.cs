@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
-using IDecode;
+using PC = IDecode.PC;
 using Elledor.Tags;
 using Elledor.Common.Configuration;
 using Elledor.DataAccess.Common;
@@ -34,7 +34,7 @@ namespace Elledor.App.evacTRAX.Data
 
             retVal.Name.Set(source.WrappedValue.Name);
 
-            retVal.PersonPii.CreditCard.Source = IdSource.Barcode;
+            retVal.PersonPii.CreditCard.Source = IdSource.IDecode;
             retVal.PersonPii.CreditCard.Account = IDecodeManager.GetTextFromStInfo(source.WrappedValue.Account);
             retVal.PersonPii.CreditCard.Issuer = IDecodeManager.GetTextFromStInfo(source.WrappedValue.Issuer);
             retVal.PersonPii.CreditCard.Expires = IDecodeManager.GetDateFromStCCExpiration(source.WrappedValue.Expiration);
@@ -75,7 +75,7 @@ namespace Elledor.App.evacTRAX.Data
             retVal.PersonPii.Height = GetHeight(source.WrappedValue.PersonalInfo.Height);
             retVal.PersonPii.Weight = GetWeight(source.WrappedValue.PersonalInfo.Weight);
 
-            retVal.PersonPii.MilitaryId.Source = IdSource.Barcode;
+            retVal.PersonPii.MilitaryId.Source = IdSource.IDecode;
             retVal.PersonPii.MilitaryId.Branch = IDecodeManager.GetTextFromStInfo(source.WrappedValue.ServiceInfo.Branch);
             retVal.PersonPii.MilitaryId.Category = IDecodeManager.GetTextFromStInfo(source.WrappedValue.ServiceInfo.Category);
             retVal.PersonPii.MilitaryId.DdsDdsc = IDecodeManager.GetTextFromStInfo(source.WrappedValue.PersonalInfo.DDS_DDSC);
@@ -158,7 +158,7 @@ namespace Elledor.App.evacTRAX.Data
                         // both cases, an unmatched code leaves GenderCode at its default.
                         if (settings.ExternalGender)
                         {
-                            extRefTable.FillByCategoryCode((int)ReferenceCategory.Gender, genderCode, settings.OrgID);
+                            extRefTable.FillByCategoryCode((int)Enum_ReferenceCategory.Gender, genderCode, settings.OrgID);
                             if (extRefTable.DataTable.Rows.Count > 0)
                             {
                                 retVal.PersonPii.GenderCode = PiiHelper.ParseGenderCode(extRefTable[0].Code);
@@ -166,7 +166,7 @@ namespace Elledor.App.evacTRAX.Data
                         }
                         else
                         {
-                            refTable.FillByCode((int)ReferenceCategory.Gender, genderCode);
+                            refTable.FillByCode((int)Enum_ReferenceCategory.Gender, genderCode);
                             if (refTable.DataTable.Rows.Count > 0)
                             {
                                 retVal.PersonPii.GenderCode = PiiHelper.ParseGenderCode(refTable[0].Code);
@@ -184,7 +184,7 @@ namespace Elledor.App.evacTRAX.Data
                             // cleared before the next fill so a row from the previous query cannot
                             // be read as a match.
                             extRefTable.Clear();
-                            extRefTable.FillByCategoryCode((int)ReferenceCategory.TriagePriority, priorityCode, settings.OrgID);
+                            extRefTable.FillByCategoryCode((int)Enum_ReferenceCategory.Triage_Priority, priorityCode, settings.OrgID);
                             if (extRefTable.DataTable.Rows.Count > 0)
                             {
                                 ExternalReference extRef = extRefTable[0];
@@ -196,7 +196,7 @@ namespace Elledor.App.evacTRAX.Data
                         else
                         {
                             refTable.Clear();
-                            refTable.FillByCode((int)ReferenceCategory.TriagePriority, priorityCode);
+                            refTable.FillByCode((int)Enum_ReferenceCategory.Triage_Priority, priorityCode);
                             if (refTable.DataTable.Rows.Count > 0)
                             {
                                 Reference extRef = refTable[0];
@@ -210,7 +210,7 @@ namespace Elledor.App.evacTRAX.Data
                     if (!String.IsNullOrEmpty(barcode.Class))
                     {
                         refTable.Clear();
-                        refTable.FillByCode((int)ReferenceCategory.PatientClass, barcode.Class);
+                        refTable.FillByCode((int)Enum_ReferenceCategory.Trax_Victims, barcode.Class);
                         if (refTable.DataTable.Rows.Count > 0)
                         {
                             Reference extRef = refTable[0];
@@ -228,7 +228,7 @@ namespace Elledor.App.evacTRAX.Data
                         if (settings.ExternalTriagePriority)
                         {
                             extRefTable.Clear();
-                            extRefTable.FillByCategoryCode((int)ReferenceCategory.TriageSpecialNeeds, specialNeedsCode, settings.OrgID);
+                            extRefTable.FillByCategoryCode((int)Enum_ReferenceCategory.SpecialNeedsCodes, specialNeedsCode, settings.OrgID);
                             if (extRefTable.DataTable.Rows.Count > 0)
                             {
                                 ExternalReference extRef = extRefTable[0];
@@ -240,7 +240,7 @@ namespace Elledor.App.evacTRAX.Data
                         else
                         {
                             refTable.Clear();
-                            refTable.FillByCode((int)ReferenceCategory.TriageSpecialNeeds, specialNeedsCode);
+                            refTable.FillByCode((int)Enum_ReferenceCategory.SpecialNeedsCodes, specialNeedsCode);
                             if (refTable.DataTable.Rows.Count > 0)
                             {
                                 Reference extRef = refTable[0];
@@ -254,7 +254,7 @@ namespace Elledor.App.evacTRAX.Data
                     if (!String.IsNullOrEmpty(barcAddr.TerritoryCode))
                     {
                         refTable.Clear();
-                        refTable.FillByCode((int)ReferenceCategory.StateTerritory, barcAddr.TerritoryCode);
+                        refTable.FillByCode((int)Enum_ReferenceCategory.State, barcAddr.TerritoryCode);
                         if (refTable.DataTable.Rows.Count > 0)
                         {
                             Reference stateRef = refTable[0];
@@ -337,7 +337,7 @@ namespace Elledor.App.evacTRAX.Data
                 retVal.PersonPii.Address.StateTerritoryCode = IDecodeManager.GetTextFromStInfo(source.WrappedValue.MailAddress.State);
             }
 
-            retVal.PersonPii.DriverLicense.Source = IdSource.Barcode;
+            retVal.PersonPii.DriverLicense.Source = IdSource.IDecode;
             retVal.PersonPii.DriverLicense.Number = IDecodeManager.GetTextFromStInfo(source.WrappedValue.Id);
             retVal.PersonPii.DriverLicense.Issued = IDecodeManager.GetDateFromStInfo(source.WrappedValue.IssueDate);
             retVal.PersonPii.DriverLicense.Expires = IDecodeManager.GetDateFromStInfo(source.WrappedValue.ExpiryDate, "01319999", "unknown");
@@ -492,13 +492,13 @@ namespace Elledor.App.evacTRAX.Data
             {
                 Transaction = trans,
             };
-            statesTable.FillByCategory((int)ReferenceCategory.StateTerritory);
+            statesTable.FillByCategory((int)Enum_ReferenceCategory.State);
 
             ReferenceTable countriesTable = new ReferenceTable()
             {
                 Transaction = trans,
             };
-            countriesTable.FillByCategory((int)ReferenceCategory.Country);
+            countriesTable.FillByCategory((int)Enum_ReferenceCategory.Country);
 
             IDictionary<string, NamedID> genders = NamedID.GetGenders(settings.ExternalGender, orgID, trans);
             IDictionary<string, NamedID> priorities = NamedID.GetPriorities(settings.ExternalTriagePriority, orgID, trans);
@@ -521,7 +521,7 @@ namespace Elledor.App.evacTRAX.Data
             // also enrolled in this incident (exactly one IncidentTrax row). When it is, the
             // parent goes to the front of the list, so the order becomes parent, then this person,
             // then siblings. Otherwise this person stays first and is treated as the family head.
-            linkTable.FillByTraxID(traxID, TraxLinkType.ChildToParent, true, false);
+            linkTable.FillByTraxID(traxID, TraxLinkType.Family, true, false);
             if (linkTable.DataTable.Rows.Count > 0)
             {
                 TraxLink link = linkTable[0];
@@ -538,10 +538,10 @@ namespace Elledor.App.evacTRAX.Data
                 Transaction = trans
             };
 
-            linkView.FillByParent(incidentID, linkTraxID, TraxLinkType.ChildToParent);
+            linkView.FillByParent(incidentID, linkTraxID, TraxLinkType.Family);
             // This person is already in the list, so they are skipped here to avoid a duplicate
             // entry. Every other child of linkTraxID within the incident is appended after them.
-            foreach (TraxLink l in linkView.Where(x => x.TraxID != traxID))
+            foreach (TraxLink l in linkView.Where<TraxLink>(x => x.TraxID != traxID))
             {
                 traxIDList.AddLast(l.TraxID);
             }
@@ -760,7 +760,7 @@ namespace Elledor.App.evacTRAX.Data
             double weight;
             if (IDecodeManager.GetWeightInKg(iWeight, out weight))
             {
-                return new Measurement(weight, UnitOfMeasure.Kilogram);
+                return new Measurement(weight, UnitOfMeasure.Kilograms);
             }
 
             return new Measurement();
@@ -774,7 +774,7 @@ namespace Elledor.App.evacTRAX.Data
             double height;
             if (IDecodeManager.GetHeightInCm(iHeight, out height))
             {
-                return new Measurement(height, UnitOfMeasure.Centimeter);
+                return new Measurement(height, UnitOfMeasure.Centimeters);
             }
 
             return new Measurement();

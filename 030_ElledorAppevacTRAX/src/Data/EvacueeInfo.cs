@@ -485,7 +485,7 @@ namespace Elledor.App.evacTRAX.Data {
 
             if (tri.IsMovementUpdated) {
                 IncidentTraxHistoryTable trHist = new IncidentTraxHistoryTable { Transaction = t };
-                trHist.AddMove(tri, incidentDeviceId, tNow);
+                trHist.AddMove(tri, incidentDeviceId, tNow, IsMachineRead);
                 trHist.Update();
             }
 
@@ -521,7 +521,7 @@ namespace Elledor.App.evacTRAX.Data {
 
                 if (Parent != null) {
                     // First, mark all other parents inactive, removing this entity from the previous parent hierarchy.
-                    trLink.FillByTraxID(TraxID, TraxLinkType.Parent, true);
+                    trLink.FillByTraxID(TraxID, TraxLinkType.Family, true);
 
                     // Links to the new parent stay untouched here; they are reactivated or created
                     // below.
@@ -533,14 +533,14 @@ namespace Elledor.App.evacTRAX.Data {
                     trLink.Clear();
 
                     // Assign new parent link
-                    trLink.FillByUniqueID(TraxID, Parent.TraxID, TraxLinkType.Parent);
+                    trLink.FillByUniqueID(TraxID, Parent.TraxID, TraxLinkType.Family);
                     TraxLink par = trLink.DataTable.Rows.Count > 0 ? trLink[0] : null;
 
                     if (par == null) {
                         par = trLink.AddNewRow();
                         par.TraxID = TraxID;
                         par.ParentTraxID = Parent.TraxID;
-                        par.LinkTypeRefID = (int) TraxLinkType.Parent;
+                        par.LinkTypeRefID = (int) TraxLinkType.Family;
                     }
 
                     // Reactivates an existing link as well as marking a new one.

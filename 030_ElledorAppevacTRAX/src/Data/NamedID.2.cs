@@ -128,7 +128,7 @@ namespace Elledor.App.evacTRAX.Data
         public static IDictionary<string, NamedID>
             GetGenders(bool useExternalGenders, int orgTraxID)
         {
-            return GetReferenceData((int)ReferenceCategory.Gender,
+            return GetReferenceData((int)Enum_ReferenceCategory.Gender,
                 useExternalGenders, orgTraxID, true);
         }
 
@@ -141,14 +141,14 @@ namespace Elledor.App.evacTRAX.Data
         public static IDictionary<string, NamedID> GetGenders(bool useExternalGenders,
             int orgTraxID, DbTransaction t)
         {
-            return GetReferenceData((int)ReferenceCategory.Gender,
+            return GetReferenceData((int)Enum_ReferenceCategory.Gender,
                 useExternalGenders, orgTraxID, true, t);
         }
 
         public static IDictionary<string, NamedID>
             GetPriorities(bool useExternalPriorities, int orgTraxID)
         {
-            return GetReferenceData((int)ReferenceCategory.Priority,
+            return GetReferenceData((int)Enum_ReferenceCategory.Triage_Priority,
                 useExternalPriorities, orgTraxID, true);
         }
 
@@ -161,13 +161,13 @@ namespace Elledor.App.evacTRAX.Data
         public static IDictionary<string, NamedID> GetPriorities(bool useExternalPriorities,
             int orgTraxID, DbTransaction t)
         {
-            return GetReferenceData((int)ReferenceCategory.Priority,
+            return GetReferenceData((int)Enum_ReferenceCategory.Triage_Priority,
                 useExternalPriorities, orgTraxID, true, t);
         }
 
         public static IDictionary<string, NamedID> GetPatientClasses()
         {
-            return GetReferenceData((int)ReferenceCategory.PatientClass,
+            return GetReferenceData((int)Enum_ReferenceCategory.Trax_Victims,
                 false, int.MinValue, true);
         }
 
@@ -179,13 +179,13 @@ namespace Elledor.App.evacTRAX.Data
 
         public static IDictionary<string, NamedID> GetPatientClasses(DbTransaction t)
         {
-            return GetReferenceData((int)ReferenceCategory.PatientClass,
+            return GetReferenceData((int)Enum_ReferenceCategory.Trax_Victims,
                 false, int.MinValue, true, t);
         }
 
         public static IDictionary<string, NamedID> GetSpecialNeeds(bool useExternal, int orgTraxID)
         {
-            return GetReferenceData((int)ReferenceCategory.SpecialNeed,
+            return GetReferenceData((int)Enum_ReferenceCategory.SpecialNeedsCodes,
                 useExternal, orgTraxID, true);
         }
 
@@ -198,31 +198,31 @@ namespace Elledor.App.evacTRAX.Data
         public static IDictionary<string, NamedID> GetSpecialNeeds(bool useExternal,
             int orgTraxID, DbTransaction t)
         {
-            return GetReferenceData((int)ReferenceCategory.SpecialNeed,
+            return GetReferenceData((int)Enum_ReferenceCategory.SpecialNeedsCodes,
                 useExternal, orgTraxID, true, t);
         }
 
         public static IDictionary<string, NamedID> GetCountries()
         {
-            return GetReferenceData((int)ReferenceCategory.Country,
+            return GetReferenceData((int)Enum_ReferenceCategory.Country,
                 false, int.MinValue, false);
         }
 
         public static IDictionary<string, NamedID> GetCountries(DbTransaction t)
         {
-            return GetReferenceData((int)ReferenceCategory.Country,
+            return GetReferenceData((int)Enum_ReferenceCategory.Country,
                 false, int.MinValue, false, t);
         }
 
         public static IDictionary<string, NamedID> GetStates()
         {
-            return GetReferenceData((int)ReferenceCategory.USState,
+            return GetReferenceData((int)Enum_ReferenceCategory.State,
                 false, int.MinValue, false);
         }
 
         public static IDictionary<string, NamedID> GetStates(DbTransaction t)
         {
-            return GetReferenceData((int)ReferenceCategory.USState,
+            return GetReferenceData((int)Enum_ReferenceCategory.State,
                 false, int.MinValue, false, t);
         }
 

@@ -7,6 +7,7 @@ namespace Elledor.App.evacTRAX.Data
     {
         Ordinal,
         Name,
-        Code
+        Code,
+        Undefined
     }
 }

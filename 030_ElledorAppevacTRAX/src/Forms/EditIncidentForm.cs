@@ -112,7 +112,7 @@ namespace Elledor.App.evacTRAX.Forms {
             }
 
             //For Low-Level Rule External Incident Only, Disable OK button if no external incident was selected
-            if( (((Common.Configuration.ProgramSettings)Program.Config).AppRules & AppFlags.LowLevelRulesExternalIncidentOnly) != 0 ) {
+            if( (((Elledor.Common.Configuration.ProgramSettings)Program.Config).AppRules & Elledor.DataAccess.Common.AppRules.RequireMedicalIncident) != 0 ) {
                 // Under the external-incident-only rule, OK starts disabled. It is enabled again
                 // only once a real external incident is chosen.
                 _btnOk.Enabled = false;
@@ -143,7 +143,7 @@ namespace Elledor.App.evacTRAX.Forms {
 
                 //For Low-Level Rule External Incident Only, 
                 //  Disable OK button if no external incident was selected
-                if( (((Common.Configuration.ProgramSettings)Program.Config).AppRules & AppFlags.LowLevelRulesExternalIncidentOnly) != 0 ) {
+                if( (((Elledor.Common.Configuration.ProgramSettings)Program.Config).AppRules & Elledor.DataAccess.Common.AppRules.RequireMedicalIncident) != 0 ) {
                     _btnOk.Enabled = false;
                 }
             }

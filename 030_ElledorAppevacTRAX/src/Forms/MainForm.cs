@@ -141,7 +141,7 @@ namespace Elledor.App.evacTRAX.Forms
             sb.Append("ID Parser Status: ");
             sb.AppendLine(idpLicenseStatus.ToString());
             sb.Append("ID Parser Key: ");
-            if (idpLicenseStatus == IDecodeLicenseStatus.Valid || idpLicenseStatus == IDecodeLicenseStatus.LocalLicense)
+            if (idpLicenseStatus == IDecodeLicenseStatus.Registered || idpLicenseStatus == IDecodeLicenseStatus.Trial)
             {
                 sb.Append(IDecodeManager.Instance.RegistrationKey);
             }
@@ -252,15 +252,15 @@ namespace Elledor.App.evacTRAX.Forms
                     _statBar.ServerMessage = string.Format(Resources.MsgServerSendPrep, e.ServerName);
                     break;
 
-                case ManagerUpdateState.SendData:
+                case ManagerUpdateState.Send:
                     _statBar.ServerMessage = string.Format(Resources.MsgServerSend, e.ServerName);
                     break;
 
-                case ManagerUpdateState.SendDataMark:
+                case ManagerUpdateState.SendMark:
                     _statBar.ServerMessage = Resources.MsgServerSendMark;
                     break;
 
-                case ManagerUpdateState.ReceiveData:
+                case ManagerUpdateState.Receive:
                     _statBar.ServerMessage = string.Format(Resources.MsgServerReceive, e.ServerName);
                     break;
 

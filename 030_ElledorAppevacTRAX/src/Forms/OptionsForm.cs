@@ -177,17 +177,17 @@ namespace Elledor.App.evacTRAX.Forms
             Elledor.Scanner.Reader.Enum_ReaderSourceObject readerType;
             if (sender == _cbCOM)
             {
-                readerType = Elledor.Scanner.Reader.Enum_ReaderSourceObject.SerialReader;
+                readerType = Elledor.Scanner.Reader.Enum_ReaderSourceObject.PCSerial;
                 readerWasRunning = Program.Config.UseSerialReader;
             }
             else if (sender == _cbUSB)
             {
-                readerType = Elledor.Scanner.Reader.Enum_ReaderSourceObject.HIDReader;
+                readerType = Elledor.Scanner.Reader.Enum_ReaderSourceObject.PCUSB;
                 readerWasRunning = Program.Config.UseUSBReader;
             }
             else if (sender == _cbSmartCard)
             {
-                readerType = Elledor.Scanner.Reader.Enum_ReaderSourceObject.SmartCardReader;
+                readerType = Elledor.Scanner.Reader.Enum_ReaderSourceObject.SmartCard;
                 readerWasRunning = Program.Config.UseSmartCardReader;
             }
             else
@@ -214,7 +214,7 @@ namespace Elledor.App.evacTRAX.Forms
                     // Only the smart card reader needs its stored settings pushed after loading
                     // and before starting; the other reader types are started with whatever they
                     // already hold.
-                    if (readerType == Elledor.Scanner.Reader.Enum_ReaderSourceObject.SmartCardReader)
+                    if (readerType == Elledor.Scanner.Reader.Enum_ReaderSourceObject.SmartCard)
                     {
                         _envConfig.ScanHandler.ReaderManager.ReaderSettingsSet(readerType, Program.Config.SmartCardSettings.ConvertToDictionary());
                     }
@@ -230,15 +230,15 @@ namespace Elledor.App.evacTRAX.Forms
             // choice follows the checkbox, not whether the hardware came up.
             switch (readerType)
             {
-                case Elledor.Scanner.Reader.Enum_ReaderSourceObject.SerialReader:
+                case Elledor.Scanner.Reader.Enum_ReaderSourceObject.PCSerial:
                     Program.Config.UseSerialReader = cb.Checked;
                     break;
 
-                case Elledor.Scanner.Reader.Enum_ReaderSourceObject.HIDReader:
+                case Elledor.Scanner.Reader.Enum_ReaderSourceObject.PCUSB:
                     Program.Config.UseUSBReader = cb.Checked;
                     break;
 
-                case Elledor.Scanner.Reader.Enum_ReaderSourceObject.SmartCardReader:
+                case Elledor.Scanner.Reader.Enum_ReaderSourceObject.SmartCard:
                     Program.Config.UseSmartCardReader = cb.Checked;
                     break;
             }
@@ -350,17 +350,17 @@ namespace Elledor.App.evacTRAX.Forms
             Elledor.Scanner.Reader.Enum_ReaderSourceObject readerType;
             if (sender == _btnSerialCfg)
             {
-                readerType = Elledor.Scanner.Reader.Enum_ReaderSourceObject.SerialReader;
+                readerType = Elledor.Scanner.Reader.Enum_ReaderSourceObject.PCSerial;
                 _cbCOM.Checked = true;
             }
             else if (sender == _btnSmartCardCfg)
             {
-                readerType = Elledor.Scanner.Reader.Enum_ReaderSourceObject.SmartCardReader;
+                readerType = Elledor.Scanner.Reader.Enum_ReaderSourceObject.SmartCard;
                 _cbSmartCard.Checked = true;
             }
             else
             {
-                readerType = Elledor.Scanner.Reader.Enum_ReaderSourceObject.HIDReader;
+                readerType = Elledor.Scanner.Reader.Enum_ReaderSourceObject.PCUSB;
                 _cbUSB.Checked = true;
             }
 
@@ -373,7 +373,7 @@ namespace Elledor.App.evacTRAX.Forms
                 _envConfig.ScanHandler.ReloadReaderSourceObject(readerType);
             }
 
-            if (readerType == Elledor.Scanner.Reader.Enum_ReaderSourceObject.SmartCardReader)
+            if (readerType == Elledor.Scanner.Reader.Enum_ReaderSourceObject.SmartCard)
             {
                 // Smart card settings are read back and stored as a string so later reader loads
                 // can apply them through ReaderSettingsSet.

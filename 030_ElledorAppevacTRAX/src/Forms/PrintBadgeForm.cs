@@ -126,7 +126,7 @@ namespace Elledor.App.evacTRAX.Forms
 				{
 					// The saved settings must contain a "Name" entry; it must equal one of the
 					// printers exactly to become the encoder.
-					Dictionary<String, String> pair = Conversion.ConvertToDictionary(Program.Config.SmartCardSettings);
+					Dictionary<String, String> pair = Elledor.App.Common.Validate.Conversion.ConvertToDictionary(Program.Config.SmartCardSettings);
 					// Stays null when nothing matches, which keeps Print disabled for smart card
 					// output.
 					_cboEncoder = printer.Printers()
@@ -313,7 +313,7 @@ namespace Elledor.App.evacTRAX.Forms
 				return;
 			}
 
-			IBadgePrinting printer = _ctrlSettings.BadgePrinter;
+			CIBadgePrinting printer = _ctrlSettings.BadgePrinter;
 			IPrintConfig config = _ctrlSettings.SelectedConfig;
 
 			// The job title is built from the family head's name, even when only dependents are
@@ -391,66 +391,66 @@ namespace Elledor.App.evacTRAX.Forms
 			_ctrlSettings.BadgePrinter.Table.Rows.Add(fields);
 
 			// The barcode bytes are passed as text with a "Base64:" prefix.
-			fields.SetField(IncidentPTag.Fields.Barcode, "Base64:" + Convert.ToBase64String(barcode));
-			fields.SetField(IncidentPTag.Fields.IdentityCode, evacuee.IdentityCode);
+			fields.SetField(IncidentPTag.Fields.Patient_Barcode, "Base64:" + Convert.ToBase64String(barcode));
+			fields.SetField(IncidentPTag.Fields.ID, evacuee.IdentityCode);
 
-			fields.SetField(IncidentPTag.Fields.MstrLoc, evacuee.Location.Name);
-			fields.SetField(IncidentPTag.Fields.EventName, IncidentName);
-			fields.SetField(IncidentPTag.Fields.OrgCode, Program.Config.OrgCode);
-			fields.SetField(IncidentPTag.Fields.OrgType, Program.Config.OrgType);
-			fields.SetField(IncidentPTag.Fields.OrgTypeLbl, Program.Config.OrgTypeName);
-			fields.SetField(IncidentPTag.Fields.OrgName, Program.Config.OrgName);
-			fields.SetField(IncidentPTag.Fields.OrgStateLbl, Program.Config.OrgStateName);
-			fields.SetField(IncidentPTag.Fields.OrgState, Program.Config.OrgState);
-			fields.SetField(IncidentPTag.Fields.OrgCountryLbl, Program.Config.OrgCountryName);
-			fields.SetField(IncidentPTag.Fields.OrgCountry, Program.Config.OrgCountry);
+			fields.SetField(IncidentPTag.Fields.Destination, evacuee.Location.Name);
+			fields.SetField(IncidentPTag.Fields.Incident_Name, IncidentName);
+			fields.SetField(IncidentPTag.Fields.Organization_ID, Program.Config.OrgCode);
+			fields.SetField(IncidentPTag.Fields.Organization_Type_Code, Program.Config.OrgType);
+			fields.SetField(IncidentPTag.Fields.Organization_Type, Program.Config.OrgTypeName);
+			fields.SetField(IncidentPTag.Fields.Organization_Name, Program.Config.OrgName);
+			fields.SetField(IncidentPTag.Fields.Organization_State, Program.Config.OrgStateName);
+			fields.SetField(IncidentPTag.Fields.Organization_State_Code, Program.Config.OrgState);
+			fields.SetField(IncidentPTag.Fields.Organization_Country, Program.Config.OrgCountryName);
+			fields.SetField(IncidentPTag.Fields.Organization_Country_Code, Program.Config.OrgCountry);
 
-			fields.SetField(IncidentPTag.Fields.FirstName, evacuee.Name.First);
-			fields.SetField(IncidentPTag.Fields.MiddleName, evacuee.Name.MiddleInitial);
-			fields.SetField(IncidentPTag.Fields.LastName, evacuee.Name.Last);
-			fields.SetField(IncidentPTag.Fields.FullName_FML, evacuee.Name.ToString("F L"));
-			fields.SetField(IncidentPTag.Fields.FullName_FmL, evacuee.Name.ToString("F m."));
-			fields.SetField(IncidentPTag.Fields.FullName_FmL_, evacuee.Name.ToString("F m. L"));
-			fields.SetField(IncidentPTag.Fields.FullName_LFM, evacuee.Name.ToString("L, F"));
-			fields.SetField(IncidentPTag.Fields.FullName_LFmL_, evacuee.Name.ToString("L, F m."));
+			fields.SetField(IncidentPTag.Fields.First_Name, evacuee.Name.First);
+			fields.SetField(IncidentPTag.Fields.Middle_Initial, evacuee.Name.MiddleInitial);
+			fields.SetField(IncidentPTag.Fields.Last_Name, evacuee.Name.Last);
+			fields.SetField(IncidentPTag.Fields.Name_First_Last, evacuee.Name.ToString("F L"));
+			fields.SetField(IncidentPTag.Fields.Name_First_Mi, evacuee.Name.ToString("F m."));
+			fields.SetField(IncidentPTag.Fields.Name_First_Mi_Last, evacuee.Name.ToString("F m. L"));
+			fields.SetField(IncidentPTag.Fields.Name_Last_First, evacuee.Name.ToString("L, F"));
+			fields.SetField(IncidentPTag.Fields.Name_Last_First_Mi, evacuee.Name.ToString("L, F m."));
 			fields.SetField(IncidentPTag.Fields.SSN, evacuee.PersonPii.SocialSecurityNumber);
-			fields.SetField(IncidentPTag.Fields.MotherName, evacuee.PersonPii.MothersMaidenName);
+			fields.SetField(IncidentPTag.Fields.Mothers_Maiden_Name, evacuee.PersonPii.MothersMaidenName);
 			fields.SetField(IncidentPTag.Fields.Gender, evacuee.PersonPii.Gender);
-			fields.SetField(IncidentPTag.Fields.GenderCode, PiiHelper.FormatGenderCode(evacuee.PersonPii.GenderCode));
+			fields.SetField(IncidentPTag.Fields.Gender_Code, PiiHelper.FormatGenderCode(evacuee.PersonPii.GenderCode));
 
-			fields.SetField(IncidentPTag.Fields.TriageLevel, evacuee.Priority.Name);
-			fields.SetField(IncidentPTag.Fields.TriageCode, evacuee.Priority.Code);
-			fields.SetField(IncidentPTag.Fields.SpecialNeeds, evacuee.SpecialNeeds.Name);
-			fields.SetField(IncidentPTag.Fields.PatientClass, evacuee.Class.Name);
+			fields.SetField(IncidentPTag.Fields.Triage_Level, evacuee.Priority.Name);
+			fields.SetField(IncidentPTag.Fields.Triage_Code, evacuee.Priority.Code);
+			fields.SetField(IncidentPTag.Fields.Special_Need, evacuee.SpecialNeeds.Name);
+			fields.SetField(IncidentPTag.Fields.Class, evacuee.Class.Name);
 
 			// Only the first two address lines go on the badge; the tag built in GenerateTag
 			// carries all of them.
 			if (evacuee.PersonPii.Address.Lines.Count > 0)
-			{ fields.SetField(IncidentPTag.Fields.Line1Street, evacuee.PersonPii.Address.Lines[0]); }
+			{ fields.SetField(IncidentPTag.Fields.Address_1, evacuee.PersonPii.Address.Lines[0]); }
 			if (evacuee.PersonPii.Address.Lines.Count > 1)
-			{ fields.SetField(IncidentPTag.Fields.Line2Street, evacuee.PersonPii.Address.Lines[1]); }
+			{ fields.SetField(IncidentPTag.Fields.Address_2, evacuee.PersonPii.Address.Lines[1]); }
 			fields.SetField(IncidentPTag.Fields.City, evacuee.PersonPii.Address.City);
-			fields.SetField(IncidentPTag.Fields.StateName, evacuee.PersonPii.Address.StateTerritoryName);
-			fields.SetField(IncidentPTag.Fields.StateCode, evacuee.PersonPii.Address.StateTerritoryCode);
-			fields.SetField(IncidentPTag.Fields.CountryName, evacuee.PersonPii.Address.CountryName);
-			fields.SetField(IncidentPTag.Fields.CountryCode, evacuee.PersonPii.Address.CountryCode);
-			fields.SetField(IncidentPTag.Fields.PostalCode, evacuee.PersonPii.Address.PostalCode);
+			fields.SetField(IncidentPTag.Fields.State, evacuee.PersonPii.Address.StateTerritoryName);
+			fields.SetField(IncidentPTag.Fields.State_Code, evacuee.PersonPii.Address.StateTerritoryCode);
+			fields.SetField(IncidentPTag.Fields.Country, evacuee.PersonPii.Address.CountryName);
+			fields.SetField(IncidentPTag.Fields.Country_Code, evacuee.PersonPii.Address.CountryCode);
+			fields.SetField(IncidentPTag.Fields.Zip, evacuee.PersonPii.Address.PostalCode);
 
-			fields.SetField(IncidentPTag.Fields.BloodType, PiiHelper.FormatBloodType(evacuee.PersonPii.MedicalInformation.BloodType));
-			fields.SetField(IncidentPTag.Fields.BloodPressure, evacuee.PersonPii.MedicalInformation.BloodPressure);
+			fields.SetField(IncidentPTag.Fields.Blood_Type, PiiHelper.FormatBloodType(evacuee.PersonPii.MedicalInformation.BloodType));
+			fields.SetField(IncidentPTag.Fields.BP_Normal, evacuee.PersonPii.MedicalInformation.BloodPressure);
 
             // DateTime.MinValue means no birth date, so the field is left empty.
             if (evacuee.PersonPii.BirthDate > DateTime.MinValue)
-			{ fields.SetField(IncidentPTag.Fields.BirthDate, evacuee.PersonPii.BirthDate.ToShortDateString()); }
+			{ fields.SetField(IncidentPTag.Fields.DOB, evacuee.PersonPii.BirthDate.ToShortDateString()); }
 
             if (evacuee.PersonPii.DriverLicense.IsSet)
 			{
-				fields.SetField(IncidentPTag.Fields.DriverLicenseNumber, evacuee.PersonPii.DriverLicense.Number);
-				fields.SetField(IncidentPTag.Fields.DriverLicenseState, evacuee.PersonPii.DriverLicense.StateCode);
+				fields.SetField(IncidentPTag.Fields.Drivers_License_Number, evacuee.PersonPii.DriverLicense.Number);
+				fields.SetField(IncidentPTag.Fields.Drivers_License_State, evacuee.PersonPii.DriverLicense.StateCode);
 
                 // DateTime.MinValue means no expiry date.
                 if (evacuee.PersonPii.DriverLicense.Expires > DateTime.MinValue)
-				{ fields.SetField(IncidentPTag.Fields.DateOfExpire, evacuee.PersonPii.DriverLicense.Expires.ToShortDateString()); }
+				{ fields.SetField(IncidentPTag.Fields.Drivers_License_Expiration, evacuee.PersonPii.DriverLicense.Expires.ToShortDateString()); }
 			}
 		}
 

@@ -95,28 +95,28 @@ namespace Elledor.App.evacTRAX.Scanning
         {
             var args = new EvacueeScannedEventArgs();
 
-            if (result.ResultCode == ReadParserResult.ParseCode.PARSED)
+            if (result.ResultCode == ReadParserResult.ParseCode.OK)
                 switch (result.ResultType)
                 {
-                    case ReadParserResult.ParseType.Equipment:
-                    case ReadParserResult.ParseType.Assignment:
-                    case ReadParserResult.ParseType.MedicalCard:
+                    case ReadParserResult.ParseType.EquipmentBarcode:
+                    case ReadParserResult.ParseType.AssignmentBarcode:
+                    case ReadParserResult.ParseType.MedicalBarcode:
                     case ReadParserResult.ParseType.FDIC2007:
                         return;
-                    case ReadParserResult.ParseType.Pip4Medikit:
+                    case ReadParserResult.ParseType.CreditCard:
                         // These parsed ID types map directly through DataHelper, with no database
                         // transaction and no incident lookup.
                         args.Evacuee = DataHelper.GetEvacueeInfo((IdTypeWrapper<stCCItems>)result.Result);
                         args.Evacuee.SaveSourceTriageValues();
                         break;
-                    case ReadParserResult.ParseType.DriversLicense:
+                    case ReadParserResult.ParseType.DriverLicense:
                         HandleDriversLicense(args, (IdTypeWrapper<stAllData>)result.Result);
                         break;
-                    case ReadParserResult.ParseType.ImmigrationDocumentEmployee:
+                    case ReadParserResult.ParseType.INSEmployeeAuthCard:
                         args.ErrorCaption = "Unsupported ID Type";
                         args.ErrorMessage = "INS Employee Authorization cards are not currently supported.";
                         break;
-                    case ReadParserResult.ParseType.ImmigrationDocument:
+                    case ReadParserResult.ParseType.MilitaryID:
                         args.Evacuee = DataHelper.GetEvacueeInfo((IdTypeWrapper<stDODItems>)result.Result);
                         args.Evacuee.SaveSourceTriageValues();
                         break;
@@ -131,7 +131,7 @@ namespace Elledor.App.evacTRAX.Scanning
                         args.ErrorMessage = "The program does not recognize the item that was scanned.";
                         break;
                 }
-            else if (result.ResultCode == ReadParserResult.ParseCode.RAW_DATA)
+            else if (result.ResultCode == ReadParserResult.ParseCode.OKNotParsed)
             {
                 // Raw data is handled apart from the other codes. Only readable strings of 1 to 15
                 // characters raise an event; anything else is dropped with no error shown.
@@ -142,20 +142,20 @@ namespace Elledor.App.evacTRAX.Scanning
                 }
                 return;
             }
-            else if (result.ResultCode == ReadParserResult.ParseCode.INVALID)
+            else if (result.ResultCode == ReadParserResult.ParseCode.InvalidBarcode)
             {
                 // desc stays null for parse types not listed here, so the message formats as "The
                 // barcode...".
                 string desc = null;
                 switch (result.ResultType)
                 {
-                    case ReadParserResult.ParseType.Equipment:
+                    case ReadParserResult.ParseType.EquipmentBarcode:
                         desc = "equipment";
                         break;
-                    case ReadParserResult.ParseType.Assignment:
+                    case ReadParserResult.ParseType.AssignmentBarcode:
                         desc = "assignment";
                         break;
-                    case ReadParserResult.ParseType.MedicalCard:
+                    case ReadParserResult.ParseType.MedicalBarcode:
                         desc = "medical";
                         break;
                     case ReadParserResult.ParseType.FDIC2007:
@@ -194,7 +194,7 @@ namespace Elledor.App.evacTRAX.Scanning
                     Trace.WriteLine(sw.ToString());
                 }
             }
-            else if (result.ResultCode == ReadParserResult.ParseCode.ERROR)
+            else if (result.ResultCode == ReadParserResult.ParseCode.ParserException)
             {
                 args.ErrorCaption = "Barcode Parsing Error";
                 args.ErrorMessage = "There was an error while parsing the scanned item.";
