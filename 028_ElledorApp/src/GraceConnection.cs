@@ -23,9 +23,9 @@ public interface IGraceConnection {
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
 public interface IGraceConnectionCallback {
     
-    [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IGraceConnection/DeviceStateChanged", ReplyAction="http://tempuri.org/IGraceConnection/DeviceStateChangedResponse")]
+    [global::System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="http://tempuri.org/IGraceConnection/DeviceStateChanged")]
     void DeviceStateChanged(string state);
     
-    [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IGraceConnection/BroadcastMessage", ReplyAction="http://tempuri.org/IGraceConnection/BroadcastMessageResponse")]
+    [global::System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="http://tempuri.org/IGraceConnection/BroadcastMessage")]
     void BroadcastMessage(string message);
 }

@@ -82,7 +82,7 @@ namespace Elledor.App.Command
 			lvCheckList.MultiSelect = true;
 			lvCheckList.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleRight;
 			lvCheckList.elledorColumnAutoSize = true;
-			lvCheckList.View = View.Details;
+			lvCheckList.View = System.Windows.Forms.View.Details;
 			lvCheckList.Columns.Add("Description");
 
 			lvCheckList.DisplayMember = new string[] { IncidentChecklist.C_NAME };
@@ -186,7 +186,7 @@ namespace Elledor.App.Command
 					DataView workView = new DataView(lvCheckList.DataSource as DataTable);
 					// The name is passed through SqlString to build the filter literal, so quotes
 					// in a name cannot break the filter expression.
-					workView.RowFilter = string.Format("{0} = {1}", IncidentChecklist.C_NAME, sourceText.SqlString());
+					workView.RowFilter = string.Format("{0} = {1}", IncidentChecklist.C_NAME, DataUtility.SqlString(sourceText));
 					// The filter matches current rows only, so deleted or original-version rows
 					// are never renamed.
 					workView.RowStateFilter = DataViewRowState.CurrentRows;

@@ -19,7 +19,7 @@ namespace Elledor.App.Command
 			var incidentTable = new IncidentTable();
 			try
 			{
-				incidentTable.FillByApplicationCode("C", IncidentTable.ColumnEnum.allcolumns, false);
+				incidentTable.FillByApplicationCode("C", IncidentTable.IncidentColumn.Name, false);
 
 				for (int i = 0; i < incidentTable.DataTable.Rows.Count; ++i)
 				{

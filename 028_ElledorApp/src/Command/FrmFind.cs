@@ -146,7 +146,7 @@ namespace Elledor.App.Command
 
                     string chartName = String.Empty;
                     string assignment = String.Empty;
-                    this.ViewManager.FindParentInfo(traxID, ref chartName, ref assignment);
+                    this.ViewManager.FindParentInfo(traxID, out assignment, out chartName);
                     // Units with no assignment found are shown under the Post location, never as a
                     // blank cell.
                     if (assignment == string.Empty) assignment = IncidentHelper.Locations.Post;

@@ -377,7 +377,7 @@ namespace Elledor.App.Command
             //
             // Load incident dropdown
             //
-            _table.FillByApplicationCode((Enum_ApplicationCode) 5, IncidentTable.ColumnEnum.Name, false);
+            _table.FillByApplicationCode((Enum_ApplicationCode) 5, IncidentTable.IncidentColumn.Name, false);
 
             // _values is created before InitializeComponent and handed to incidentEdit1 only after
             // CControl.InitControls, so initialisation cannot overwrite the new incident defaults

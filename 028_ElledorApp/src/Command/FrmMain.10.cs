@@ -7,26 +7,12 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Elledor.App.Command.Conduit;
-using Elledor.App.Command.Conduit.Commands;
-using Elledor.App.Command.Conduit.Providers;
-using Elledor.App.Command.Conduit.Resources;
-using Elledor.App.Command.Forms;
-using Elledor.App.Command.Threads;
-using Elledor.App.Command.Validate;
 using Elledor.App.Common;
-using Elledor.App.Common.Pings;
 using Elledor.App.GraceInterface;
-using Elledor.App.GraceInterface.Structures;
-using Elledor.App.Reports.BusinessCase;
-using Elledor.Common.Data;
 using Elledor.Common.ScanHandling;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model.Incident;
-using Elledor.App.IncidentTabs;
 using Elledor.UIControls.Windows.Forms;
-using Elledor.UIControls.Assets;
-using Elledor.App.Command.Validate.Stubs;
-using Elledor.App.BadgeIDCapture;
 
 #pragma warning disable 1591
 

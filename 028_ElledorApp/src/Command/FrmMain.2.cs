@@ -26,7 +26,7 @@ namespace Elledor.App.Command {
             tabControl1.SelectedTab = tabMap;
 
             switch (args.Type) {
-                case UIControls.Diagram.CommandResourceType.Company:
+                case UIControls.Diagram.CommandResourceType.Team:
                     elledorCommandMap1.ChangeCompanyLocation(args.TraxID);
                     break;
 
@@ -34,8 +34,7 @@ namespace Elledor.App.Command {
                     elledorCommandMap1.ChangeEquipmentLocation(args.TraxID);
                     break;
 
-                case UIControls.Diagram.CommandResourceType.Personnel:
-                case UIControls.Diagram.CommandResourceType.Responder:
+                case UIControls.Diagram.CommandResourceType.Person:
                     elledorCommandMap1.ChangeResponderLocation(args.TraxID);
                     break;
 
@@ -50,18 +49,17 @@ namespace Elledor.App.Command {
             VELatLong latLong = new VELatLong();
 
             switch (args.Type) {
-                case UIControls.Diagram.CommandResourceType.Company:
-                    // Companies are looked up under MapEntityType.Air. A company located under any
+                case UIControls.Diagram.CommandResourceType.Team:
+                    // Companies are looked up under MapEntityType.Company. A company located under any
                     // other type will not be found here.
-                    latLong = elledorCommandMap1.GetEntityLocation(MapEntityType.Air, args.TraxID);
+                    latLong = elledorCommandMap1.GetEntityLocation(MapEntityType.Company, args.TraxID);
                     break;
 
                 case UIControls.Diagram.CommandResourceType.Equipment:
                     latLong = elledorCommandMap1.GetEntityLocation(MapEntityType.Equipment, args.TraxID);
                     break;
 
-                case UIControls.Diagram.CommandResourceType.Personnel:
-                case UIControls.Diagram.CommandResourceType.Responder:
+                case UIControls.Diagram.CommandResourceType.Person:
                     latLong = elledorCommandMap1.GetEntityLocation(MapEntityType.Responder, args.TraxID);
                     break;
 
@@ -131,7 +129,7 @@ namespace Elledor.App.Command {
             else if (itemInfo is IPersonInfo) {
                 // Any person whose type is not Personnel is treated as a patient or evacuee, for
                 // both the config name and the template.
-                if (((IPersonInfo)itemInfo).PersonType == ItemType.Personnel) {
+                if (((IPersonInfo)itemInfo).PersonType == ItemType.Responder) {
                     printConfig = Program.CommandSettings.GetPrintConfig("Responders");
                     projectFilterName = "Person Encoding";
                     defaultTemplateName = "Personnel";
@@ -202,7 +200,7 @@ namespace Elledor.App.Command {
                             return;
                         }
 
-                        var encodeBarcodeData = itemInfo.MakeTag(TagTypes.Encode);
+                        var encodeBarcodeData = itemInfo.MakeTag();
                         Common.Validate.CPrintData printData = new Common.Validate.CPrintData() {
                             TextData = new Dictionary<string, Common.Validate.CTextData>() {
                                 { "IdentityCode", new Common.Validate.CTextData(itemInfo.IdentityCode) } },
@@ -213,7 +211,7 @@ namespace Elledor.App.Command {
                         // Patients never get an organization name on the encoded card, even when
                         // one is set. Other people, equipment and teams get it whenever
                         // Organization is not null.
-                        if (itemInfo.Organization != null && (!(itemInfo is IPersonInfo) || ((IPersonInfo)itemInfo).PersonType != ItemType.Patient)) {
+                        if (itemInfo.Organization != null && (!(itemInfo is IPersonInfo) || ((IPersonInfo)itemInfo).PersonType != ItemType.Victim)) {
                             printData.TextData["Organization.Name"] = new Common.Validate.CTextData(itemInfo.Organization.OrgName);
                         }
 
@@ -287,8 +285,7 @@ namespace Elledor.App.Command {
                     PatientDetailsReport(args.TraxID);
                     break;
 
-                case UIControls.Diagram.CommandResourceType.Personnel:
-                case UIControls.Diagram.CommandResourceType.Responder:
+                case UIControls.Diagram.CommandResourceType.Person:
                     PersonDetailsReport(args.TraxID);
                     break;
             }
@@ -375,11 +372,11 @@ namespace Elledor.App.Command {
                     AddNewAssignment(e.ParentIncidentAssignmentID);
                     break;
 
-                case UIControls.Diagram.CommandResourceType.Company:
+                case UIControls.Diagram.CommandResourceType.Team:
                     AddNewTeam(e.ParentIncidentAssignmentID);
                     break;
 
-                case UIControls.Diagram.CommandResourceType.Responder:
+                case UIControls.Diagram.CommandResourceType.Person:
                     AddNewPerson(e.ParentIncidentAssignmentID);
                     break;
 
@@ -396,7 +393,7 @@ namespace Elledor.App.Command {
                     AddNewNote(e.ParentIncidentAssignmentID, e.ParentAssignmentName, e.ParentIsTeam);
                     break;
 
-                case UIControls.Diagram.CommandResourceType.Stopwatch:
+                case UIControls.Diagram.CommandResourceType.Timer:
                     AddNewTimer(e.ParentIncidentAssignmentID);
                     break;
             }
@@ -446,10 +443,10 @@ namespace Elledor.App.Command {
                     itemDescription = traxAssignmentRow.Description + " [" + traxAssignmentRow.IdentityCode + ']';
 
                     if (traxRow.ReferenceTraxTypeID == 12) {
-                        logEntryType = (userPrompted) ? Enum_LogEntryTypes.AssignmentCompleted : Enum_LogEntryTypes.AssignmentCompletedFromMobile;
+                        logEntryType = (userPrompted) ? Enum_LogEntryTypes.User_Move_Assignment : Enum_LogEntryTypes.Device_Move_Assignment;
                     }
                     else {
-                        logEntryType = (userPrompted) ? Enum_LogEntryTypes.AssignmentMoved : Enum_LogEntryTypes.AssignmentMovedFromMobile;
+                        logEntryType = (userPrompted) ? Enum_LogEntryTypes.User_Move_Assignment : Enum_LogEntryTypes.Device_Move_Assignment;
                     }
                     break;
 
@@ -466,7 +463,7 @@ namespace Elledor.App.Command {
 
                     itemDescription = traxEquipmentRow.Description + " [" + traxEquipmentRow.IdentityCode + ']';
 
-                    logEntryType = (userPrompted) ? Enum_LogEntryTypes.EquipmentMoved : Enum_LogEntryTypes.EquipmentMovedFromMobile;
+                    logEntryType = (userPrompted) ? Enum_LogEntryTypes.User_Move_Equipment : Enum_LogEntryTypes.Device_Move_Equipment;
                     break;
 
                 // Patient, Personnel.
@@ -492,10 +489,10 @@ namespace Elledor.App.Command {
                     // Type 4 logs as personnel and 5 as patient. This follows the branch order
                     // here, and the comment above the case labels lists them the other way round.
                     if (traxRow.ReferenceTraxTypeID == 4) {
-                        logEntryType = (userPrompted) ? Enum_LogEntryTypes.PersonnelMoved : Enum_LogEntryTypes.PersonnelMovedFromMobile;
+                        logEntryType = (userPrompted) ? Enum_LogEntryTypes.User_Move_Responder : Enum_LogEntryTypes.Device_Move_Responder;
                     }
                     else {
-                        logEntryType = (userPrompted) ? Enum_LogEntryTypes.PatientMoved : Enum_LogEntryTypes.PatientMovedFromMobile;
+                        logEntryType = (userPrompted) ? Enum_LogEntryTypes.User_Move_Patient : Enum_LogEntryTypes.Device_Move_Patient;
                     }
 
                     break;
@@ -523,7 +520,7 @@ namespace Elledor.App.Command {
 
                     itemDescription += traxCardRow.Name + ']';
 
-                    logEntryType = (userPrompted) ? Enum_LogEntryTypes.CardMoved : Enum_LogEntryTypes.CardMovedFromMobile;
+                    logEntryType = (userPrompted) ? Enum_LogEntryTypes.User_Move_Card : Enum_LogEntryTypes.Device_Move_Card;
                     break;
 
                 case 7:
@@ -574,11 +571,11 @@ namespace Elledor.App.Command {
                 itemDescription.Append(item.IdentityCode);
                 // Machine-read items are logged as "created", while items entered by hand are
                 // logged as "manually added".
-                logEntryType = (item.IsItemMachineRead) ? Enum_LogEntryTypes.AssignmentCreated : Enum_LogEntryTypes.AssignmentManuallyAdded;
+                logEntryType = (item.IsItemMachineRead) ? Enum_LogEntryTypes.User_Add_Assignment : Enum_LogEntryTypes.User_Add_Assignment;
             }
             else if (item is ITeamInfo) {
                 itemDescription.Append(item.IdentityCode);
-                logEntryType = (item.IsItemMachineRead) ? Enum_LogEntryTypes.CompanyCreated : Enum_LogEntryTypes.CompanyManuallyAdded;
+                logEntryType = (item.IsItemMachineRead) ? Enum_LogEntryTypes.User_Add_Company : Enum_LogEntryTypes.User_Add_Company;
             }
             else if (item is ICardInfo) {
                 ICardInfo cardInfo = (ICardInfo)item;
@@ -594,7 +591,7 @@ namespace Elledor.App.Command {
                 itemDescription.Append(cardInfo.CardholderName);
                 itemDescription.Append(']');
 
-                logEntryType = (item.IsItemMachineRead) ? Enum_LogEntryTypes.CardCreated : Enum_LogEntryTypes.CardManuallyAdded;
+                logEntryType = (item.IsItemMachineRead) ? Enum_LogEntryTypes.User_Add_Card : Enum_LogEntryTypes.User_Add_Card;
             }
             else if (item is IEquipmentInfo) {
                 IEquipmentInfo equipmentInfo = (IEquipmentInfo)item;
@@ -604,7 +601,7 @@ namespace Elledor.App.Command {
                 itemDescription.Append(equipmentInfo.IdentityCode);
                 itemDescription.Append(']');
 
-                logEntryType = (item.IsItemMachineRead) ? Enum_LogEntryTypes.EquipmentCreated : Enum_LogEntryTypes.EquipmentManuallyAdded;
+                logEntryType = (item.IsItemMachineRead) ? Enum_LogEntryTypes.User_Add_Equipment : Enum_LogEntryTypes.User_Add_Equipment;
             }
             else if (item is IPersonInfo) {
                 IPersonInfo personInfo = (IPersonInfo)item;
@@ -620,11 +617,11 @@ namespace Elledor.App.Command {
                 itemDescription.Append(personInfo.IdentityCode);
                 itemDescription.Append(']');
 
-                if (personInfo.PersonType == ItemType.Personnel) {
-                    logEntryType = (item.IsItemMachineRead) ? Enum_LogEntryTypes.PersonnelCreated : Enum_LogEntryTypes.PersonnelManuallyAdded;
+                if (personInfo.PersonType == ItemType.Responder) {
+                    logEntryType = (item.IsItemMachineRead) ? Enum_LogEntryTypes.User_Add_Responder : Enum_LogEntryTypes.User_Add_Responder;
                 }
                 else {
-                    logEntryType = (item.IsItemMachineRead) ? Enum_LogEntryTypes.PatientCreated : Enum_LogEntryTypes.PatientManuallyAdded;
+                    logEntryType = (item.IsItemMachineRead) ? Enum_LogEntryTypes.User_Add_Patient : Enum_LogEntryTypes.User_Add_Patient;
                 }
             }
             else {

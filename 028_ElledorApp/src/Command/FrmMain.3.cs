@@ -9,25 +9,18 @@ using System.Xml.Linq;
 using Elledor.App.Command.Conduit;
 using Elledor.App.GraceInterface;
 using Elledor.App.Command.Properties;
-using Elledor.App.Time.Interface;
 using Elledor.Common;
 using Elledor.Common.Configuration;
-using Elledor.Common.Interfaces.Conduit;
 using Elledor.Common.Interfaces.Data;
-using Elledor.Common.License;
 using Elledor.Common.ScanHandling;
 using Elledor.DataAccess.Common;
-using Elledor.DataAccess.EntityFramework;
 using Elledor.DataAccess.Model.Incident;
 using Elledor.DataAccess.Replication;
-using Elledor.ReaderManager.Reader;
-using Elledor.ReaderManager.Reader.Status;
 using Elledor.UIControls.Diagram;
 using Elledor.UIControls.Diagram.WinGo;
 using Elledor.UIControls.Map;
 using Elledor.UIControls.Windows.Forms;
 using Elledor.UIControls.Windows.UserControls.Incident;
-using Elledor.Validate;
 
 namespace Elledor.App.Command
 {
@@ -70,8 +63,8 @@ namespace Elledor.App.Command
 						IncidentTable tbl = new IncidentTable();
 						// incidentDeviceID is filled in through the ref argument and is used by
 						// the log entries below.
-						incident = tbl.StartIncident(inc.Name, inc.RunNumber, Enum_ApplicationCode.CM, inc.StartDate,
-							inc.IsTraining, inc.TypeID, Program.CommandSettings.OrgID, Program.DeviceUID, Program.DeviceName, false, ref incidentDeviceID, int.MinValue);
+						incident = tbl.StartIncident(inc.Name, inc.RunNumber, Enum_ApplicationCode.COMMAND, inc.StartDate,
+							inc.IsTraining, inc.TypeID, Program.CommandSettings.OrgID, Program.DeviceUID, Program.DeviceName, false, out incidentDeviceID, int.MinValue);
 						// The location is set on the returned row and saved separately.
 						incident.LocationID = inc.LocationID;
                         tbl.Update();
@@ -82,7 +75,7 @@ namespace Elledor.App.Command
 
 						LoadLog();
 						AddLogEntry("Started " + (string.IsNullOrEmpty(incident.Name) ? "Incident" : "Incident Name:" + incident.Name),
-							Enum_LogEntryTypes.TextOnly, incidentDeviceID);
+							Enum_LogEntryTypes.Add_Log_Entry, incidentDeviceID);
 
                         bool isTemplateErrorLoading = false;
 
@@ -156,7 +149,7 @@ namespace Elledor.App.Command
 								// Each template page node is matched to an existing assignment by
 								// its Description text. Its TraxID becomes the parent of
 								// everything nested under it.
-								TraxAssignment ta = tat.FillByDescription(n.Attributes["Description"].Value);
+								TraxAssignment ta = tat.FillByDescription(n.Attributes["Description"].Value, null);
 
 								XmlNodeList people = n.SelectNodes("t:Person", mgr);
 								foreach (XmlNode c in people)
@@ -199,7 +192,7 @@ namespace Elledor.App.Command
 
 						LoadLog();
 						AddLogEntry("Opened " + (string.IsNullOrEmpty(incident.Name) ? "Incident" : "Incident Name:" + incident.Name),
-							Enum_LogEntryTypes.ApplicationOpened, incidentDeviceID);
+							Enum_LogEntryTypes.Incident_Open, incidentDeviceID);
 						CommandIncidentLoad();
 					}
 				}
@@ -381,7 +374,7 @@ namespace Elledor.App.Command
 			pi.IdentityCode = p.Attributes["ID"].Value;
 			pi.LastName = p.Attributes["LastName"].Value;
 			pi.ParentTraxID = parentTraxID;
-			pi.PersonType = ItemType.Person;
+			pi.PersonType = ItemType.Responder;
 			IPersonInfo ip = pi;
 			ip.Organization.CopyFrom(orgDict[p.Attributes["OrgID"].Value]);
 			if (p.Attributes["BirthDate"] != null)
@@ -550,7 +543,7 @@ namespace Elledor.App.Command
 				incident.Table.Update();
 
 				// The closing comment is logged after the incident row is saved as ended.
-				AddLogEntry(sEndText, Enum_LogEntryTypes.EndIncident, incidentDeviceID);
+				AddLogEntry(sEndText, Enum_LogEntryTypes.Incident_Ended, incidentDeviceID);
 
 				// Unload all lists.
 				if(ConduitManager.Initialized)

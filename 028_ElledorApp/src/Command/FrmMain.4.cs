@@ -215,7 +215,7 @@ namespace Elledor.App.Command
                     case 9: // End Assignment
                         // End Assignment entries are not real resources, so we don't need to create a Resource and call CreateResourceNode().
                         break;
-                    case (int)ReferenceTraxType.Card:
+                    case (int)Enum_ReferenceTraxType.Card:
                         traxCardTable.Clear();
                         traxCardTable.FillByPk(traxID);
                         ICardInfo card = new CardInfo(traxCardTable[0]);
@@ -223,12 +223,12 @@ namespace Elledor.App.Command
                         card.IsItemMachineRead = true;
                         AddResourceToDiagram(card, newPoint, false);
                         break;
-                    case (int)ReferenceTraxType.Company:
+                    case (int)Enum_ReferenceTraxType.Team:
                         traxTeamTable.Clear();
                         traxTeamTable.FillByPk(traxID);
                         elledorCommandMap1.AddNewCompany(new MapEntity(traxID, traxTeamTable[0].Name, "Company", newPoint));
                         break;
-                    case (int)ReferenceTraxType.Equipment:
+                    case (int)Enum_ReferenceTraxType.Equipment:
                         traxEquipmentTable.Clear();
                         traxEquipmentTable.FillByPk(traxID);
                         IEquipmentInfo equipment = new EquipmentInfo(traxEquipmentTable[0]);
@@ -236,12 +236,12 @@ namespace Elledor.App.Command
                         equipment.IsItemMachineRead = true;
                         AddResourceToDiagram(equipment, newPoint, false);
                         break;
-                    case (int)ReferenceTraxType.Person:
+                    case (int)Enum_ReferenceTraxType.Responder:
 
                         traxPersonTable.Clear();
                         traxPersonTable.FillByPk(traxID);
                         TraxPerson tpR = traxPersonTable[0];
-                        PersonInfo personInfo = new PersonInfo(tpR, ItemType.Personnel, incidentTrax.IsLeader);
+                        PersonInfo personInfo = new PersonInfo(tpR, ItemType.Responder, incidentTrax.IsLeader);
                         personInfo.ParentTraxID = iAtraxID;
                         personInfo.IsItemMachineRead = true;
                         if (tpR.TraxOrganization != null)
@@ -260,7 +260,7 @@ namespace Elledor.App.Command
                         #endregion
                         AddResourceToDiagram(personInfo, newPoint, false);
                         break;
-                    case (int)ReferenceTraxType.Victim:
+                    case (int)Enum_ReferenceTraxType.Victim:
                         traxPersonTable.Clear();
                         traxPersonTable.FillByPk(traxID);
                         TraxPerson tpV = traxPersonTable[0];
@@ -388,7 +388,7 @@ namespace Elledor.App.Command
                             newRow.Ordinal = CommonMethods.ReadInt16(dr[TemplateItem.C_ORDINAL]);
                             incidentChecklistTable.Add(newRow);
 
-                            AddLogEntry(newRow.Name, Enum_LogEntryTypes.CheckListUpdated, this.incidentDeviceID);
+                            AddLogEntry(newRow.Name, Enum_LogEntryTypes.Checklist_Item_Added, this.incidentDeviceID);
                         }
                         incidentChecklistTable.Update();
                     }
@@ -399,8 +399,8 @@ namespace Elledor.App.Command
         #region Create Initial Ranks
         private void CreateInitialRanks()
         {
-            Enum_TemplateTypeCode[] ttcArr = new Enum_TemplateTypeCode[] { Enum_TemplateTypeCode.PersonnelRank, Enum_TemplateTypeCode.VictimRank, Enum_TemplateTypeCode.AssignmentRank };
-            Enum_ReferenceCategory[] rcArr = new Enum_ReferenceCategory[] { Enum_ReferenceCategory.PersonRank, Enum_ReferenceCategory.VictimRank, Enum_ReferenceCategory.AssignmentRank };
+            Enum_TemplateTypeCode[] ttcArr = new Enum_TemplateTypeCode[] { Enum_TemplateTypeCode.Rank };
+            Enum_ReferenceCategory[] rcArr = new Enum_ReferenceCategory[] { Enum_ReferenceCategory.PersonRank };
             for (int i = 0; i < ttcArr.Length; i++)
             {
                 TemplateItemTable tit = new TemplateItemTable();
@@ -433,7 +433,7 @@ namespace Elledor.App.Command
             for (int i = 0; i < templateITable.DataTable.Rows.Count; i++)
             {
                 TemplateItem templateItem = templateITable[i];
-                TraxAssignment iaDT = traxAssignmentTable.FillByDescription(templateItem.Name);
+                TraxAssignment iaDT = traxAssignmentTable.FillByDescription(templateItem.Name, null);
 
                 if (iaDT == null)
                 {
@@ -460,7 +460,7 @@ namespace Elledor.App.Command
             incidentChecklistTable.FillByIncident(incident.IncidentID);
 
             lvCheckList_Loading = true;
-            lvCheckList.View = View.Details;
+            lvCheckList.View = System.Windows.Forms.View.Details;
             lvCheckList.CheckBoxes = true;
             lvCheckList.MultiSelect = false;
             lvCheckList.elledorColumnAutoSize = false;
@@ -489,7 +489,7 @@ namespace Elledor.App.Command
             lvLog.Columns.Clear();
             lvLogContents.Clear();
 
-            lvLog.View = View.Details;
+            lvLog.View = System.Windows.Forms.View.Details;
             lvLog.CheckBoxes = false;
             lvLog.MultiSelect = false;
             lvLog.elledorColumnAutoSize = true;

@@ -6,27 +6,17 @@ using System.Windows.Forms;
 using Elledor.App.Command.Conduit;
 using Elledor.Common.ScanHandling;
 using Elledor.UIControls;
-using Elledor.UIControls.BodyFigure;
 using Elledor.UIControls.Diagram;
 using Elledor.UIControls.Map;
 using Elledor.UIControls.Windows.Forms;
 using Elledor.UIControls.Windows.UserControls.Incident;
-using Elledor.UIControls.Windows.UserControls.Tags;
 
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model.Incident;
 using ICSharpCode.SharpZipLib.Zip;
 using Elledor.Common.Pii;
-using Elledor.App.Command.Server;
-using Elledor.DataAccess.Model.Tags;
-using Elledor.UIControls.Extensions;
-using Elledor.Common.Dispatch;
 using Elledor.Common.Interfaces.Data;
-using Elledor.Helpers;
 using Elledor.DataAccess.Views.Incident;
-using Elledor.UIControls.Messages;
-using Elledor.Common.Connection.Intelligence;
-using Elledor.Common.Configuration.Settings;
 
 
 namespace Elledor.App.Command
@@ -82,7 +72,7 @@ namespace Elledor.App.Command
                     if (!incident.EndDate.Equals(DateTime.MinValue))
                     {
                         frmEdit.Values.InProgress = true;
-                        AddLogEntry(string.Format("Edit {0}", string.IsNullOrEmpty(incident.Name) ? "Incident" : "Incident Name:" + incident.Name), Enum_LogEntryTypes.RE_OPEN_INCIDENT, incidentDeviceID);
+                        AddLogEntry(string.Format("Edit {0}", string.IsNullOrEmpty(incident.Name) ? "Incident" : "Incident Name:" + incident.Name), Enum_LogEntryTypes.Incident_Restarted, incidentDeviceID);
                     }
                 }
 
@@ -266,7 +256,7 @@ namespace Elledor.App.Command
 
                     if (view.Count <= 0)
                     {
-                        AddLogEntry(fromDatabase[index].Name, Enum_LogEntryTypes.REMOVE_CHECKLIST_ENTRY, incidentDeviceID);
+                        AddLogEntry(fromDatabase[index].Name, Enum_LogEntryTypes.Checklist_Item_Removed, incidentDeviceID);
                         // This entry has been removed by the user.
                         // 
                         fromDatabase.DataTable.Rows[index].Delete();
@@ -317,7 +307,7 @@ namespace Elledor.App.Command
 
                         fromDatabase.Add(entry);
 
-                        AddLogEntry(entry.Name, Enum_LogEntryTypes.ADD_CHECKLIST_ENTRY, incidentDeviceID);
+                        AddLogEntry(entry.Name, Enum_LogEntryTypes.Checklist_Item_Added, incidentDeviceID);
                     }
                 }
 
@@ -412,13 +402,13 @@ namespace Elledor.App.Command
             if (assignmentTraxId <= 0)
             {
                 TraxAssignmentTable assignments = new TraxAssignmentTable();
-                assignments.FillByDescription("On Scene");
+                assignments.FillByDescription("On Scene", null);
 
                 // If there isn't an 'On Scene' assignment, try to use 'Off Scene'.
                 // 
                 if (assignments.Rows.Count <= 0)
                 {
-                    assignments.FillByDescription("Off Scene");
+                    assignments.FillByDescription("Off Scene", null);
                 }
 
                 // If an 'On Scene' or 'Off Scene' assignment exists,
@@ -492,7 +482,7 @@ namespace Elledor.App.Command
             table.FillByPk(team.OrgTraxID);
 
             if (table.DataTable.Rows.Count > 0)
-                info.Organization.CopyFrom(table[0]);
+                ((OrgInfo)info.Organization).CopyFrom(table[0]);
 
             // No organization info was available, so use Command's
             // organization info instead.
@@ -552,7 +542,7 @@ namespace Elledor.App.Command
 
             TraxPerson person = personnelInfo.traxPerson;
 
-            IPersonInfo info = new PersonInfo(person, ItemType.NewPerson)
+            IPersonInfo info = new PersonInfo(person, ItemType.Responder)
             {
                 ParentTraxID = parentID > 0 ? parentID : int.MinValue,
                 Qualifications = personnelInfo.QualificationCodes
@@ -577,7 +567,7 @@ namespace Elledor.App.Command
             if (personnelInfo.RankIsNew && !string.IsNullOrEmpty(person.OrgRank))
             {
                 IncidentReferenceTable rankReference = new IncidentReferenceTable();
-                rankReference.AddUpdate(Enum_ReferenceCategory.Rank, person.OrgRank.Length <= 15 ? person.OrgRank : person.OrgRank.Substring(0, 15), person.OrgRank, 0, incident.IncidentID);
+                rankReference.AddUpdate(Enum_ReferenceCategory.PersonRank, person.OrgRank.Length <= 15 ? person.OrgRank : person.OrgRank.Substring(0, 15), person.OrgRank, 0, incident.IncidentID);
             }
         }
 
@@ -766,7 +756,7 @@ namespace Elledor.App.Command
                             return;
                         }
 
-                        var info = new PersonInfo(person, ItemType.Patient) { ParentTraxID = parentID };
+                        var info = new PersonInfo(person, ItemType.Victim) { ParentTraxID = parentID };
 
                         info.IsItemMachineRead = isMachineRead;
                         info.IsAssignmentMachineRead = isMachineRead;
@@ -839,7 +829,7 @@ namespace Elledor.App.Command
 
             if (result == DialogResult.OK)
             {
-                IPersonInfo info = new PersonInfo(userEntries.traxPerson, ItemType.Patient)
+                IPersonInfo info = new PersonInfo(userEntries.traxPerson, ItemType.Victim)
                 {
                     IsItemMachineRead = isMachineRead,
                     IsAssignmentMachineRead = isMachineRead,
@@ -885,7 +875,7 @@ namespace Elledor.App.Command
                     AddResourceToDiagram(info, false);
 
                     // The log type records whether the tag was scanned or typed in.
-                    AddLogEntry(info.IdentityCode, isMachineRead ? Enum_LogEntryTypes.MACHINE_READ_ONE_LOCATION : Enum_LogEntryTypes.MANUAL_ENTRY_ONE_LOCATION, info.IncidentDeviceID);
+                    AddLogEntry(info.IdentityCode, isMachineRead ? Enum_LogEntryTypes.User_Add_Patient : Enum_LogEntryTypes.User_Add_Patient, info.IncidentDeviceID);
 
                 }
                 catch (Exception ex)

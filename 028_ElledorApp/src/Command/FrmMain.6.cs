@@ -19,9 +19,7 @@ using Elledor.UIControls.Map;
 using Elledor.UIControls.Windows.Forms;
 
 using Elledor.App.Command.Conduit;
-using Elledor.App.Command.Impl;
 using Elledor.App.Command.Timers;
-using Elledor.App.Command.DataDispatcher;
 
 namespace Elledor.App.Command
 {
@@ -113,7 +111,7 @@ namespace Elledor.App.Command
 
                 try
                 {
-                    AddEquipmentEvent(this, uiea);
+                    ay(this, uiea);
                 }
                 catch (Exception ex)
                 {
@@ -128,7 +126,7 @@ namespace Elledor.App.Command
 
                 try
                 {
-                    MoveResourcesEvent(this, uiea);
+                    az(this, uiea);
                 }
                 catch (Exception ex)
                 {
@@ -183,7 +181,7 @@ namespace Elledor.App.Command
                 // The view note is added before the log entry. If AddNote throws, no log entry is
                 // written.
                 viewManager.AddNote(noteText, parentID > 0 ? parentID : Int32.MinValue);
-                AddLogEntry(logEntry.ToString(), Enum_LogEntryTypes.AddNote, incidentDeviceID);
+                AddLogEntry(logEntry.ToString(), Enum_LogEntryTypes.User_Add_Note, incidentDeviceID);
             }
             catch (Exception ex)
             {
@@ -225,7 +223,7 @@ namespace Elledor.App.Command
                 {
                     viewManager.AddNote(noteText, parentID > 0 ? parentID : Int32.MinValue);
                 }
-                AddLogEntry(logEntry.ToString(), Enum_LogEntryTypes.EditNote, incidentDeviceID);
+                AddLogEntry(logEntry.ToString(), Enum_LogEntryTypes.User_Edit_Note, incidentDeviceID);
             }
             catch (Exception ex)
             {
@@ -426,7 +424,7 @@ namespace Elledor.App.Command
                 Refresh();
             }
 
-            GoView view = viewManager.ActiveView as GoView;
+            Northwoods.Go.GoView view = viewManager.ActiveView as Northwoods.Go.GoView;
             // ScrollSmallChange is shrunk to 1x1 so the one-line scroll moves the view by a single
             // pixel, which forces a redraw of the newly active view. The old value is put back
             // afterwards. This runs for every tab, so it relies on viewManager.ActiveView being a
@@ -629,11 +627,11 @@ namespace Elledor.App.Command
 
                         if (ic.IsChecked)
                         {
-                            AddLogEntry(ic.Name, Enum_LogEntryTypes.IncidentChk, incidentDeviceID);
+                            AddLogEntry(ic.Name, Enum_LogEntryTypes.Checklist_Item_Checked, incidentDeviceID);
                         }
                         else
                         {
-                            AddLogEntry(ic.Name, Enum_LogEntryTypes.IncidentUnChk, incidentDeviceID);
+                            AddLogEntry(ic.Name, Enum_LogEntryTypes.Checklist_Item_Uncheck, incidentDeviceID);
                         }
                     }
                 }

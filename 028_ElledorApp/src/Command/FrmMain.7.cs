@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using System.Windows.Forms.Integration;
-using System.Deployment.Application;
 using System.Diagnostics;
 using System.Timers;
 using System.IO.Ports;
@@ -16,19 +15,11 @@ using Northwoods.Go.Tools;
 using Northwoods.Go.Xml;
 
 using Elledor.UIControls;
-using Elledor.Icon.Printing;
 using Elledor.UIControls.Diagram;
 using Elledor.DataAccess.Model.Incident;
-using Elledor.DataAccess.Model.Common;
-using Elledor.Data.Conduit.MapObj;
-using Elledor.App.Command.Resources;
-using Elledor.App.Command.Reports;
 using Elledor.Common.ScanHandling;
 using Elledor.App.Command.Conduit;
-using Elledor.InputDevice;
-using Elledor.DataAccess.Legacy;
 using System.Windows.Threading;
-using Elledor.App.Command.Command;
 using Elledor.Report.ReportObjects;
 
 namespace Elledor.App.Command
@@ -145,6 +136,12 @@ namespace Elledor.App.Command
         {
             return;
         }
+
+        // Backing fields of the IUISource events below.
+        private EventHandler<ListedEventArgs<IIncidentInfo>> ax;
+        private EventHandler<AddedUIEventArgs> ay;
+        private EventHandler<ResourcesMovedUIEventArgs> az;
+        private EventHandler<RequestInfoUIEventArgs> ba;
 
         public event EventHandler<ListedEventArgs<IIncidentInfo>> DeviceIncidentsAttached { add { ax += value; } remove { ax -= value; } }
         public event EventHandler<AddedUIEventArgs> ItemAdded { add { ay += value; } remove { ay -= value; } }

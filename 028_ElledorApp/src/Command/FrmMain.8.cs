@@ -19,9 +19,9 @@ using Elledor.UIControls.Windows.Forms;
 namespace Elledor.App.Command
 {
     using Elledor.App.Command.Conduit;
-    using Elledor.App.Command.CompanyPAR.Container;
     using Elledor.App.Command.CompanyPAR.View;
     using Elledor.App.Command.CompanyPAR.ViewModel;
+    using Elledor.App.Command.CompanyPAR.Container;
 
     using TeamInfo = Elledor.App.Command.Conduit.TeamInfo;
 
@@ -83,11 +83,11 @@ namespace Elledor.App.Command
                     Name = company.Name,
                     Designation = company.Designation,
                     SubKind = company.SubKind,
-                    NIMSType = Conversion.FromNIMSType(company.ResourceType),
+                    NIMSType = Elledor.Tags.Conversion.FromNIMSType(company.ResourceType),
                     ParentTraxID = viewManager.SelectedAssignmentID
                 };
 
-                companyInfo.Organization.CopyFrom(company.Organization);
+                ((OrgInfo)companyInfo.Organization).CopyFrom(company.Organization);
 
                 companyInfo.SetQualifications(company);
 
@@ -139,10 +139,10 @@ namespace Elledor.App.Command
                         Rank = person.Rank,
                         AssignmentRole = person.Role, //Role is encode at the team/unit level but written at the personal level for some reason.
                         SeatPosition = person.SeatPosition,
-                        PersonType = ItemType.Standard
+                        PersonType = ItemType.Responder
                     };
 
-                    personInfo.Organization.CopyFrom(person.Organization);
+                    ((OrgInfo)personInfo.Organization).CopyFrom(person.Organization);
 
                     personInfo.SetQualifications(person);
 
@@ -173,7 +173,7 @@ namespace Elledor.App.Command
                         Type = equipment.ResourceType.ToString(),
                     };
 
-                    equipmentInfo.Organization.CopyFrom(equipment.Organization);
+                    ((OrgInfo)equipmentInfo.Organization).CopyFrom(equipment.Organization);
 
                     equipmentInfo.SetQualifications(equipment);
 
@@ -281,7 +281,7 @@ namespace Elledor.App.Command
             }
         }
 
-        void ICommonScanDestination.EquipmentScanned(object sender, ScanEventArgs<Common.ScanHandling.EquipmentWrapper> e)
+        void ICommonScanDestination.EquipmentScanned(object sender, ScanEventArgs<global::Elledor.Common.ScanHandling.EquipmentWrapper> e)
         {
             if (this.InvokeHandler(((ICommonScanDestination)this).EquipmentScanned, sender, e))
             {
@@ -369,7 +369,7 @@ namespace Elledor.App.Command
             String message;
             switch (e.ParseType)
             {
-                case ReadParserResult.ParseType.AssignmentBC:
+                case ReadParserResult.ParseType.AssignmentBarcode:
                     message = "assignment barcode";
                     break;
                 case ReadParserResult.ParseType.CreditCard:
@@ -378,25 +378,25 @@ namespace Elledor.App.Command
                 case ReadParserResult.ParseType.DriverLicense:
                     message = "driver license";
                     break;
-                case ReadParserResult.ParseType.EquipmentBC:
+                case ReadParserResult.ParseType.EquipmentBarcode:
                     message = "equipment barcode";
                     break;
                 case ReadParserResult.ParseType.FDIC2007:
                     message = "FDIC2007 barcode";
                     break;
-                case ReadParserResult.ParseType.INS:
+                case ReadParserResult.ParseType.INSEmployeeAuthCard:
                     message = "INS employee authorization card";
                     break;
-                case ReadParserResult.ParseType.MedicalBC:
+                case ReadParserResult.ParseType.MedicalBarcode:
                     message = "medical barcode";
                     break;
                 case ReadParserResult.ParseType.MilitaryID:
                     message = "military ID";
                     break;
-                case ReadParserResult.ParseType.PatientBC:
+                case ReadParserResult.ParseType.PatientBarcode:
                     message = "patient barcode";
                     break;
-                case ReadParserResult.ParseType.PersonnelBC:
+                case ReadParserResult.ParseType.PersonnelBarcode:
                     message = "personnel barcode";
                     break;
                 // Parse types with no entry here are shown to the user as a generic "item".
@@ -448,7 +448,7 @@ namespace Elledor.App.Command
 						// with no separators, then a hyphen and the identity code.
 						string logEntry = "Medical barcode for " + organization.OrgCountry + organization.OrgState + organization.OrgType + organization.OrgCode + '-' + e.ScanData.IdentityCode + " was scanned.";
 
-						AddLogEntry(logEntry, Enum_LogEntryTypes.MedicalBarcodeScanned, incidentDeviceID);
+						AddLogEntry(logEntry, Enum_LogEntryTypes.Medical_Viewed, incidentDeviceID);
 					}
 					catch (Exception ex)
                     {
@@ -473,14 +473,14 @@ namespace Elledor.App.Command
             if (frmMedicalInfo == null)
             {
                 ReaderManager readerManager = Program.ScanHandler.ReaderManager;
-                if (readerManager.ReaderSupportsContainerReadPriority(Enum_ReaderSourceObject.RFID))
+                if (readerManager.ReaderSupportsContainerReadPriority(Enum_ReaderSourceObject.SmartCard))
                 {
-                    readerManager.ReaderContainerItemPrioritySet( Enum_ReaderSourceObject.RFID, new string[] { "MedicalBC", "PersonnelBC" });
+                    readerManager.ReaderContainerItemPrioritySet( Enum_ReaderSourceObject.SmartCard, new string[] { "MedicalBC", "PersonnelBC" });
                 }
 
-                if (readerManager.ReaderSupportsContainerReadPriority(Enum_ReaderSourceObject.NFC))
+                if (readerManager.ReaderSupportsContainerReadPriority(Enum_ReaderSourceObject.SmartCardSerial))
                 {
-                    readerManager.ReaderContainerItemPrioritySet(Enum_ReaderSourceObject.NFC, new string[] { "MedicalBC", "PersonnelBC" });
+                    readerManager.ReaderContainerItemPrioritySet(Enum_ReaderSourceObject.SmartCardSerial, new string[] { "MedicalBC", "PersonnelBC" });
                 }
                                              
                 using (frmMedicalInfo = new FrmMedicalInfo(barcode))
@@ -492,14 +492,14 @@ namespace Elledor.App.Command
 				// stops swallowing scans.
 				frmMedicalInfo = null;
 
-                if (readerManager.ReaderSupportsContainerReadPriority(Enum_ReaderSourceObject.RFID))
+                if (readerManager.ReaderSupportsContainerReadPriority(Enum_ReaderSourceObject.SmartCard))
                 {
-                    readerManager.ReaderContainerItemPrioritySet(Enum_ReaderSourceObject.RFID, null);
+                    readerManager.ReaderContainerItemPrioritySet(Enum_ReaderSourceObject.SmartCard, null);
                 }
 
-                if (readerManager.ReaderSupportsContainerReadPriority(Enum_ReaderSourceObject.NFC))
+                if (readerManager.ReaderSupportsContainerReadPriority(Enum_ReaderSourceObject.SmartCardSerial))
                 {
-                    readerManager.ReaderContainerItemPrioritySet(Enum_ReaderSourceObject.NFC, null);
+                    readerManager.ReaderContainerItemPrioritySet(Enum_ReaderSourceObject.SmartCardSerial, null);
                 }
             }
             else
@@ -510,7 +510,7 @@ namespace Elledor.App.Command
             }
         }
         
-        void ICommonScanDestination.ResponderScanned(object sender, ScanEventArgs<Common.ScanHandling.ResponderWrapper> e)
+        void ICommonScanDestination.ResponderScanned(object sender, ScanEventArgs<global::Elledor.Common.ScanHandling.ResponderWrapper> e)
         {
             if (this.InvokeHandler(((ICommonScanDestination)this).ResponderScanned, sender, e))
             {
@@ -538,7 +538,7 @@ namespace Elledor.App.Command
                 IsItemMachineRead = true,
                 LastName = e.ScanData.LastName,
                 ParentTraxID = viewManager.SelectedAssignmentID,
-                PersonType = ItemType.Standard,
+                PersonType = ItemType.Responder,
                 Qualifications = new List<string>(from q in e.ScanData.Qualifications select q.Code),
                 Rank = e.ScanData.Rank
             };
@@ -601,6 +601,27 @@ namespace Elledor.App.Command
             // A scan that matches no known barcode type is added as a patient to the selected
             // assignment.
             AddNewPatient(viewManager.SelectedAssignmentID, e.ScanData, true);
+        }
+
+        void ICommonScanDestination.PatientScanned(object sender, ScanEventArgs<global::Elledor.Common.ScanHandling.PatientWrapper> e)
+        {
+            if (this.InvokeHandler(((ICommonScanDestination)this).PatientScanned, sender, e))
+            {
+                return;
+            }
+
+            if (IsMedicalFormDisplayed())
+            {
+                return;
+            }
+
+            if (!ShowSelectAssignmentError())
+            {
+                return;
+            }
+
+            // A patient tag is added as a patient to the selected assignment, as an unknown code is.
+            AddNewPatient(viewManager.SelectedAssignmentID, e.ScanData.IdentityCode, true);
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
 using Elledor.App.Command.Conduit;
-using Elledor.App.Command.View.Tools;
 using Elledor.Common.Startup;
 using Elledor.Common.Configuration;
 using Elledor.UIControls.Diagram;
@@ -21,7 +20,6 @@ using Elledor.DataAccess.Model.Incident;
 using Elledor.Common.ScanHandling;
 using Elledor.Report.ReportObjects;
 using Elledor.App.GraceInterface;
-using Elledor.App.Command.Conduit.Data;
 
 namespace Elledor.App.Command
 {
@@ -491,7 +489,7 @@ namespace Elledor.App.Command
                 if (match != null)
                 {
                     string IdentityCode = match.SelectSingleNode("IdentityCode").InnerText;
-                    result = new PersonInfo() { IdentityCode = IdentityCode, IsAssignmentMachineRead = true, IsItemMachineRead = true, FirstName = match.SelectSingleNode("FirstName").InnerText, LastName = match.SelectSingleNode("LastName").InnerText, Rank = match.SelectSingleNode("Rank").InnerText, PersonType = Elledor.App.Command.Conduit.ItemType.PersonAccountability };
+                    result = new PersonInfo() { IdentityCode = IdentityCode, IsAssignmentMachineRead = true, IsItemMachineRead = true, FirstName = match.SelectSingleNode("FirstName").InnerText, LastName = match.SelectSingleNode("LastName").InnerText, Rank = match.SelectSingleNode("Rank").InnerText, PersonType = Elledor.App.Command.Conduit.ItemType.Responder };
                     result.Organization.OrgState = match.SelectSingleNode("Organization/StateTerritoryCode").InnerText;
                     result.Organization.OrgType = match.SelectSingleNode("Organization/TypeCode").InnerText;
                     result.Organization.OrgCode = match.SelectSingleNode("Organization/IdentityCode").InnerText;

@@ -8,13 +8,9 @@ using Elledor.Common.Configuration;
 using Elledor.Common.ScanHandling;
 using Elledor.DataAccess;
 using Elledor.DataAccess.Common;
-using Elledor.DataAccess.Common.Services;
 using Elledor.DataAccess.Model.Incident;
-using Elledor.DataAccess.Model.Localization;
-using Elledor.Hosters;
 using Elledor.UIControls.Diagram;
 using Elledor.UIControls.Diagram.Events;
-using Elledor.UIControls.Diagram.Printing;
 using Elledor.UIControls.Map;
 using Elledor.UIControls.Windows.Forms;
 using System.Windows.Forms.Integration;
@@ -24,16 +20,14 @@ using System.Xml.Linq;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Diagnostics;
-using Elledor.App.Command.Help;
 using System.Drawing;
 using Elledor.Tags;
 
 namespace Elledor.App.Command {
 	public partial class FrmMain : Form, IUIDestination, IUISource, ICommonScanDestination {
 		#region Members
-		private GraceUserControl graceUC;
-
-		bool lvCheckList_Loading = false;
+		// Typed dynamic so FrmMain loads where WPF is absent (Mono): a field of the WPF type fails the class load.
+		private dynamic graceUC;
 
 		bool lvLog_Scroll = true;
 		Dictionary<Int32, Int32> lvLogContents = new Dictionary<Int32, Int32>();
@@ -60,7 +54,6 @@ namespace Elledor.App.Command {
 
 		string TemplatePageName = String.Empty;
 
-		private delegate void SelectIncidentDelegate(FrmIncidentTab tab);
 		private bool _hookedToScanner = false;
 		/// <summary>
 		/// Guid.Empty as text, so every instance uses the same scan destination ID.
@@ -161,7 +154,8 @@ namespace Elledor.App.Command {
 		private ToolStripSeparator toolStripSeparator3;
 		private ToolStripMenuItem pivToolStripMenuItem;
 		private TabPage tabGrace;
-		private ElementHost graceElementHost;
+		// An ElementHost (WindowsFormsIntegration) only when Grace is on; typed Control so FrmMain loads where WPF is absent (Mono).
+		private Control graceElementHost;
 		private ToolStripMenuItem saveTemplateToolStripMenuItem;
 		private ToolStripMenuItem graceStatusToolStripMenuItem;
 		private ToolStripMenuItem structureToolStripMenuItem;
@@ -177,10 +171,13 @@ namespace Elledor.App.Command {
 			IsGraceUpdatePending = false;
 
 			if (Properties.Settings.Default.GraceCommunication) {
+				// A local function is JIT-compiled apart from the constructor, so FrmMain builds where WPF is absent (Mono).
+				CreateGraceControl();
+				void CreateGraceControl() {
 				graceUC = new GraceUserControl();
 				// Each command gets a fresh GUID as its CommandID, in "D" format. A send failure
 				// is only traced and is never reported to the caller.
-				graceUC.SendMessage = (command, groupID, userID) => {
+				graceUC.SendMessage = (Action<XElement, String, String>)((command, groupID, userID) => {
 
 					try {
 						Guid guid = Guid.NewGuid();
@@ -204,9 +201,10 @@ namespace Elledor.App.Command {
 					} catch (Exception ex) {
 						Trace.WriteLine("["+ex.GetType()+"]: " + ex.Message);
 					}
-				};
+				});
 
-				graceElementHost.Child = graceUC;
+				((ElementHost)graceElementHost).Child = graceUC;
+				}
 			}
 
 			Icon = Properties.Resources.IncidentIcon;
@@ -378,7 +376,7 @@ namespace Elledor.App.Command {
 				AddLogEntry(String.Format("Closed {0}", 
 					(String.IsNullOrEmpty(incident.Name)) ? "Incident" : "Incident Name:" + incident.Name
 					), 
-					Enum_LogEntryTypes.IncidentClosed, 
+					Enum_LogEntryTypes.Incident_Close, 
 					incidentDeviceID
 					);
 			}
@@ -434,13 +432,13 @@ namespace Elledor.App.Command {
 		void viewManager_TeamPersonLeaderChanged(object sender, TraxEntityEventArgs e) {
 			string leadershipMessageAdd = string.Empty;
 			bool? leadStatus = null;
-			if (e.TeamRole == CommandTeamRole.TeamLead) {
-				if (e.PrevTeamRole == CommandTeamRole.TeamLead)
+			if (e.TeamRole == CommandTeamRole.Leader) {
+				if (e.PrevTeamRole == CommandTeamRole.Leader)
 					return;
 				leadershipMessageAdd = "promoted to";
 				leadStatus = true;
 			} else {
-				if (e.PrevTeamRole != CommandTeamRole.TeamLead)
+				if (e.PrevTeamRole != CommandTeamRole.Leader)
 					return;
 				leadershipMessageAdd = "demoted from";
 				leadStatus = false;
@@ -476,9 +474,9 @@ namespace Elledor.App.Command {
 						// The log entry type is chosen from the message text set above, so the two
 						// must stay in step.
 						if (leadershipMessageAdd.StartsWith("promoted to")) {
-							AddLogEntry(message, Enum_LogEntryTypes.PromotedToTeamLeader, incidentDeviceID);
+							AddLogEntry(message, Enum_LogEntryTypes.User_Set_Leader, incidentDeviceID);
 						} else {
-							AddLogEntry(message, Enum_LogEntryTypes.DemotedFromTeamLeader, incidentDeviceID);
+							AddLogEntry(message, Enum_LogEntryTypes.User_Remove_Leader, incidentDeviceID);
 						}
 					}
 				}
@@ -498,13 +496,13 @@ namespace Elledor.App.Command {
 			if (e.Timer.Id > 0) {
 
 				switch (e.Timer.State) {
-					case TimerState.SecondWarning:
+					case TimerState2.SecondWarning:
 						viewManager.SetAssignmentImagePath(e.Timer.Id, Path.Combine(Application.StartupPath, "Assets\\Clock_Red.png"));
 						break;
-					case TimerState.FirstWarning:
+					case TimerState2.FirstWarning:
 						viewManager.SetAssignmentImagePath(e.Timer.Id, Path.Combine(Application.StartupPath, "Assets\\Clock_Yellow.png"));
 						break;
-					case TimerState.Started:
+					case TimerState2.Started:
 						viewManager.SetAssignmentImagePath(e.Timer.Id, Path.Combine(Application.StartupPath, "Assets\\Clock_White.png"));
 						break;
 
@@ -516,11 +514,11 @@ namespace Elledor.App.Command {
 				}
 			}
 
-			if (e.Timer.State == TimerState.Ended) {
+			if (e.Timer.State == TimerState2.Ended) {
 				if ( String.IsNullOrEmpty( e.Timer.Note) ) {
-					AddLogEntry("Timer has expired!", Enum_LogEntryTypes.TimerExpired, incidentDeviceID);
+					AddLogEntry("Timer has expired!", Enum_LogEntryTypes.Timer_Expired, incidentDeviceID);
 				} else {
-					AddLogEntry( e.Timer.Note + " has expired!", Enum_LogEntryTypes.TimerExpired, incidentDeviceID);
+					AddLogEntry( e.Timer.Note + " has expired!", Enum_LogEntryTypes.Timer_Expired, incidentDeviceID);
 				}
 
 				// The sound plays asynchronously so the UI thread is not blocked while the alarm
@@ -629,12 +627,12 @@ namespace Elledor.App.Command {
 		/// </summary>
 		ResourceTriageType ConvertTriageToResource(Elledor.UIControls.Diagram.CommandPatientTriage triage) {
 			switch (triage) {
-				case CommandPatientTriage.Black: return ResourceTriageType.Deceased;
-				case CommandPatientTriage.Delayed: return ResourceTriageType.Green;
-				case CommandPatientTriage.Immediate: return ResourceTriageType.Red;
-				case CommandPatientTriage.Minor: return ResourceTriageType.White;
-				case CommandPatientTriage.Unknown: return ResourceTriageType.Unknown;
-				default: return ResourceTriageType.Unknown;
+				case CommandPatientTriage.Black: return ResourceTriageType.PatientBlack;
+				case CommandPatientTriage.Yellow: return ResourceTriageType.PatientGreen;
+				case CommandPatientTriage.Red: return ResourceTriageType.PatientRed;
+				case CommandPatientTriage.Green: return ResourceTriageType.PatientWhite;
+				case CommandPatientTriage.Unknown: return ResourceTriageType.PatientWhite;
+				default: return ResourceTriageType.PatientWhite;
 			}
 		}
 
@@ -647,16 +645,15 @@ namespace Elledor.App.Command {
 
 			switch (args.Type) {
 				case CommandResourceType.Equipment:
-					elledorCommandMap1.SelectedType = ResourceItemType.Resource;
+					elledorCommandMap1.SelectedType = ResourceItemType.Equipment;
 					elledorCommandMap1.SelectedID = args.TraxID;
 					break;
-				case CommandResourceType.Company:
-				case CommandResourceType.OperationsSupervisor:
-					elledorCommandMap1.SelectedType = ResourceItemType.Team;
+				case CommandResourceType.Team:
+					elledorCommandMap1.SelectedType = ResourceItemType.Company;
 					elledorCommandMap1.SelectedID = args.TraxID;
 					break;
-				case CommandResourceType.Responder:
-					elledorCommandMap1.SelectedType = ResourceItemType.Individual;
+				case CommandResourceType.Person:
+					elledorCommandMap1.SelectedType = ResourceItemType.Responder;
 					elledorCommandMap1.SelectedID = args.TraxID;
 					break;
 				case CommandResourceType.Patient:

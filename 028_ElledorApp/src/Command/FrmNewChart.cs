@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using CDataAccess.Conduit;
-using CDataAccess;
 
 namespace Elledor.App.Command
 {

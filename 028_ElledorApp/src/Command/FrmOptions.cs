@@ -11,7 +11,6 @@ using Elledor.Common.BadgePrinting;
 using Elledor.Common.Configuration;
 using Elledor.Common.Interfaces.Data;
 using Elledor.Common.ScanHandling;
-using Elledor.Common.Time.Desktop.Ui;
 using Elledor.Scanner.Reader;
 using Elledor.UIControls.Windows.Controls;
 using Elledor.UIControls.Windows.Forms;
@@ -336,7 +335,7 @@ namespace Elledor.App.Command
             // which may start the reader before the settings dialog opens.
             if (sender == _btnSerialCfg)
             {
-                ReaderType = Enum_ReaderSourceObject.Serial_601;
+                ReaderType = Enum_ReaderSourceObject.PCSerial;
                 cbUseSerialReader.Checked = true;
             }
             else if (sender == _btnSmartCardCfg)
@@ -351,7 +350,7 @@ namespace Elledor.App.Command
             }
             else if (sender == _btnUsbCfg)
             {
-                ReaderType = Enum_ReaderSourceObject.Usb;
+                ReaderType = Enum_ReaderSourceObject.PCUSB;
                 cbUseUSBReader.Checked = true;
             }
             else
@@ -474,18 +473,18 @@ namespace Elledor.App.Command
             if (cb != null)
             {
                 Enum_ReaderSourceObject ReaderType = 
-                    cb == cbUseSerialReader? Enum_ReaderSourceObject.Serial_601 :
+                    cb == cbUseSerialReader? Enum_ReaderSourceObject.PCSerial :
                     cb == cbUseSmartCardReader? Enum_ReaderSourceObject.SmartCard:     
                     cb == cbUseSmartCardSerialReader ? Enum_ReaderSourceObject.SmartCardSerial :
-                        Enum_ReaderSourceObject.Usb;
+                        Enum_ReaderSourceObject.PCUSB;
 
                 bool restartReader = false;
                 switch (ReaderType)
                 {
-                    case Enum_ReaderSourceObject.Serial_601:
+                    case Enum_ReaderSourceObject.PCSerial:
                         restartReader = Program.CommandSettings.UseSerialReader;
                         break;
-                    case Enum_ReaderSourceObject.Usb:
+                    case Enum_ReaderSourceObject.PCUSB:
                         restartReader = Program.CommandSettings.UseUSBReader;
                         break;
                     case Enum_ReaderSourceObject.SmartCard:
@@ -528,10 +527,10 @@ namespace Elledor.App.Command
                             }
                             switch (ReaderType)
                             {
-                                case Enum_ReaderSourceObject.Serial_601:
+                                case Enum_ReaderSourceObject.PCSerial:
                                     Program.CommandSettings.UseSerialReader = cb.Checked;
                                     break;
-                                case Enum_ReaderSourceObject.Usb:
+                                case Enum_ReaderSourceObject.PCUSB:
                                     Program.CommandSettings.UseUSBReader = cb.Checked;
                                     break;
                                 case Enum_ReaderSourceObject.SmartCard:

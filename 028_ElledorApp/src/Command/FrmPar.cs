@@ -54,7 +54,7 @@ namespace Elledor.App.Command
             // The parameterless constructor leaves the incident null, so loading then fails and
             // the error is shown from the Load handler.
             dtParCounts = objLogTable.GetPARCounts(this._incident.IncidentID);
-            this.lvParCheck.View = View.Details;
+            this.lvParCheck.View = System.Windows.Forms.View.Details;
             this.lvParCheck.CheckBoxes = true;
             this.lvParCheck.MultiSelect = true;
 
@@ -74,7 +74,7 @@ namespace Elledor.App.Command
             foreach (ListViewItem i in this.lvParCheck.Items)
             {
                 if (i.Checked)
-                    objLogTable.AddIncidentLog(this._incident.IncidentID, "PARCount: " + i.SubItems[1].Text.ToString() + ": " + i.Text.ToString(), Enum_LogEntryTypes.PARCount);
+                    objLogTable.AddIncidentLog(this._incident.IncidentID, "PARCount: " + i.SubItems[1].Text.ToString() + ": " + i.Text.ToString(), Enum_LogEntryTypes.PAR_Checked);
             }
         }
 

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 
 using Elledor.App.Command.Conduit;
 using Elledor.App.Common.Validate;
-using Elledor.App.Common.Wcf.Proxy;
 using Elledor.Common.BadgePrinting;
 using Elledor.Common.Interfaces.Data;
 using Elledor.Common.Pii;
@@ -203,7 +202,7 @@ namespace Elledor.App.Command
                 return false;
             }
 
-            var encodedTag = _item.MakeTag(EncodingType.Raw);
+            var encodedTag = _item.MakeTag();
             // FillBadgeFields throws NotSupportedException for item kinds it does not handle. This
             // call is outside the try, so that exception leaves Print without the error dialog.
             var printData = new List<CPrintData> { FillBadgeFields(_item, encodedTag, _incident) };
@@ -226,11 +225,11 @@ namespace Elledor.App.Command
                 }
                 else if (badgePrinter.SupportsIQuickPrint(config.BadgeProject))
                 {
-                    printResult = badgePrinter.QuickPrint(config.BadgeProject, config.BadgeDesign, false, jobName, (short)1, (short)config.Copies, false, config.BadgePrinter, printData);
+                    printResult = badgePrinter.QuickPrint(config.BadgeProject, config.BadgeDesign, false, jobName, (short)1, (short)config.Copies, false, config.BadgePrinter, printData, System.IO.Path.GetTempPath());
                 }
                 else
                 {
-                    printResult = badgePrinter.PrintData(config.BadgeProject, config.BadgeDesign, config.BadgePrinter, (short)config.Copies, (short)1, printData);
+                    printResult = badgePrinter.PrintData(config.BadgeProject, config.BadgeDesign, config.BadgePrinter, (short)config.Copies, (short)1, printData, false);
                 }
                 // Only a zero result counts as printed. Every other value, including the one set
                 // above, is treated as failure.
@@ -387,16 +386,16 @@ namespace Elledor.App.Command
             if (item is ITeamInfo)
             {
                 ITeamInfo team = (ITeamInfo)item;
-                printData.Set(IncidentTTag.Fields.BarcodeRaw, etag.Raw, "Barcode");
-                printData.Set(IncidentTTag.Fields.ResourceRole, team.Role);
-                printData.Set(IncidentTTag.Fields.AssignmentName, ((IResourceParentInfo)team).Name);
-                printData.Set(IncidentTTag.Fields.IdentityCode, item.IdentityCode);
+                printData.Set(IncidentTTag.Fields.Barcode, etag.Raw, "Barcode");
+                printData.Set(IncidentTTag.Fields.Role, team.Role);
+                printData.Set(IncidentTTag.Fields.Name, ((IResourceParentInfo)team).Name);
+                printData.Set(IncidentTTag.Fields.ID, item.IdentityCode);
                 // The NIMS type enum name is shown with underscores replaced by spaces.
-                printData.Set(IncidentTTag.Fields.ResourceType, ((Enum_ResourceType)team.NIMSType).ToString().Replace('_', ' '));
-                printData.Set(IncidentTTag.Fields.ResourceKind, NIMSKind.Team);
-                printData.Set(IncidentTTag.Fields.ResourceDesignation, team.Designation);
-                printData.Set(IncidentTTag.Fields.ResourceSubKind, team.SubKind);
-                printData.Set(IncidentTTag.Fields.OrganizationQualificationCount, qualCount);
+                printData.Set(IncidentTTag.Fields.NIMSType, ((Enum_ResourceType)team.NIMSType).ToString().Replace('_', ' '));
+                printData.Set(IncidentTTag.Fields.NIMSKind, NIMSKind.Teams);
+                printData.Set(IncidentTTag.Fields.Designation, team.Designation);
+                printData.Set(IncidentTTag.Fields.SubKind, team.SubKind);
+                printData.Set(IncidentTTag.Fields.Number_Of_Qualifications, qualCount);
 
                 if (team.Resources != null && team.Resources.Count > 0)
                 {
@@ -435,9 +434,9 @@ namespace Elledor.App.Command
             }
             else if (item is IAssignmentInfo)
             {
-                printData.Set(IncidentATag.Fields.BarcodeRaw, etag.Raw, "Barcode");
-                printData.Set(IncidentATag.Fields.IdentityCode, item.IdentityCode);
-                printData.Set(IncidentATag.Fields.AssignmentName, ((IResourceParentInfo)(IAssignmentInfo)item).Name);
+                printData.Set(IncidentATag.Fields.Assignment_Barcode, etag.Raw, "Barcode");
+                printData.Set(IncidentATag.Fields.Assignment_Code, item.IdentityCode);
+                printData.Set(IncidentATag.Fields.Assignment_Name, ((IResourceParentInfo)(IAssignmentInfo)item).Name);
             }
             else if (item is IPersonInfo)
             {
@@ -469,10 +468,10 @@ namespace Elledor.App.Command
                     printData.Set("Eyes", pii.EyeColor);
                     // BloodType.None means unknown, and the field is left unset rather than
                     // printed.
-                    BloodType bloodType = pii.MedicalInformation.BloodType;
-                    if (bloodType != BloodType.None) printData.Set("Blood_Type", PiiHelper.FormatBloodType(bloodType));
+                    Elledor.Common.Pii.BloodType bloodType = pii.MedicalInformation.BloodType;
+                    if (bloodType != Elledor.Common.Pii.BloodType.Unknown) printData.Set("Blood_Type", PiiHelper.FormatBloodType(bloodType));
 
-                    BloodPressure bloodPressure = pii.MedicalInformation.BloodPressure;
+                    Elledor.Common.Pii.BloodPressure bloodPressure = pii.MedicalInformation.BloodPressure;
                     // The pressure is written only when both readings are positive.
                     if (bloodPressure.Diastolic > 0 && bloodPressure.Systolic > 0) printData.Set(isVictim ? "BP_Normal" : "BP_Norm", bloodPressure);
 
@@ -483,11 +482,11 @@ namespace Elledor.App.Command
                     Measurement measurement = pii.Height;
                     // Height and weight need a positive magnitude and a known unit. Otherwise the
                     // field stays blank.
-                    if (measurement.Magnitude > 0 && measurement.Units != UnitOfMeasure.Unknown)
+                    if (measurement.Magnitude > 0 && measurement.Units != UnitOfMeasure.Unspecified)
                         printData.Set("Height", measurement);
 
                     measurement = pii.Weight;
-                    if (measurement.Magnitude > 0 && measurement.Units != UnitOfMeasure.Unknown)
+                    if (measurement.Magnitude > 0 && measurement.Units != UnitOfMeasure.Unspecified)
                         printData.Set("Weight", measurement);
 
                     if (pii.Address.IsSet)
@@ -517,16 +516,16 @@ namespace Elledor.App.Command
                 {
                     printData.Set(IncidentPTag.Fields.Class, person.ClassString);
 
-                    printData.Set(IncidentPTag.Fields.BarcodeRaw, etag.Raw, "Barcode");
+                    printData.Set(IncidentPTag.Fields.Patient_Barcode, etag.Raw, "Barcode");
                     ITriageInfo triage = person.Triage;
                     if (triage != null)
                     {
-                        printData.Set(IncidentPTag.Fields.TriagePriorityCode, triage.PriorityCode);
-                        printData.Set(IncidentPTag.Fields.TriagePriorityName, triage.PriorityName);
+                        printData.Set(IncidentPTag.Fields.Triage_Code, triage.PriorityCode);
+                        printData.Set(IncidentPTag.Fields.Triage_Level, triage.PriorityName);
 
                         printData.Set(IncidentPTag.Fields.Complaint, triage.Complaint);
 
-                        printData.Set(IncidentPTag.Fields.SpecialNeedsRefId, triage.SpecialNeedsRefID);
+                        printData.Set(IncidentPTag.Fields.Special_Need, triage.SpecialNeedsRefID);
                     }
 
                     if (pii != null)
@@ -535,47 +534,47 @@ namespace Elledor.App.Command
                         // Zero is a valid pulse and is printed. Only negative values are skipped.
                         if (rp >= 0)
                         {
-                            printData.Set(IncidentPTag.Fields.VictimMedicalRestingPulse, rp);
+                            printData.Set(IncidentPTag.Fields.Pulse_Resting, rp);
                         }
 
                         string religion = pii.MedicalInformation.ReligionCode;
                         if (!String.IsNullOrEmpty(religion))
                         {
-                            printData.Set(IncidentPTag.Fields.VictimMedicalReligionCode, religion);
+                            printData.Set(IncidentPTag.Fields.Religion, religion);
                         }
 
                         if (pii.DriverLicense.IsSet)
                         {
                             IDriverLicense license = pii.DriverLicense;
-                            printData.Set(IncidentPTag.Fields.DriverLicenseNumber, license.Number);
-                            printData.Set(IncidentPTag.Fields.DriverLicenseExpiration, license.Expires);
-                            printData.Set(IncidentPTag.Fields.DriverLicenseStateCode, license.StateCode);
+                            printData.Set(IncidentPTag.Fields.Drivers_License_Number, license.Number);
+                            printData.Set(IncidentPTag.Fields.Drivers_License_Expiration, license.Expires);
+                            printData.Set(IncidentPTag.Fields.Drivers_License_State, license.StateCode);
                         }
                     }
                 }
                 else
                 {
                     // set responder fields
-                    printData.Set(IncidentRTag.Fields.OrganizationQualificationCount, qualCount);
-                    printData.Set(IncidentRTag.Fields.BarcodeRaw, etag.Raw, "Barcode");
-                    printData.Set(IncidentRTag.Fields.PersonRank, person.Rank);
+                    printData.Set(IncidentRTag.Fields.Number_Of_Qualifications, qualCount);
+                    printData.Set(IncidentRTag.Fields.Personnel_Barcode, etag.Raw, "Barcode");
+                    printData.Set(IncidentRTag.Fields.Rank, person.Rank);
                     // The short barcode exists only for some tags, so the field is set only when
                     // it is present.
-                    if (etag.RawShort != null) printData.Set(IncidentRTag.Fields.BarcodeShortRaw, etag.RawShort, "Barcode");
+                    if (etag.RawShort != null) printData.Set(IncidentRTag.Fields.Personnel_Barcode_Small, etag.RawShort, "Barcode");
                 }
             }
             else if (item is IEquipmentInfo)
             {
                 IEquipmentInfo equip = (IEquipmentInfo)item;
-                printData.Set(IncidentETag.Fields.ResourceRole, equip.Role);
-                printData.Set(IncidentETag.Fields.IdentityCode, item.IdentityCode);
-                printData.Set(IncidentETag.Fields.EquipmentDescription, equip.Description);
-                printData.Set(IncidentETag.Fields.EquipmentMake, equip.Make);
-                printData.Set(IncidentETag.Fields.EquipmentModel, equip.Model);
-                printData.Set(IncidentETag.Fields.EquipmentMfgDate, equip.MfgDate);
-                printData.Set(IncidentETag.Fields.EquipmentInServiceDate, equip.InServiceDate);
+                printData.Set(IncidentETag.Fields.Role, equip.Role);
+                printData.Set(IncidentETag.Fields.ID, item.IdentityCode);
+                printData.Set(IncidentETag.Fields.Description, equip.Description);
+                printData.Set(IncidentETag.Fields.Mfg_Make, equip.Make);
+                printData.Set(IncidentETag.Fields.Model, equip.Model);
+                printData.Set(IncidentETag.Fields.Mfg_Date, equip.MfgDate);
+                printData.Set(IncidentETag.Fields.DateInService, equip.InServiceDate);
                 printData.Set(IncidentETag.Fields.EquipmentType, equip.Type);
-                printData.Set(IncidentETag.Fields.BarcodeRaw, etag.Raw, "Barcode");
+                printData.Set(IncidentETag.Fields.Equipment_Barcode, etag.Raw, "Barcode");
             }
             else
             {

@@ -143,7 +143,7 @@ namespace Elledor.App.Command
 
                 // Offline persons become Personnel; every other person type is encoded as a
                 // Patient.
-                if (person.PersonType == Conduit.ItemType.PERSON_OFFLINE)
+                if (person.PersonType == Conduit.ItemType.Responder)
                 {
                     tag = new Personnel
                     {
@@ -160,10 +160,10 @@ namespace Elledor.App.Command
                     };
                     // With GenderCode NONE, no gender is written. Any code other than MALE is
                     // encoded as Female.
-                    if (person.Pii.GenderCode != Common.Pii.GenderCode.NONE)
+                    if (person.Pii.GenderCode != global::Elledor.Common.Pii.GenderCode.Unknown)
                     {
                         patient.Gender = new CodedGenderValue(
-                            person.Pii.GenderCode == Common.Pii.GenderCode.MALE ? Gender.Male : Gender.Female,
+                            person.Pii.GenderCode == global::Elledor.Common.Pii.GenderCode.Male ? Gender.Male : Gender.Female,
                             person.Pii.Gender);
                     }
                     // Triage is written only when a priority code is present.

@@ -198,13 +198,13 @@ namespace Elledor.App.Command
       // Fetch license key and map setting
       if (license != null)
       {
-        string licKey = license.ValueGet(CLicense.Columns.license_key) as string;
+        string licKey = license.ValueGet(CLicense.Columns.Key) as string;
         if (!string.IsNullOrEmpty(licKey))
           LicenseKey = licKey.Replace("-", null);
         // The default of false covers an absent value. Any stored value that is not a bool makes
         // the cast throw.
-        MapLicensed = (bool)license.ValueGet(CLicense.Columns.map_site_count, false);
-        var smartCardSupport = license.ValueGet(CLicense.Columns.smart_card_support);
+        MapLicensed = (bool)license.ValueGet(CLicense.Columns.AllowMap, false);
+        var smartCardSupport = license.ValueGet(CLicense.Columns.AllowSmartCard);
         // A missing value means smart cards are not supported.
         SupportSmartCard = smartCardSupport != null ? (bool)smartCardSupport : false;
       }
@@ -256,23 +256,23 @@ namespace Elledor.App.Command
       ReaderManager mgr = new ReaderManager();
 
       if (Program.CommandSettings.UseUSBReader)
-        mgr.ReaderLoad(Enum_ReaderSourceObject.ElledorSerialUSB);
+        mgr.ReaderLoad(Enum_ReaderSourceObject.PCUSB);
 
       if (Program.CommandSettings.UseSerialReader)
-        mgr.ReaderLoad(Enum_ReaderSourceObject.ElledorSerialWorker);
+        mgr.ReaderLoad(Enum_ReaderSourceObject.PCSerial);
 
       if (Program.CommandSettings.UseSmartCardReader)
       {
-        mgr.ReaderLoad(Enum_ReaderSourceObject.IrisReader);
+        mgr.ReaderLoad(Enum_ReaderSourceObject.SmartCard);
         // Settings are applied after ReaderLoad, because the reader must be loaded before it can
         // be configured.
-        mgr.ReaderSettingsSet(Enum_ReaderSourceObject.IrisReader, Conversion.ConvertToDictionary(Program.CommandSettings.SmartCardSettings));
+        mgr.ReaderSettingsSet(Enum_ReaderSourceObject.SmartCard, Elledor.App.Common.Validate.Conversion.ConvertToDictionary(Program.CommandSettings.SmartCardSettings));
       }
 
       if (Program.CommandSettings.UseSmartCardSerialReader)
       {
-        mgr.ReaderLoad(Enum_ReaderSourceObject.IrisSerialReader);
-        mgr.ReaderSettingsSet(Enum_ReaderSourceObject.IrisSerialReader, Conversion.ConvertToDictionary(Program.CommandSettings.SmartCardSerialSettings));
+        mgr.ReaderLoad(Enum_ReaderSourceObject.SmartCardSerial);
+        mgr.ReaderSettingsSet(Enum_ReaderSourceObject.SmartCardSerial, Elledor.App.Common.Validate.Conversion.ConvertToDictionary(Program.CommandSettings.SmartCardSerialSettings));
       }
 
       // Readers are started and attached before Register, so the handler has a live reader manager

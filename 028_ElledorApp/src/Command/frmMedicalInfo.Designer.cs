@@ -49,7 +49,7 @@ namespace Elledor.App.Command
                 BaseMedicalInformation bmi = barcode.BaselineMedicalInfo;
                 if (bmi != null)
                 {
-                    this.bloodPressure.Text = bmi.BloodPressure;
+                    this.bloodPressure.Text = (string)bmi.BloodPressure;
                     this.bloodType.Text = bmi.BloodType.GetString();
                     this.restingPulse.Text = bmi.RestingPulse.ToString();
                     this.respirations.Text = bmi.Respirations.ToString();

@@ -435,7 +435,7 @@ namespace Elledor.App.GraceInterface {
 			if (flags != null) {
 				// Both sides are cast to byte before comparing. This fixes how wide the enum
 				// values may be.
-				if (((byte)(flags.Online & DeviceStatus.OnBattery) == (byte)DeviceStatus.OnBattery) || ((byte)(flags.Online & DeviceStatus.Shorted) == (byte)DeviceStatus.Shorted)) {
+				if (((byte)(flags.Online & OnlineStatus.LowBattery) == (byte)OnlineStatus.LowBattery) || ((byte)(flags.Online & OnlineStatus.NoSignal) == (byte)OnlineStatus.NoSignal)) {
 					returnBool = true;
 				}
 			}
@@ -457,7 +457,7 @@ namespace Elledor.App.GraceInterface {
 			var returnBool = false;
 			var flags = value as GraceDeviceFlags;
 
-			if (flags != null && (byte)(flags.Online & DeviceStatus.Online) == (byte)DeviceStatus.Online) {
+			if (flags != null && (byte)(flags.Online & OnlineStatus.Online) == (byte)OnlineStatus.Online) {
 				returnBool = true;
 			}
 

@@ -144,15 +144,15 @@ namespace Elledor.App.GraceInterface
 
             // Each status marker is visible only while its bit is set in the online or alarm
             // flags. Several markers can be visible at the same time.
-            HideShow(borderOnline, (State.Flags.Online & GraceOnlineFlags.Online) != GraceOnlineFlags.NoOnlineFlags);
-            HideShow(buttonAlarm, (State.Flags.Alarm & GraceAlarmFlags.Alarm) != GraceAlarmFlags.NoAlarmFlags);
-            HideShow(buttonPanic, (State.Flags.Alarm & GraceAlarmFlags.Panic) != GraceAlarmFlags.NoAlarmFlags);
-            HideShow(borderOff, (State.Flags.Online & GraceOnlineFlags.Off) != GraceOnlineFlags.NoOnlineFlags);
-            HideShow(buttonNoSignal, (State.Flags.Online & GraceOnlineFlags.NoSignal) != GraceOnlineFlags.NoOnlineFlags);
-            HideShow(buttonNoMotion, (State.Flags.Alarm & GraceAlarmFlags.NoMotion) != GraceAlarmFlags.NoAlarmFlags);
-            HideShow(borderRehab, (State.Flags.Online & GraceOnlineFlags.Rehab) != GraceOnlineFlags.NoOnlineFlags);
-            HideShow(borderHeatAlarm, ((State.Flags.Alarm & GraceAlarmFlags.HeatAlarm) != GraceAlarmFlags.NoAlarmFlags));
-            HideShow(borderLowBattery, (State.Flags.Online & GraceOnlineFlags.LowBattery) != GraceOnlineFlags.NoOnlineFlags);
+            HideShow(borderOnline, (State.Flags.Online & OnlineStatus.Online) != 0);
+            HideShow(buttonAlarm, (State.Flags.Alarm & AlarmStatus.Alarm) != 0);
+            HideShow(buttonPanic, (State.Flags.Alarm & AlarmStatus.Panic) != 0);
+            HideShow(borderOff, (State.Flags.Online & OnlineStatus.Off) != 0);
+            HideShow(buttonNoSignal, (State.Flags.Online & OnlineStatus.NoSignal) != 0);
+            HideShow(buttonNoMotion, (State.Flags.Alarm & AlarmStatus.NoMotion) != 0);
+            HideShow(borderRehab, (State.Flags.Online & OnlineStatus.Rehab) != 0);
+            HideShow(borderHeatAlarm, ((State.Flags.Alarm & AlarmStatus.HeatAlarm) != 0));
+            HideShow(borderLowBattery, (State.Flags.Online & OnlineStatus.LowBattery) != 0);
 
             // Each stage counts as reached only when its own bit is set in the status flags.
             // Several bits may be set at once, and HideShowColor then picks the highest one.

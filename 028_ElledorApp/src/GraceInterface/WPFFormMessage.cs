@@ -312,11 +312,11 @@ namespace Elledor.App.GraceInterface
                 {
                     brush = System.Windows.Media.Brushes.SlateGray;
                 }
-                else if ((myFlags.Online & OnlineStatus.Lost) == OnlineStatus.Lost)
+                else if ((myFlags.Online & OnlineStatus.NoSignal) == OnlineStatus.NoSignal)
                 {
                     brush = System.Windows.Media.Brushes.Orange;
                 }
-                else if ((myFlags.Online & OnlineStatus.On) == OnlineStatus.On)
+                else if ((myFlags.Online & OnlineStatus.Online) == OnlineStatus.Online)
                 {
                     brush = System.Windows.Media.Brushes.Green;
                 }
@@ -350,10 +350,10 @@ namespace Elledor.App.GraceInterface
             GraceDeviceFlags myFlags = value as GraceDeviceFlags;
             if (myFlags != null)
             {
-                if ((myFlags.Alarm & AlarmStatus.Active) == AlarmStatus.Active ||
-                    (myFlags.Alarm & AlarmStatus.Cancel) == AlarmStatus.Cancel ||
-                    (myFlags.Alarm & AlarmStatus.Master) == AlarmStatus.Master ||
-                    (myFlags.Alarm & AlarmStatus.Local) == AlarmStatus.Local)
+                if ((myFlags.Alarm & AlarmStatus.Alarm) == AlarmStatus.Alarm ||
+                    (myFlags.Alarm & AlarmStatus.AlarmCleared) == AlarmStatus.AlarmCleared ||
+                    (myFlags.Alarm & AlarmStatus.Panic) == AlarmStatus.Panic ||
+                    (myFlags.Alarm & AlarmStatus.NoMotion) == AlarmStatus.NoMotion)
                 {
                     valueString = myFlags.Alarm.ToString();
                 }
@@ -398,15 +398,15 @@ namespace Elledor.App.GraceInterface
             // Alarm Status
             if (myFlags != null)
             {
-                if ((myFlags.Alarm & AlarmStatus.Active) == AlarmStatus.Active ||
-                    (myFlags.Alarm & AlarmStatus.Cancel) == AlarmStatus.Cancel ||
-                    (myFlags.Alarm & AlarmStatus.Master) == AlarmStatus.Master ||
+                if ((myFlags.Alarm & AlarmStatus.Alarm) == AlarmStatus.Alarm ||
+                    (myFlags.Alarm & AlarmStatus.AlarmCleared) == AlarmStatus.AlarmCleared ||
+                    (myFlags.Alarm & AlarmStatus.Panic) == AlarmStatus.Panic ||
                     (myFlags.TemperatureAlarm & TemperatureAlarmStatus.TemperatureHighAlarm) == TemperatureAlarmStatus.TemperatureHighAlarm ||
                     (myFlags.TemperatureAlarm & TemperatureAlarmStatus.TemperatureLowAlarm) == TemperatureAlarmStatus.TemperatureLowAlarm ||
                     (myFlags.TemperatureAlarm & TemperatureAlarmStatus.TemperatureRateOfChangeAlarm) == TemperatureAlarmStatus.TemperatureRateOfChangeAlarm ||
                     (myFlags.PressureAlarm & PressureAlarmStatus.PressureLeakAlarm) == PressureAlarmStatus.PressureLeakAlarm ||
                     (myFlags.PressureAlarm & PressureAlarmStatus.PressureLowAlarm) == PressureAlarmStatus.PressureLowAlarm ||
-                    (myFlags.Alarm & AlarmStatus.Local) == AlarmStatus.Local)
+                    (myFlags.Alarm & AlarmStatus.NoMotion) == AlarmStatus.NoMotion)
                 {
                     // BrushConverter returns a new brush, so the brush built above is used only
                     // when no alarm matches.
@@ -436,15 +436,15 @@ namespace Elledor.App.GraceInterface
 
             if (myFlags != null)
             {
-                if ((myFlags.Alarm & AlarmStatus.Active) == AlarmStatus.Active ||
-                    (myFlags.Alarm & AlarmStatus.Cancel) == AlarmStatus.Cancel ||
-                    (myFlags.Alarm & AlarmStatus.Master) == AlarmStatus.Master ||
+                if ((myFlags.Alarm & AlarmStatus.Alarm) == AlarmStatus.Alarm ||
+                    (myFlags.Alarm & AlarmStatus.AlarmCleared) == AlarmStatus.AlarmCleared ||
+                    (myFlags.Alarm & AlarmStatus.Panic) == AlarmStatus.Panic ||
                     (myFlags.TemperatureAlarm & TemperatureAlarmStatus.TemperatureHighAlarm) == TemperatureAlarmStatus.TemperatureHighAlarm ||
                     (myFlags.TemperatureAlarm & TemperatureAlarmStatus.TemperatureLowAlarm) == TemperatureAlarmStatus.TemperatureLowAlarm ||
                     (myFlags.TemperatureAlarm & TemperatureAlarmStatus.TemperatureRateOfChangeAlarm) == TemperatureAlarmStatus.TemperatureRateOfChangeAlarm ||
                     (myFlags.PressureAlarm & PressureAlarmStatus.PressureLeakAlarm) == PressureAlarmStatus.PressureLeakAlarm ||
                     (myFlags.PressureAlarm & PressureAlarmStatus.PressureLowAlarm) == PressureAlarmStatus.PressureLowAlarm ||
-                    (myFlags.Alarm & AlarmStatus.Local) == AlarmStatus.Local)
+                    (myFlags.Alarm & AlarmStatus.NoMotion) == AlarmStatus.NoMotion)
                 {
                     brush = (System.Windows.Media.SolidColorBrush)converter.ConvertFrom("#FF7579");
                 }
@@ -473,15 +473,15 @@ namespace Elledor.App.GraceInterface
             // Alarm Status
             if (myFlags != null)
             {
-                if ((myFlags.Alarm & AlarmStatus.Active) == AlarmStatus.Active ||
-                    (myFlags.Alarm & AlarmStatus.Cancel) == AlarmStatus.Cancel ||
-                    (myFlags.Alarm & AlarmStatus.Master) == AlarmStatus.Master ||
+                if ((myFlags.Alarm & AlarmStatus.Alarm) == AlarmStatus.Alarm ||
+                    (myFlags.Alarm & AlarmStatus.AlarmCleared) == AlarmStatus.AlarmCleared ||
+                    (myFlags.Alarm & AlarmStatus.Panic) == AlarmStatus.Panic ||
                     (myFlags.TemperatureAlarm & TemperatureAlarmStatus.TemperatureHighAlarm) == TemperatureAlarmStatus.TemperatureHighAlarm ||
                     (myFlags.TemperatureAlarm & TemperatureAlarmStatus.TemperatureLowAlarm) == TemperatureAlarmStatus.TemperatureLowAlarm ||
                     (myFlags.TemperatureAlarm & TemperatureAlarmStatus.TemperatureRateOfChangeAlarm) == TemperatureAlarmStatus.TemperatureRateOfChangeAlarm ||
                     (myFlags.PressureAlarm & PressureAlarmStatus.PressureLeakAlarm) == PressureAlarmStatus.PressureLeakAlarm ||
                     (myFlags.PressureAlarm & PressureAlarmStatus.PressureLowAlarm) == PressureAlarmStatus.PressureLowAlarm ||
-                    (myFlags.Alarm & AlarmStatus.Local) == AlarmStatus.Local)
+                    (myFlags.Alarm & AlarmStatus.NoMotion) == AlarmStatus.NoMotion)
                 {
                     brush = (System.Windows.Media.SolidColorBrush)converter.ConvertFrom("#750306");
                 }
@@ -509,15 +509,15 @@ namespace Elledor.App.GraceInterface
             GraceDeviceFlags myFlags = value as GraceDeviceFlags;
             if (myFlags != null)
             {
-                if ((myFlags.Alarm & AlarmStatus.Active) == AlarmStatus.Active ||
-                    (myFlags.Alarm & AlarmStatus.Cancel) == AlarmStatus.Cancel ||
-                    (myFlags.Alarm & AlarmStatus.Master) == AlarmStatus.Master ||
+                if ((myFlags.Alarm & AlarmStatus.Alarm) == AlarmStatus.Alarm ||
+                    (myFlags.Alarm & AlarmStatus.AlarmCleared) == AlarmStatus.AlarmCleared ||
+                    (myFlags.Alarm & AlarmStatus.Panic) == AlarmStatus.Panic ||
                     (myFlags.TemperatureAlarm & TemperatureAlarmStatus.TemperatureHighAlarm) == TemperatureAlarmStatus.TemperatureHighAlarm ||
                     (myFlags.TemperatureAlarm & TemperatureAlarmStatus.TemperatureLowAlarm) == TemperatureAlarmStatus.TemperatureLowAlarm ||
                     (myFlags.TemperatureAlarm & TemperatureAlarmStatus.TemperatureRateOfChangeAlarm) == TemperatureAlarmStatus.TemperatureRateOfChangeAlarm ||
                     (myFlags.PressureAlarm & PressureAlarmStatus.PressureLeakAlarm) == PressureAlarmStatus.PressureLeakAlarm ||
                     (myFlags.PressureAlarm & PressureAlarmStatus.PressureLowAlarm) == PressureAlarmStatus.PressureLowAlarm ||
-                    (myFlags.Alarm & AlarmStatus.Local) == AlarmStatus.Local)
+                    (myFlags.Alarm & AlarmStatus.NoMotion) == AlarmStatus.NoMotion)
                 {
                     valueEnabled = true;
                 }
@@ -551,11 +551,11 @@ namespace Elledor.App.GraceInterface
             // Green | Lost | Diagnostics | Low Battery | Off | On
             if (myFlags != null)
             {
-                if ((myFlags.Online & OnlineStatus.Diagnostics) == OnlineStatus.Diagnostics)
+                if ((myFlags.Online & OnlineStatus.Rehab) == OnlineStatus.Rehab)
                 {
                     brush = (System.Windows.Media.SolidColorBrush)converter.ConvertFrom("#FFE900");
                 }
-                else if ((myFlags.Online & OnlineStatus.Battery) == OnlineStatus.Battery)
+                else if ((myFlags.Online & OnlineStatus.LowBattery) == OnlineStatus.LowBattery)
                 {
                     brush = (System.Windows.Media.SolidColorBrush)converter.ConvertFrom("#FFE900");
                 }
@@ -585,11 +585,11 @@ namespace Elledor.App.GraceInterface
             // Green | Lost | Diagnostics | Low Battery | Off | On
             if (myFlags != null)
             {
-                if ((myFlags.Online & OnlineStatus.Diagnostics) == OnlineStatus.Diagnostics)
+                if ((myFlags.Online & OnlineStatus.Rehab) == OnlineStatus.Rehab)
                 {
                     brush = (System.Windows.Media.SolidColorBrush)converter.ConvertFrom("#FFF180");
                 }
-                else if ((myFlags.Online & OnlineStatus.Battery) == OnlineStatus.Battery)
+                else if ((myFlags.Online & OnlineStatus.LowBattery) == OnlineStatus.LowBattery)
                 {
                     brush = (System.Windows.Media.SolidColorBrush)converter.ConvertFrom("#FFF180");
                 }
@@ -619,11 +619,11 @@ namespace Elledor.App.GraceInterface
             // Green | Lost | Diagnostics | Low Battery | Off | On
             if (myFlags != null)
             {
-                if ((myFlags.Online & OnlineStatus.Diagnostics) == OnlineStatus.Diagnostics)
+                if ((myFlags.Online & OnlineStatus.Rehab) == OnlineStatus.Rehab)
                 {
                     brush = (System.Windows.Media.SolidColorBrush)converter.ConvertFrom("#817500");
                 }
-                else if ((myFlags.Online & OnlineStatus.Battery) == OnlineStatus.Battery)
+                else if ((myFlags.Online & OnlineStatus.LowBattery) == OnlineStatus.LowBattery)
                 {
                     brush = (System.Windows.Media.SolidColorBrush)converter.ConvertFrom("#817500");
                 }

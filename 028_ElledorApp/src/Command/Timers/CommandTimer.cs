@@ -1,5 +1,4 @@
 using System;
-using Elledor.App.Command.Common;
 namespace Elledor.App.Command.Timers {
     /// <summary>
     /// Countdown in whole minutes that reports state changes and each minute that passes. It uses a

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Elledor.App.Command.Common;
 namespace Elledor.App.Command.Timers {
     public delegate void TimerCollectionEventHandler(object sender, TimerCollectionEventArgs e);
 

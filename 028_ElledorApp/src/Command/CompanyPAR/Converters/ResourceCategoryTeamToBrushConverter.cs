@@ -45,10 +45,10 @@ namespace Elledor.App.Command.CompanyPAR.Converters
         case ResourceCategory.FireService:
           retVal = ( DrawingBrush )Application.Current.Resources[ "FireService_Team" ];
           break;
-        case ResourceCategory.GovernmentAdministrative:
+        case ResourceCategory.GovernmentalAdministrative:
           retVal = ( DrawingBrush )Application.Current.Resources[ "GovAdmin_Team" ];
           break;
-        case ResourceCategory.HazardousMaterials:
+        case ResourceCategory.Hazmat:
           retVal = ( DrawingBrush )Application.Current.Resources[ "Hazmat_Team" ];
           break;
         case ResourceCategory.LawEnforcement:
@@ -71,8 +71,6 @@ namespace Elledor.App.Command.CompanyPAR.Converters
           break;
         case ResourceCategory.Volunteer:
           retVal = ( DrawingBrush )Application.Current.Resources[ "Volunteer_Team" ];
-          break;
-        case ResourceCategory.PersonalResponsibility:
           break;
         default:
           retVal = ( DrawingBrush )Application.Current.Resources[ "Other_Team" ];

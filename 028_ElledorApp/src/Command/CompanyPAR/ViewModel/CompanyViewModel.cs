@@ -379,7 +379,7 @@ namespace Elledor.App.Command.CompanyPAR.ViewModel
         {
           return _TeamTag.ResourceType;
         }
-        return NIMSType.Unknown;
+        return NIMSType.None;
       }
     }
 

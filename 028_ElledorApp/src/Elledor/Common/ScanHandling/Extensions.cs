@@ -1,6 +1,4 @@
-using Elledor.App.Command.Common;
 using Elledor.App.Command.Conduit;
-using Elledor.App.Command.Resources.Personnel;
 using Elledor.App.Common.Barcode;
 using Elledor.Common.Interfaces.Data;
 using Elledor.Tags;
@@ -12,7 +10,7 @@ namespace Elledor.Common.ScanHandling {
     /// </summary>
     public static class OrgInfoExtensions {
         public static void CopyFrom(this OrgInfo self, Organization orgTag) {
-            if (orgTag.Category != ResourceCategory.UNDEFINED) {
+            if (orgTag.Category != ResourceCategory.None) {
                 self.OrgCategoryID = (int)orgTag.Category;
             }
             else {
