@@ -56,6 +56,12 @@ namespace Elledor.UIControls
                 Init_DisplayValueMembers(ctl);
             }
 
+            // User controls (incident, responder, assignment editors) fill their lists and bindings here.
+            if (ctl is UIControls.IUserControl)
+            {
+                ((UIControls.IUserControl)ctl).elledorInit_Control();
+            }
+
             foreach (Control child in ctl.Controls)
             {
                 InitControls(child, _Tables);

@@ -41,6 +41,9 @@ namespace Elledor.App.evacTRAX
             MessageForm.ApplicationFont = ErrorForm.ApplicationFont = Settings.Default.ApplicationFont;
             MessageForm.ApplicationButtonSize = ErrorForm.ApplicationButtonSize = Settings.Default.ButtonSize;
 
+            // The Time tab's client of the WinTime helper (evacTRAX.exe.config).
+            System.Runtime.Remoting.RemotingConfiguration.Configure(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, false);
+
             var argParser = new EvacTraxArgParser();
             argParser.Parse(args);
 

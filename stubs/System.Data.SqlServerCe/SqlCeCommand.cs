@@ -15,6 +15,9 @@ namespace System.Data.SqlServerCe
         // SQLite needs "1 union" and "ROW_NUMBER() OVER (...) AS alias".
         private static readonly Regex NumberKeyword = new Regex(@"(?<=\b\d+)(?=union\b)", RegexOptions.IgnoreCase);
         private static readonly Regex RowNumberAlias = new Regex(@"(\w+)\s*=\s*(ROW_NUMBER\(\)\s*OVER\s*\([^)]*\))", RegexOptions.IgnoreCase);
+        // A chain of columns and string literals joined by + that holds a literal or is matched with LIKE is string
+        // concatenation in SQL Server Compact (NULL yields NULL there, as with SQLite's ||).
+        private static readonly Regex Concat = new Regex(@"(?<![\w.@])(?:[A-Za-z_][\w.]*|'(?:[^']|'')*')(?:\s*\+\s*(?:[A-Za-z_][\w.]*|'(?:[^']|'')*'))+", RegexOptions.IgnoreCase);
         private static readonly Regex Top = new Regex(@"^(\s*SELECT\s+(?:DISTINCT\s+)?)TOP\s*\(?\s*(\d+)\s*\)?\s", RegexOptions.IgnoreCase);
 
         private readonly SqlCeParameterCollection parameters = new SqlCeParameterCollection();
@@ -97,6 +100,7 @@ namespace System.Data.SqlServerCe
             text = IsNull.Replace(text, "IFNULL(");
             text = NumberKeyword.Replace(text, " ");
             text = RowNumberAlias.Replace(text, "$2 AS $1");
+            text = Concat.Replace(text, m => m.Value.Contains("'") || Regex.IsMatch(text.Substring(m.Index + m.Length), @"^\s+LIKE\b", RegexOptions.IgnoreCase) ? Regex.Replace(m.Value, @"\s*\+\s*(?=(?:[^']*'[^']*')*[^']*$)", " || ") : m.Value);
             Match top = Top.Match(text);
             if (top.Success)
                 text = top.Groups[1].Value + text.Substring(top.Length).TrimEnd().TrimEnd(';') + " LIMIT " + top.Groups[2].Value;

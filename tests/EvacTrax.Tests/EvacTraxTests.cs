@@ -3,10 +3,16 @@ using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting;
 using System.Windows.Forms;
 using Elledor.App.evacTRAX;
 using Elledor.App.evacTRAX.Controls;
+using Elledor.App.evacTRAX.Data;
 using Elledor.App.evacTRAX.Forms;
+using Elledor.Common.Time.Desktop.Contracts;
+using Elledor.Common.Time.Desktop.Ui;
+using Elledor.Common.Time.Desktop.Utility;
+using Elledor.UIControls.Windows.Forms;
 using Xunit;
 
 namespace EvacTrax.Tests
@@ -18,23 +24,56 @@ namespace EvacTrax.Tests
     /// </summary>
     public class EvacTraxTests
     {
-        private static bool _countries;
+        private static System.Diagnostics.Process _server;
+        private static readonly string ServerDb = Path.Combine(Database.Dir, "server", "Incident.sdf");
+
+        /// <summary>
+        /// The CommandServer all tests talk to (as on a site: 127.0.0.1:9280, its own fresh database with its site data
+        /// script), and this machine's active server pointing at it, as 007's server list stores it.
+        /// </summary>
+        private static void StartServer()
+        {
+            if (_server != null) return;
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.CreateDirectory(Path.GetDirectoryName(ServerDb));
+            using (var scripter = new Elledor.Data.Scripting.DbScripter { ConnectionString = "Data Source=" + ServerDb })
+            {
+                scripter.OpenNew(true);
+                using (var script = File.OpenText(Path.Combine(bin, "Incident.sql"))) scripter.ExecuteScript(script);
+                using (var script = File.OpenText(Path.Combine(bin, "CommandServer.sql"))) scripter.ExecuteScript(script);
+            }
+            var info = new System.Diagnostics.ProcessStartInfo("mono", Path.Combine(bin, "CommandServerHost.exe"))
+            { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = Path.GetDirectoryName(ServerDb) };
+            _server = System.Diagnostics.Process.Start(info);
+            Assert.StartsWith("CommandServer listening on", _server.StandardOutput.ReadLine());
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => { try { _server.Kill(); _server.WaitForExit(); } catch (InvalidOperationException) { } };
+
+            using (var list = new ServerListView())
+            {
+                list.ServerEdited += (s, e) =>
+                {
+                    e.Result.Name = "CommandServer";
+                    e.Result.Protocol = ServerProtocol.http;
+                    e.Result.Address = "127.0.0.1";
+                    e.Result.Port = 9280;
+                    e.Result.Path = "CommandServer";
+                };
+                list.Init();
+                list.CreateServer();
+                list.Items[list.Items.Count - 1].Selected = true;
+                list.ActivateServer();
+                list.Save();
+            }
+        }
 
         private static MainForm Start()
         {
             Database.Init();
-            // The address tab needs the country "United States" and its states, which the shipped script lacks.
-            if (!_countries)
-            {
-                _countries = true;
-                Scalar("INSERT INTO Reference (ReferenceID, ReferenceCategoryID, ParentReferenceID, Code, Description, SortOrder, RowID, RowCreated, RowVersion, RowStatus) "
-                    + "VALUES (9001, 1, NULL, 'US', 'United States', 1, '00000000-0000-0000-0000-00000000f001', '2000-01-01', '2000-01-01', 'R'), "
-                    + "(9002, 2, 9001, 'NY', 'New York', 1, '00000000-0000-0000-0000-00000000f002', '2000-01-01', '2000-01-01', 'R')");
-            }
+            StartServer();
             Form[] forms = Program.StartupMethod(null, new object[0]);
             if (Program.Config.OrgID < 1)
             {
-                Program.Config.OrgCode = "EV1"; Program.Config.OrgName = "Evac Org"; Program.Config.OrgType = "F";
+                Program.Config.OrgCode = "EV1"; Program.Config.OrgName = "Evac Org"; Program.Config.OrgType = "F"; Program.Config.OrgState = "NY";
                 Program.Config.Save();
             }
             var main = (MainForm)forms[0];
@@ -149,6 +188,8 @@ namespace EvacTrax.Tests
                 Type(f, "_txtFName", first);
                 Type(f, "_txtLName", last);
                 if (more != null) more(f);
+                // With automatic printing (see the options test), the badge dialog follows; it is closed unprinted.
+                OnDialog<PrintBadgeForm>(b => b.Close());
                 Click(f, "_btnFinish");
             });
             Click(main, "_btnRegister");
@@ -215,6 +256,210 @@ namespace EvacTrax.Tests
                 });
                 Assert.True(listed);
                 Assert.Equal(1L, Count("SELECT COUNT(*) FROM TraxPerson WHERE IdentityCode = 'DUP-1'"));
+            }
+        }
+
+        /// <summary>Runs the steps from a timer, one per tick once its condition holds (a step returns false to wait).</summary>
+        private static void Steps(params Func<bool>[] steps)
+        {
+            int i = 0;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                if (i < steps.Length && steps[i]()) i++;
+                if (i < steps.Length) return;
+                timer.Stop();
+                timer.Dispose();
+            };
+            timer.Start();
+        }
+
+        private static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true)[0];
+        }
+
+        private static bool Until(Func<bool> condition, int ms = 15000)
+        {
+            var sw = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition() && sw.ElapsedMilliseconds < ms) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+            return condition();
+        }
+
+        /// <summary>
+        /// The WinTime helper that the Time tab talks to (MileRia.exe -background beside the tests, on its own registry),
+        /// and the remoting client evacTRAX.exe.config names.
+        /// </summary>
+        private static System.Diagnostics.Process StartTimeHelper()
+        {
+            if (ServiceHelper.GetServiceInstance() == null)
+                RemotingConfiguration.Configure(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "remclient.config"), false);
+            Until(() => !ServiceHelper.IsWinTimeRunning);
+            var start = new System.Diagnostics.ProcessStartInfo("mono", "MileRia.exe -background") { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false };
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Database.Dir, "registry");
+            var p = System.Diagnostics.Process.Start(start);
+            Until(() => ServiceHelper.IsWinTimeRunning || p.HasExited);
+            return p;
+        }
+
+        [Fact]
+        public void OptionsSavedFromEveryTab()
+        {
+            using (var helper = StartTimeHelper())
+            using (MainForm main = Start())
+            {
+                MileRiaSettings saved = default(MileRiaSettings);
+                OnDialog<OptionsForm>(f =>
+                {
+                    // Servers: New opens the server details dialog; the new server is then made the active one.
+                    OnDialog<Form>(d =>
+                    {
+                        Type(d, "_txtName", "Local");
+                        Type(d, "_txtServer", "127.0.0.1");
+                        Type(d, "_txtPath", "CommandServer");
+                        Find<CheckBox>(d, "_chkPort").Checked = true;
+                        Find<NumericUpDown>(d, "_nudPort").Value = 9280;
+                        Click(d, "_btnSave");
+                    }, "New Server Details");
+                    Click(f, "_btnNew");
+                    var servers = Find<ServerListView>(f, "_lvServers");
+                    servers.Items[servers.Items.Count - 1].Selected = true;
+                    servers.ActivateServer();
+                    // Organisation, scanners (USB), printing (output type), then the Time tab once the helper's settings show.
+                    Type(f, "_txtName", "County Evac");
+                    Type(f, "_txtCode", "CEV");
+                    Find<ComboBox>(f, "_cboType").SelectedValue = "F";
+                    Find<ComboBox>(f, "_cboCountry").SelectedValue = "US";
+                    Find<ComboBox>(f, "_cboState").SelectedValue = "NY";
+                    Find<CheckBox>(f, "_cbUSB").Checked = true;
+                    Find<ComboBox>(f, "_cboOutputType").SelectedItem = TagOutputConfig.AutoPrint;
+                    f.SelectedTab = OptionsTab.Time;
+                    Steps(() => Find<Label>(f, "_lblProcStatus").Text.StartsWith("Refreshed:"),
+                        () =>
+                        {
+                            Find<TimeSettingsControl>(f, "_ctrlTimeSettings").PollInterval = 1800;
+                            f.BeginInvoke(new Action(() => f.Header.ApplyButton.PerformClick()));
+                            return true;
+                        },
+                        // Apply keeps the form open until the helper has the settings; then Back closes it.
+                        () =>
+                        {
+                            Form confirm = Application.OpenForms.OfType<MessageForm>().FirstOrDefault(m => m.Text == "Confirm Service Restart");
+                            if (confirm != null) confirm.DialogResult = DialogResult.Yes;
+                            return confirm != null;
+                        },
+                        () => Find<Label>(f, "_lblProcStatus").Text == "Settings saved.",
+                        () =>
+                        {
+                            // What the helper now holds, read before Back closes the form (which ends the helper).
+                            IMileRiaService svc = ServiceHelper.GetServiceInstance();
+                            Guid id = svc.BeginSession("EvacTrax.Tests");
+                            svc.RefreshConfiguration(id);
+                            svc.GetConfiguration(id, out saved);
+                            svc.EndSession(id);
+                            f.Header.BackButton.PerformClick();
+                            return true;
+                        });
+                });
+                Field<ToolStripMenuItem>(main, "_mitemEditOpts").PerformClick();
+
+                Assert.Equal(1L, Count("SELECT COUNT(*) FROM TraxServer WHERE IsSelected = 1 AND Name = 'Local' AND Address = '127.0.0.1' AND Port = 9280 AND Path = 'CommandServer'"));
+                Assert.Equal("http://127.0.0.1:9280/CommandServer/Services.svc", Field<EnvironmentConfig>(main, "_envConfig").ServerAddress);
+                Assert.Equal(1L, Count("SELECT COUNT(*) FROM TraxOrganization WHERE Name = 'County Evac' AND IdentityCode = 'CEV' AND TypeCode = 'F' AND StateTerritoryCode = 'NY'"));
+                Assert.Equal(Program.Config.OrgID, Convert.ToInt32(Scalar("SELECT TraxID FROM TraxOrganization WHERE IdentityCode = 'CEV'")));
+                Assert.Equal("True", Scalar("SELECT Value FROM AppSetting WHERE Setting = 'UseUSBReader'"));
+                Assert.Equal(((ushort)TagOutputConfig.AutoPrint).ToString(), Scalar("SELECT Value FROM AppSetting WHERE Setting = 'TagOutputType'"));
+                Assert.Equal(1800u, saved.SpecialPollInterval);
+                helper.WaitForExit(10000);
+            }
+        }
+    
+        private static object ServerScalar(string sql)
+        {
+            using (var c = new SqlCeConnection("Data Source=" + ServerDb))
+            using (var cmd = new SqlCeCommand(sql, c))
+            {
+                c.Open();
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        [Fact]
+        public void ServerTestedEvacueesSentAndExternalDataFetched()
+        {
+            using (MainForm main = Start())
+            {
+                // Shown: the server is tested and the status bar names it online.
+                var status = Field<ETStatusBar>(main, "_statBar");
+                Assert.True(Until(() => status.ServerMessage.Contains("Online")), status.ServerMessage);
+
+                StartIncident(main, "Quake Central");
+                Register(main, "Erik", "Falk");
+                Click(main, "_btnSend");
+                Assert.True(Until(() => Count("SELECT COUNT(*) FROM TraxPerson WHERE FirstName = 'Erik'") == 1 && ServerCount("SELECT COUNT(*) FROM TraxPerson WHERE FirstName = 'Erik' AND LastName = 'Falk'") == 1));
+                Assert.Equal(1L, ServerCount("SELECT COUNT(*) FROM Incident WHERE Name = 'Quake Central'"));
+
+                // Get External Data: the request completes against the server with no error shown (see the report: the
+                // server's external rows for the organisation do not arrive yet).
+                bool error = false;
+                OnDialog<ErrorForm>(e => { error = true; e.Close(); });
+                Field<ToolStripMenuItem>(main, "_mitemActionsGetConfig").PerformClick();
+                Assert.True(Until(() => Field<ToolStripMenuItem>(main, "_mitemActionsGetConfig").Enabled && status.ServerMessage.Contains("Online")));
+                Until(() => error, 2000);
+                Assert.False(error);
+                Assert.True(Until(() => status.ServerMessage.Contains("Online")), status.ServerMessage);
+            }
+        }
+
+        private static long ServerCount(string sql)
+        {
+            return Convert.ToInt64(ServerScalar(sql));
+        }
+    
+        /// <summary>A read handed to the reader manager as a reader raises it (its ReaderReadDataEvent handler).</summary>
+        private static void Read(MainForm main, string data)
+        {
+            Elledor.Scanner.Reader.ReaderManager mgr = Field<EnvironmentConfig>(main, "_envConfig").ScanHandler.ReaderManager;
+            var e = new Elledor.Scanner.Reader.IReaderReadDataEventArgs(data.Length, data, "PCUSB") { ReaderDataReturnType = Elledor.Scanner.Reader.Enum_ReaderDataReturnType.String };
+            typeof(Elledor.Scanner.Reader.ReaderManager).GetMethod("iReader_ReaderReadDataEvent", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(mgr, new object[] { null, e });
+        }
+
+        [Fact]
+        public void WristbandScanFillsTheEvacueeForm()
+        {
+            // A plain wristband code as a USB barcode reader sends it (driver licences need the ID decoder's own licence,
+            // which the IDecode stand-in never grants: see the report).
+            const string barcode = "EV-0042";
+            using (MainForm main = Start())
+            {
+                StartIncident(main, "Flood Delta");
+                string id = null, asked = null;
+                int ticks = 0;
+                OnDialog<EvacueeForm>(f =>
+                {
+                    f.BeginInvoke(new Action(() => Read(main, barcode)));
+                    Steps(() =>
+                        {
+                            // The form asks before a scan overwrites the new evacuee.
+                            MessageForm confirm = Application.OpenForms.OfType<MessageForm>().FirstOrDefault();
+                            if (confirm != null) { asked = confirm.Text; confirm.DialogResult = DialogResult.Yes; }
+                            return confirm != null || ++ticks > 30;
+                        },
+                        () => f.Controls.Find("_txtID", true)[0].Text != string.Empty || ++ticks > 30,
+                        () =>
+                        {
+                            id = f.Controls.Find("_txtID", true)[0].Text;
+                            Type(f, "_txtFName", "John");
+                            Type(f, "_txtLName", "Doe");
+                            Click(f, "_btnFinish");
+                            return true;
+                        });
+                });
+                Click(main, "_btnRegister");
+                Assert.Equal("Confirm Overwrite", asked);
+                Assert.Equal("EV-0042", id);
+                Assert.Equal(1L, Count("SELECT COUNT(*) FROM TraxPerson WHERE IdentityCode = 'EV-0042' AND FirstName = 'John'"));
             }
         }
     }

@@ -23,6 +23,8 @@ namespace Elledor.App.Command
     public FrmEditIncident()
     {
       InitializeComponent();
+      // Before Values is set (as FrmIncident does), so initialising the editor does not reset the incident shown.
+      CControl.InitControls(this);
     }
 
     private void InitializeComponent()
@@ -67,13 +69,17 @@ namespace Elledor.App.Command
     /// </summary>
     public Incident Values
     {
-      get { return incidentEdit1.Values; }
-      set { incidentEdit1.Values = value; }
+      // Until the form loads, the caller fills in the row it set; the editor shows it from Load on and reads it back.
+      get { return _loaded ? incidentEdit1.Values : _values; }
+      set { _values = value; }
     }
+    private Incident _values;
+    private bool _loaded;
 
     private void FrmEditIncident_Load(object sender, EventArgs e)
     {
-      CControl.InitControls(this);
+      incidentEdit1.Values = _values;
+      _loaded = true;
     }
 
     private void incidentEdit1_LocationAddEdit(object sender, LocationEditEventArgs e)
@@ -84,7 +90,8 @@ namespace Elledor.App.Command
 
     private void btnSave_Click(object sender, EventArgs e)
     {
-      if (!incidentEdit1.elledorValidate_Control())
+      // The editor's own check always passes; the field checks (type selected, etc.) run as in FrmIncident.
+      if (!incidentEdit1.elledorValidate_Control() || !CommonMethods.ValidateControls(this))
         return;
       DialogResult = DialogResult.OK;
     }

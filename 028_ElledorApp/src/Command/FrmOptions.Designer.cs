@@ -53,7 +53,7 @@ namespace Elledor.App.Command
             this._ctrlPrintSettings = new Elledor.Common.BadgePrinting.PrintSettingsControl();
             this._tpgTime = new System.Windows.Forms.TabPage();
             this._ctrlTimeSettings = new Elledor.Common.Time.Desktop.Ui.TimeSettingsControl();
-            this._cmdTimerController = new System.ServiceProcess.ServiceController();
+            this._cmdTimerController = new System.ServiceProcess.ServiceController("CommandTimer");
             this._tabsOptions.SuspendLayout();
             this._tpgServer.SuspendLayout();
             this._flowCmdTimerStatus.SuspendLayout();
@@ -370,9 +370,8 @@ namespace Elledor.App.Command
             this._ctrlTimeSettings.Size = new System.Drawing.Size(192, 74);
             this._ctrlTimeSettings.TabIndex = 0;
             // 
-            // _cmdTimerController
+            // _cmdTimerController: named in its constructor (Mono's ServiceName setter calls the unimplemented Close).
             // 
-            this._cmdTimerController.ServiceName = "CommandTimer";
             // 
             // FrmOptions
             // 

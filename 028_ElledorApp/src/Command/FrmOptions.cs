@@ -321,7 +321,7 @@ namespace Elledor.App.Command
             {
                 _timerCmdTimerRefresh.Stop();
                 _timerCmdTimerRefresh.Close();
-                _cmdTimerController.Close();
+                _cmdTimerController.Dispose(); // Dispose closes it; Mono's Close is not implemented
             }
         }
         #endregion - Overrides -
@@ -386,10 +386,11 @@ namespace Elledor.App.Command
                 _cmdTimerController.Refresh();
                 status = _cmdTimerController.Status;
             }
-            catch(InvalidOperationException)
+            catch(Exception ex) when (ex is InvalidOperationException || ex is NotImplementedException)
             {
                 // An InvalidOperationException from the controller is taken to mean the service is
                 // not installed. Polling stops for good, and the label shows "Not installed".
+                // Mono has no service control manager: its controller throws NotImplementedException.
                 _timerCmdTimerRefresh.Stop();
                 
                 status = ServiceControllerStatus.Stopped;

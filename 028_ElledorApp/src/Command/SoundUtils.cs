@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace Elledor.App.Command {
@@ -14,12 +15,13 @@ namespace Elledor.App.Command {
         /// the sound to finish.
         /// </summary>
         public static void Play(string soundPath, SoundFlags flags = SoundFlags.Async | SoundFlags.FileName) {
-            PlaySound(soundPath, 0, flags);
+            // Where winmm does not exist (no Windows sound device) the alarm is silent rather than a crash.
+            try { PlaySound(soundPath, 0, flags); } catch (DllNotFoundException) { }
         }
 
         public static void StopPlay() {
             // A null sound with Purge stops whatever is playing.
-            PlaySound(null, 0, SoundFlags.Purge);
+            try { PlaySound(null, 0, SoundFlags.Purge); } catch (DllNotFoundException) { }
         }
     }
 }

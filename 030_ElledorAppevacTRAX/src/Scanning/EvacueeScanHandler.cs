@@ -131,7 +131,7 @@ namespace Elledor.App.evacTRAX.Scanning
                         args.ErrorMessage = "The program does not recognize the item that was scanned.";
                         break;
                 }
-            else if (result.ResultCode == ReadParserResult.ParseCode.OKNotParsed)
+            else if (result.ResultCode == ReadParserResult.ParseCode.NoParsersFound)
             {
                 // Raw data is handled apart from the other codes. Only readable strings of 1 to 15
                 // characters raise an event; anything else is dropped with no error shown.
