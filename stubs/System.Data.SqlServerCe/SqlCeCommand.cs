@@ -18,6 +18,8 @@ namespace System.Data.SqlServerCe
         // A chain of columns and string literals joined by + that holds a literal or is matched with LIKE is string
         // concatenation in SQL Server Compact (NULL yields NULL there, as with SQLite's ||).
         private static readonly Regex Concat = new Regex(@"(?<![\w.@])(?:[A-Za-z_][\w.]*|'(?:[^']|'')*')(?:\s*\+\s*(?:[A-Za-z_][\w.]*|'(?:[^']|'')*'))+", RegexOptions.IgnoreCase);
+        // SET options are SQL Server session settings; SQLite has none of them.
+        private static readonly Regex SetOption = new Regex(@"\bSET\s+CONCAT_NULL_YIELDS_NULL\s+(?:ON|OFF)\s*;?", RegexOptions.IgnoreCase);
         private static readonly Regex Top = new Regex(@"^(\s*SELECT\s+(?:DISTINCT\s+)?)TOP\s*\(?\s*(\d+)\s*\)?\s", RegexOptions.IgnoreCase);
 
         private readonly SqlCeParameterCollection parameters = new SqlCeParameterCollection();
@@ -96,6 +98,7 @@ namespace System.Data.SqlServerCe
         internal static string ToSqlite(string text)
         {
             // SQLite's last_insert_rowid() is per connection, as @@IDENTITY is in SQL Server Compact.
+            text = SetOption.Replace(text, "").Trim();
             text = Identity.Replace(text, "last_insert_rowid()");
             text = IsNull.Replace(text, "IFNULL(");
             text = NumberKeyword.Replace(text, " ");

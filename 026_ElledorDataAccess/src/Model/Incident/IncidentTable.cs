@@ -985,7 +985,7 @@ namespace Elledor.DataAccess.Model.Incident
 
             // The type IDs 4, 5, 14 and 12 select the responder, patient, card and assignment
             // subsets of trax, by the labels given in the query.
-            string cmdText = "select r.* from (select p.TraxID, 'Responder' as TraxType, " +
+            string cmdText = "SET CONCAT_NULL_YIELDS_NULL OFF; select r.* from (select p.TraxID, 'Responder' as TraxType, " +
                 " lastname + ', ' + firstname + ' ' + identitycode as SearchKey from traxperson p inner join trax t on t.traxid = p.traxid and t.referencetraxtypeid = 4 where " +
                 paramSearchResponder.Clause +
                 " UNION select p.TraxID,'Patient' as TraxType, " +
@@ -1003,7 +1003,8 @@ namespace Elledor.DataAccess.Model.Incident
                 "select a.TraxID, 'Assignment' as TraxType, description as SearchKey from traxassignment a inner join trax t on a.traxid = t.traxid and t.referencetraxtypeid = 12 " +
                 "inner join IncidentAssignment ia on ia.AssignmentTraxID = a.TraxID and " + paramIA.Clause +
                 " where " +
-                paramSearchAssignment.Clause;
+                paramSearchAssignment.Clause +
+                " SET CONCAT_NULL_YIELDS_NULL ON;";
 
             this.SelectCommandText = cmdText;
             this.Fill();
