@@ -1,6 +1,6 @@
 // Stand-in for System.Data.SqlServerCe.SqlCeCommand: runs its text on the connection's SQLite database through
 // Mono.Data.Sqlite, after turning the SQL Server Compact forms the project sends into SQLite's (SELECT @@IDENTITY,
-// TOP n, ISNULL).
+// TOP n, ISNULL), and SQL Server's (xml, CONVERT, DATEDIFF, GETDATE) that 026's patient views send it.
 using System.Data.Common;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
@@ -11,15 +11,20 @@ namespace System.Data.SqlServerCe
     {
         private static readonly Regex Identity = new Regex(@"@@IDENTITY", RegexOptions.IgnoreCase);
         private static readonly Regex IsNull = new Regex(@"\bISNULL\s*\(", RegexOptions.IgnoreCase);
-        // T-SQL reads a number run into a keyword ("1union") and the "alias = ROW_NUMBER() OVER (...)" column form;
+        // T-SQL reads a number run into a keyword ("1union", "1inner", "1and") and the "alias = ROW_NUMBER() OVER (...)" column form;
         // SQLite needs "1 union" and "ROW_NUMBER() OVER (...) AS alias".
-        private static readonly Regex NumberKeyword = new Regex(@"(?<=\b\d+)(?=union\b)", RegexOptions.IgnoreCase);
+        private static readonly Regex NumberKeyword = new Regex(@"(?<=\b\d+)(?=(?:union|inner|and)\b)", RegexOptions.IgnoreCase);
         private static readonly Regex RowNumberAlias = new Regex(@"(\w+)\s*=\s*(ROW_NUMBER\(\)\s*OVER\s*\([^)]*\))", RegexOptions.IgnoreCase);
         // A chain of columns and string literals joined by + that holds a literal or is matched with LIKE is string
         // concatenation in SQL Server Compact (NULL yields NULL there, as with SQLite's ||).
         private static readonly Regex Concat = new Regex(@"(?<![\w.@])(?:[A-Za-z_][\w.]*|'(?:[^']|'')*')(?:\s*\+\s*(?:[A-Za-z_][\w.]*|'(?:[^']|'')*'))+", RegexOptions.IgnoreCase);
         // SET options are SQL Server session settings; SQLite has none of them.
         private static readonly Regex SetOption = new Regex(@"\bSET\s+CONCAT_NULL_YIELDS_NULL\s+(?:ON|OFF)\s*;?", RegexOptions.IgnoreCase);
+        // SQL Server's xml type and methods, CONVERT and DATEDIFF (as in 026's patient views): the XML stays text, its
+        // value() and these functions are the SQLite functions of SqlServerFunctions, given type and date-part names as strings.
+        private static readonly Regex XmlCast = new Regex(@"\bcast\s*\(\s*([\w.]+)\s+as\s+xml\s*\)", RegexOptions.IgnoreCase);
+        private static readonly Regex XmlValue = new Regex(@"\b([\w.]+)\.value\s*\(", RegexOptions.IgnoreCase);
+        private static readonly Regex TypeArgument = new Regex(@"\b(CONVERT|DATEDIFF)\s*\(\s*(\w+(?:\s*\(\s*\d+\s*\))?)\s*,", RegexOptions.IgnoreCase);
         private static readonly Regex Top = new Regex(@"^(\s*SELECT\s+(?:DISTINCT\s+)?)TOP\s*\(?\s*(\d+)\s*\)?\s", RegexOptions.IgnoreCase);
 
         private readonly SqlCeParameterCollection parameters = new SqlCeParameterCollection();
@@ -103,6 +108,9 @@ namespace System.Data.SqlServerCe
             text = IsNull.Replace(text, "IFNULL(");
             text = NumberKeyword.Replace(text, " ");
             text = RowNumberAlias.Replace(text, "$2 AS $1");
+            text = XmlCast.Replace(text, "$1");
+            text = XmlValue.Replace(text, "xml_value($1, ");
+            text = TypeArgument.Replace(text, "$1('$2',");
             text = Concat.Replace(text, m => m.Value.Contains("'") || Regex.IsMatch(text.Substring(m.Index + m.Length), @"^\s+LIKE\b", RegexOptions.IgnoreCase) ? Regex.Replace(m.Value, @"\s*\+\s*(?=(?:[^']*'[^']*')*[^']*$)", " || ") : m.Value);
             Match top = Top.Match(text);
             if (top.Success)

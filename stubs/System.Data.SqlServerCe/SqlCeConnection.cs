@@ -11,6 +11,11 @@ namespace System.Data.SqlServerCe
         private string connectionString = string.Empty;
         private SqliteConnection inner;
 
+        static SqlCeConnection()
+        {
+            SqlServerFunctions.Register();
+        }
+
         public SqlCeConnection()
         {
         }

@@ -1,15 +1,17 @@
 using System;
+using Elledor.Common.Pii;
 
 namespace Reports.Tests
 {
     /// <summary>
     /// One incident put in the database row by row: an organization, an assignment ("Staging") with a device, two
     /// pieces of equipment (Pump: quals A and B; Hose: A), a responder (Jane Doe, EMT) with identity checks, a company
-    /// (Engine 1, HAZ), two patients with triage, a PIV card with a check, and Grace device rows.
+    /// (Engine 1, HAZ), two patients with triage, a patient on the device incident with personal data, a destination and a
+    /// transport, a PIV card with a check, and Grace device rows.
     /// </summary>
     internal static class Data
     {
-        internal static readonly int IncidentID, OrgID, AssignmentID, IncidentAssignmentID, DeviceID, PumpID, HoseID, ResponderID, TeamID, PatientID, CardID;
+        internal static readonly int IncidentID, OrgID, AssignmentID, IncidentAssignmentID, DeviceID, PumpID, HoseID, ResponderID, TeamID, PatientID, CardID, LinkedPatientID;
         internal static readonly DateTime Start = new DateTime(2024, 5, 1, 10, 0, 0, DateTimeKind.Utc);
 
         static Data()
@@ -36,6 +38,18 @@ namespace Reports.Tests
             int responderIT = Database.Insert("IncidentTrax", "IncidentID", deviceIncident, "TraxID", ResponderID, "IncidentDeviceID", DeviceID);
             Database.Insert("IncidentTraxVerifyHistory", "IncidentTraxID", responderIT, "ActivityDate", Start.AddMinutes(1), "VerifyResult", 0, "VerifyReason", "expired", "IncidentDeviceID", DeviceID);
             Database.Insert("IncidentTraxVerifyHistory", "IncidentTraxID", responderIT, "ActivityDate", Start.AddMinutes(2), "VerifyResult", 2, "VerifyReason", "ok", "IncidentDeviceID", DeviceID);
+
+            // A patient that came in on the device incident, with personal data, a destination and a transport (the Pump).
+            LinkedPatientID = Trax(5);
+            Database.Insert("TraxPerson", "TraxID", LinkedPatientID, "IdentityCode", "P-Green", "FirstName", "Ann", "LastName", "Green", "Class", "V");
+            var pii = new PersonPii { BirthDate = new DateTime(1980, 3, 15) };
+            pii.Address.City = "Springfield";
+            Database.Insert("TraxPII", "TraxID", LinkedPatientID, "EncryptedData", PiiHelper.GetPiiString(pii));
+            int patientIT = Database.Insert("IncidentTrax", "IncidentID", deviceIncident, "TraxID", LinkedPatientID, "IncidentDeviceID", DeviceID);
+            int hospital = Database.Insert("Location", "TypeCode", "HOSPITAL", "Name", "General Hospital");
+            Database.Insert("IncidentTraxHistory", "TypeCode", "MOVE", "ActivityDate", Start, "IncidentTraxID", patientIT, "ToIncidentAssignmentID", IncidentAssignmentID, "IncidentDeviceID", DeviceID);
+            Database.Insert("IncidentTraxHistory", "TypeCode", "DEST", "ActivityDate", Start.AddMinutes(2), "IncidentTraxID", patientIT, "AssignedLocationID", hospital, "IncidentDeviceID", DeviceID);
+            Database.Insert("IncidentTraxMedicalHistory", "TypeCode", "TRIAGE", "ActivityDate", Start.AddMinutes(1), "TriagePriorityCode", "2", "TriagePriority", "Yellow", "TransportEquipmentTraxID", PumpID, "IncidentTraxID", patientIT, "IncidentDeviceID", DeviceID);
 
             TeamID = Trax(10);
             Database.Insert("TraxTeam", "TraxID", TeamID, "IdentityCode", "ENG1", "Name", "Engine 1", "OrgTraxID", OrgID, "IsActive", true);

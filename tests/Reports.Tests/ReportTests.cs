@@ -170,6 +170,32 @@ namespace Reports.Tests
         }
 
         [Fact]
+        public void PatientSummaryAndTransportReportsOfTheLinkedIncidentsPatients()
+        {
+            // Both read address and birth date from the personal-data XML and the age from the birth date.
+            int age = DateTime.Now.Year - 1980;
+            using (var form = new CommandReport())
+            {
+                form.RunPatientSummary(Data.IncidentID, "Triage");
+                DataRow green = Assert.Single(Source(form, "CommandDataSet_PatientSummaryView").Rows.Cast());
+                Assert.Equal(new object[] { "Green", "Staging", "Yellow", "General Hospital", "Org One", "E1", "Springfield", DBNull.Value, "03/15/1980", age },
+                    new[] { green["LastName"], green["Assignment"], green["TriagePriority"], green["Destination"], green["TransportName"], green["TransportUnit"], green["City"], green["Address1"], green["BirthDate"], Convert.ToInt32(green["Age"]) });
+            }
+            using (var form = new CommandReport())
+            {
+                form.RunPatientTransport(Data.IncidentID, "General Hospital", "Org One", "E1");
+                DataRow green = Assert.Single(Source(form, "CommandDataSet_MedicalTransportView").Rows.Cast());
+                Assert.Equal(new object[] { "Green", "Springfield", "03/15/1980", age },
+                    new[] { green["LastName"], green["City"], green["BirthDate"], Convert.ToInt32(green["Age"]) });
+            }
+            using (var form = new CommandReport())
+            {
+                form.RunPatientTransport(Data.IncidentID, "General Hospital", "Org One", "E2");
+                Assert.Equal(0, Source(form, "CommandDataSet_MedicalTransportView").Rows.Count);
+            }
+        }
+
+        [Fact]
         public void ResourceActivityCollapsesRunsAndCountsNoOffSceneTime()
         {
             var history = new DataTable();
