@@ -37,7 +37,7 @@ namespace Command.Tests
         /// window is started once per run: the program starts once per process, and a second start in the same
         /// process finds the scanners already set up (Scanner Initialization Error).
         /// </summary>
-        private static FrmMain NewIncident(string name)
+        private static FrmMain NewIncident(string name, string template = null)
         {
             OnDialog<FrmIncident>(f =>
             {
@@ -45,15 +45,17 @@ namespace Command.Tests
                 object edit = Get(f, "incidentEdit1");
                 ((Control)Get(edit, "txtName")).Text = name;
                 var type = (ComboBox)Get(edit, "cboType");
-                type.SelectedIndex = type.Items.Count - 1;
+                type.SelectedIndex = type.FindStringExact("Fire");
+                if (template != null)
+                {
+                    OnFileDialog(template);
+                    Call(edit, "btnTemplate_Click", edit, EventArgs.Empty);
+                }
                 Call(f, "SaveFormHandler", f, EventArgs.Empty);
             });
             if (shared == null)
             {
                 Database.Init();
-                // The organisation's incident types (the shipped script holds none; the incident dialog requires one).
-                Exec("INSERT INTO Reference (ReferenceID, ReferenceCategoryID, Code, Description, SortOrder, RowID, RowCreated, RowVersion, RowStatus) VALUES (@id, 7, @code, @desc, 1, @row, @now, @now, 'R')",
-                    "@id", 7001, "@code", "SF", "@desc", "Structure Fire", "@row", Guid.NewGuid().ToString(), "@now", "2000-01-01 00:00:00");
                 // The set organisation (program settings OrgID 9001).
                 Exec("INSERT INTO Trax (TraxID, ReferenceTraxTypeID, RowID, RowCreated, RowVersion, RowStatus) VALUES (@id, 1, @row, @now, @now, 'R')",
                     "@id", 9001, "@row", Guid.NewGuid().ToString(), "@now", "2000-01-01 00:00:00");
@@ -89,7 +91,7 @@ namespace Command.Tests
         }
 
         /// <summary>Runs <paramref name="answer"/> on the next visible form of type T (e.g. a modal dialog).</summary>
-        internal static void OnDialog<T>(Action<T> answer) where T : Form
+        internal static Timer OnDialog<T>(Action<T> answer) where T : Form
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -107,6 +109,7 @@ namespace Command.Tests
                 }
             };
             timer.Start();
+            return timer;
         }
 
         private static System.Collections.Generic.IEnumerable<string> Errors(Control c)
@@ -116,6 +119,23 @@ namespace Command.Tests
             if (!string.IsNullOrEmpty(msg)) yield return c.Name + ": " + msg;
             foreach (Control child in c.Controls)
                 foreach (string e in Errors(child)) yield return e;
+        }
+
+        /// <summary>Answers the next file dialog (open or save) with <paramref name="path"/>.</summary>
+        private static void OnFileDialog(string path)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
+                if (form == null) return;
+                timer.Stop();
+                timer.Dispose();
+                object dialog = Get(form, "owner");
+                ((ComboBox)Get(dialog, "fileNameComboBox")).Text = path;
+                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+            };
+            timer.Start();
         }
 
         internal static void Pump(int ms)
@@ -151,7 +171,10 @@ namespace Command.Tests
         {
             OnDialog<FrmAssignment>(f =>
             {
-                ((Control)Get(Get(f, "assignmentEditLandscape1"), "txtIdentityCode")).Text = code;
+                object edit = Get(f, "assignmentEditLandscape1");
+                ((Control)Get(edit, "txtIdentityCode")).Text = code;
+                var level = (ComboBox)Get(edit, "cboLevel");
+                level.SelectedIndex = level.FindStringExact("Division");
                 Call(f, "btnSave_Click", f, EventArgs.Empty);
             });
             Call(main, "viewManager_PaletteItemAdded", main, new Elledor.UIControls.Diagram.Events.PaletteItemAddedEventArgs { Type = Elledor.UIControls.Diagram.CommandResourceType.Assignment });
@@ -348,6 +371,345 @@ namespace Command.Tests
             Call(main, "findToolStripMenuItem_Click", main, EventArgs.Empty);
             Assert.Equal(1, found);
         }
-    }
+    
+        private static void Palette(FrmMain main, Elledor.UIControls.Diagram.CommandResourceType type, int parent, string parentName = "")
+        {
+            Call(main, "viewManager_PaletteItemAdded", main, new Elledor.UIControls.Diagram.Events.PaletteItemAddedEventArgs { Type = type, ParentIncidentAssignmentID = parent, ParentAssignmentName = parentName });
+        }
+
+        private static int PersonID(FrmMain main, string lastName)
+        {
+            return Convert.ToInt32(Scalar("SELECT p.TraxID FROM TraxPerson p JOIN IncidentTrax t ON t.TraxID = p.TraxID WHERE p.LastName = '" + lastName + "' AND t.IncidentID = " + IncidentID(main)));
+        }
+
+        private static int AddCompany(FrmMain main, int parent, string code)
+        {
+            OnDialog<FrmTeams>(f =>
+            {
+                ((Control)Get(Get(f, "teamEditLandscape1"), "txtIdentityCode")).Text = code;
+                Call(f, "SaveForm");
+            });
+            Palette(main, Elledor.UIControls.Diagram.CommandResourceType.Team, parent);
+            return Convert.ToInt32(Scalar("SELECT t.TraxID FROM TraxTeam t JOIN IncidentAssignment i ON i.AssignmentTraxID = t.TraxID WHERE t.IdentityCode = '" + code + "' AND i.IncidentID = " + IncidentID(main)));
+        }
+
+        private static object Manager(FrmMain main) { return Get(main, "viewManager"); }
+
+        private static object Item(object dictionary, int key) { return dictionary.GetType().GetProperty("Item").GetValue(dictionary, new object[] { key }); }
+
+        [Fact]
+        public void OpenIncidentFromListWritesOpenedLogAndNoSelectionIsRejected()
+        {
+            FrmMain main = NewIncident("Open A");
+            long a = IncidentID(main);
+            NewIncident("Open B");
+            bool rejected = false;
+            OnDialog<FrmIncident>(f =>
+            {
+                f.SelectedTab = FrmIncidentTab.Find;
+                Call(f, "SaveFormHandler", f, EventArgs.Empty);
+                rejected = f.Visible && f.DialogResult == DialogResult.None;
+                ((Elledor.UIControls.Windows.Controls.ElledorListView)Get(f, "lvIncidents")).elledorSelectedValues = new[] { a.ToString() };
+                Call(f, "SaveFormHandler", f, EventArgs.Empty);
+            });
+            Call(main, "OpenIncidentHandler", Get(main, "openIncidentToolStripMenuItem"), EventArgs.Empty);
+            Assert.True(rejected);
+            Assert.Equal(a, IncidentID(main));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry = 'Opened Incident Name:Open A' AND IncidentID = " + a));
+            Assert.Equal("COMMAND - Open A", main.Text);
+        }
+
+        [Fact]
+        public void SaveTemplatesThenStartIncidentFromTemplateFile()
+        {
+            FrmMain main = NewIncident("Tmpl A");
+            AddResponder(main, Convert.ToInt32(AddAssignment(main, "TMPL")), "Quinn");
+            string structure = Path.Combine(Database.Dir, "structure.xml"), full = Path.Combine(Database.Dir, "full.xml");
+            File.Delete(structure);
+            File.Delete(full);
+            OnFileDialog(structure);
+            Call(main, "saveTemplateToolStripMenuItem_Click", main, EventArgs.Empty);
+            OnFileDialog(full);
+            Call(main, "saveTemplateResourcesToolStripMenuItem_Click", main, EventArgs.Empty);
+            Assert.Contains("TMPL", File.ReadAllText(structure));
+            Assert.DoesNotContain("Quinn", File.ReadAllText(structure));
+            Assert.Contains("Quinn", File.ReadAllText(full));
+
+            Timer error = OnDialog<MessageForm>(f => f.Close());
+            main = NewIncident("Tmpl B", full);
+            error.Stop();
+            long b = IncidentID(main);
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentAssignment i JOIN TraxAssignment a ON a.TraxID = i.AssignmentTraxID WHERE a.IdentityCode = 'TMPL' AND i.IncidentID = " + b));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM TraxPerson p JOIN IncidentTrax t ON t.TraxID = p.TraxID WHERE p.LastName = 'Quinn' AND t.IncidentID = " + b));
+        }
+
+        [Fact]
+        public void RemoveEmptyChartDeletesDiagram()
+        {
+            FrmMain main = NewIncident("Fire R");
+            OnDialog<FrmNewChart>(f => { ((Control)Get(f, "_txtPageName")).Text = "Staging"; f.DialogResult = DialogResult.OK; });
+            Call(main, "newChartToolStripMenuItem_Click", main, EventArgs.Empty);
+            var tabs = (TabControl)Get(main, "tabControl1");
+            TabPage page = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "Staging");
+            Assert.True((bool)Call(main, "IsViewEmpty", page.Controls[0]));
+            ((Control)Get(main, "ctxDiagramPage")).Tag = page;
+            Call(main, "removeChartToolStripMenuItem_Click", main, EventArgs.Empty);
+            Assert.Equal(0L, Count("SELECT COUNT(*) FROM IncidentDiagram WHERE PageName = 'Staging' AND IncidentID = " + IncidentID(main)));
+            Assert.DoesNotContain(page, tabs.TabPages.Cast<TabPage>());
+        }
+
+        [Fact]
+        public void PaletteAddsCompanyEquipmentAndPatientAndEquipmentWithoutIdIsRejected()
+        {
+            FrmMain main = NewIncident("Fire L");
+            long id = IncidentID(main);
+            int staging = Convert.ToInt32(AddAssignment(main, "STAGE"));
+            Assert.True(AddCompany(main, staging, "E12") > 0);
+
+            bool rejected = false;
+            OnDialog<FrmEquipment>(f =>
+            {
+                Call(f, "btnSave_Click", f, EventArgs.Empty);
+                rejected = f.Visible && f.DialogResult == DialogResult.None;
+                ((Control)Get(f, "txtIdentityCode")).Text = "SCBA7";
+                ((Control)Get(f, "txtType")).Text = "SCBA";
+                Call(f, "btnSave_Click", f, EventArgs.Empty);
+            });
+            Palette(main, Elledor.UIControls.Diagram.CommandResourceType.Equipment, staging);
+            Assert.True(rejected);
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM TraxEquipment e JOIN IncidentTrax t ON t.TraxID = e.TraxID WHERE e.IdentityCode = 'SCBA7' AND t.IncidentID = " + id));
+
+            OnDialog<FrmAddPatient>(f => { ((Control)Get(f, "txtLastName")).Text = "Diaz"; Call(f, "btnSave_Click", f, EventArgs.Empty); });
+            Palette(main, Elledor.UIControls.Diagram.CommandResourceType.Patient, staging);
+            Assert.True(PersonID(main, "Diaz") > 0);
+        }
+
+        [Fact]
+        public void NoteAddedAndEditedOnAssignment()
+        {
+            FrmMain main = NewIncident("Fire M");
+            long id = IncidentID(main);
+            int rehab = Convert.ToInt32(AddAssignment(main, "REHAB"));
+            OnDialog<FrmNote>(f => { ((Control)Get(f, "_txtNoteText")).Text = "Need water"; f.DialogResult = DialogResult.OK; });
+            Palette(main, Elledor.UIControls.Diagram.CommandResourceType.Note, rehab, "REHAB");
+            const string notes = "SELECT COUNT(*) FROM IncidentDiagramNode n JOIN IncidentDiagram d ON d.IncidentDiagramID = n.IncidentDiagramID WHERE n.IsNote = 1 AND n.NoteText = '{0}' AND d.IncidentID = {1}";
+            Assert.Equal(1L, Count(string.Format(notes, "Need water", id)));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry = 'Assignment REHAB: Need water' AND IncidentID = " + id));
+
+            object manager = Manager(main);
+            object note = ((System.Collections.IEnumerable)Get(Get(manager, "Notes"), "Values")).Cast<object>().Single();
+            OnDialog<FrmNote>(f => { ((Control)Get(f, "_txtNoteText")).Text = "Need ice"; f.DialogResult = DialogResult.OK; });
+            Call(manager, "OnEditNote", note);
+            Assert.Equal(1L, Count(string.Format(notes, "Need ice", id)));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry = 'Assignment REHAB: Need ice' AND IncidentID = " + id));
+        }
+
+        [Fact]
+        public void ResponderMovedBetweenAssignmentsAndAssignmentBetweenCharts()
+        {
+            FrmMain main = NewIncident("Fire N");
+            long id = IncidentID(main);
+            int attack = Convert.ToInt32(AddAssignment(main, "ATTACK")), backup = Convert.ToInt32(AddAssignment(main, "BACKUP"));
+            AddResponder(main, attack, "Ito");
+            int person = PersonID(main, "Ito");
+            object manager = Manager(main);
+            // The responder dragged onto the other assignment on the chart.
+            var view = (Northwoods.Go.GoView)Get(manager, "ActiveView");
+            var item = (Northwoods.Go.GoObject)Item(Get(manager, "resourceDict"), person);
+            view.Selection.Add(item);
+            var target = (Northwoods.Go.GoObject)Item(Get(manager, "Assignments"), backup);
+            Call(view, "OnObjectSelectionDropped", new Northwoods.Go.GoObjectEventArgs(item, target.Center, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentTrax t JOIN IncidentAssignment i ON i.IncidentAssignmentID = t.IncidentAssignmentID WHERE t.TraxID = " + person + " AND i.AssignmentTraxID = " + backup));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry LIKE '%Ito%BACKUP%' AND IncidentID = " + id));
+
+            OnDialog<FrmNewChart>(f => { ((Control)Get(f, "_txtPageName")).Text = "Division B"; f.DialogResult = DialogResult.OK; });
+            Call(main, "newChartToolStripMenuItem_Click", main, EventArgs.Empty);
+            var tabs = (TabControl)Get(main, "tabControl1");
+            TabPage first = tabs.TabPages[0], chart = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "Division B");
+            tabs.SelectedTab = first;
+            view = (Northwoods.Go.GoView)first.Controls[0];
+            var node = (Northwoods.Go.GoObject)Item(Get(manager, "Assignments"), attack);
+            view.Selection.Clear();
+            view.Selection.Add(node);
+            var data = new DataObject("Northwoods.Go.GoSelection", view.Selection);
+            System.Drawing.Rectangle r = tabs.GetTabRect(tabs.TabPages.IndexOf(chart));
+            System.Drawing.Point at = tabs.PointToScreen(new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+            Call(main, "tabControl1_DragDrop", tabs, new DragEventArgs(data, 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentDiagramNode n JOIN IncidentDiagram d ON d.IncidentDiagramID = n.IncidentDiagramID WHERE d.PageName = 'Division B' AND n.TraxID = " + attack + " AND d.IncidentID = " + id));
+        }
+
+        [Fact]
+        public void TeamLeaderSetAndUnsetWritesFlagAndLog()
+        {
+            FrmMain main = NewIncident("Fire O");
+            long id = IncidentID(main);
+            int team = AddCompany(main, Convert.ToInt32(AddAssignment(main, "DIV")), "L9");
+            AddResponder(main, team, "Kim");
+            int person = PersonID(main, "Kim");
+            object manager = Manager(main);
+            var view = (Northwoods.Go.GoView)Get(manager, "ActiveView");
+            var item = (Northwoods.Go.GoObject)Item(Get(manager, "resourceDict"), person);
+            view.Selection.Add(item);
+            Call(view, "teamSetLeader_Click", view, EventArgs.Empty);
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentTrax WHERE IsLeader = 1 AND TraxID = " + person + " AND IncidentID = " + id));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry = 'Kim, Ann promoted to leader' AND IncidentID = " + id));
+            view.Selection.Add(item); // the right click that opens the item's menu selects it
+            Call(view, "teamUnsetLeader_Click", view, EventArgs.Empty);
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentTrax WHERE IsLeader = 0 AND TraxID = " + person + " AND IncidentID = " + id));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry = 'Kim, Ann demoted from leader' AND IncidentID = " + id));
+        }
+
+        [Fact]
+        public void NodePositionSavedAndRestoredOnReopen()
+        {
+            FrmMain main = NewIncident("Fire P");
+            long id = IncidentID(main);
+            int sector = Convert.ToInt32(AddAssignment(main, "SECTOR"));
+            var view = (Northwoods.Go.GoView)Get(Manager(main), "ActiveView");
+            var node = (Northwoods.Go.GoObject)Item(Get(Manager(main), "Assignments"), sector);
+            var from = new System.Drawing.Point((int)((node.Center.X - view.DocPosition.X) * view.DocScale), (int)((node.Center.Y - view.DocPosition.Y) * view.DocScale));
+            Call(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+            Call(view, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, from.X + 60, from.Y + 40, 0));
+            Call(view, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, from.X + 60, from.Y + 40, 0));
+            System.Drawing.PointF moved = node.Position;
+            const string sql = "SELECT COUNT(*) FROM IncidentDiagramNode n JOIN IncidentDiagram d ON d.IncidentDiagramID = n.IncidentDiagramID WHERE n.X = {0} AND n.Y = {1} AND n.TraxID = {2} AND d.IncidentID = {3}";
+            Assert.Equal(1L, Count(string.Format(System.Globalization.CultureInfo.InvariantCulture, sql, moved.X, moved.Y, sector, id)));
+
+            NewIncident("Fire P2");
+            OnDialog<FrmIncident>(f =>
+            {
+                f.SelectedTab = FrmIncidentTab.Find;
+                ((Elledor.UIControls.Windows.Controls.ElledorListView)Get(f, "lvIncidents")).elledorSelectedValues = new[] { id.ToString() };
+                Call(f, "SaveFormHandler", f, EventArgs.Empty);
+            });
+            Call(main, "OpenIncidentHandler", Get(main, "openIncidentToolStripMenuItem"), EventArgs.Empty);
+            Pump(500);
+            node = (Northwoods.Go.GoObject)Item(Get(Manager(main), "Assignments"), sector);
+            Assert.Equal(moved, node.Position);
+        }
+
+        [Fact]
+        public void LogFilterHidesUncheckedType()
+        {
+            FrmMain main = NewIncident("Fire Q");
+            Text<FrmEditText>("Crew rotated");
+            Call(main, "btnLogAdd_Click", main, EventArgs.Empty);
+            var log = (ListView)Get(main, "lvLog");
+            string type = log.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == "Crew rotated").Text;
+            OnDialog<FrmGenericChecked>(f =>
+            {
+                var list = (ListView)Get(f, "_lvItemList");
+                list.Items.Cast<ListViewItem>().Single(i => i.Text == type).Checked = false;
+                Call(f, "_hvrSave_Click", f, EventArgs.Empty);
+            });
+            Call(main, "btnLogFilter_Click", main, EventArgs.Empty);
+            Assert.DoesNotContain(log.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "Crew rotated");
+        }
+
+        [Fact]
+        public void ChecklistItemsEditedMovedAndDeleted()
+        {
+            FrmMain main = NewIncident("Fire S");
+            long id = IncidentID(main);
+            OnDialog<FrmCheckListEdit>(f =>
+            {
+                Text<FrmEditText>("Size up");
+                Call(f, "tsbNew_Click", f, EventArgs.Empty);
+                Text<FrmEditText>("Ladder");
+                Call(f, "tsbNew_Click", f, EventArgs.Empty);
+                Call(f, "tsbSave_Click", f, EventArgs.Empty);
+            });
+            Call(main, "btnCheckListEdit_Click", main, EventArgs.Empty);
+            OnDialog<FrmCheckListEdit>(f =>
+            {
+                var list = (ListView)Get(f, "lvCheckList");
+                Func<string, ListViewItem> item = text => list.Items.Cast<ListViewItem>().Single(i => i.Text == text);
+                item("Ladder").Selected = true;
+                Text<FrmEditText>("Ladder 2");
+                Call(f, "tsbEdit_Click", f, EventArgs.Empty);
+                Pump(200);
+                list.SelectedItems.Cast<ListViewItem>().ToList().ForEach(i => i.Selected = false);
+                item("Ladder 2").Selected = true;
+                Call(f, "tsbMoveUp_Click", f, EventArgs.Empty);
+                list.SelectedItems.Cast<ListViewItem>().ToList().ForEach(i => i.Selected = false);
+                item("Size up").Selected = true;
+                Call(f, "toolStripButton1_Click", f, EventArgs.Empty);
+                Call(f, "tsbSave_Click", f, EventArgs.Empty);
+            });
+            Call(main, "btnCheckListEdit_Click", main, EventArgs.Empty);
+            Assert.Equal(0L, Count("SELECT COUNT(*) FROM IncidentChecklist WHERE Name = 'Size up' AND IncidentID = " + id));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentChecklist WHERE Name = 'Ladder 2' AND IncidentID = " + id));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry = 'Size up' AND IncidentID = " + id) - 1);
+        }
+
+        [Fact]
+        public void MasterTimerAddedAndDeletedAndExpiredTimerListed()
+        {
+            FrmMain main = NewIncident("Fire T");
+            var timers = (System.Collections.IEnumerable)Get(main, "_commandTimers");
+            var active = (Form)Get(main, "frmActiveTimers");
+            OnDialog<FrmActiveTimers>(f =>
+            {
+                OnDialog<FrmAddTimer>(t => { ((NumericUpDown)Get(t, "_nudTime")).Value = 5; ((Control)Get(t, "_txtNote")).Text = "Master"; Call(t, "SaveForm"); });
+                Call(f, "AddTimerHandler", f, EventArgs.Empty);
+                Pump(300);
+                var list = (ListView)Get(f, "lstActive");
+                Assert.Equal(1, list.Items.Count);
+                list.Items[0].Selected = true;
+                Call(f, "DeleteTimerHandler", f, EventArgs.Empty);
+                Assert.Equal(0, list.Items.Count);
+                Call(f, "BackHandler", f, EventArgs.Empty);
+            });
+            Call(main, "timersToolStripMenuItem_Click", main, EventArgs.Empty);
+            Assert.Empty(timers.Cast<object>());
+
+            int bay = Convert.ToInt32(AddAssignment(main, "BAY"));
+            OnDialog<FrmAddTimer>(t => { ((NumericUpDown)Get(t, "_nudTime")).Value = 1; ((Control)Get(t, "_txtNote")).Text = "Bay check"; Call(t, "SaveForm"); });
+            Palette(main, Elledor.UIControls.Diagram.CommandResourceType.Timer, bay);
+            var timer = (Elledor.App.Command.Timers.CommandTimer)timers.Cast<object>().Single();
+            for (int i = 0; i < 3 && timer.State != Elledor.App.Command.Timers.TimerState2.Ended; i++)
+                Call(timer, "TimerTicked", timer, EventArgs.Empty);
+            Call(main, "expiredTimersToolStripMenuItem_Click", main, EventArgs.Empty);
+            var expired = (Form)Get(main, "frmExpiredTimers");
+            var rows = (ListView)Get(expired, "lstExpired");
+            Assert.Equal("Bay check", rows.Items.Cast<ListViewItem>().Single().SubItems[1].Text);
+            Call(expired, "tsbClearAll_Click", expired, EventArgs.Empty);
+            Assert.Empty(timers.Cast<object>());
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry = 'Bay check has expired!' AND IncidentID = " + IncidentID(main)));
+        }
+
+        [Fact]
+        public void MedicalInfoRefreshAutoLayoutZoomAndLegend()
+        {
+            FrmMain main = NewIncident("Fire U");
+            bool medical = false;
+            OnDialog<FrmMedicalInfo>(f => { medical = true; f.Close(); });
+            Call(main, "toolStripMenuItem1_Click", main, EventArgs.Empty);
+            Assert.True(medical);
+
+            Call(main, "btnRefresh_Click", main, EventArgs.Empty);
+            var autolayout = (ToolStripMenuItem)Get(main, "autolayoutToolStripMenuItem");
+            autolayout.Checked = !autolayout.Checked;
+            Call(main, "autolayoutToolStripMenuItem_Click", main, EventArgs.Empty);
+            Assert.Equal(autolayout.Checked, (bool)Get(Manager(main), "AutoTreeLayout"));
+
+            var view = (Northwoods.Go.GoView)Get(Manager(main), "ActiveView");
+            float scale = view.DocScale;
+            Call(main, "zoomInToolStripMenuItem_Click", main, EventArgs.Empty);
+            Assert.Equal(scale + 0.2f, view.DocScale, 3);
+            Call(main, "zoomOutToolStripMenuItem_Click", main, EventArgs.Empty);
+            Assert.Equal(scale, view.DocScale, 3);
+            var combo = (ToolStripComboBox)Get(main, "cboZoomStatus");
+            combo.Text = "50%";
+            Call(main, "cboZoomStatus_KeyUp", combo, new KeyEventArgs(Keys.Return));
+            Assert.Equal(0.5f, view.DocScale, 3);
+
+            Call(main, "legendToolStripMenuItem_Click", main, EventArgs.Empty);
+            var legend = (Form)Get(main, "_legend");
+            Assert.True(legend.Visible);
+            legend.Close();
+            Pump(200);
+        }
+}
 }
 

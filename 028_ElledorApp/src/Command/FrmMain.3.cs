@@ -697,6 +697,7 @@ namespace Elledor.App.Command
 
 			GoCommandView newView = viewManager.CreateNewCommandView(incidentDiagram.IncidentDiagramID,TemplatePageName) as GoCommandView;
 			newView.ZoomComplete += new EventHandler(newView_ZoomComplete);
+			viewManager.ActiveView = newView;
 			
 			newPage.Controls.Clear();
 			newPage.Controls.Add(newView);
