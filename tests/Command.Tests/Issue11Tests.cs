@@ -613,33 +613,38 @@ namespace Command.Tests
             long id = IncidentID(main);
             OnDialog<FrmCheckListEdit>(f =>
             {
-                Text<FrmEditText>("Size up");
-                Call(f, "tsbNew_Click", f, EventArgs.Empty);
-                Text<FrmEditText>("Ladder");
-                Call(f, "tsbNew_Click", f, EventArgs.Empty);
+                foreach (string text in new[] { "Size up", "Ladder", "Vent" })
+                {
+                    Text<FrmEditText>(text);
+                    Call(f, "tsbNew_Click", f, EventArgs.Empty);
+                }
                 Call(f, "tsbSave_Click", f, EventArgs.Empty);
             });
             Call(main, "btnCheckListEdit_Click", main, EventArgs.Empty);
             OnDialog<FrmCheckListEdit>(f =>
             {
                 var list = (ListView)Get(f, "lvCheckList");
-                Func<string, ListViewItem> item = text => list.Items.Cast<ListViewItem>().Single(i => i.Text == text);
-                item("Ladder").Selected = true;
+                Action<string> select = text =>
+                {
+                    foreach (ListViewItem i in list.Items) i.Selected = i.Text == text;
+                };
+                select("Ladder");
                 Text<FrmEditText>("Ladder 2");
                 Call(f, "tsbEdit_Click", f, EventArgs.Empty);
-                Pump(200);
-                list.SelectedItems.Cast<ListViewItem>().ToList().ForEach(i => i.Selected = false);
-                item("Ladder 2").Selected = true;
+                select("Vent");
                 Call(f, "tsbMoveUp_Click", f, EventArgs.Empty);
-                list.SelectedItems.Cast<ListViewItem>().ToList().ForEach(i => i.Selected = false);
-                item("Size up").Selected = true;
-                Call(f, "toolStripButton1_Click", f, EventArgs.Empty);
+                select("Size up");
+                Call(f, "tsbMoveDown_Click", f, EventArgs.Empty);
+                Call(f, "toolStripButton1_Click", f, EventArgs.Empty); // delete
                 Call(f, "tsbSave_Click", f, EventArgs.Empty);
             });
             Call(main, "btnCheckListEdit_Click", main, EventArgs.Empty);
+            const string ordinal = "SELECT Ordinal FROM IncidentChecklist WHERE Name = '{0}' AND IncidentID = {1}";
+            Assert.Equal(1L, Count(string.Format(ordinal, "Vent", id)));
+            Assert.Equal(2L, Count(string.Format(ordinal, "Ladder 2", id)));
             Assert.Equal(0L, Count("SELECT COUNT(*) FROM IncidentChecklist WHERE Name = 'Size up' AND IncidentID = " + id));
-            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentChecklist WHERE Name = 'Ladder 2' AND IncidentID = " + id));
-            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry = 'Size up' AND IncidentID = " + id) - 1);
+            // Added, then removed.
+            Assert.Equal(2L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry = 'Size up' AND IncidentID = " + id));
         }
 
         [Fact]
