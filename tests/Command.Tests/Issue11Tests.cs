@@ -16,8 +16,24 @@ namespace Command.Tests
     /// method), with an organisation set so no options dialog opens. Each test starts a new incident through
     /// the incident dialog, runs one job through FrmMain's own handler and checks the rows written.
     /// </summary>
-    public class Issue11Tests
+    public class Issue11Tests : IClassFixture<Issue11Tests.Window>
     {
+        /// <summary>
+        /// Closes the shared main window after the class's last test, as File > Exit does, keeping the incident in
+        /// progress; a window left open is finalized while the runner unloads and that times out.
+        /// </summary>
+        public sealed class Window : IDisposable
+        {
+            public void Dispose()
+            {
+                if (shared == null) return;
+                OnDialog<MessageForm>(f => f.DialogResult = DialogResult.No);
+                shared.Close();
+                Pump(500);
+                shared = null;
+            }
+        }
+
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
         private static FrmMain Start()

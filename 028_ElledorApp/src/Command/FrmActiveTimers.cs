@@ -227,8 +227,9 @@ namespace Elledor.App.Command
 
         private void BackHandler(object sender, EventArgs e)
         {
-            // Hidden rather than closed, so the form and its subscriptions can be shown again.
-            this.Hide();
+            // Ends the dialog without disposing it, so the form and its subscriptions can be shown
+            // again (a modal dialog only hidden leaves Mono's owner unable to close).
+            this.DialogResult = DialogResult.Cancel;
         }
 
         private void AddTimerHandler(object sender, EventArgs e)
