@@ -8,7 +8,7 @@ namespace Elledor.App.Common.Barcode
     /// Older responder ID card. It keeps its fields in plain members instead of barcode groups. It
     /// reads the V1 layout but writes a group-separated layout.
     /// </summary>
-    class CBarcodePerson : CBarcodeBase, IPersonnelBarcode, Elledor.App.Common.Validate.Interfaces.ISalID
+    public class CBarcodePerson : CBarcodeBase, IPersonnelBarcode, Elledor.App.Common.Validate.Interfaces.ISalID
     {
 
         #region member variables -------------------------------------------------------------------------

@@ -96,7 +96,7 @@ namespace Startup.Tests
         [Fact]
         public void ReceivedDataReadWithEmbeddedSchema()
         {
-            string data = "<NewDataSet xmlns=\"\"><ExternalReference><ExternalReferenceID>7</ExternalReferenceID><Code>M</Code><SortOrder>3</SortOrder></ExternalReference></NewDataSet>";
+            string data = "<NewDataSet xmlns=\"urn:example-vendor:message\"><ExternalReference><ExternalReferenceID>7</ExternalReferenceID><Code>M</Code><SortOrder>3</SortOrder></ExternalReference></NewDataSet>";
             using (var server = new Listener(Message("ReceiveExternalReferenceData", "ReceiveExternalReferenceData Success", data)))
             {
                 var client = new CommandServer(null, "device-1", server.Url);

@@ -89,7 +89,7 @@ namespace Elledor.Tags.Validation
 		/// </value>
 		public Field Field
 		{
-			get { return field; }
+			get { return this.field; }
 		}
 
 		/// <summary>

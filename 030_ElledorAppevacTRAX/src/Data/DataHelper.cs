@@ -131,7 +131,7 @@ namespace Elledor.App.evacTRAX.Data
 
                 retVal.InitializePii(null);
 
-                PostalAddress barcAddr = barcode.Address;
+                PostalAddress barcAddr = barcode.Address ?? new PostalAddress();
 
                 // All reference lookups share one connection and transaction. The finally block
                 // disposes the transaction and returns the connection even if a lookup throws.
