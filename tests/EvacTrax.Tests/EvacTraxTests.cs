@@ -22,7 +22,7 @@ namespace EvacTrax.Tests
     /// method (the licence check of ApplicationStartup.Go stays in front of it). Modal dialogs are answered by
     /// <see cref="OnDialog{T}"/>.
     /// </summary>
-    public class EvacTraxTests
+    public partial class EvacTraxTests
     {
         private static System.Diagnostics.Process _server;
         private static readonly string ServerDb = Path.Combine(Database.Dir, "server", "Incident.sdf");
@@ -189,7 +189,7 @@ namespace EvacTrax.Tests
                 Type(f, "_txtLName", last);
                 if (more != null) more(f);
                 // With automatic printing (see the options test), the badge dialog follows; it is closed unprinted.
-                OnDialog<PrintBadgeForm>(b => b.Close());
+                if (((CheckBox)f.Controls.Find("_chkPrint", true)[0]).Checked) OnDialog<PrintBadgeForm>(b => b.Close());
                 Click(f, "_btnFinish");
             });
             Click(main, "_btnRegister");
@@ -399,15 +399,31 @@ namespace EvacTrax.Tests
                 Assert.True(Until(() => Count("SELECT COUNT(*) FROM TraxPerson WHERE FirstName = 'Erik'") == 1 && ServerCount("SELECT COUNT(*) FROM TraxPerson WHERE FirstName = 'Erik' AND LastName = 'Falk'") == 1));
                 Assert.Equal(1L, ServerCount("SELECT COUNT(*) FROM Incident WHERE Name = 'Quake Central'"));
 
-                // Get External Data: the request completes against the server with no error shown (see the report: the
-                // server's external rows for the organisation do not arrive yet).
+                // Get External Data: the organisation's external data put on the server (its load date, a shelter and
+                // an external incident, a triage priority) arrives in this machine's database.
+                int org = Convert.ToInt32(ServerScalar("SELECT TraxID FROM TraxOrganization WHERE IdentityCode = '" + Program.Config.OrgCode
+                    + "' AND StateTerritoryCode = '" + Program.Config.OrgState + "' AND TypeCode = '" + Program.Config.OrgType + "'"));
+                Assert.True(org > 0, "organisation not on the server");
+                const string row = "'2026-01-01 00:00:00', '2026-01-01 00:00:00', 'R')";
+                ServerScalar("INSERT INTO AppSetting (AppName, Setting, Value, OrgTraxID, RowID, RowCreated, RowVersion, RowStatus) VALUES "
+                    + "('Elledor.App.MobileCE', 'ExternalDataDate', '2026-01-01 00:00:00', " + org + ", '" + Guid.NewGuid() + "', " + row);
+                ServerScalar("INSERT INTO Location (TypeCode, Name, OrgTraxID, IsExternal, IsObsolete, RowID, RowCreated, RowVersion, RowStatus) VALUES "
+                    + "('S', 'Shelter North', " + org + ", 1, 0, '" + Guid.NewGuid() + "', " + row);
+                ServerScalar("INSERT INTO ExternalReference (ReferenceCategoryID, Code, Description, OrgTraxID, SortOrder, IsObsolete, RowID, RowCreated, RowVersion, RowStatus) VALUES "
+                    + "(13, '2', 'Red', " + org + ", 1, 0, '" + Guid.NewGuid() + "', " + row);
+                ServerScalar("INSERT INTO Incident (Name, InProgress, IsExternal, IsObsolete, StartDate, OrgTraxID, RowID, RowCreated, RowVersion, RowStatus) VALUES "
+                    + "('County Flood', 1, 1, 0, '2026-01-01 00:00:00', " + org + ", '" + Guid.NewGuid() + "', " + row);
                 bool error = false;
                 OnDialog<ErrorForm>(e => { error = true; e.Close(); });
+                // The menu item is enabled again once the send has finished.
+                Assert.True(Until(() => Field<ToolStripMenuItem>(main, "_mitemActionsGetConfig").Enabled));
                 Field<ToolStripMenuItem>(main, "_mitemActionsGetConfig").PerformClick();
-                Assert.True(Until(() => Field<ToolStripMenuItem>(main, "_mitemActionsGetConfig").Enabled && status.ServerMessage.Contains("Online")));
-                Until(() => error, 2000);
-                Assert.False(error);
+                Assert.True(Until(() => Count("SELECT COUNT(*) FROM Location WHERE Name = 'Shelter North' AND IsExternal = 1 AND OrgTraxID = " + Program.Config.OrgID) == 1), "no external location");
+                Assert.Equal(1L, Count("SELECT COUNT(*) FROM Incident WHERE Name = 'County Flood' AND IsExternal = 1 AND OrgTraxID = " + Program.Config.OrgID));
+                Assert.Equal(1L, Count("SELECT COUNT(*) FROM ExternalReference WHERE ReferenceCategoryID = 13 AND Description = 'Red' AND OrgTraxID = " + Program.Config.OrgID));
+                Assert.Equal(1L, Count("SELECT COUNT(*) FROM AppSetting WHERE AppName = 'Elledor.App.MobileCE' AND Setting = 'ExternalDataDate' AND OrgTraxID = " + Program.Config.OrgID));
                 Assert.True(Until(() => status.ServerMessage.Contains("Online")), status.ServerMessage);
+                Assert.False(error);
             }
         }
 
