@@ -128,6 +128,83 @@ namespace Command.Tests
         }
 
         [Fact]
+        public void OptionsScannerBoxRestartsReaderAndPrintingAndTimeTabsSave()
+        {
+            FrmMain main = NewIncident("Options Scanners");
+            bool usbOn = false, usbOff = true;
+            string[] outputs = null;
+            Control time = null;
+            OnDialog("FrmOptions", f =>
+            {
+                // Ticking the USB box loads and starts the reader (the setting follows only when that worked); unticking stops it.
+                var usb = (CheckBox)Get(f, "cbUseUSBReader");
+                usb.Checked = true;
+                usbOn = Settings.UseUSBReader;
+                usb.Checked = false;
+                usbOff = Settings.UseUSBReader;
+                ((Form)f).GetType().GetProperty("SelectedTab").SetValue(f, Enum.Parse(typeof(FrmOptions).GetProperty("SelectedTab").PropertyType, "Time"));
+                time = (Control)Get(f, "_ctrlTimeSettings");
+                var output = (ComboBox)Get(f, "cboOutputType");
+                outputs = output.Items.Cast<string>().ToArray();
+                output.SelectedItem = "Print";
+                f.DialogResult = DialogResult.OK;
+            });
+            Settings.OutputType = null;
+            Click(main, "_mitemFileOptions_Click");
+            Assert.True(usbOn);
+            Assert.False(usbOff);
+            Assert.True(time.Visible); // the time settings control (WinTime) is built and shown on its tab
+            Assert.Equal(new[] { "Print" }, outputs); // Encode only with a smart-card licence
+            Assert.Equal("Print", Settings.OutputType);
+        }
+
+        [Fact]
+        public void AssignRemotesAttachesDeviceIncidentAndSignalFromAnotherProcessShowsItsLogEntry()
+        {
+            FrmMain main = NewIncident("Remotes");
+            // An incident another device (a handheld) started in the database.
+            int deviceId;
+            Incident remote = new IncidentTable().StartIncident("Handheld Fire", "H1", Enum_ApplicationCode.FIRETRAX, DateTime.Now, false, int.MinValue,
+                Settings.OrgID, "HANDHELD-1", "Handheld 1", false, out deviceId, int.MinValue);
+            string[] listed = null;
+            Timer answer = OnDialog("FrmDeviceIncidents", f =>
+            {
+                var list = (ListView)Get(f, "lvDeviceIncidents");
+                listed = list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + "/" + i.SubItems[3].Text).ToArray();
+                foreach (ListViewItem item in list.Items) item.Checked = item.SubItems[1].Text == "HANDHELD-1";
+                f.DialogResult = DialogResult.OK;
+            });
+            Click(main, "assignRemotesToolStripMenuItem_Click");
+            Issue11Tests.Pump(2000);
+            Stop(answer);
+            Assert.Contains("HANDHELD-1/Handheld Fire", listed);
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLink WHERE IncidentID = {0} AND ParentIncidentID = {1} AND IsActive = 1", remote.IncidentID, IncidentID(main)));
+
+            // The handheld's data reaches the database (as CommandServer stores it); another process (a small remoting
+            // client run by Mono's csharp) signals Command's CommandReceiver (Command.exe.config: tcp 127.0.0.1:9262).
+            object type = Issue11Tests.Scalar("SELECT TypeCode FROM IncidentLog WHERE IncidentID = " + IncidentID(main));
+            Issue11Tests.Exec("INSERT INTO IncidentLog (Entry, TypeCode, IncidentID, RowID, RowCreated, RowVersion, RowStatus) VALUES (@e, @t, @i, @row, @now, @now, 'R')",
+                "@e", "Handheld crew entered", "@t", type, "@i", remote.IncidentID, "@row", Guid.NewGuid().ToString(), "@now", DateTime.UtcNow.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss"));
+            string script = Path.Combine(Database.Dir, "signal.cs");
+            File.WriteAllText(script, "((Elledor.App.Command.Remoting.ISignaler)Activator.GetObject(typeof(Elledor.App.Command.Remoting.ISignaler),"
+                + " \"tcp://127.0.0.1:9262/CommandReceiver.rem\")).Signal(); Console.WriteLine(\"signalled\");");
+            string dll = Path.Combine(Path.GetDirectoryName(typeof(FrmMain).Assembly.Location), "Elledor.App.Command.Remoting.dll");
+            var client = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("csharp", "-r:System.Runtime.Remoting -r:\"" + dll + "\" \"" + script + "\"")
+                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            string output = client.StandardOutput.ReadToEnd() + client.StandardError.ReadToEnd();
+            client.WaitForExit();
+            Assert.Equal("signalled", output.Trim());
+            var log = (ListView)Get(main, "lvLog");
+            bool shown = false;
+            for (int i = 0; i < 100 && !shown; i++)
+            {
+                Issue11Tests.Pump(100);
+                shown = log.Items.Cast<ListViewItem>().Any(item => item.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(sub => sub.Text == "Handheld crew entered"));
+            }
+            Assert.True(shown);
+        }
+
+        [Fact]
         public void IdentityVerificationAndPivReportsShowDatabaseTablesInReportViewer()
         {
             FrmMain main = NewIncident("Report Me");
