@@ -16,10 +16,17 @@ namespace Command.Tests
     /// method), with an organisation set so no options dialog opens. Each test starts a new incident through
     /// the incident dialog, runs one job through FrmMain's own handler and checks the rows written.
     /// </summary>
-    public class Issue11Tests : IClassFixture<Issue11Tests.Window>
+    /// <summary>The tests that share the one main window (Issue11Tests and Issue12Tests).</summary>
+    [CollectionDefinition("Main window")]
+    public class MainWindow : ICollectionFixture<Issue11Tests.Window>
+    {
+    }
+
+    [Collection("Main window")]
+    public class Issue11Tests
     {
         /// <summary>
-        /// Closes the shared main window after the class's last test, as File > Exit does, keeping the incident in
+        /// Closes the shared main window after the collection's last test, as File > Exit does, keeping the incident in
         /// progress; a window left open is finalized while the runner unloads and that times out.
         /// </summary>
         public sealed class Window : IDisposable
@@ -53,7 +60,7 @@ namespace Command.Tests
         /// window is started once per run: the program starts once per process, and a second start in the same
         /// process finds the scanners already set up (Scanner Initialization Error).
         /// </summary>
-        private static FrmMain NewIncident(string name, string template = null)
+        internal static FrmMain NewIncident(string name, string template = null)
         {
             OnDialog<FrmIncident>(f =>
             {

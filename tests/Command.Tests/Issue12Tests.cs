@@ -22,6 +22,7 @@ namespace Command.Tests
     /// Issue 12: options, export/import, reports, printing and scans, each run from FrmMain's own handlers behind
     /// the licence check (the program's startup method), on a fresh Incident database. The window is made once.
     /// </summary>
+    [Collection("Main window")]
     public class Issue12Tests : IDisposable
     {
         /// <summary>The dialogs and reports a test left to the finalizer are finalized now, not all at once when the run ends.</summary>
@@ -42,7 +43,7 @@ namespace Command.Tests
         {
             Printing.Tests.Designs.Folder.ToString(); // the design folder's registry key, before anything reads the registry
             if (ProgramSettings.Current != null && Settings.OrgID < 1) Settings.OrgID = 9001; // Issue10Tests clears it
-            return (FrmMain)typeof(Issue11Tests).GetMethod("NewIncident", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { name });
+            return Issue11Tests.NewIncident(name);
         }
 
         private static CommandSettings Settings { get { return (CommandSettings)ProgramSettings.Current; } }
@@ -385,7 +386,7 @@ namespace Command.Tests
         }
 
         [Fact]
-        public void CompanyScanOpensCompanyParDialog()
+        public void CompanyScanReachesTheWpfCompanyParDialog()
         {
             FrmMain main = NewIncident("Scan Company");
             ScanAssignment(main, "STAGING");
@@ -458,6 +459,8 @@ namespace Command.Tests
             System.Diagnostics.Trace.Listeners.Remove(listener);
             Assert.StartsWith("pick list of 1, report ", seen["personnelQualificationsToolStripMenuItem_Click"]);
             Assert.StartsWith("pick list of 1, report ", seen["equipmentQualificationsToolStripMenuItem_Click"]);
+            foreach (string patients in new[] { "patientReportToolStripMenuItem_Click", "patientReportByHospitalToolStripMenuItem_Click", "patientReportByAssignedLocationToolStripMenuItem_Click" })
+                Assert.Equal("report CommandDataSet_PatientSummaryView=1", seen[patients]);
             Assert.Equal("report CommandDataSet_GraceLog=0", seen["graceStatusToolStripMenuItem_Click"]);
         }
 
