@@ -627,6 +627,14 @@ namespace Command.Tests
             });
             Call(main, "btnLogFilter_Click", main, EventArgs.Empty);
             Assert.DoesNotContain(log.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "Crew rotated");
+            // Ticked again: the filter stays with the shared window for the tests after this one.
+            OnDialog<FrmGenericChecked>(f =>
+            {
+                ((ListView)Get(f, "_lvItemList")).Items.Cast<ListViewItem>().Single(i => i.Text == type).Checked = true;
+                Call(f, "_hvrSave_Click", f, EventArgs.Empty);
+            });
+            Call(main, "btnLogFilter_Click", main, EventArgs.Empty);
+            Assert.Contains(log.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "Crew rotated");
         }
 
         [Fact]
