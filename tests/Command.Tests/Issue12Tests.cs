@@ -183,6 +183,13 @@ namespace Command.Tests
 
             // The handheld's data reaches the database (as CommandServer stores it); another process (a small remoting
             // client run by Mono's csharp) signals Command's CommandReceiver (Command.exe.config: tcp 127.0.0.1:9262).
+            // Every log type shown (the window's log filter outlives incidents; an earlier test may have hidden a type).
+            OnDialog("FrmGenericChecked", f =>
+            {
+                foreach (ListViewItem item in ((ListView)Get(f, "_lvItemList")).Items) item.Checked = true;
+                Call(f, "_hvrSave_Click", f, EventArgs.Empty);
+            });
+            Call(main, "btnLogFilter_Click", main, EventArgs.Empty);
             object type = Issue11Tests.Scalar("SELECT TypeCode FROM IncidentLog WHERE IncidentID = " + IncidentID(main));
             Issue11Tests.Exec("INSERT INTO IncidentLog (Entry, TypeCode, IncidentID, RowID, RowCreated, RowVersion, RowStatus) VALUES (@e, @t, @i, @row, @now, @now, 'R')",
                 "@e", "Handheld crew entered", "@t", type, "@i", remote.IncidentID, "@row", Guid.NewGuid().ToString(), "@now", DateTime.UtcNow.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss"));
@@ -462,6 +469,112 @@ namespace Command.Tests
             foreach (string patients in new[] { "patientReportToolStripMenuItem_Click", "patientReportByHospitalToolStripMenuItem_Click", "patientReportByAssignedLocationToolStripMenuItem_Click" })
                 Assert.Equal("report CommandDataSet_PatientSummaryView=1", seen[patients]);
             Assert.Equal("report CommandDataSet_GraceLog=0", seen["graceStatusToolStripMenuItem_Click"]);
+        }
+
+        [Fact]
+        public void OptionsServersTabAddsEditsAndTestsServerAgainstLoopbackListener()
+        {
+            FrmMain main = NewIncident("Options Servers");
+            // A command server on this machine (a free port): it answers the test connection message as Services.svc does.
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string request = null;
+            using (var http = new System.Net.HttpListener())
+            {
+                http.Prefixes.Add("http://127.0.0.1:" + port + "/CommandServer/");
+                http.Start();
+                var served = System.Threading.Tasks.Task.Run(() =>
+                {
+                    var ctx = http.GetContext();
+                    using (var r = new StreamReader(ctx.Request.InputStream)) request = r.ReadToEnd();
+                    byte[] reply = Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><output xmlns=\"urn:example-vendor:services\">"
+                        + System.Security.SecurityElement.Escape("<ElledorMessage xmlns=\"urn:example-vendor:message\"><MessageType>SendTestConnection</MessageType><Message></Message>"
+                        + "<MessageStatus>Test Connection Successful</MessageStatus></ElledorMessage>") + "</output></s:Body></s:Envelope>");
+                    ctx.Response.ContentType = "text/xml; charset=utf-8";
+                    ctx.Response.OutputStream.Write(reply, 0, reply.Length);
+                    ctx.Response.Close();
+                });
+                string[] listed = null, shown = new string[1];
+                OnDialog("FrmOptions", f =>
+                {
+                    var servers = (CtrlServers)Get(f, "_ctrlServers");
+                    var list = (ListView)Get(servers, "_lvServers");
+                    // New: the details dialog fills the server; Edit: renames the selected one; Test: runs against it.
+                    OnDialog("FrmServerDetails", d =>
+                    {
+                        object info = Get(d, "_ctrlServerInfo");
+                        ((TextBox)Get(info, "_txtName")).Text = "Local";
+                        ((TextBox)Get(info, "_txtServer")).Text = "127.0.0.1";
+                        ((TextBox)Get(info, "_txtPath")).Text = "CommandServer";
+                        ((CheckBox)Get(info, "_chkPort")).Checked = true;
+                        ((NumericUpDown)Get(info, "_nudPort")).Value = port;
+                        d.DialogResult = DialogResult.OK;
+                    });
+                    Call(servers, "ServersModButtonHandler", Get(servers, "_btnNew"), EventArgs.Empty);
+                    list.Items.Cast<ListViewItem>().Single(i => i.Text == "Local").Selected = true;
+                    OnDialog("FrmServerDetails", d => { ((TextBox)Get(Get(d, "_ctrlServerInfo"), "_txtName")).Text = "Local Server"; d.DialogResult = DialogResult.OK; });
+                    Call(servers, "ServersModButtonHandler", Get(servers, "_btnEdit"), EventArgs.Empty);
+                    listed = list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                    OnDialog("FrmServerTest", t =>
+                    {
+                        while (!(bool)Get(t, "_allowClose")) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+                        shown[0] = ((Label)Get(Get(t, "_ctrlTester"), "_lblMsg")).Text;
+                        Call(t, "ClickHandler", null, EventArgs.Empty);
+                    });
+                    Call(servers, "_btnTest_Click", null, EventArgs.Empty);
+                    f.DialogResult = DialogResult.OK;
+                });
+                Click(main, "_mitemFileOptions_Click");
+                Assert.True(served.Wait(5000));
+                Assert.Contains("Local Server", listed);
+                Assert.DoesNotContain("Local", listed);
+                Assert.Contains("SendTestConnection", request);
+                Assert.Equal("Server 'Local Server' answered: the connection works.", shown[0]);
+            }
+            // The saved server list (the Incident database's TraxServer rows, which the list loads).
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM TraxServer WHERE Name = 'Local Server' AND Address = '127.0.0.1' AND Port = {0} AND Path = 'CommandServer' AND Protocol = 'http'", port));
+        }
+
+        [Fact]
+        public void TransportManifestListsPatientTransportAndReportsThePatient()
+        {
+            FrmMain main = NewIncident("Transport");
+            int incident = IncidentID(main);
+            ScanAssignment(main, "TREATMENT");
+            Scan(Org(new CBarcodeEquipmentV2 { ORGName = "HARBOR FIRE", EID = "E700", Description = "AMBULANCE", EquipmentType = "ALS" }).GenerateBarcode());
+            ScanPatient("PATIENT0700", "MOE");
+            // Command has no handler that sets a destination or a transport (handhelds send them): the rows go in as they arrive.
+            object patient = Issue11Tests.Scalar("SELECT it.IncidentTraxID FROM IncidentTrax it JOIN TraxPerson p ON p.TraxID = it.TraxID WHERE p.IdentityCode = 'PATIENT0700' AND it.IncidentID = " + incident);
+            object ambulance = Issue11Tests.Scalar("SELECT TraxID FROM TraxEquipment WHERE IdentityCode = 'E700'");
+            string now = DateTime.UtcNow.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss");
+            Issue11Tests.Exec("INSERT INTO Location (TypeCode, Name, RowID, RowCreated, RowVersion, RowStatus) VALUES ('HOSPITAL', @n, @row, @now, @now, 'R')",
+                "@n", "Mercy Hospital", "@row", Guid.NewGuid().ToString(), "@now", now);
+            object hospital = Issue11Tests.Scalar("SELECT LocationID FROM Location WHERE Name = 'Mercy Hospital'");
+            Issue11Tests.Exec("INSERT INTO IncidentTraxHistory (TypeCode, ActivityDate, IncidentTraxID, AssignedLocationID, RowID, RowCreated, RowVersion, RowStatus) VALUES ('DEST', @now, @it, @loc, @row, @now, @now, 'R')",
+                "@now", now, "@it", patient, "@loc", hospital, "@row", Guid.NewGuid().ToString());
+            Issue11Tests.Exec("INSERT INTO IncidentTraxMedicalHistory (TypeCode, ActivityDate, IncidentTraxID, TransportEquipmentTraxID, RowID, RowCreated, RowVersion, RowStatus) VALUES ('TRANSPORT', @now, @it, @eq, @row, @now, @now, 'R')",
+                "@now", now, "@it", patient, "@eq", ambulance, "@row", Guid.NewGuid().ToString());
+
+            string[] listed = null;
+            System.Data.DataTable rows = null;
+            OnDialog("FrmGenericChecked", f =>
+            {
+                var list = (ListView)Get(f, "_lvItemList");
+                listed = list.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(x => x.Text).Where((x, n) => n != 3))).ToArray();
+                list.Items[0].Checked = list.Items[0].Selected = true;
+                Call(f, "_hvrSave_Click", f, EventArgs.Empty);
+            });
+            OnDialog("CommandReport", f =>
+            {
+                var report = ((Microsoft.Reporting.WinForms.ReportViewer)Get(f, "reportViewer1")).LocalReport;
+                rows = (System.Data.DataTable)report.DataSources.Single(d => d.Name == "CommandDataSet_MedicalTransportView").Value;
+                f.Close();
+            });
+            Click(main, "transportManifestToolStripMenuItem_Click");
+            Assert.Equal(new[] { "Harbor Fire|E700|Mercy Hospital|1" }, listed); // agency, unit, destination, (last activity), count
+            Assert.Equal("MOE", Assert.Single(rows.Rows.Cast<System.Data.DataRow>())["LastName"]);
         }
 
         private static System.Collections.Generic.IEnumerable<string> Texts(Control c)
