@@ -183,13 +183,6 @@ namespace Command.Tests
 
             // The handheld's data reaches the database (as CommandServer stores it); another process (a small remoting
             // client run by Mono's csharp) signals Command's CommandReceiver (Command.exe.config: tcp 127.0.0.1:9262).
-            // Every log type shown (the window's log filter outlives incidents; an earlier test may have hidden a type).
-            OnDialog("FrmGenericChecked", f =>
-            {
-                foreach (ListViewItem item in ((ListView)Get(f, "_lvItemList")).Items) item.Checked = true;
-                Call(f, "_hvrSave_Click", f, EventArgs.Empty);
-            });
-            Call(main, "btnLogFilter_Click", main, EventArgs.Empty);
             object type = Issue11Tests.Scalar("SELECT TypeCode FROM IncidentLog WHERE IncidentID = " + IncidentID(main));
             Issue11Tests.Exec("INSERT INTO IncidentLog (Entry, TypeCode, IncidentID, RowID, RowCreated, RowVersion, RowStatus) VALUES (@e, @t, @i, @row, @now, @now, 'R')",
                 "@e", "Handheld crew entered", "@t", type, "@i", remote.IncidentID, "@row", Guid.NewGuid().ToString(), "@now", DateTime.UtcNow.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss"));
