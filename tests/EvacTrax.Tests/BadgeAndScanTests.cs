@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using Elledor.App.Common.Barcode;
 using Elledor.App.evacTRAX;
@@ -10,7 +9,7 @@ using Elledor.Common.BadgePrinting;
 using Elledor.Common.IDecode;
 using Elledor.Tags;
 using Elledor.UIControls.Windows.Forms;
-using Microsoft.Win32;
+using Printing.Tests;
 using Xunit;
 
 namespace EvacTrax.Tests
@@ -18,41 +17,18 @@ namespace EvacTrax.Tests
     /// <summary>Badge printing and scans from the main window.</summary>
     public partial class EvacTraxTests
     {
-        private static readonly string DesignBase = Path.Combine(Database.Dir, "designs");
-
         /// <summary>
-        /// The badge designs, found as the code finds them: Mono's registry (in the test folder, through
-        /// MONO_REGISTRY_PATH, set before anything reads it) names the design base, whose "Design Files" folder holds
-        /// Globals.gdx, the evacuee project IncidentPTag.BDB (fields 1 "First Name", 2 "Last Name", 3 "ID", the names IncidentPTag maps to) and its design
-        /// Evacuee.BDX, in the record formats IDDesignReader parses (see tests/Printing.Tests/Designs.cs).
+        /// The evacuee project IncidentPTag.BDB (fields 1 "First Name", 2 "Last Name", 3 "ID", the names IncidentPTag
+        /// maps to) and its design Evacuee.BDX, in the test design folder (tests/Printing.Tests/Designs.cs), set up
+        /// before anything reads the registry.
         /// </summary>
         static EvacTraxTests()
         {
-            string folder = Path.Combine(DesignBase, "Design Files");
-            Directory.CreateDirectory(folder);
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Database.Dir, "registry"));
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Contoso\IDsPlus\ENVIRONMENT"))
-                key.SetValue("Design Base", DesignBase);
-            string[] header = { "H", "3:05:03", "04/26/2007", "10:33:44PM", "ADMIN", "TEST" };
-            WriteDesign(Path.Combine(folder, "Globals.gdx"), 423, header, new[] { "h" });
-            WriteDesign(Path.Combine(folder, "IncidentPTag.BDB"), 300, header, new[] { "D", "IncidentPTag" },
+            Designs.Write("IncidentPTag.BDB", 300, Designs.Header, new[] { "D", "IncidentPTag" },
                 new[] { "F", "1", "First Name", "Text" }, new[] { "F", "2", "Last Name", "Text" }, new[] { "F", "3", "ID", "Text" }, new[] { "h" });
-            WriteDesign(Path.Combine(folder, "Evacuee.BDX"), 1221, header, new[] { "N", "1", "0", "IncidentPTag", "1", "F", "F", "P", "300" },
+            Designs.Write("Evacuee.BDX", 1221, Designs.Header, new[] { "N", "1", "0", "IncidentPTag", "1", "F", "F", "P", "300" },
                 new[] { "B", "1", "", "", "0", "0", "0", "line" }, new[] { "B", "1", "F", "1", "0", "1", "0" },
                 new[] { "B", "1", "F", "2", "0", "2", "0" }, new[] { "B", "1", "F", "3", "0", "3", "0" }, new[] { "h" });
-        }
-
-        private static void WriteDesign(string file, int length, params string[][] records)
-        {
-            using (FileStream fs = File.Create(file))
-                foreach (string[] record in records)
-                {
-                    byte[] body = new byte[length];
-                    byte[] fields = Encoding.ASCII.GetBytes(string.Join("\0", record) + "\0");
-                    Array.Copy(fields, body, fields.Length);
-                    fs.Write(new byte[] { 13, 10 }, 0, 2);
-                    fs.Write(body, 0, length);
-                }
         }
 
         /// <summary>
@@ -61,15 +37,9 @@ namespace EvacTrax.Tests
         /// </summary>
         private static string[] PrintedData(string value)
         {
-            string printed = Path.Combine(Path.GetTempPath(), "printed");
-            if (!Directory.Exists(printed)) return new string[0];
-            return Directory.GetFiles(printed, "ITISpoolFile*").Select(f =>
-            {
-                byte[] bytes = File.ReadAllBytes(f);
-                return Enumerable.Range(0, bytes.Length / 64)
-                    .Select(i => Encoding.ASCII.GetString(bytes, i * 64 + 2, 62).TrimEnd('\0').Split('\0'))
-                    .Where(r => r[0] == "D").Select(r => string.Join("|", r.Skip(1))).OrderBy(d => d).ToArray();
-            }).FirstOrDefault(records => records.Any(r => r.EndsWith("|" + value))) ?? new string[0];
+            return Designs.Printed(Path.GetTempPath()).Select(f => Designs.SpoolRecords(f)
+                    .Where(r => r[0] == "D").Select(r => string.Join("|", r.Skip(1))).OrderBy(d => d).ToArray())
+                .FirstOrDefault(records => records.Any(r => r.EndsWith("|" + value))) ?? new string[0];
         }
 
         [Fact]

@@ -16,6 +16,8 @@ namespace Printing.Tests
     internal static class Designs
     {
         public static readonly string Base;
+        /// <summary>The header record of every design file.</summary>
+        public static readonly string[] Header = { "H", "3:05:03", "04/26/2007", "10:33:44PM", "ADMIN", "TEST" };
         public static string Folder { get { return Path.Combine(Base, "Design Files"); } }
 
         static Designs()
@@ -26,17 +28,16 @@ namespace Printing.Tests
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Contoso\IDsPlus\ENVIRONMENT"))
                 key.SetValue("Design Base", Base);
 
-            string[] header = { "H", "3:05:03", "04/26/2007", "10:33:44PM", "ADMIN", "TEST" };
-            Write("Globals.gdx", 423, header, new[] { "h" });
-            Write("IncidentRTag.BDB", 300, header, new[] { "D", "IncidentRTag" },
+            Write("Globals.gdx", 423, Header, new[] { "h" });
+            Write("IncidentRTag.BDB", 300, Header, new[] { "D", "IncidentRTag" },
                 new[] { "F", "1", "First_Name", "Text" }, new[] { "F", "2", "Last_Name", "Text" }, new[] { "h" });
-            Write("Front.BDX", 1221, header, new[] { "N", "1", "0", "IncidentRTag", "1", "F", "F", "P", "300" },
+            Write("Front.BDX", 1221, Header, new[] { "N", "1", "0", "IncidentRTag", "1", "F", "F", "P", "300" },
                 new[] { "B", "1", "", "", "0", "0", "0", "line" },
                 new[] { "B", "1", "F", "1", "0", "1", "0" }, new[] { "B", "1", "F", "2", "0", "2", "0" }, new[] { "h" });
         }
 
         /// <summary>Records of a 2-byte divider and a zero-padded body of fields, each ended by a zero byte.</summary>
-        private static void Write(string file, int length, params string[][] records)
+        public static void Write(string file, int length, params string[][] records)
         {
             using (FileStream fs = File.Create(Path.Combine(Folder, file)))
                 foreach (string[] record in records)
