@@ -31,22 +31,12 @@ namespace Command.Tests
         /// <summary>Runs <paramref name="answer"/> on the next visible form of type T (e.g. a modal dialog).</summary>
         private static void OnDialog<T>(Action<T> answer) where T : Form
         {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
-                timer.Stop();
-                timer.Dispose();
-                answer(form);
-            };
-            timer.Start();
+            Issue11Tests.OnForm(f => f is T, f => answer((T)f));
         }
 
         private static void Pump(int ms)
         {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+            Issue11Tests.Pump(ms);
         }
 
         [Fact]

@@ -113,16 +113,28 @@ namespace Command.Tests
             return o.GetType().GetMethods(Any).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(o, args);
         }
 
-        /// <summary>Runs <paramref name="answer"/> on the next visible form of type T (e.g. a modal dialog).</summary>
-        internal static Timer OnDialog<T>(Action<T> answer) where T : Form
+        /// <summary>Runs <paramref name="answer"/> on the next visible open form that <paramref name="match"/> accepts (e.g. a modal dialog).</summary>
+        internal static Timer OnForm(Func<Form, bool> match, Action<Form> answer)
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
                 if (form == null) return;
                 timer.Stop();
                 timer.Dispose();
+                answer(form);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>Runs <paramref name="answer"/> on the next visible form of type T (e.g. a modal dialog).</summary>
+        internal static Timer OnDialog<T>(Action<T> answer) where T : Form
+        {
+            return OnForm(f => f is T, f =>
+            {
+                T form = (T)f;
                 try { answer(form); }
                 catch { form.DialogResult = DialogResult.Cancel; form.Close(); throw; }
                 if (form.Visible && form.DialogResult == DialogResult.None)
@@ -130,9 +142,7 @@ namespace Command.Tests
                     Console.Error.WriteLine(typeof(T).Name + " left open: " + string.Join("; ", Errors(form)));
                     form.DialogResult = DialogResult.Cancel;
                 }
-            };
-            timer.Start();
-            return timer;
+            });
         }
 
         private static System.Collections.Generic.IEnumerable<string> Errors(Control c)
@@ -147,18 +157,12 @@ namespace Command.Tests
         /// <summary>Answers the next file dialog (open or save) with <paramref name="path"/>.</summary>
         private static void OnFileDialog(string path)
         {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
+            OnForm(f => f.GetType().Name == "DialogForm", form =>
             {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
-                if (form == null) return;
-                timer.Stop();
-                timer.Dispose();
                 object dialog = Get(form, "owner");
                 ((ComboBox)Get(dialog, "fileNameComboBox")).Text = path;
                 typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
-            };
-            timer.Start();
+            });
         }
 
         internal static void Pump(int ms)

@@ -57,17 +57,7 @@ namespace Command.Tests
         /// <summary>Runs answer on the next visible form whose type is named typeName (e.g. a modal dialog).</summary>
         private static Timer OnDialog(string typeName, Action<Form> answer)
         {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == typeName);
-                if (form == null) return;
-                timer.Stop();
-                timer.Dispose();
-                answer(form);
-            };
-            timer.Start();
-            return timer;
+            return Issue11Tests.OnForm(f => f.GetType().Name == typeName, answer);
         }
 
         /// <summary>Closes a progress dialog once its worker is done; the text it showed last goes to status[0].</summary>
