@@ -6,8 +6,8 @@ namespace Elledor.UIControls.Windows.Controls
 {
 	/// <summary>
 	/// A button that shows MouseOverImage while the mouse is over it and MouseOutImage otherwise,
-	/// drawn in the style given by LookAndFeel. Written for the first commit, which uses it but
-	/// does not ship it; the look of each style is approximated with WinForms flat styles.
+	/// drawn in the style given by LookAndFeel; the look of each style is approximated with
+	/// WinForms flat styles.
 	/// </summary>
 	public class HoverButton : Button, ILookAndFeelEnabled
 	{

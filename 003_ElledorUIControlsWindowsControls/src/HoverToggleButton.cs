@@ -7,8 +7,7 @@ namespace Elledor.UIControls.Windows.Controls
 	/// <summary>
 	/// A check box drawn as a button whose text and image follow its state: CheckedText and
 	/// CheckedImage while checked, UnCheckedText and UnCheckedImage otherwise, and the matching
-	/// *MouseOverImage while the mouse is over it. Written for the first commit (used by 004),
-	/// which does not ship it.
+	/// *MouseOverImage while the mouse is over it.
 	/// </summary>
 	public class HoverToggleButton : CheckBox, ILookAndFeelEnabled
 	{

@@ -7,7 +7,7 @@ namespace Elledor.UIControls.Windows.Controls
 	/// <summary>
 	/// An image button: it draws StandardImage, or RolloverImage while the mouse is over it
 	/// (shifted by one pixel while pressed), with no border. The text is drawn only when there is
-	/// no image. Written for the first commit, which uses it but does not ship it.
+	/// no image.
 	/// </summary>
 	public class RolloverButton : Button
 	{

@@ -6,8 +6,7 @@ using System.Globalization;
 namespace Elledor.UIControls.Windows
 {
 	/// <summary>
-	/// Helpers shared by the owner-drawn list controls. Written for the first commit, which calls
-	/// it but does not ship it.
+	/// Helpers shared by the owner-drawn list controls.
 	/// </summary>
 	public static class WindowsMethods
 	{

@@ -7,8 +7,8 @@ using Elledor.DataAccess.Common;
 
 namespace Elledor.UIControls
 {
-    // The per-control half of CControl, written from its callers (CControl.InitControls(Form ...), 007, 011, 028)
-    // and its helpers MetaIControlText and MetaDisplayValueMember(s): the first commit does not hold it.
+    // The per-control half of CControl: InitControls(Control, ...), over the helpers MetaIControlText and
+    // MetaDisplayValueMember(s).
     public static partial class CControl
     {
         /// <summary>

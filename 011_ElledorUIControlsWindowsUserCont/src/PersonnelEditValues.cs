@@ -4,8 +4,8 @@ using Elledor.DataAccess.Model.Incident;
 namespace Elledor.UIControls.Windows.UserControls.Incident
 {
     /// <summary>
-    /// Value holder for one person being edited in PersonnelEdit (written from its callers, PersonnelEdit and 028
-    /// FrmPersonnel/FrmMain, in the pattern of PatientEditValues; the first commit does not hold it).
+    /// Value holder for one person being edited in PersonnelEdit (used by PersonnelEdit and 028's
+    /// FrmPersonnel/FrmMain), in the pattern of PatientEditValues.
     /// </summary>
     public class PersonnelEditValues
     {

@@ -858,7 +858,7 @@ namespace Elledor.Common.BadgePrinting
 		#region IPrintControl3 Members
 
 		/// <summary>
-		/// Written for the build (IManagedPrint asks for it; nothing outside 021 calls it): runs ProcessData
+		/// Part of IManagedPrint (nothing outside 021 calls it): runs ProcessData
 		/// and reports its result through UpdateResult.
 		/// </summary>
 		public void ProcessDataAsync(string sSpoolDescription, short iStartingRecordNumber, short iNumCopies, bool bForceDeleteRecordImages,

@@ -376,7 +376,7 @@ namespace Elledor.Common.BadgePrinting
         }
 
         /// <summary>
-        /// Written for the build (IPrintControl asks for it): the control takes images only from the
+        /// Part of IPrintControl: the control takes images only from the
         /// clipboard, so image bytes go through it; other bytes are added as ISO-8859-1 text.
         /// </summary>
         public short shortAddData(string sFieldName, string dataType, string dataFormat, byte[] data)

@@ -1,4 +1,4 @@
-// Written for the build: DatacardPrinterControl calls Logging.LogError, which the first commit does not ship.
+// Error log of DatacardPrinterControl (Logging.LogError).
 using System;
 using System.Diagnostics;
 

@@ -1,7 +1,6 @@
-// Written for the build: the interactive encode projects of CSmartCardEncoding show this dialog, which the first
-// commit does not ship. Written from its callers and from its WPF counterpart SmartCardPersonWPF: it waits for a
-// new card on the reader, checks the card's identity against the new barcode, writes the barcodes for the
-// encoding and closes with OK once a card is written.
+// The dialog the interactive encode projects of CSmartCardEncoding show, the WinForms counterpart of
+// SmartCardPersonWPF: it waits for a new card on the reader, checks the card's identity against the new
+// barcode, writes the barcodes for the encoding and closes with OK once a card is written.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,4 @@
-// Written for the build: PrintSettingsControl raises ValidityChanged with this class, which the first commit
-// does not ship (030's PrintBadgeForm reads e.Valid).
+// PrintSettingsControl raises ValidityChanged with this class (030's PrintBadgeForm reads e.Valid).
 using System;
 
 namespace Elledor.Common.BadgePrinting

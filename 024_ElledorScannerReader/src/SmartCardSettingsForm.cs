@@ -4,10 +4,10 @@ using System.Windows.Forms;
 namespace Elledor.Scanner.Reader
 {
 	/// <summary>
-	/// Reader picker of ReaderSmartCard (missing from the first commit; written from its caller,
-	/// ReaderSmartCard.ReaderShowSettings). The list holds the attached PC/SC readers; the box starts
-	/// with SelectedEncoder, the configured reader name, which may be one that is not attached now.
-	/// SelectedEncoder is read back only after DialogResult.OK.
+	/// Reader picker of ReaderSmartCard, shown by ReaderSmartCard.ReaderShowSettings. The list holds
+	/// the attached PC/SC readers; the box starts with SelectedEncoder, the configured reader name,
+	/// which may be one that is not attached now. SelectedEncoder is read back only after
+	/// DialogResult.OK.
 	/// </summary>
 	public class SmartCardSettingsForm : Form
 	{

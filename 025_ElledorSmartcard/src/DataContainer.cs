@@ -6,8 +6,7 @@ namespace Elledor.Smartcard
     /// Layout of one data container on an iClass card: the blocks it spans (book, page, block), the
     /// key that opens each page, and the container's two-byte ID. The file held in a container is
     /// the ID, a two-byte length (high byte first) and the data, spread over the blocks in order.
-    /// Written from its callers (iClassConnection, iClassSerial) and from Container2; the IDs are
-    /// the ones DESFire uses for its files.
+    /// Used by iClassConnection and iClassSerial; the IDs are the ones DESFire uses for its files.
     /// </summary>
     public abstract class DataContainer
     {

@@ -53,7 +53,7 @@ namespace Elledor.Smartcard
 		Error_ParseNdefMessage = 25,                                    // Encountered NDEF message could not be read
 		Error_FormattingTag = 26,                                       // Failure to format a Mifare Ultralight tag as an NDEF tag
 
-		// Added for 021 (badge printing), whose encode code names these results; 025 had no counterpart.
+		// Results that 021's encode code (badge printing) names.
 		Error_EmptyPayload = 27,                                        // nothing to write: the barcode for the container is missing or empty
 		Warning_NothingToDo = 28,                                       // the card already holds what would be written
 		PersonnelAndMedical = 29,                                       // the card holds both a personnel and a medical container

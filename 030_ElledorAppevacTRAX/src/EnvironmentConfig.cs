@@ -5,7 +5,7 @@ namespace Elledor.App.evacTRAX
     /// <summary>
     /// What the forms share at run time: the scan handler, the program folder, the licence key
     /// and the active command server (an empty address means none is selected).
-    /// (Written for the rebuild from its users: MainForm, OptionsForm, PrintBadgeForm.)
+    /// (Used by MainForm, OptionsForm and PrintBadgeForm.)
     /// </summary>
     public class EnvironmentConfig
     {

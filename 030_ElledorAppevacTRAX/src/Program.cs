@@ -20,9 +20,8 @@ using Elledor.UIControls.Windows.Forms;
 namespace Elledor.App.evacTRAX
 {
     /// <summary>
-    /// Entry point (written for the rebuild, after 028's Program): arguments, settings folder,
-    /// database config and file, then the licence check of ApplicationStartup.Go, which calls
-    /// StartupMethod only when licensed.
+    /// Entry point: arguments, settings folder, database config and file, then the licence check
+    /// of ApplicationStartup.Go, which calls StartupMethod only when licensed.
     /// </summary>
     static class Program
     {

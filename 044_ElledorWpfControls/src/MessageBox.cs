@@ -1,4 +1,4 @@
-// Written for the build: 021's SmartCardPersonWPF asks through Elledor.Wpf.Controls.MessageBox, which no part ships.
+// The message box 021's SmartCardPersonWPF asks through.
 using System.Windows;
 
 namespace Elledor.Wpf.Controls

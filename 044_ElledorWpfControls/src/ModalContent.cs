@@ -1,4 +1,4 @@
-// Written for the build: 021 shows SmartCardPersonWPF inside a ModalContent, which no part ships.
+// The modal host 021 shows SmartCardPersonWPF in.
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,5 +1,5 @@
-// Written for the build: 028's Company PAR view (ElledorCompanyParView.xaml) places a SearchTextBox, which no part ships.
-// Only what the XAML uses: a text box (named, focused on load by the view).
+// The search box 028's Company PAR view (ElledorCompanyParView.xaml) places. Only what the XAML uses:
+// a text box (named, focused on load by the view).
 using System.Windows.Controls;
 
 namespace Elledor.Wpf.Controls

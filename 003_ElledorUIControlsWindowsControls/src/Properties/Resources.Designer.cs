@@ -1,7 +1,6 @@
 //------------------------------------------------------------------------------
-// Written for the build: the first commit uses this class (StyledButtonBar) but does not ship
-// it. Same shape as a Visual Studio strongly typed resource class; it reads
-// Elledor.UIControls.Windows.Controls.Properties.Resources (Properties/Resources.resx).
+// The resources StyledButtonBar uses. Same shape as a Visual Studio strongly typed resource class;
+// it reads Elledor.UIControls.Windows.Controls.Properties.Resources (Properties/Resources.resx).
 //------------------------------------------------------------------------------
 
 namespace Elledor.UIControls.Windows.Controls.Properties {

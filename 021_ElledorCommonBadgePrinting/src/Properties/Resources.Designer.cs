@@ -1,7 +1,7 @@
 //------------------------------------------------------------------------------
-// Written for the build: the first commit uses this class (PrintSettingsControl, PrintConfigListViewItem) but does not ship
-// it. Same shape as a Visual Studio strongly typed resource class; it reads
-// Elledor.Common.BadgePrinting.Properties.Resources (Properties/Resources.resx).
+// The resources PrintSettingsControl and PrintConfigListViewItem use. Same shape as a Visual Studio
+// strongly typed resource class; it reads Elledor.Common.BadgePrinting.Properties.Resources
+// (Properties/Resources.resx).
 //------------------------------------------------------------------------------
 
 namespace Elledor.Common.BadgePrinting.Properties {

@@ -1,6 +1,6 @@
-// Written for the build: DatacardPrinterControl calls Util.Parse*XML, which the first commit does not ship.
-// Each parser fills the public fields of its values class from the reply XML of the printer's bidi
-// interface: field "_xyz" takes the text of the first element named "Xyz" (case-insensitive).
+// The Parse*XML calls of DatacardPrinterControl. Each parser fills the public fields of its values class
+// from the reply XML of the printer's bidi interface: field "_xyz" takes the text of the first element
+// named "Xyz" (case-insensitive).
 // Fields whose element is missing or unreadable keep their defaults.
 using System;
 using System.Reflection;

@@ -3,8 +3,8 @@ namespace Elledor.App.Command
     using System.Drawing;
     using System.Windows.Forms;
 
-    // Layout and event wiring of FrmMain, written for the build (the first commit has no designer file for it):
-    // menus, status strip, the log/map/Grace tabs (chart tabs are added at run time), the palette and PAR panels.
+    // Layout and event wiring of FrmMain: menus, status strip, the log/map/Grace tabs (chart tabs are added at
+    // run time), the palette and PAR panels.
     partial class FrmMain
     {
         private void InitializeComponent()

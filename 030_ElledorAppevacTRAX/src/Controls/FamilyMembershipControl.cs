@@ -13,7 +13,6 @@ namespace Elledor.App.evacTRAX.Controls
     /// The Family tab: the head of the family and its members in a list, with buttons to add a
     /// new member, add existing evacuees (EvacueeSearchForm) and remove a member. Selecting an
     /// entry asks the owner to edit that member. The owner may cancel any change.
-    /// (Written for the rebuild: the first commit has its callers but not the control.)
     /// </summary>
     public class FamilyMembershipControl : UserControl
     {

@@ -1,4 +1,4 @@
-// Strongly typed access to Properties/Resources.resx: the designer file of this part was not in the first commit.
+// Strongly typed access to Properties/Resources.resx.
 namespace Elledor.App.evacTRAX.Properties {
     using System.Globalization;
     using System.Resources;

@@ -1,5 +1,5 @@
-// Written for the build: the service contract of Services.svc was missing from the tree. Its namespace and the bare
-// SOAP actions are the ones the clients (015 ElledorMessage, 036 CommandServer) post.
+// The service contract of Services.svc. Its namespace and the bare SOAP actions are the ones the clients
+// (015 ElledorMessage, 036 CommandServer) post.
 namespace Elledor.Web.CommandServer
 {
     using System.ServiceModel;

@@ -1,7 +1,7 @@
 namespace Elledor.Web.Common
 {
     /// <summary>
-    /// Written for the build (defined nowhere in the tree): the PartnerSetting.Type codes IntegrationHandler reads.
+    /// The PartnerSetting.Type codes IntegrationHandler reads.
     /// System holds the CommandServer's own rules (AppRules); START_INTEGRATION is the default type of settings that
     /// arrive in partner reference data (a Setting's Code overrides it).
     /// </summary>

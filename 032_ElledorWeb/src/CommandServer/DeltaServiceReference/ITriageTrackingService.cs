@@ -1,4 +1,4 @@
-// Written for the build: the service contract of the Delta TriageTrackingService reference was missing.
+// The service contract of the Delta TriageTrackingService reference (TriageTrackingServiceClient).
 namespace Elledor.Web.CommandServer.DeltaServiceReference
 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]

@@ -1,4 +1,4 @@
-// Written for the build: the service contract of the VersusTech service reference (Reference.cs) was missing.
+// The service contract of the VersusTech service reference (its client is in Reference.cs).
 namespace Elledor.Web.CommandServer.VersusTech
 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

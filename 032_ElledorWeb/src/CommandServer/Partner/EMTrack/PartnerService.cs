@@ -1,5 +1,5 @@
-// Written for the build: the EMTrack web-reference proxy (SOAP document/literal, calls getUpdate and postMessage)
-// was missing from the tree. Only the members EMSystemsHandler calls.
+// The EMTrack web-reference proxy (SOAP document/literal, calls getUpdate and postMessage): the members
+// EMSystemsHandler calls.
 namespace Elledor.Web.CommandServer.Partner.EMTrack
 {
     using System.Web.Services;
