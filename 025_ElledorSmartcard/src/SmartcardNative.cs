@@ -271,7 +271,7 @@ namespace Elledor.Smartcard
 		internal static extern uint SCardListReaders(
 		uint hContext,
 		String mszGroups,
-		char[] mszReaders,
+		[Out] char[] mszReaders,
 		ref int pcchReaders);
  
  
