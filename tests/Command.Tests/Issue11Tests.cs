@@ -155,7 +155,7 @@ namespace Command.Tests
         }
 
         /// <summary>Answers the next file dialog (open or save) with <paramref name="path"/>.</summary>
-        private static void OnFileDialog(string path)
+        internal static void OnFileDialog(string path)
         {
             OnForm(f => f.GetType().Name == "DialogForm", form =>
             {
@@ -194,21 +194,21 @@ namespace Command.Tests
         }
 
 
-        private static object AddAssignment(FrmMain main, string code)
+        internal static object AddAssignment(FrmMain main, string code, string levelName = "Division")
         {
             OnDialog<FrmAssignment>(f =>
             {
                 object edit = Get(f, "assignmentEditLandscape1");
                 ((Control)Get(edit, "txtIdentityCode")).Text = code;
                 var level = (ComboBox)Get(edit, "cboLevel");
-                level.SelectedIndex = level.FindStringExact("Division");
+                level.SelectedIndex = level.FindStringExact(levelName);
                 Call(f, "btnSave_Click", f, EventArgs.Empty);
             });
             Call(main, "viewManager_PaletteItemAdded", main, new Elledor.UIControls.Diagram.Events.PaletteItemAddedEventArgs { Type = Elledor.UIControls.Diagram.CommandResourceType.Assignment });
             return Scalar("SELECT a.TraxID FROM TraxAssignment a JOIN IncidentAssignment i ON i.AssignmentTraxID = a.TraxID WHERE a.IdentityCode = '" + code + "' AND i.IncidentID = " + IncidentID(main));
         }
 
-        private static void AddResponder(FrmMain main, int assignment, string lastName)
+        internal static void AddResponder(FrmMain main, int assignment, string lastName)
         {
             OnDialog<FrmPersonnel>(f =>
             {
@@ -231,9 +231,9 @@ namespace Command.Tests
             Assert.Contains("Fire A", main.Text);
         }
 
-        private static long Count(string sql) { return Convert.ToInt64(Scalar(sql)); }
+        internal static long Count(string sql) { return Convert.ToInt64(Scalar(sql)); }
 
-        private static long IncidentID(FrmMain main) { return Convert.ToInt64(Get(Get(main, "incident"), "IncidentID")); }
+        internal static long IncidentID(FrmMain main) { return Convert.ToInt64(Get(Get(main, "incident"), "IncidentID")); }
 
         private static void Text<T>(string text) where T : Form
         {

@@ -150,7 +150,7 @@ namespace Elledor.DataAccess.Replication
                             w.WriteAttributeString("ParentID", parentID.ToString());
                         }
                         w.WriteAttributeString("Description", desc);
-                        w.WriteAttributeString("Level", level.ToString());
+                        w.WriteAttributeString("Level", (level ?? 0).ToString());
 
                         // Resources hang off the node's assignment; a node with no
                         // AssignmentTraxID gets no Person, Card, Equipment or Team children even

@@ -432,7 +432,7 @@ namespace Elledor.App.Command
 			{
 				dlg.Title = "Open Template";
 				dlg.Filter = "Template Files|*.xml|All Files|*.*";
-				dlg.InitialDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Salamander\Command\Template");
+				dlg.InitialDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Northbridge\Command\Template");
 				DialogResult dr = dlg.ShowDialog();
 				// A cancelled dialog, or a file that no longer exists, reports an empty file name.
 				if (dr == DialogResult.OK && File.Exists(dlg.FileName))

@@ -158,7 +158,7 @@ namespace Elledor.App.Command
             dlg.Filter = "Template Files|*.xml|All Files|*.*";
             dlg.Title = "Save Template";
             dlg.CheckFileExists = false;
-            dlg.InitialDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Fabrikam\Command\Template");
+            dlg.InitialDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Northbridge\Command\Template");
             if (Directory.Exists(dlg.InitialDirectory) == false)
                 Directory.CreateDirectory(dlg.InitialDirectory);
 
