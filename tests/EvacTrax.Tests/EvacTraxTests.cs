@@ -259,6 +259,23 @@ namespace EvacTrax.Tests
             }
         }
 
+        [Fact]
+        public void EvacueesOfTheOpenIncidentListedAfterANewStart()
+        {
+            using (MainForm main = Start())
+            {
+                StartIncident(main, "Flood Harbour");
+                Register(main, "Gina", "Holm");
+                Register(main, "Ivan", "Juhl");
+            }
+            // A new start: the main window made anew reads the open incident's evacuees back from the database.
+            using (var main = (MainForm)Program.StartupMethod(null, new object[0])[0])
+            {
+                Assert.Equal(new[] { "Holm", "Juhl" }, Field<ListView>(main, "_lvwEvac").Items.Cast<EvacueeSummaryItem>().Select(i => i.LastName).OrderBy(n => n));
+                Assert.Equal(2, Field<IncidentInfoControl>(main, "_ctrlIncidentInfo").Par);
+            }
+        }
+
         /// <summary>Runs the steps from a timer, one per tick once its condition holds (a step returns false to wait).</summary>
         private static void Steps(params Func<bool>[] steps)
         {

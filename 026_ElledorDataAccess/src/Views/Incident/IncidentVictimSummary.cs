@@ -64,11 +64,11 @@ namespace Elledor.DataAccess.Views.Incident
 
         private StringBuilder BeginFill(int incidentID)
         {
-            // Keeps only records whose reference type is Person, so other tracked kinds in the
+            // Keeps only records whose reference type is Evacuee, so other tracked kinds in the
             // incident are left out.
             var traxIdType = new Parameter(
                 global::Elledor.DataAccess.Model.Incident.TraxTable.ColumnsDict[global::Elledor.DataAccess.Model.Incident.Trax.C_REFERENCETRAXTYPEID],
-                (int)global::Elledor.DataAccess.Model.Incident.TraxType.Responder,
+                (int)global::Elledor.DataAccess.Model.Incident.TraxType.Evacuee,
                 Parameter.Operator.EQ,
                 "t");
             var incidentParam = new Parameter(
