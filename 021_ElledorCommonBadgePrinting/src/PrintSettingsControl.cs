@@ -312,6 +312,9 @@ namespace Elledor.Common.BadgePrinting
                 this.SuspendLayout();
                 try
                 {
+                    // In the group box the layout is docked to the top, so the box is as tall as the layout (Mono
+                    // measures a group box by a filled child's current bounds); on its own it fills the control.
+                    this._tableMainLayout.Dock = value ? DockStyle.Top : DockStyle.Fill;
                     if (value)
                     {
                         // The layout panel has to leave its current parent before it can be added
@@ -1024,7 +1027,7 @@ namespace Elledor.Common.BadgePrinting
             this._tableMainLayout.Controls.Add(this._chkEnablePrinting, 1, 5);
             this._tableMainLayout.Controls.Add(this.lblStartingRecordNumber, 2, 4);
             this._tableMainLayout.Controls.Add(this.numericUpDownStartingRecord, 3, 4);
-            this._tableMainLayout.Dock = DockStyle.Fill;
+            this._tableMainLayout.Dock = DockStyle.Top;
             this._tableMainLayout.Location = new Point(3, 16);
             this._tableMainLayout.Name = "_tableMainLayout";
             this._tableMainLayout.RowCount = 6;

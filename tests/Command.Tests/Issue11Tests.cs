@@ -586,21 +586,31 @@ namespace Command.Tests
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry = 'Kim, Ann demoted from leader' AND IncidentID = " + id));
         }
 
+        /// <summary>
+        /// Drags <paramref name="node"/> on the active chart with the mouse, pressed at the document point
+        /// <paramref name="at"/> and moved 60 right and 40 down; returns how many IncidentDiagramNode rows of the
+        /// incident hold the node's position afterwards.
+        /// </summary>
+        private static long DragNode(FrmMain main, Northwoods.Go.GoObject node, int traxId, System.Drawing.PointF at)
+        {
+            var view = (Northwoods.Go.GoView)Get(Manager(main), "ActiveView");
+            var from = new System.Drawing.Point((int)((at.X - view.DocPosition.X) * view.DocScale), (int)((at.Y - view.DocPosition.Y) * view.DocScale));
+            Call(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+            Call(view, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, from.X + 60, from.Y + 40, 0));
+            Call(view, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, from.X + 60, from.Y + 40, 0));
+            const string sql = "SELECT COUNT(*) FROM IncidentDiagramNode n JOIN IncidentDiagram d ON d.IncidentDiagramID = n.IncidentDiagramID WHERE n.X = {0} AND n.Y = {1} AND n.TraxID = {2} AND d.IncidentID = {3}";
+            return Count(string.Format(System.Globalization.CultureInfo.InvariantCulture, sql, node.Position.X, node.Position.Y, traxId, IncidentID(main)));
+        }
+
         [Fact]
         public void NodePositionSavedAndRestoredOnReopen()
         {
             FrmMain main = NewIncident("Fire P");
             long id = IncidentID(main);
             int sector = Convert.ToInt32(AddAssignment(main, "SECTOR"));
-            var view = (Northwoods.Go.GoView)Get(Manager(main), "ActiveView");
             var node = (Northwoods.Go.GoObject)Item(Get(Manager(main), "Assignments"), sector);
-            var from = new System.Drawing.Point((int)((node.Center.X - view.DocPosition.X) * view.DocScale), (int)((node.Center.Y - view.DocPosition.Y) * view.DocScale));
-            Call(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
-            Call(view, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, from.X + 60, from.Y + 40, 0));
-            Call(view, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, from.X + 60, from.Y + 40, 0));
+            Assert.Equal(1L, DragNode(main, node, sector, node.Center));
             System.Drawing.PointF moved = node.Position;
-            const string sql = "SELECT COUNT(*) FROM IncidentDiagramNode n JOIN IncidentDiagram d ON d.IncidentDiagramID = n.IncidentDiagramID WHERE n.X = {0} AND n.Y = {1} AND n.TraxID = {2} AND d.IncidentID = {3}";
-            Assert.Equal(1L, Count(string.Format(System.Globalization.CultureInfo.InvariantCulture, sql, moved.X, moved.Y, sector, id)));
 
             NewIncident("Fire P2");
             OnDialog<FrmIncident>(f =>
@@ -613,6 +623,29 @@ namespace Command.Tests
             Pump(500);
             node = (Northwoods.Go.GoObject)Item(Get(Manager(main), "Assignments"), sector);
             Assert.Equal(moved, node.Position);
+        }
+
+        [Fact]
+        public void AssignmentDraggedByTitleBarMovesAndSavesPosition()
+        {
+            FrmMain main = NewIncident("Fire V");
+            int sector = Convert.ToInt32(AddAssignment(main, "TITLE"));
+            // View > Auto Layout off: the chart keeps a box where it is dropped instead of laying it out again.
+            var autolayout = (ToolStripMenuItem)Get(main, "autolayoutToolStripMenuItem");
+            autolayout.Checked = false;
+            Call(main, "autolayoutToolStripMenuItem_Click", main, EventArgs.Empty);
+            var node = (Northwoods.Go.GoObject)Item(Get(Manager(main), "Assignments"), sector);
+            System.Drawing.PointF start = node.Position;
+            // Pressed in the middle of the title bar (the box's top 25).
+            long saved = DragNode(main, node, sector, new System.Drawing.PointF(node.Center.X, node.Top + 12));
+            System.Drawing.PointF moved = node.Position;
+            float scale = ((Northwoods.Go.GoView)Get(Manager(main), "ActiveView")).DocScale;
+            // Auto Layout on again, as the chart starts, for the tests after this one.
+            autolayout.Checked = true;
+            Call(main, "autolayoutToolStripMenuItem_Click", main, EventArgs.Empty);
+            Assert.Equal(start.X + 60 / scale, moved.X, 2);
+            Assert.Equal(start.Y + 40 / scale, moved.Y, 2);
+            Assert.Equal(1L, saved);
         }
 
         [Fact]

@@ -262,6 +262,8 @@ namespace Elledor.App.Command
             this.reportToolStripMenuItem.DropDownOpened += new System.EventHandler(this.reportToolStripMenuItem_DropDownOpened);
             this.viewToolStripMenuItem.DropDownOpened += new System.EventHandler(this.viewToolStripMenuItem_DropDownOpened);
             this.autolayoutToolStripMenuItem.CheckOnClick = true;
+            // Checked as the chart starts: its view manager lays the chart out after every change until this is unchecked.
+            this.autolayoutToolStripMenuItem.Checked = true;
             // New/Open incident are enabled by OnShown once an organisation is set.
             this.newIncidentToolStripMenuItem.Enabled = false;
             this.openIncidentToolStripMenuItem.Enabled = false;

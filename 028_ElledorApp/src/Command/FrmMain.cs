@@ -497,13 +497,13 @@ namespace Elledor.App.Command {
 
 				switch (e.Timer.State) {
 					case TimerState2.SecondWarning:
-						viewManager.SetAssignmentImagePath(e.Timer.Id, Path.Combine(Application.StartupPath, "Assets\\Clock_Red.png"));
+						viewManager.SetAssignmentImagePath(e.Timer.Id, Path.Combine(Application.StartupPath, "Assets", "Clock_Red.png"));
 						break;
 					case TimerState2.FirstWarning:
-						viewManager.SetAssignmentImagePath(e.Timer.Id, Path.Combine(Application.StartupPath, "Assets\\Clock_Yellow.png"));
+						viewManager.SetAssignmentImagePath(e.Timer.Id, Path.Combine(Application.StartupPath, "Assets", "Clock_Yellow.png"));
 						break;
 					case TimerState2.Started:
-						viewManager.SetAssignmentImagePath(e.Timer.Id, Path.Combine(Application.StartupPath, "Assets\\Clock_White.png"));
+						viewManager.SetAssignmentImagePath(e.Timer.Id, Path.Combine(Application.StartupPath, "Assets", "Clock_White.png"));
 						break;
 
 					// Any state not listed, including Ended, clears the assignment icon by passing

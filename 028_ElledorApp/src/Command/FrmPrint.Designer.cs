@@ -88,7 +88,7 @@ namespace Elledor.App.Command
             this._tableDetailsLayout.Controls.Add(this._lblId, 0, 2);
             this._tableDetailsLayout.Controls.Add(this._lblOrgId, 0, 3);
             this._tableDetailsLayout.Controls.Add(this._lblMoreInfo, 0, 0);
-            this._tableDetailsLayout.Dock = System.Windows.Forms.DockStyle.Fill;
+            this._tableDetailsLayout.Dock = System.Windows.Forms.DockStyle.Top;
             this._tableDetailsLayout.Location = new System.Drawing.Point(3, 22);
             this._tableDetailsLayout.Name = "_tableDetailsLayout";
             this._tableDetailsLayout.RowCount = 4;
