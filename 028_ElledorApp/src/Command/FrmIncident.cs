@@ -110,7 +110,7 @@ namespace Elledor.App.Command
 	        this._tpgNewIncident.Location = new System.Drawing.Point(4, 25);
 	        this._tpgNewIncident.Margin = new System.Windows.Forms.Padding(4);
 	        this._tpgNewIncident.Name = "_tpgNewIncident";
-	        this._tpgNewIncident.Padding = new System.Windows.Forms.Padding(4);
+	        this._tpgNewIncident.Padding = new System.Windows.Forms.Padding(11, 10, 11, 10);
 	        this._tpgNewIncident.Size = new System.Drawing.Size(771, 177);
 	        this._tpgNewIncident.TabIndex = 0;
 	        this._tpgNewIncident.Text = "NEW";
@@ -118,11 +118,7 @@ namespace Elledor.App.Command
 	        // 
 	        // incidentEdit1
 	        // 
-	        this.incidentEdit1.Anchor =
-	            ((System.Windows.Forms.AnchorStyles)
-	                ((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
-	                  | System.Windows.Forms.AnchorStyles.Left)
-	                 | System.Windows.Forms.AnchorStyles.Right)));
+	        this.incidentEdit1.Dock = System.Windows.Forms.DockStyle.Fill;
 	        this.incidentEdit1.Font = new System.Drawing.Font("Tahoma", 11F);
 	        this.incidentEdit1.Location = new System.Drawing.Point(11, 10);
 	        this.incidentEdit1.Margin = new System.Windows.Forms.Padding(7, 6, 7, 6);
