@@ -91,7 +91,11 @@ namespace Command.Tests
                 shared.Show();
             }
             else
+            {
+                var settings = (CommandSettings)ProgramSettings.Current;
+                if (settings.OrgID < 1) settings.OrgID = 9001; // Issue10Tests clears it
                 Call(shared, "OpenIncidentHandler", Get(shared, "newIncidentToolStripMenuItem"), EventArgs.Empty);
+            }
             Pump(1500);
             return shared;
         }

@@ -42,7 +42,6 @@ namespace Command.Tests
         private static FrmMain NewIncident(string name)
         {
             Printing.Tests.Designs.Folder.ToString(); // the design folder's registry key, before anything reads the registry
-            if (ProgramSettings.Current != null && Settings.OrgID < 1) Settings.OrgID = 9001; // Issue10Tests clears it
             return Issue11Tests.NewIncident(name);
         }
 
