@@ -305,7 +305,7 @@ namespace Elledor.App.Command
             this._tpgPrinting.Controls.Add(this._ctrlPrintSettings);
             this._tpgPrinting.Location = new System.Drawing.Point(4, 22);
             this._tpgPrinting.Name = "_tpgPrinting";
-            this._tpgPrinting.Size = new System.Drawing.Size(192, 74);
+            this._tpgPrinting.Size = new System.Drawing.Size(628, 414);
             this._tpgPrinting.TabIndex = 3;
             this._tpgPrinting.Text = "Printing";
             this._tpgPrinting.UseVisualStyleBackColor = true;
@@ -340,7 +340,7 @@ namespace Elledor.App.Command
             this._ctrlPrintSettings.Location = new System.Drawing.Point(3, 3);
             this._ctrlPrintSettings.ManagedOptions = "";
             this._ctrlPrintSettings.Name = "_ctrlPrintSettings";
-            this._ctrlPrintSettings.Size = new System.Drawing.Size(186, 204);
+            this._ctrlPrintSettings.Size = new System.Drawing.Size(622, 204);
             this._ctrlPrintSettings.SupportFargoEncoding = false;
             this._ctrlPrintSettings.SupportIDCentre = false;
             this._ctrlPrintSettings.SupportSmartCardEncoding = false;
