@@ -105,7 +105,7 @@ namespace Elledor.App.evacTRAX.Controls {
             _tableContentLayout.Controls.Add(_txtLine2, 1, 1);
             _tableContentLayout.Controls.Add(_pnlCountry, 3, 2);
             _tableContentLayout.Controls.Add(_txtZip, 3, 3);
-            _tableContentLayout.Dock = DockStyle.Fill;
+            _tableContentLayout.Dock = DockStyle.Top;
             _tableContentLayout.Location = new System.Drawing.Point(3, 16);
             _tableContentLayout.Name = "_tableContentLayout";
             _tableContentLayout.RowCount = 4;

@@ -74,7 +74,7 @@ namespace Elledor.App.evacTRAX.Controls
          _tableContentLayout.Controls.Add(_dtpExpires, 3, 1);
          _tableContentLayout.Controls.Add(_txtNum, 1, 0);
          _tableContentLayout.Controls.Add(_pnlState, 1, 1);
-         _tableContentLayout.Dock = DockStyle.Fill;
+         _tableContentLayout.Dock = DockStyle.Top;
          _tableContentLayout.Location = new Point(3, 16);
          _tableContentLayout.Name = "_tableContentLayout";
          _tableContentLayout.RowCount = 2;

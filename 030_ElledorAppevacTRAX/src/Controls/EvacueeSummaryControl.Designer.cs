@@ -56,7 +56,7 @@ namespace Elledor.App.evacTRAX.Controls
             this._tableLayout.Controls.Add(this._lblRoleValue, 3, 1);
             this._tableLayout.Controls.Add(this._lblType, 2, 0);
             this._tableLayout.Controls.Add(this._lblTypeValue, 3, 0);
-            this._tableLayout.Dock = System.Windows.Forms.DockStyle.Fill;
+            this._tableLayout.Dock = System.Windows.Forms.DockStyle.Top;
             this._tableLayout.Location = new System.Drawing.Point(3, 16);
             this._tableLayout.Name = "_tableLayout";
             this._tableLayout.RowCount = 3;

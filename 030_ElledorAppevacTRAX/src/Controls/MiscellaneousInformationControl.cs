@@ -206,7 +206,7 @@ namespace Elledor.App.evacTRAX.Controls
             _tableMainLayout.Controls.Add(_lblMMaidenName, 2, 0);
             _tableMainLayout.Controls.Add(_mtxtSSN, 1, 0);
             _tableMainLayout.Controls.Add(_txtMMaidenName, 3, 0);
-            _tableMainLayout.Dock = DockStyle.Fill;
+            _tableMainLayout.Dock = DockStyle.Top;
             _tableMainLayout.Location = new Point(3, 16);
             _tableMainLayout.Name = "_tableMainLayout";
             _tableMainLayout.RowCount = 1;

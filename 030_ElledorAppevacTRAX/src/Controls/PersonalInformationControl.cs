@@ -498,7 +498,7 @@ namespace Elledor.App.evacTRAX.Controls
             _tableContentLayout.Controls.Add(_lblGender, 2, 1);
             _tableContentLayout.Controls.Add(_lblClass, 2, 0);
             _tableContentLayout.Controls.Add(_pnlClass, 3, 0);
-            _tableContentLayout.Dock = DockStyle.Fill;
+            _tableContentLayout.Dock = DockStyle.Top;
             _tableContentLayout.Location = new Point(3, 16);
             _tableContentLayout.Name = "_tableContentLayout";
             _tableContentLayout.RowCount = 3;

@@ -596,7 +596,7 @@ namespace Elledor.App.evacTRAX.Controls {
             this._tableContentLayout.Controls.Add(this._pnlNeeds, 1, 2);
             this._tableContentLayout.Controls.Add(this._lblAssignment, 0, 3);
             this._tableContentLayout.Controls.Add(this._pnlAssignment, 1, 3);
-            this._tableContentLayout.Dock = System.Windows.Forms.DockStyle.Fill;
+            this._tableContentLayout.Dock = System.Windows.Forms.DockStyle.Top;
             this._tableContentLayout.Location = new System.Drawing.Point(3, 16);
             this._tableContentLayout.Name = "_tableContentLayout";
             this._tableContentLayout.RowCount = 4;
