@@ -384,13 +384,13 @@ namespace Elledor.App.Command
             this.ctxDiagramPage.Items.AddRange(new ToolStripItem[] { this.removeChartToolStripMenuItem });
             this.ctxDiagramPage.Opening += new System.ComponentModel.CancelEventHandler(this.ctxDiagramPage_Opening);
             //
-            // left tool panel: palette; incident panel: PAR counts
+            // top tool strip: palette; incident panel: PAR counts
             //
             this.goCommandPalette.Name = "goCommandPalette";
             this.goCommandPalette.Dock = DockStyle.Fill;
             this.pnlDiagramTools.Name = "pnlDiagramTools";
-            this.pnlDiagramTools.Dock = DockStyle.Left;
-            this.pnlDiagramTools.Width = 110;
+            this.pnlDiagramTools.Dock = DockStyle.Top;
+            this.pnlDiagramTools.Height = 80;
             this.pnlDiagramTools.Controls.Add(this.goCommandPalette);
             this.overviewPARPanel1.Name = "overviewPARPanel1";
             this.overviewPARPanel1.Dock = DockStyle.Fill;
