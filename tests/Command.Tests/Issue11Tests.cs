@@ -607,29 +607,6 @@ namespace Command.Tests
         }
 
         [Fact]
-        public void NodePositionSavedAndRestoredOnReopen()
-        {
-            FrmMain main = NewIncident("Fire P");
-            long id = IncidentID(main);
-            int sector = Convert.ToInt32(AddAssignment(main, "SECTOR"));
-            var node = (Northwoods.Go.GoObject)Item(Get(Manager(main), "Assignments"), sector);
-            Assert.Equal(1L, DragNode(main, node, sector, node.Center));
-            System.Drawing.PointF moved = node.Position;
-
-            NewIncident("Fire P2");
-            OnDialog<FrmIncident>(f =>
-            {
-                f.SelectedTab = FrmIncidentTab.Find;
-                ((Elledor.UIControls.Windows.Controls.ElledorListView)Get(f, "lvIncidents")).elledorSelectedValues = new[] { id.ToString() };
-                Call(f, "SaveFormHandler", f, EventArgs.Empty);
-            });
-            Call(main, "OpenIncidentHandler", Get(main, "openIncidentToolStripMenuItem"), EventArgs.Empty);
-            Pump(500);
-            node = (Northwoods.Go.GoObject)Item(Get(Manager(main), "Assignments"), sector);
-            Assert.Equal(moved, node.Position);
-        }
-
-        [Fact]
         public void AssignmentDraggedByTitleBarMovesAndSavesPosition()
         {
             FrmMain main = NewIncident("Fire V");

@@ -249,9 +249,11 @@ namespace Command.Tests
             {
                 // OK prints; a failed print shows a message and keeps the dialog open (then it is cancelled).
                 OnDialog("FrmPrint", f => f.DialogResult = DialogResult.OK);
-                foreach (string dialog in new[] { "MessageForm", "ErrorForm" })
-                    OnDialog(dialog, m => { error = string.Join("|", Texts(m)); m.Close(); OnDialog("FrmPrint", f => f.DialogResult = DialogResult.Cancel); });
+                Timer[] errors = new[] { "MessageForm", "ErrorForm" }
+                    .Select(dialog => OnDialog(dialog, m => { error = string.Join("|", Texts(m)); m.Close(); OnDialog("FrmPrint", f => f.DialogResult = DialogResult.Cancel); }))
+                    .ToArray();
                 frm.ShowDialog();
+                Stop(errors);
                 Assert.Null(error);
                 Assert.True(frm.Printed);
             }

@@ -52,6 +52,7 @@ namespace Elledor.App.Command
 
             List<int> addedTraxIDs = new List<int>();
             ArrayList notes = new ArrayList();
+            TabPage shownPage = tabControl1.SelectedTab;
 
             // Create the "Hidden" View (implied index 0)
             viewManager.CreateNewCommandView(-1, "Hidden View");
@@ -291,6 +292,10 @@ namespace Elledor.App.Command
             viewManager.ResolveNodeRelationships();
 
             #region Focus --> Personnel Diagram page
+            // Where inserting pages ahead of the selected page leaves the selected index as it was, index 0 names the
+            // first diagram page while the page shown is still the one selected before: selecting that page again
+            // first makes selecting index 0 show the diagram.
+            tabControl1.SelectedTab = shownPage;
             tabControl1.SelectedIndex = 0;
             #endregion
             LoadLocation();
