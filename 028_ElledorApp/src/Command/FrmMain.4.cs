@@ -292,9 +292,8 @@ namespace Elledor.App.Command
             viewManager.ResolveNodeRelationships();
 
             #region Focus --> Personnel Diagram page
-            // Where inserting pages ahead of the selected page leaves the selected index as it was, index 0 names the
-            // first diagram page while the page shown is still the one selected before: selecting that page again
-            // first makes selecting index 0 show the diagram.
+            // Where inserting pages ahead of the selected page left the selected index as it was (index 0 then names
+            // the first diagram page while the old page stays shown), selecting the old page first makes index 0 show.
             tabControl1.SelectedTab = shownPage;
             tabControl1.SelectedIndex = 0;
             #endregion

@@ -328,6 +328,7 @@ namespace Elledor.App.Command
                 // New charts are inserted just before the log tab, so diagram tabs stay grouped
                 // ahead of it. That index is also saved as the diagram's page order.
                 int tabIndex = tabControl1.TabPages.IndexOf(tabLog);
+                TabPage shownPage = tabControl1.SelectedTab;
                 TabPage newTab = new TabPage(chartName);
                 newTab.Tag = "Diagram Page";
                 tabControl1.TabPages.Insert(tabIndex, newTab);
@@ -341,6 +342,8 @@ namespace Elledor.App.Command
                 newTab.Controls.Add(newView);
 
                 viewManager.ActiveView = newTab.Controls[0] as IElledorView;
+                // Inserted where the selected page was, the new tab may hold the selected index already: that page is selected first.
+                tabControl1.SelectedTab = shownPage;
                 tabControl1.SelectTab(newTab);
                 viewManager.Refresh();
             }
