@@ -342,7 +342,8 @@ namespace Elledor.App.Command
                 newTab.Controls.Add(newView);
 
                 viewManager.ActiveView = newTab.Controls[0] as IElledorView;
-                // Inserted where the selected page was, the new tab may hold the selected index already: that page is selected first.
+                // Inserted where the selected page was, the new tab may hold the selected index already: that page
+                // is selected first.
                 tabControl1.SelectedTab = shownPage;
                 tabControl1.SelectTab(newTab);
                 viewManager.Refresh();
