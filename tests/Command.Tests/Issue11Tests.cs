@@ -495,7 +495,9 @@ namespace Command.Tests
             FrmMain main = NewIncident("Fire L");
             long id = IncidentID(main);
             int staging = Convert.ToInt32(AddAssignment(main, "STAGE"));
-            Assert.True(AddCompany(main, staging, "E12") > 0);
+            int company = AddCompany(main, staging, "E12");
+            Assert.True(company > 0);
+            Assert.Equal(7L, Count("SELECT NIMSType FROM TraxTeam WHERE TraxID = " + company)); // the dialog's default, None
 
             bool rejected = false;
             OnDialog<FrmEquipment>(f =>
