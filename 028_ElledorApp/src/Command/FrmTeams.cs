@@ -98,6 +98,7 @@ namespace Elledor.App.Command
                         == DialogResult.Yes)
                     {
                         teamEditLandscape1.Values = iet[0];
+                        v = iet[0];
                     }
                     else
                     {
