@@ -131,9 +131,12 @@ namespace EvacTrax.Tests
             using (MainForm main = Start())
             {
                 StartIncident(main, "Scan Drill");
+                // The organisation's genders are the shipped Reference rows (ExternalGender off) until the form has closed.
+                Program.Config.ExternalGender = false;
+                Program.Config.Save();
                 OnDialog<EvacueeForm>(f =>
                 {
-                    Func<string> fields = () => string.Join("|", new[] { "_txtID", "_txtFName", "_txtLName" }.Select(n => f.Controls.Find(n, true)[0].Text));
+                    Func<string> fields = () => string.Join("|", new[] { "_txtID", "_txtFName", "_txtLName", "_cboGender" }.Select(n => f.Controls.Find(n, true)[0].Text));
                     var steps = new System.Collections.Generic.List<Func<bool>>();
                     foreach (Action read in new Action[] { () => ReadBytes(main, tag), () => Read(main, v1), () => Read(main, v2), () => Read(main, licence) })
                     {
@@ -155,10 +158,12 @@ namespace EvacTrax.Tests
                     Steps(steps.ToArray());
                 });
                 Click(main, "_btnRegister");
+                Program.Config.ExternalGender = true;
+                Program.Config.Save();
 
-                // The tag fills the identity code and names; the personnel barcodes (v1, v2) the names; the licence, which
-                // the unregistered decoder does not read, changes nothing and asks nothing.
-                Assert.Equal("Confirm Overwrite;T100|IDA|LUND;Confirm Overwrite;JOHN|DOE;Confirm Overwrite;JANE|ROE;JANE|ROE",
+                // The tag fills the identity code, names and gender; the personnel barcodes (v1, v2) the names (gender Unknown);
+                // the licence, which the unregistered decoder does not read, changes nothing and asks nothing.
+                Assert.Equal("Confirm Overwrite;T100|IDA|LUND|Female;Confirm Overwrite;JOHN|DOE|Unknown;Confirm Overwrite;JANE|ROE|Unknown;JANE|ROE|Unknown",
                     string.Join(";", seen.Select(x => x.StartsWith("T100|") ? x : x.Substring(x.IndexOf('|') + 1))));
                 Assert.Equal(IDecodeLicenseStatus.Unregistered, IDecodeManager.Instance.LicenseStatus);
                 Assert.Equal(1L, Count("SELECT COUNT(*) FROM TraxPerson WHERE IdentityCode = 'SCAN-1' AND FirstName = 'JANE' AND LastName = 'ROE'"));
