@@ -14,6 +14,7 @@ namespace Elledor.App.Time.Desktop.Sessions {
 
 		private int _owner;
 		private bool _owned;
+		private int _count;
 
 		/// <summary>Constructor.</summary>
 		public Session() : this(null, DateTime.UtcNow) { }
@@ -90,6 +91,7 @@ namespace Elledor.App.Time.Desktop.Sessions {
 		/// </summary>
 		public void Grab() {
 			Monitor.Enter(this);
+			_count++;
 			_owned = true;
 			_owner = Thread.CurrentThread.ManagedThreadId;
 		}
@@ -103,8 +105,11 @@ namespace Elledor.App.Time.Desktop.Sessions {
 				return;
 			}
 			if(Thread.CurrentThread.ManagedThreadId == _owner) {
-				_owned = false;
-				_owner = 0;
+				_count--;
+				if(_count == 0) {
+					_owned = false;
+					_owner = 0;
+				}
 				Monitor.Exit(this);
 			}
 		}
