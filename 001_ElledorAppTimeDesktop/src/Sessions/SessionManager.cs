@@ -84,11 +84,11 @@ namespace Elledor.App.Time.Desktop.Sessions {
 		/// <summary>Gets or sets the number of seconds between checking active sessions</summary>
 		public double CheckSessionsInterval {
 			get {
-				return _sessionCheckTimer.Interval;
+				return _sessionCheckTimer.Interval / 1000.0;
 			}
 			set {
 				// Stored in milliseconds: 60 seconds becomes a 60000 ms timer interval, so the
-				// getter returns milliseconds.
+				// getter converts back to seconds.
 				_sessionCheckTimer.Interval = value * 1000.0f;
 			}
 		}
@@ -121,9 +121,10 @@ namespace Elledor.App.Time.Desktop.Sessions {
 
 		/// <summary>Ends all sessions currently being managed.</summary>
 		private Session[] EndAllSessions(bool disposing) {
-			// The array is sized before taking the lock; null is returned while disposing.
-			Session[] result = (disposing) ? null : new Session[_sessions.Count];
+			// The array is sized under the lock; null is returned while disposing.
+			Session[] result = null;
 			lock(_sessions) {
+				result = (disposing) ? null : new Session[_sessions.Count];
 				int n = 0;
 				DateTime now = DateTime.UtcNow;
 				foreach(Session session in _sessions.Values) {
@@ -192,8 +193,8 @@ namespace Elledor.App.Time.Desktop.Sessions {
 		/// <summary>Gets an enumerator for the managed sessions.</summary>
 		/// <returns>The enumerator.</returns>
 		public IEnumerator<Session> GetEnumerator() {
-			// Not locked; changing the sessions while enumerating throws.
-			foreach(Session session in _sessions.Values) {
+			// Enumerates a copy taken under the lock.
+			foreach(Session session in CopySessions()) {
 				yield return session;
 			}
 		}
@@ -201,7 +202,7 @@ namespace Elledor.App.Time.Desktop.Sessions {
 		/// <summary>Gets an enumerator for the managed sessions.</summary>
 		/// <returns>The enumerator.</returns>
 		IEnumerator IEnumerable.GetEnumerator() {
-			foreach(Session session in _sessions.Values) {
+			foreach(Session session in CopySessions()) {
 				yield return session;
 			}
 		}
@@ -212,21 +213,32 @@ namespace Elledor.App.Time.Desktop.Sessions {
 		/// timed out.
 		/// </summary>
 		private void CheckSessions(object sender, ElapsedEventArgs e) {
-			lock(_sessions) {
-				DateTime now = DateTime.UtcNow;
-				Session[] sessions = new Session[_sessions.Count];
-				_sessions.Values.CopyTo(sessions, 0);
-				foreach(Session session in sessions) {
-					// Waits for any thread currently using the session before judging its
-					// LastSeen.
-					session.Grab();
-					if((now - session.LastSeen).TotalSeconds > _sessionTimeout) {
-						_sessions.Remove(session.Id);
-						session.Ended = now;
-						_sessionsTimedOut[session.Id] = session.Id;
-					}
-					session.Release();
+			DateTime now = DateTime.UtcNow;
+			Session[] sessions = CopySessions();
+			foreach(Session session in sessions) {
+				// Waits for any thread currently using the session before judging its
+				// LastSeen.
+				session.Grab();
+				bool timedOut = (now - session.LastSeen).TotalSeconds > _sessionTimeout;
+				if(timedOut) {
+					session.Ended = now;
 				}
+				session.Release();
+				if(timedOut) {
+					lock(_sessions) {
+						if(_sessions.Remove(session.Id)) {
+							_sessionsTimedOut[session.Id] = session.Id;
+						}
+					}
+				}
+			}
+		}
+
+		private Session[] CopySessions() {
+			lock(_sessions) {
+				Session[] result = new Session[_sessions.Count];
+				_sessions.Values.CopyTo(result, 0);
+				return result;
 			}
 		}
 	}
