@@ -306,6 +306,8 @@ namespace Elledor.UIControls.Windows.Controls
                 elledorIsLoading = true;
                 base.DataSource = value;
                 elledorIsLoading = false;
+                _elledorSafeValueMember = string.Empty;
+                _elledorSafeDisplayMember = string.Empty;
                 SetDrawMethod();
             }
         }
@@ -1164,7 +1166,11 @@ namespace Elledor.UIControls.Windows.Controls
 
             // no selection
             if (SelectedItem == null)
+            {
+                elledorLastSelectedItem = -1;
+                elledorIsDirty = true;
                 return;
+            }
 
             if (!IsValidDataSource())
             {
@@ -1174,9 +1180,9 @@ namespace Elledor.UIControls.Windows.Controls
                     // make sure it is not an InValidValue
                     if ((!InValidValue(itemValue)) && (_elledorSelectedMax != 0))
                     {
-                        // Re-selecting the same index does not mark the input dirty again. Only a
-                        // change of index does.
-                        if (elledorLastSelectedItem != this.SelectedIndex)
+                        // In single-select mode, re-selecting the same index does not mark the
+                        // input dirty again. Only a change of index does.
+                        if ((elledorLastSelectedItem != this.SelectedIndex) || (SelectionMode != System.Windows.Forms.SelectionMode.One))
                         {
                             // prevent repeat processing, just in case
                             elledorLastSelectedItem = this.SelectedIndex;
@@ -1224,7 +1230,7 @@ namespace Elledor.UIControls.Windows.Controls
                 // make sure it is not an InValidValue
                 if ((!InValidValue(CommonMethods.ReadString(row[elledorSafeValueMember]))) && (_elledorSelectedMax != 0))
                 {
-                    if (elledorLastSelectedItem != this.SelectedIndex)
+                    if ((elledorLastSelectedItem != this.SelectedIndex) || (SelectionMode != System.Windows.Forms.SelectionMode.One))
                     {
                         // prevent repeat processing, just in case
                         elledorLastSelectedItem = this.SelectedIndex;
