@@ -491,6 +491,7 @@ namespace Elledor.UIControls.Windows.Controls
             this.errorProvider1 = new System.Windows.Forms.ErrorProvider(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).BeginInit();
             this.SuspendLayout();
+            this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.ElledorTextBox_KeyPress);
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).EndInit();
             this.ResumeLayout(false);
         }
