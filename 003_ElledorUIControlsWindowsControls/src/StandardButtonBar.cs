@@ -257,9 +257,11 @@ namespace Elledor.UIControls.Windows.Controls
 			// CancelButtonSettings.
 			_btnOk.Text = _okSettings[_laf].Text;
 			_btnOk.MouseOverImage = _okSettings[_laf].MouseInImage;
+			_btnOk.MouseOutImage = _okSettings[_laf].MouseOutImage;
 			_btnOk.Image = _okSettings[_laf].MouseOutImage;
 			_btnCancel.Text = _cancelSettings[_laf].Text;
 			_btnCancel.MouseOverImage = _cancelSettings[_laf].MouseInImage;
+			_btnCancel.MouseOutImage = _cancelSettings[_laf].MouseOutImage;
 			_btnCancel.Image = _cancelSettings[_laf].MouseOutImage;
 		}
 	}
