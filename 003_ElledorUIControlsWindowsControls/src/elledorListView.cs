@@ -331,6 +331,8 @@ namespace Elledor.UIControls.Windows.Controls
             set
             {
                 _DataSource = value;
+                _elledorSafeDisplayMember = new string[0];
+                _elledorSafeValueMember = string.Empty;
 
                 //Clear items if nothing to view from data source
                 if (ThisDesignMode == false && elledorIsLoading == false)
@@ -1401,7 +1403,7 @@ namespace Elledor.UIControls.Windows.Controls
 
         /// <summary>
         /// Sorts by re-querying DataSource through a DataView. The sort string is built from the
-        /// display member at the given column index, for example "Code DESC" for column 1 of
+        /// display member at the given column index, for example "[Code] DESC" for column 1 of
         /// {"Name","Code"}. Any order other than Ascending sorts descending. Assigning DataSource
         /// then reloads the items. It is ignored while loading or when the column index is beyond
         /// the display members.
@@ -1420,7 +1422,7 @@ namespace Elledor.UIControls.Windows.Controls
                     DataSource = new DataView(
                         DataSource,
                         "",
-                        string.Format("{0} {1}", elledorSafeDisplayMember[column],
+                        string.Format("[{0}] {1}", elledorSafeDisplayMember[column],
                             (sort == SortOrder.Ascending ? "ASC" : "DESC")),
                         DataViewRowState.CurrentRows).ToTable();
                 }
