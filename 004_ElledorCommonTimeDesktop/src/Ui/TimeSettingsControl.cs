@@ -749,32 +749,41 @@ namespace Elledor.Common.Time.Desktop.Ui
                 if (_sessionId == Guid.Empty)
                     return;
 
-                // Update the service status.
-                TimeServiceStatus tss;
-                OpResult retVal = _service.GetTimeServiceStatus(_sessionId, out tss);
-                if (retVal == OpResult.Success)
-                    SetWindowsTimeServiceStatus(tss);
-
-                // Update the settings.
-                retVal = _service.RefreshConfiguration(_sessionId);
-                if (retVal == OpResult.Success)
+                try
                 {
-                    // Update the time settings.
-                    MileRiaSettings settings;
-                    retVal = _service.GetConfiguration(_sessionId, out settings);
+                    // Update the service status.
+                    TimeServiceStatus tss;
+                    OpResult retVal = _service.GetTimeServiceStatus(_sessionId, out tss);
                     if (retVal == OpResult.Success)
-                        UpdateTimeSettings(settings);
+                        SetWindowsTimeServiceStatus(tss);
 
-                    // Dirty is cleared only when RefreshConfiguration succeeded, even if
-                    // GetConfiguration then failed.
-                    Invoke(new Action<bool>(value => Dirty = value), false);
+                    // Update the settings.
+                    retVal = _service.RefreshConfiguration(_sessionId);
+                    if (retVal == OpResult.Success)
+                    {
+                        // Update the time settings.
+                        MileRiaSettings settings;
+                        retVal = _service.GetConfiguration(_sessionId, out settings);
+                        if (retVal == OpResult.Success)
+                            UpdateTimeSettings(settings);
+
+                        // Dirty is cleared only when RefreshConfiguration succeeded, even if
+                        // GetConfiguration then failed.
+                        BeginInvoke(new Action<bool>(value => Dirty = value), false);
+                    }
+
+                    // Update from IPC.
+                    UpdateFromIpc(retVal, "The settings could not be refreshed.",
+                        "There was an error refreshing the settings.",
+                        string.Format("Refreshed: {0:yyyy/MM/dd HH:mm:ss}",
+                        DateTime.Now));
                 }
-
-                // Update from IPC.
-                UpdateFromIpc(retVal, "The settings could not be refreshed.",
-                    "There was an error refreshing the settings.",
-                    string.Format("Refreshed: {0:yyyy/MM/dd HH:mm:ss}",
-                    DateTime.Now));
+                catch (Exception ex)
+                {
+                    Trace.WriteLine(string.Format("{0}: Error while refreshing the " +
+                        "time settings - {1}", DateTime.Now, ex));
+                    SetProcessMessage("There was an error refreshing the settings.");
+                }
             }
         }
 
@@ -1173,7 +1182,7 @@ namespace Elledor.Common.Time.Desktop.Ui
                     }
                     // Dirty is cleared whenever the calls return without throwing, even if one
                     // reported a failure.
-                    Invoke(new Action<bool>(value => Dirty = value), false);
+                    BeginInvoke(new Action<bool>(value => Dirty = value), false);
                 }
             }
             catch (Exception ex)
@@ -1194,7 +1203,7 @@ namespace Elledor.Common.Time.Desktop.Ui
         #region GUI Event Handlers
 
         /// <summary>
-        /// Dirty only if something was actually removed. The Apply state is not recomputed here.
+        /// Dirty only if something was actually removed. The Apply state is recomputed afterwards.
         /// </summary>
         private void _btnClearServers_Click(object sender, EventArgs e)
         {
@@ -1203,6 +1212,7 @@ namespace Elledor.Common.Time.Desktop.Ui
                 _lvServers.Items.Clear();
                 Dirty = true;
             }
+            UpdateServerListStatus();
         }
 
         private void _btnAddTimeServer_Click(object sender, EventArgs e)
