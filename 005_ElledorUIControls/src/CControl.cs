@@ -352,9 +352,9 @@ namespace Elledor.UIControls
                     if (UnSelectableItemEntry.Length > 0)
                     {
                         DataRow dr = dt.NewRow();
-                        // The assignment placeholder stores Int32.MinValue as its TraxID text,
-                        // while Fill always registers Int32.MaxValue as the invalid value.
-                        dr[DataAccess.Model.Incident.TraxAssignment.C_TRAXID] = Int32.MinValue.ToString();
+                        // The assignment placeholder stores Int32.MaxValue as its TraxID text,
+                        // the same value Fill registers as invalid.
+                        dr[DataAccess.Model.Incident.TraxAssignment.C_TRAXID] = Int32.MaxValue.ToString();
                         dr[DataAccess.Model.Incident.TraxAssignment.C_DESCRIPTION] = UnSelectableItemEntry;
                         dt.Rows.InsertAt(dr, 0);
                     }
