@@ -61,6 +61,13 @@ namespace Elledor.Data.Scripting
             if (this.connection != null)
             {
                 this.End(false);
+
+                if (this.command != null)
+                {
+                    this.command.Dispose();
+                    this.command = null;
+                }
+
                 this.connection.Close();
                 this.connection = null;
             }
@@ -598,8 +605,8 @@ namespace Elledor.Data.Scripting
                     this.currentStatus = ParseStatus.Begin;
                 }
 
-                // Skip all control characters
-                if (char.IsControl(character))
+                // Skip control characters other than whitespace
+                if (char.IsControl(character) && !char.IsWhiteSpace(character))
                 {
                     return this.currentStatus;
                 }
@@ -685,6 +692,13 @@ namespace Elledor.Data.Scripting
                         {
                             this.AppendCharacter(character);
                             newState = ParseStatus.Quote;
+                        }
+                        // End of statement?
+                        else if (SEMI_COLON.Equals(character))
+                        {
+                            this.lastStatement = new string(this.statementBuffer, 0, this.bufferIndex);
+                            this.bufferIndex = 0;
+                            newState = ParseStatus.End;
                         }
                         // A new statement? (Further whitespace is consolidated into one space.)
                         else if (!char.IsWhiteSpace(character))
