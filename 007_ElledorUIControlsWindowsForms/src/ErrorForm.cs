@@ -29,7 +29,7 @@ namespace Elledor.UIControls.Windows.Forms
                 {
                     dialog.StartPosition = FormStartPosition.CenterScreen;
                 }
-                dialog.ShowDialog(parent);
+                dialog.ShowDialog(parent != null && parent.IsDisposed ? null : parent);
             }
         }
 
