@@ -179,7 +179,7 @@ namespace Elledor.UIControls.Windows.Forms
             // Binding and selecting a country raises SelectedValueChanged, so
             // CountryChangedHandler runs here while _init is still false and can apply the
             // buffered _state.
-            this._cboCountry.SelectedValue = String.IsNullOrEmpty( _country ) ? "ZZ" : _country;
+            this._cboCountry.SelectedValue = ( !String.IsNullOrEmpty( _country ) && _countries.SelectByCode( _country ) != null ) ? _country : "ZZ";
 
             //validate controls
             Elledor.DataAccess.Common.Table[] tableCollection = new Elledor.DataAccess.Common.Table[] { new TraxOrganizationTable() };
