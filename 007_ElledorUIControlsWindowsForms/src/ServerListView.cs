@@ -405,6 +405,7 @@ namespace Elledor.UIControls.Windows.Forms
 			//Create database helpers.
 			var manager = new TransactionManager();
 			var cache = new TableCache(manager);
+			var addedServers = new List<Server>();
 
 			try
 			{
@@ -449,6 +450,7 @@ namespace Elledor.UIControls.Windows.Forms
 							// The new ID is written back to the server so a later save updates
 							// this row instead of inserting it again.
 							server.TraxID = traxRow.TraxID;
+							addedServers.Add(server);
 						}
 						else
 						{
@@ -501,6 +503,8 @@ namespace Elledor.UIControls.Windows.Forms
 			}
 			catch
 			{
+				foreach(var added in addedServers)
+				{ added.TraxID = null; }
 				manager.Rollback();
 				throw;
 			}
