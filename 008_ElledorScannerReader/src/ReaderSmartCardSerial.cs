@@ -105,6 +105,8 @@ namespace Elledor.Scanner.Reader
 			// it must reach the reset at the end.
 			if (_Timer_Tick_Processing) return;
 			_Timer_Tick_Processing = true;
+			try
+			{
 
 			// check if there is a card present
 			Elledor.Smartcard.CardType cardType = Elledor.Smartcard.CardType.UNKNOWN;
@@ -161,9 +163,12 @@ namespace Elledor.Scanner.Reader
 				_Timer_TickLastHashCode = int.MinValue;
 			}
 
-			// This must be reached for polling to continue. An exception thrown above it would
-			// leave the flag set.
-			_Timer_Tick_Processing = false;
+			}
+			finally
+			{
+				// This runs on every path, including an exception above, so polling continues.
+				_Timer_Tick_Processing = false;
+			}
 		}
 		#endregion
 
@@ -262,6 +267,7 @@ namespace Elledor.Scanner.Reader
 				case Enum_ReaderCommand.AttachedReaderIDs:
 					// only 'this' reader is attached
 					readerAttachedIDs = this.AttachedReaderIDs;
+					readerResponse = Enum_ReaderResponses.Success;
 					break;
 
 				//
