@@ -507,10 +507,14 @@ namespace Elledor.Scanner.Reader
                             MessageBox.Show("A name is required", "Save Error");
                             return;
                         }
-                        // load the existing configuration
+                        // load the existing configuration, from the config manager when it is initialized
                         ConfiguredHardware DeviceConf = null;
                         String Configuration = null;
-                        if (_ReaderSettings.TryGetValue("ConnectedDevices", out Configuration))
+                        if (ConfigManager.Initialized)
+                        {
+                            DeviceConf = _ConfManager.GetHardwareSection();
+                        }
+                        else if (_ReaderSettings.TryGetValue("ConnectedDevices", out Configuration))
                         {
                             DeviceConf = ConfiguredHardware.StringDeSerialize("ConnectedDevices", _ReaderSettings["ConnectedDevices"]);
                         }
@@ -556,17 +560,14 @@ namespace Elledor.Scanner.Reader
                             }
                         }
 
-                        // With a config manager the section is saved there. Otherwise the
-                        // serialized string goes back into the caller's dictionary, which is the
+                        // With a config manager the section is saved there. The serialized
+                        // string also goes back into the caller's dictionary, which is the
                         // same instance passed to the constructor, so the caller sees the change.
                         if (ConfigManager.Initialized)
                         {
                             _ConfManager.SaveSection("ConnectedDevices");
                         }
-                        else
-                        {
-                            _ReaderSettings["ConnectedDevices"] = DeviceConf.StringSerialize("ConnectedDevices");
-                        }
+                        _ReaderSettings["ConnectedDevices"] = DeviceConf.StringSerialize("ConnectedDevices");
 
                         // Readback the new configuration
                         PopulateControls();
@@ -615,7 +616,7 @@ namespace Elledor.Scanner.Reader
                         String Configuration = null;
                         if (_ReaderSettings.TryGetValue("ConnectedDevices", out Configuration))
                         {
-                            DeviceConf = ConfiguredHardware.StringDeSerialize("ConnectedDevices", _ReaderSettings["ConnectedDevices"]);
+                            DeviceConf = ConfigManager.Initialized ? _ConfManager.GetHardwareSection() : ConfiguredHardware.StringDeSerialize("ConnectedDevices", _ReaderSettings["ConnectedDevices"]);
                             try
                             {
                                 string deviceName = string.Empty;
@@ -643,10 +644,7 @@ namespace Elledor.Scanner.Reader
                                 {
                                     _ConfManager.SaveSection("ConnectedDevices");
                                 }
-                                else
-                                {
-                                    _ReaderSettings["ConnectedDevices"] = DeviceConf.StringSerialize("ConnectedDevices");
-                                }
+                                _ReaderSettings["ConnectedDevices"] = DeviceConf.StringSerialize("ConnectedDevices");
                             }
                             catch { }
 
