@@ -63,7 +63,8 @@ namespace Elledor.Scanner.Reader.ReaderPCExt
                 // Subscribers run on a thread-pool thread, not on the caller's thread.
                 ThreadPool.QueueUserWorkItem(obj =>
                 {
-                    BarcodeScannedEvent(this, (BarcodeReadArgs)obj);
+                    var handler = BarcodeScannedEvent;
+                    if (handler != null) handler(this, (BarcodeReadArgs)obj);
                 }, (new BarcodeReadArgs(newArray, symCod)));
             }
         }
