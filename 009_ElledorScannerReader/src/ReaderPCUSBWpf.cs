@@ -66,7 +66,7 @@ namespace Elledor.Scanner.Reader
             if (disposing)
             {
                 // Cleanup any managed resources that should be disposed
-                lastAttachedDevices.Clear();
+                if (lastAttachedDevices != null) lastAttachedDevices.Clear();
                 lastAttachedDevices = null; 
                 _scanner = null;
                 ScanManagerMessage = null;
