@@ -224,12 +224,12 @@ namespace Elledor.Common.ScanHandling
                 }
                 if (source is ScannerTags.IMedicalBarcode)
                 {
-                    // The alternation is not grouped. Only "y"/"yes" is anchored at the start, and
-                    // only "1" is anchored at the end, while "t"/"true" matches anywhere,
-                    // case-insensitively. A null OrganDonor throws ArgumentNullException.
+                    // The grouped alternation is anchored at both ends, so the whole value must be
+                    // "y"/"yes", "t"/"true" or "1", case-insensitively, with optional surrounding
+                    // whitespace. A null OrganDonor throws ArgumentNullException.
                     return Regex.IsMatch(
                         ((ScannerTags.IMedicalBarcode)source).OrganDonor,
-                        @"\A\s*y(?:es)?|t(?:rue)?|1\s*\z",
+                        @"\A\s*(?:y(?:es)?|t(?:rue)?|1)\s*\z",
                         RegexOptions.Compiled | RegexOptions.IgnoreCase);
                 }
 
