@@ -71,6 +71,10 @@ namespace Elledor.App.Command.Remoting {
 				signaler.Signal();
 			} catch (RemotingException ex) {
 				exception = new CommandRemotingException(ex);
+			} catch (System.Net.Sockets.SocketException ex) {
+				exception = new CommandRemotingException(ex.Message, ex);
+			} catch (System.Net.WebException ex) {
+				exception = new CommandRemotingException(ex.Message, ex);
 			} catch (CommandRemotingException ex) {
 				exception = ex;
 			}
