@@ -329,7 +329,14 @@ namespace Elledor.Application.CommandTimer
                     Properties.Settings.Default.Reload();
 
                     //Tell remoting client to get fresh settings and reconnect.
-                    RemotingConfiguration.Configure(_configPath, true);
+                    try
+                    {
+                        RemotingConfiguration.Configure(_configPath, true);
+                    }
+                    catch (RemotingException ex)
+                    {
+                        WriteLogMsg("Unable to reload remoting configuration: " + ex.Message, EventLogEntryType.Warning);
+                    }
 
                     //Reconfigure the target server.
                     _URL = BuildServerAddress();
@@ -411,9 +418,17 @@ namespace Elledor.Application.CommandTimer
 
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            // This parse is outside the try, so a reply that is not XML throws into the timer
-            // thread.
-            doc.LoadXml(response);
+            // A reply that is not XML is logged and otherwise ignored.
+            try
+            {
+                doc.LoadXml(response);
+            }
+            catch (XmlException ex)
+            {
+                string msgText = string.Format("The {0} reply could not be parsed: {1}", notifyType, ex.Message);
+                WriteLogMsg(msgText, EventLogEntryType.Error);
+                return;
+            }
 
             XmlNode node = doc.SelectSingleNode("//m:ElledorMessage/m:MessageType/text()", NamespaceManager);
             string returnedType = node != null ? node.Value : string.Empty;
