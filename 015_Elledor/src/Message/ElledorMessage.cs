@@ -262,6 +262,9 @@ namespace Elledor.Message
             }
             catch (Exception ex)
             {
+                WebException webEx = ex as WebException;
+                if (webEx != null && webEx.Response != null)
+                    webEx.Response.Close();
                 // request.ContentLength is reported as Size, which is 0 if the failure happened
                 // before the request was created.
                 throw new Exception(String.Format("Error Sending ElledorMessage! Size: {0} Inner Exception {1}", request != null ? request.ContentLength : 0, ex.Message), ex);
