@@ -567,7 +567,7 @@ namespace Elledor.Scanner.Reader.ReaderPCExt
 		{
             // Removing an element that is not in the collection does nothing.
             if (BaseIndexOf(serialElement) >= 0)
-                BaseRemove(serialElement);
+                BaseRemove(GetElementKey(serialElement));
 		}
 
 		public void RemoveAt(int index) 
@@ -839,6 +839,7 @@ namespace Elledor.Scanner.Reader.ReaderPCExt
             // constructor receives handshake before parity, so the arguments are reordered here.
             // Keep the two parameter lists in step when either one changes.
             serialElement = new SerialPortConfigElement("DefaultElement", portName, baudRate, dataBits,parity, stopBits, handShake, deviceAutoLoad);
+            serialportCollection.Add(serialElement);
 
         }
 
