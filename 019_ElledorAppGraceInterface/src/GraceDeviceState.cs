@@ -89,12 +89,12 @@ namespace Elledor.App.GraceInterface
             UserID = log.GetStringAttribute("UserID");
             Name = log.GetStringAttribute("Name");
 
-            // Date and Time are joined and parsed with Convert.ToDateTime under the current
-            // culture, not the fixed formats CreateUpdate writes. "03/04/2024" plus "01:05:00 PM"
-            // reads as March 4 only where month comes first.
+            // Date and Time are joined and parsed with Convert.ToDateTime under the invariant
+            // culture, matching the month-first formats CreateUpdate writes. "03/04/2024" plus
+            // "01:05:00 PM" reads as March 4 on every machine.
             String dateString = log.GetStringAttribute("Date");
             String timeString = log.GetStringAttribute("Time");
-            LastUpdate = Convert.ToDateTime(dateString + " " + timeString);
+            LastUpdate = Convert.ToDateTime(dateString + " " + timeString, CultureInfo.InvariantCulture);
 
             // Flag elements are two-digit hex bytes cast straight to the enum; a byte with no
             // matching enum member is stored as is.
