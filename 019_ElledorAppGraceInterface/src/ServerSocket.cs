@@ -80,6 +80,7 @@ namespace Elledor.App.GraceInterface {
 		/// Disconnects.
 		/// </summary>
 		public void Dispose() {
+			lock(GlobalLock.Object) {
 			if(Socket_ == null) { return; }
 			GlobalLock.TraceSource.TraceEvent(System.Diagnostics.TraceEventType.Information, 8,
 				"Disposing listening socket"
@@ -92,6 +93,7 @@ namespace Elledor.App.GraceInterface {
 			}
 			Socket_.Close();
 			Socket_ = null;
+			}
 		}
 
 		#endregion
