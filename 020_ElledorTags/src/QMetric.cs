@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ProtoBuf;
 
 namespace Elledor.Tags
@@ -102,16 +103,31 @@ namespace Elledor.Tags
 
             public bool Equals(CurrentValue<T> other)
             {
-                // EqualityComparer<byte[]>.Default compares references, so two byte[] values with
-                // the same contents in different arrays are not equal.
-                return other != null && EqualityComparer<T>.Default.Equals(this.v, other.v);
+                // byte[] values are compared by contents; other types use the default comparer.
+                if (other == null)
+                    return false;
+
+                var a = (object)this.v as byte[];
+                var b = (object)other.v as byte[];
+                if (a != null && b != null)
+                    return a.SequenceEqual(b);
+
+                return EqualityComparer<T>.Default.Equals(this.v, other.v);
             }
 
             public override int GetHashCode()
             {
                 // Mixes in typeof(T), matching the base hash, which uses ValueType.
                 var h = 13 + typeof(T).GetHashCode();
-                if (this.v != null)
+                var bytes = (object)this.v as byte[];
+                if (bytes != null)
+                {
+                    var bh = 0;
+                    foreach (var x in bytes)
+                        bh = bh * 31 + x;
+                    h ^= 7 + bh;
+                }
+                else if (this.v != null)
                     h ^= 7 + this.v.GetHashCode();
 
                 return h;
@@ -387,9 +403,22 @@ namespace Elledor.Tags
 
                 throw new NotSupportedException(Elledor.Tags.Properties.Resources.err_qmetric_vtype);
             }
-            // The incoming type is discarded. After deserialization, the stored type comes from
-            // whichever value setter runs, and the last value field read wins.
-            set { }
+            // The incoming type sets a default value of that type when no value is held yet; a
+            // value field read afterwards replaces it.
+            set
+            {
+                if (this.currentValue != null)
+                    return;
+
+                if (value == MetricValueType.Boolean)
+                    this.SetValue<Boolean>(false);
+                else if (value == MetricValueType.DateTime)
+                    this.SetValue<DateTime>(default(DateTime));
+                else if (value == MetricValueType.Integer)
+                    this.SetValue<Int32>(0);
+                else if (value == MetricValueType.UnsignedInteger)
+                    this.SetValue<UInt32>(0);
+            }
         }
 
         [ProtoMember(TAG_BOOLVALUE, Name = FLD_BOOLVALUE)]
@@ -486,7 +515,10 @@ namespace Elledor.Tags
             }
             set
             {
-                this.SetValue<DateTime>(value);
+                // This field is written for every metric, so it is taken only when no value of
+                // another type was read before it.
+                if (this.currentValue == null || this.currentValue is CurrentValue<DateTime>)
+                    this.SetValue<DateTime>(value);
             }
         }
         #endregion
