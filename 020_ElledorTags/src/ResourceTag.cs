@@ -132,8 +132,8 @@ namespace Elledor.Tags
 					AddResource( resource );
 			}
 			/// <summary>
-			/// Detaches every member before emptying so none keeps a stale Team. HasLeader is left
-			/// as is; Leader still returns null on an empty list.
+			/// Detaches every member before emptying so none keeps a stale Team. Clearing the
+			/// team's people list also drops HasLeader.
 			/// </summary>
 			public void Clear()
 			{
@@ -141,6 +141,8 @@ namespace Elledor.Tags
 					resource.Team = null;
 
 				resources.Clear();
+				if( (object)team.People == this )
+					team.HasLeader = false;
 			}
 			bool ICollection<T>.Contains( T resource )
 			{
@@ -404,7 +406,7 @@ namespace Elledor.Tags
 						IsTopLevelTag || this.team == null || this.team.Organization != this.organization
 						? this.organization
 						: null;
-				return this.team == null ? this.organization : this.team.Organization;
+				return IsTopLevelTag && this.team != null ? this.team.Organization : null;
 			}
 			set
 			{
@@ -500,6 +502,7 @@ namespace Elledor.Tags
 			equipment = new ResourceList<Equipment>( this, team.equipment );
 			people = new ResourceList<Personnel>( this, team.people );
 			this.name = team.name;
+			this.hasLeader = team.hasLeader;
 			this.designation = team.designation;
 			this.subKind = team.subKind;
 		}
