@@ -84,7 +84,7 @@ namespace Elledor.Tags
 
         bool ICollection<T>.Remove(T item)
         {
-            return m_Source.Remove(item);
+            return m_Source.Remove(this.Transform(item));
         }
 
         #endregion
