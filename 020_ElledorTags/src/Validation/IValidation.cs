@@ -138,7 +138,7 @@ namespace Elledor.Tags.Validation
         {
             var error = base.Validate(contextTag);
 
-            if (error == null && this.elementValidator != null)
+            if (error == null && this.elementValidator != null && this.Value != null)
             {
                 var list = new LinkedList<ValidationError>();
 
