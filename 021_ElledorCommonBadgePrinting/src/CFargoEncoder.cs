@@ -673,7 +673,8 @@ namespace Elledor.Common.BadgePrinting
                         catch (Exception ee)
                         {
                             string sMessage = ee.Message;
-                            // do nothing
+                            // the error text is passed back to the caller
+                            errormsg = sMessage;
                         }
                     }
                 }
