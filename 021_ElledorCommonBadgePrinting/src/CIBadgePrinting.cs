@@ -14,6 +14,7 @@ using Elledor.App.Common.Validate.Interfaces;
 using Elledor.App.Common.Validate.Strings;
 using System.Drawing.Printing;
 using System.Data;
+using System.Globalization;
 
 namespace Elledor.Common.BadgePrinting
 {
@@ -167,7 +168,7 @@ namespace Elledor.Common.BadgePrinting
                                         catch { }
                                     }
                                 }
-                                if (record.ByteData != null)
+                                if (record.ByteData != null && retVal == (int)Error.SUCCESS)
                                 {
                                     foreach (string key in record.ByteData.Keys)
                                     {
@@ -187,9 +188,9 @@ namespace Elledor.Common.BadgePrinting
                                     }
                                 }
 
-                                // Byte fields are still tried after a text-field failure, because
-                                // only this check leaves the record loop. A later success in the
-                                // byte loop can therefore hide an earlier text-field failure.
+                                // Byte fields are skipped after a text-field failure, and only
+                                // this check leaves the record loop, so that failure is kept and
+                                // stops the job.
                                 if (retVal != (int)Error.SUCCESS)
                                     break;
                             }
@@ -987,9 +988,11 @@ namespace Elledor.Common.BadgePrinting
             IManagedPrint project = ManagedPrintProject(SelectedProject());
             if (project != null)
             {
-                // The handlers are added on every call and are not removed here. The back end's
-                // events are re-raised with this manager as the sender.
+                // Any earlier subscription is removed before adding, so each handler is attached
+                // once. The back end's events are re-raised with this manager as the sender.
+                project.UpdateUx -= project_UpdateUx;
                 project.UpdateUx += project_UpdateUx;
+                project.UpdateResult -= project_UpdateResult;
                 project.UpdateResult += project_UpdateResult;
 
                 // Stored options are handed to the back end before the run. The async path does
@@ -2898,16 +2901,15 @@ namespace Elledor.Common.BadgePrinting
                                 destinationObject.UseExistingDates = bValue;
                             break;
 
-                        // Dates are parsed with the current culture. The writer emits
-                        // month/day/year, so a culture that reads day first can swap the two or
-                        // fail and leave MinValue.
+                        // Dates are parsed with the invariant culture, which reads the
+                        // month/day/year order the writer emits.
                         case "Issued":
-                            if (DateTime.TryParse(reader.ReadString(), out dValue))
+                            if (DateTime.TryParse(reader.ReadString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out dValue))
                                 destinationObject.Issued = dValue;
                             break;
 
                         case "Expires":
-                            if (DateTime.TryParse(reader.ReadString(), out dValue))
+                            if (DateTime.TryParse(reader.ReadString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out dValue))
                                 destinationObject.Expires = dValue;
                             break;
 
