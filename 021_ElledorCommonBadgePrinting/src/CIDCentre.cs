@@ -175,7 +175,10 @@ namespace Elledor.Common.BadgePrinting {
             return opened;
         }
         public void CancelOutput() {
-            if (SpoolerOpened()) dataInput2.AbortCard(jobID);
+            if (SpoolerOpened()) {
+                dataInput2.AbortCard(jobID);
+                jobID = int.MinValue;
+            }
         }
         public bool CloseOutput() {
             bool closed = false; 
