@@ -133,6 +133,7 @@ namespace Elledor.Common.BadgePrinting
             {
                 _Records.Add(_RecordData.CloneMe());
                 _RecordData.Clear();
+                result = true;
             }
             return result;
         }
@@ -342,10 +343,10 @@ namespace Elledor.Common.BadgePrinting
                     _iNumCopies = 1;
                     _bForceDeleteRecordImages = false;
                     _sDestinationPrinter = String.Empty;
-                    // The open flag is set before the mapping loads. An unknown project throws
+                    // The open flag is set after the mapping loads. An unknown project throws
                     // from shortLoadMappedFields.
-                    _shortOpenOutput = true;
                     err = shortLoadMappedFields(SelectedProject());
+                    _shortOpenOutput = true;
                 }
             }
             return err;
