@@ -201,7 +201,11 @@ namespace Elledor.Common.BadgePrinting
 
 				try
 				{
-					if (this.PrinterReady(bidiSpl))
+					if (!this.PrinterReady(bidiSpl))
+					{
+						bidiSpl.UnbindDevice();
+					}
+					else
 					{
 						// StartJob stores the job ID. After this point Dispose will reject the
 						// card if nothing else ends the job.
@@ -231,6 +235,10 @@ namespace Elledor.Common.BadgePrinting
 				}
 				catch
 				{
+					if (_printerJobID == int.MinValue)
+					{
+						bidiSpl.UnbindDevice();
+					}
 				}
 				finally
 				{
@@ -433,6 +441,8 @@ namespace Elledor.Common.BadgePrinting
 				// Set only on success. On failure the ID stays int.MinValue and the device is
 				// unbound.
 				_printerJobID = PrinterStatusValues._printerJobID;
+				_ResumeJob = false;
+				_PrinterCancelPrinting = false;
 				jobstarted = true;
 			}
 
@@ -448,8 +458,8 @@ namespace Elledor.Common.BadgePrinting
 
 		private void ResumeJob(BidiSplWrap bidiSpl, int printerJobID, int errorCode)
 		{
-			// Resume is sent at most once per instance. Later calls do nothing because _ResumeJob
-			// is never reset.
+			// Resume is sent at most once per job. Later calls do nothing until _ResumeJob
+			// is reset when a new job starts.
 			if (!_ResumeJob)
 			{
 				string cancelCmd = "<?xml version=\"1.0\"?><!--printer command xml--><PrinterAction><Action>{0}</Action><PrinterJobID>{1}</PrinterJobID><ErrorCode>{2}</ErrorCode></PrinterAction>";
