@@ -140,7 +140,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
             // copied. Values that are not existing files are left unchanged.
             foreach (clsField _field in Fields.Values) if (_field.FieldType == "Delete Photo" || (_field.FieldType == "Photo" && bForceDeleteRecordImages))
             {
-                foreach (CPrintData _data in Data) if (_data.TextData.ContainsKey(_field.Description)) if (File.Exists(_data.TextData[_field.Description].Data))
+                foreach (CPrintData _data in Data) if (_data.TextData != null && _data.TextData.ContainsKey(_field.Description)) if (File.Exists(_data.TextData[_field.Description].Data))
                 {    //create a new file name
                     newfile = null; NewFileName(temporaryFileFolder, out newfile, "tmpimg", Temporary_File_Ext);
                     if (newfile != null)
@@ -988,7 +988,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
                     catch { _Rtn = -10204; } //error writing file
                 }
             }
-            catch { }
+            catch { _Rtn = -10204; }
 
             return _Rtn;
         }
