@@ -830,11 +830,9 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
             if (float.TryParse(s1, out x1))
                 if (float.TryParse(s2, out x2))
                 {
-                    // The fraction part is shifted right until it is at most 1, so "2" and "5"
-                    // give 2.5 and "2" and "25" give 2.25; a fraction of exactly 1 is not shifted,
-                    // so "2" and "1" give 3.
-                    while (x2 > 1)
-                        x2 = x2 / 10;
+                    // The fraction part is shifted right by its digit count, so "2" and "5" give
+                    // 2.5, "2" and "25" give 2.25, "2" and "1" give 2.1 and "2" and "05" give 2.05.
+                    x2 = x2 / (float)Math.Pow(10, s2.Trim().Length);
 
                     x1 += x2;
                     ret = x1;
@@ -852,8 +850,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
             if (double.TryParse(s1, out x1))
                 if (double.TryParse(s2, out x2))
                 {
-                    while (x2 > 1)
-                        x2 = x2 / 10;
+                    x2 = x2 / Math.Pow(10, s2.Trim().Length);
 
                     x1 += x2;
                     ret = x1;
@@ -871,8 +868,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
             if (float.TryParse(s1, out x1))
                 if (float.TryParse(s2, out x2))
                 {
-                    while (x2 > 1)
-                        x2 = x2 / 10;
+                    x2 = x2 / (float)Math.Pow(10, s2.Trim().Length);
 
                     x1 += x2;
 
@@ -970,8 +966,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
                     if (float.TryParse(record[5], out x1))
                         if (float.TryParse(record[6], out x2))
                         {
-                            while (x2 > 1)
-                                x2 = x2 / 10;
+                            x2 = x2 / (float)Math.Pow(10, record[6].Trim().Length);
 
                             x1 += x2;
 
@@ -983,8 +978,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
                     if (float.TryParse(record[7], out x1))
                         if (float.TryParse(record[8], out x2))
                         {
-                            while (x2 > 1)
-                                x2 = x2 / 10;
+                            x2 = x2 / (float)Math.Pow(10, record[8].Trim().Length);
 
                             x1 += x2;
 
