@@ -86,8 +86,8 @@ namespace Elledor.Common.BadgePrinting
             else
             {
                 _Timer.Interval = new TimeSpan(0, 0, 0, 0, IntervalMilliseconds);
-                // Each call adds the handler again; calling StartTimer twice without StopTimer
-                // raises OnTick twice per tick.
+                // Remove any existing subscription first so the handler is attached only once.
+                _Timer.Tick -= _Timer_Tick;
                 _Timer.Tick += _Timer_Tick;
                 _Timer.Start();
             }
