@@ -29,17 +29,16 @@ namespace Elledor.Common.BadgePrinting
         }
 
         /// <summary>
-        /// Must equal the number of ConfigItems values and the length of the array added in the
-        /// constructor.
+        /// Must equal the number of ConfigItems values and the number of subitems after the
+        /// constructor runs.
         /// </summary>
         public const int SubItemCount = 7;
 
         public PrintConfigListViewItem()
         {
-            // The first entry overwrites nothing new: AddRange appends after the ListViewItem's
-            // own text subitem, so index 0 is that built-in subitem and the list ends with one
-            // spare column. Copies and StartRecord default to "1".
-            SubItems.AddRange(new string[] { string.Empty, Resources.StrNoDesign, string.Empty, string.Empty, "1", "1", string.Empty });
+            // AddRange appends after the ListViewItem's own text subitem, so index 0 is that
+            // built-in subitem and holds the Name. Copies and StartRecord default to "1".
+            SubItems.AddRange(new string[] { Resources.StrNoDesign, string.Empty, string.Empty, "1", "1", string.Empty });
         }
 
         public PrintConfigListViewItem(IPrintConfig config)
