@@ -215,11 +215,11 @@ namespace Elledor.Common.BadgePrinting
                                     if (string.IsNullOrEmpty(Status) || Status.Equals(_PLACECARDONREADER))
                                     {
                                         Status = _PLACENEXTCARDONREADER;//put a new card there
-
-                                        _SmartCardManager.CloseConnection();
-                                        _LastUID = _UID;
-                                        _Timer.StartTimer();
                                     }
+
+                                    _SmartCardManager.CloseConnection();
+                                    _LastUID = _UID;
+                                    _Timer.StartTimer();
                                 }
                                 else
                                 {
@@ -229,8 +229,8 @@ namespace Elledor.Common.BadgePrinting
                                     }
                                     // CheckIdentity runs on the UI thread because it may show a
                                     // modal dialog; a read error inside it is reported through
-                                    // ProcessSmartcardResult and still returns OK, so the write
-                                    // proceeds.
+                                    // ProcessSmartcardResult and returns None, so no write is
+                                    // started.
                                     MessageBoxResult box = CheckIdentity(conn);
 
                                     if (box == MessageBoxResult.OK || box == MessageBoxResult.Yes)
@@ -240,7 +240,7 @@ namespace Elledor.Common.BadgePrinting
                                         // open until ProcessSmartcardResult2 closes it.
                                         new Thread(() => ProcessSmartcard(conn, ProcessSmartcardResult)) { Name = "ProcessSmartCard", IsBackground = true }.Start();
                                     }
-                                    else
+                                    else if (box != MessageBoxResult.None)
                                     {
                                         // On a "No" answer the connection stays open and the timer
                                         // is not restarted, so polling stops here until the
@@ -253,12 +253,18 @@ namespace Elledor.Common.BadgePrinting
                         }
                         catch (SmartcardContextException)
                         {
+                            _SmartCardManager.CloseConnection();
+                            _Timer.StartTimer();
                         }
                         catch (SmartcardConnectException)
                         {
+                            _SmartCardManager.CloseConnection();
+                            _Timer.StartTimer();
                         }
                         catch (Exception ex)
                         {
+                            _SmartCardManager.CloseConnection();
+                            _Timer.StartTimer();
                             // Only logged when the failing card differs from the one last handled,
                             // so a card left on the reader does not flood the trace every tick.
                             if (!_SmartCardManager.CompareUID(_LastUID, _UID))
@@ -563,7 +569,7 @@ namespace Elledor.Common.BadgePrinting
         /// <summary>
         /// Returns OK (proceed) unless validation is on, the card holds a readable
         /// standard/extended identity, and the comparer reports a mismatch; in that case the user's
-        /// Yes/No is returned.
+        /// Yes/No is returned. A read error is reported and None is returned.
         /// </summary>
         private MessageBoxResult CheckIdentity(IConnection conn)
         {
@@ -587,9 +593,9 @@ namespace Elledor.Common.BadgePrinting
                     {
                         ProcessSmartcardResult(result);
 
-                        // The error is already shown, but OK is returned, so Tick will still start
-                        // the write thread for this card.
-                        return MessageBoxResult.OK;
+                        // The error is already shown and polling resumed, so None is returned and
+                        // Tick does not start the write thread for this card.
+                        return MessageBoxResult.None;
                     }
 
                     if (result == SmartcardResult.Success)
