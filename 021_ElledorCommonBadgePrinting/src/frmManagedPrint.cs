@@ -483,7 +483,7 @@ namespace Elledor.Common.BadgePrinting
                     {
                         // The index reaches Count only after the last record's final copy, and
                         // that ends the run. An empty data list ends it on the first tick.
-                        if (_ProcessRecordsCurrentRecord >= _ProcessRecordsData.Count)
+                        if (ProcessRecordsCancel || _ProcessRecordsCurrentRecord >= _ProcessRecordsData.Count)
                         {
                             // Halt the processing after completing the last item.
                             ProcessRecordsState = ProcessRecordsStatus.ProcessCardsDone;
@@ -503,7 +503,9 @@ namespace Elledor.Common.BadgePrinting
                     }
                     break;
                 case ProcessRecordsStatus.ProcessCardWaitReady:
-                    if (_ProcessRecordsFPC.PrinterReady())
+                    if (ProcessRecordsCancel)
+                        ProcessRecordsState = ProcessRecordsStatus.ProcessCardsDone;
+                    else if (_ProcessRecordsFPC.PrinterReady())
                         ProcessRecordsState = ProcessRecordsStatus.CardMoveToEncoder;
                     else
                     {
@@ -526,7 +528,9 @@ namespace Elledor.Common.BadgePrinting
                         timer1_TickPause = true;
                     else
                     {
-                        if (_ProcessRecordsFPC.PrinterMoveCardToEncoder())
+                        if (ProcessRecordsCancel)
+                            ProcessRecordsState = ProcessRecordsStatus.ProcessCardsDone;
+                        else if (_ProcessRecordsFPC.PrinterMoveCardToEncoder())
                         {
                             ProcessRecordsTimer_TickCounter = 100;
                             ProcessRecordsState = ProcessRecordsStatus.CardMoveToEncoderWaitReady;
