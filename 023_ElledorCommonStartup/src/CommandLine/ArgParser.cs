@@ -100,8 +100,8 @@ namespace Elledor.Common.Startup.CommandLine
     {
       for (int i = 0; i < args.Length; i++)
       {
-        // An empty string argument throws here, because its first character is read directly.
-        char s = args[i][0];
+        // An empty string argument has no first character, so it is collected as unparsed.
+        char s = args[i].Length > 0 ? args[i][0] : '\0';
         if (s == '-' || s == '/')
         {
           if (args[i].Length < 2) // "-" or "/"
