@@ -116,10 +116,12 @@ namespace Elledor.Common.Startup
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing)
+            // A closed form is disposed again by its owner; the event is set and closed only once.
+            if (disposing && !IsDisposed)
             {
                 // Dispose managed resources
                 _timer.Dispose();
+                _timerEvt.Set();
                 _timerEvt.Close();
             }
 
@@ -206,10 +208,18 @@ namespace Elledor.Common.Startup
 
         private void WaitOnTimer(object data)
         {
-            _timerEvt.WaitOne();
-            // Close must run on the UI thread, so it is marshalled with BeginInvoke rather than
-            // called from the pool thread.
-            this.BeginInvoke(new MethodInvoker(this.Close));
+            try
+            {
+                _timerEvt.WaitOne();
+                // Close must run on the UI thread, so it is marshalled with BeginInvoke rather than
+                // called from the pool thread.
+                if (!IsDisposed)
+                    this.BeginInvoke(new MethodInvoker(this.Close));
+            }
+            catch (InvalidOperationException)
+            {
+                // The form was already closed or disposed; nothing left to close.
+            }
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
