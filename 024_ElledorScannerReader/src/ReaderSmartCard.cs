@@ -163,6 +163,8 @@ namespace Elledor.Scanner.Reader
                                 Elledor.Smartcard.SmartcardResult result = Elledor.Smartcard.SmartcardResult.Success;
 
                                 IConnection connection = scManager.OpenConnection(reader);
+                                if (connection == null)
+                                    return;
                                 byte[] uid = connection.GetCardUID();
                                 if (scManager.CompareUID(_prevUID, uid))
                                     return;
