@@ -423,8 +423,8 @@ namespace Elledor.Smartcard
             command[j++] = 0xCD;
             command[j++] = file;
             command[j++] = 0x00;
-            command[j++] = 0xEE;
-            command[j++] = 0xEE;
+            command[j++] = 0x00;
+            command[j++] = 0x00;
             command[j++] = sizeArray[0];
             command[j++] = sizeArray[1];
             command[j++] = sizeArray[2];
@@ -1032,7 +1032,8 @@ namespace Elledor.Smartcard
         {
             SmartcardResult result = SmartcardResult.Success;
             CardContainer container = GetCardContainers();
-            if ((type & CardContainer.General) == CardContainer.General)
+            if ((type & CardContainer.General) == CardContainer.General
+                || (type & CardContainer.Medical) == CardContainer.Medical)
             {
                 if ((container & CardContainer.None) == CardContainer.None)
                 {
