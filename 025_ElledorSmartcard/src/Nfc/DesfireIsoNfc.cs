@@ -58,6 +58,7 @@ namespace Elledor.Smartcard.Nfc
                 // The second status word (SW2) becomes the native status in slot 0. The data bytes
                 // move up by one, giving rLen - 2 bytes of data.
                 receivedData[0] = response[rLen - 1]; //first byte is status, move it to last index
+                receivedDataLen = rLen - 1; //native reply: status byte plus data
                 if (rLen > 2) //receivedData contains response and status, move over to original response
                 {
                     rLen = rLen - 1; //account for status
