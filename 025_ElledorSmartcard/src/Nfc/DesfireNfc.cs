@@ -79,6 +79,11 @@ namespace Elledor.Smartcard.Nfc
 
 			byte fileId = GetFileID(ccFileId);
 			ret = ReadData(fileId, out ccData, false);
+			if(ret != SmartcardResult.Success)
+			{
+				data = null;
+				return ret;
+			}
 
 			byte[] maxSize = new byte[2];
 			Buffer.BlockCopy(ccData, 9, maxSize, 0, 2);
@@ -86,6 +91,11 @@ namespace Elledor.Smartcard.Nfc
 			fileId = GetFileID(ndefFileId);
 			byte[] tag;
 			ret = ReadData(fileId, out tag, true);
+			if(ret != SmartcardResult.Success)
+			{
+				data = null;
+				return ret;
+			}
 
 			data = ParseTag(tag);
 
@@ -141,7 +151,7 @@ namespace Elledor.Smartcard.Nfc
 					temp[1] = receivedData[0];
 
 					int fulllen = BitConverter.ToInt16(temp, 0);
-					max = (int)System.Math.Floor((decimal)(fulllen / (readBufferSize - 1) + 1));
+					max = (int)System.Math.Floor((decimal)((fulllen + 2) / (readBufferSize - 1) + 1));
 				}
 
 				int i = 1;
@@ -218,6 +228,10 @@ namespace Elledor.Smartcard.Nfc
 			byte[] ccData = null;
 			byte fileId = GetFileID(ccFileId);
 			SmartcardResult ret = ReadData(fileId, out ccData, false);
+			if(ret != SmartcardResult.Success)
+			{
+				return ret;
+			}
 
 			byte[] maxSize = new byte[2];
 			Buffer.BlockCopy(ccData, 9, maxSize, 0, 2);
@@ -261,6 +275,11 @@ namespace Elledor.Smartcard.Nfc
 			Buffer.BlockCopy(data, 0, sendData, 8, writeFinished);
 
 			uint ret1 = Transceive(sendData, tempReceivedData, ref receiveDataLength);
+
+			if(ret1 != 0)
+			{
+				return SmartcardResult.Error_WritingBlock;
+			}
 
 			if(tempReceivedData[0] == 0xF0)
 			{
@@ -374,7 +393,7 @@ namespace Elledor.Smartcard.Nfc
 		{
 			if(_version == null)
 			{
-				_version = new byte[28];
+				byte[] version = new byte[28];
 
 				byte[] sendData = new byte[1];
 				int receiveDataLen = 8;
@@ -389,7 +408,7 @@ namespace Elledor.Smartcard.Nfc
 					return null;
 				}
 
-				Buffer.BlockCopy(receivedData, 1, _version, 0, 7);
+				Buffer.BlockCopy(receivedData, 1, version, 0, 7);
 
 				sendData = new byte[1];
 				receiveDataLen = 8;
@@ -404,7 +423,7 @@ namespace Elledor.Smartcard.Nfc
 					return null;
 				}
 
-				Buffer.BlockCopy(receivedData, 1, _version, 7, 7);
+				Buffer.BlockCopy(receivedData, 1, version, 7, 7);
 
 				sendData = new byte[1];
 				receiveDataLen = 15;
@@ -419,7 +438,8 @@ namespace Elledor.Smartcard.Nfc
 					return null;
 				}
 
-				Buffer.BlockCopy(receivedData, 1, _version, 14, 14);
+				Buffer.BlockCopy(receivedData, 1, version, 14, 14);
+				_version = version;
 			}
 
 
@@ -582,9 +602,9 @@ namespace Elledor.Smartcard.Nfc
 				throw new System.Exception(ret.ToString());
 			}
 
-			ResetPICC();
+			ret = ResetPICC();
 
-			return SmartcardResult.Success;
+			return ret;
 		}
 
 		private SmartcardResult ResetPICC()
@@ -932,7 +952,7 @@ namespace Elledor.Smartcard.Nfc
 				sendData[0] = 0x6D;//109
 				uint ret = Transceive(sendData, receivedData, ref receiveDataLen);
 
-				if(ret == 0 && receivedData[0] == 0x00)
+				if(ret == 0 && receivedData[0] == 0x00 && receiveDataLen - 6 >= isodfname.Length)
 				{
 					byte[] appID = new byte[3];
 					Buffer.BlockCopy(receivedData, 1, appID, 0, 3);
