@@ -264,13 +264,14 @@ namespace Elledor.Smartcard.Nfc
         { }
 
         /// <summary>
-        /// The type is the UTF-8 bytes of the namespace. When no payload is given, _payload stays
-        /// null and ToBytes will fail.
+        /// The type is the UTF-8 bytes of the namespace. When no payload is given, _payload is
+        /// an empty array.
         /// </summary>
         public NdefDataRecord(Tnf tnf, string extNamespace, byte[] payload = null)
         {
             _tnf = tnf;
             _ndefType = Encoding.UTF8.GetBytes(extNamespace);
+            _payload = new byte[0];
             if (payload != null)
             {
                 _payload = payload;
