@@ -60,6 +60,11 @@ namespace Elledor.Smartcard
             SmartcardResult result = SmartcardResult.Success;
             
             int totalSize = GetMemSize();
+            if (totalSize == 0)
+            {
+                data = new byte[0];
+                return SmartcardResult.Error_ReadingBlock;
+            }
             byte[] dataArray = new byte[totalSize];
 
             for (int i = 0; i < (totalSize/blocksize); i++)
@@ -75,11 +80,11 @@ namespace Elledor.Smartcard
 
                 byte[] toSmartcardBuffer = new byte[blocksize + 2];
                 int toSmartcardBufferSize = blocksize + 2;
-                SmartcardNative.SCardTransmitDLL((UInt32)_hCard, (UInt32)_hActiveProtocol, cmd, toSmartcardBuffer, ref toSmartcardBufferSize);
+                UInt32 rc = SmartcardNative.SCardTransmitDLL((UInt32)_hCard, (UInt32)_hActiveProtocol, cmd, toSmartcardBuffer, ref toSmartcardBufferSize);
 
                 // The check relies on the reader returning exactly blocksize + 2 bytes. A shorter
                 // reply shifts where the status word is read from.
-                if ((toSmartcardBuffer[toSmartcardBufferSize - 2]) == 0x90 && (toSmartcardBuffer[toSmartcardBufferSize - 1] == 0x00))
+                if (rc == 0 && toSmartcardBufferSize >= 2 && (toSmartcardBuffer[toSmartcardBufferSize - 2]) == 0x90 && (toSmartcardBuffer[toSmartcardBufferSize - 1] == 0x00))
                 {
                     Buffer.BlockCopy(toSmartcardBuffer, 0, dataArray, i * blocksize, blocksize);
                     
@@ -141,11 +146,11 @@ namespace Elledor.Smartcard
 
                 byte[] smartcardResponseBuffer = new byte[2];
                 int smartcardResponseBufferSize = 2;
-                SmartcardNative.SCardTransmitDLL((UInt32)_hCard, (UInt32)_hActiveProtocol, cmd, smartcardResponseBuffer, ref smartcardResponseBufferSize);
+                UInt32 rc = SmartcardNative.SCardTransmitDLL((UInt32)_hCard, (UInt32)_hActiveProtocol, cmd, smartcardResponseBuffer, ref smartcardResponseBufferSize);
 
-                // Only a full 2-byte reply whose first byte is not 0x90 counts as a failure. A
-                // shorter reply is treated as success.
-                if (smartcardResponseBufferSize == 2 && smartcardResponseBuffer[0] != 0x90)
+                // A failed transmit, a reply shorter than 2 bytes, or a first byte other than 0x90
+                // counts as a failure.
+                if (rc != 0 || smartcardResponseBufferSize < 2 || smartcardResponseBuffer[0] != 0x90)
                 {
                     result = SmartcardResult.Error_WritingBlock;
                     break;
@@ -230,7 +235,11 @@ namespace Elledor.Smartcard
             cmd[4] = 0x00;
             byte[] toSmartcardBuffer = new byte[32];
             int toSmartcardBufferSize = 32;
-            SmartcardNative.SCardTransmitDLL((UInt32)_hCard, (UInt32)_hActiveProtocol, cmd, toSmartcardBuffer, ref toSmartcardBufferSize);
+            UInt32 rc = SmartcardNative.SCardTransmitDLL((UInt32)_hCard, (UInt32)_hActiveProtocol, cmd, toSmartcardBuffer, ref toSmartcardBufferSize);
+            if (rc != 0 || toSmartcardBufferSize < 4 || toSmartcardBuffer[toSmartcardBufferSize - 2] != 0x90 || toSmartcardBuffer[toSmartcardBufferSize - 1] != 0x00)
+            {
+                return 0;
+            }
 
             byte numblocks = toSmartcardBuffer[00];
             byte blocksize = toSmartcardBuffer[0x01];
@@ -247,6 +256,10 @@ namespace Elledor.Smartcard
         public SmartcardResult GetMaxSize(CardContainer type, out int size)
         {
             size = GetMemSize();
+            if (size == 0)
+            {
+                return SmartcardResult.Error_ReadingBlock;
+            }
             return SmartcardResult.Success;
         }
 
