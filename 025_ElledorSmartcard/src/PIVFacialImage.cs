@@ -28,7 +28,7 @@ namespace Elledor.Smartcard
         public void Write(string file)
         {
             System.IO.FileStream fs = new System.IO.FileStream(file, System.IO.FileMode.Create);
-            fs.Write(_cardHolderFacialImage, 88, 10884);
+            fs.Write(_cardHolderFacialImage, 88, new PIVPatronFormat(_cardHolderFacialImage).Length);
             fs.Flush();
             fs.Close();
         }
