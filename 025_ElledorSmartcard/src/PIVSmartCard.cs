@@ -204,10 +204,14 @@ namespace Elledor.Smartcard
             // tag.
             short totalLen = GetLength(bytes);
 
-            // check if first chunk > 255
-            if (totalLen > 255)
+            // The header size follows the length form: 0x82 adds two length bytes, 0x81 one.
+            if (bytes[1] == 0x82)
             {
                 ofs = 4;
+            }
+            else if (bytes[1] == 0x81)
+            {
+                ofs = 3;
             }
             else
             {
@@ -222,9 +226,13 @@ namespace Elledor.Smartcard
                 int len = GetLength(bytes, ofs);
 
                 int offsetTlen = 0;
-                if (len > 255)
+                if (bytes[ofs + 1] == 0x82)
                 {
                     offsetTlen = 4;
+                }
+                else if (bytes[ofs + 1] == 0x81)
+                {
+                    offsetTlen = 3;
                 }
                 else
                 {
@@ -281,7 +289,7 @@ namespace Elledor.Smartcard
         }
 
         /// <summary>
-        /// Only the one-byte and two-byte long forms are handled; 0x81 and 0x83 lengths are
+        /// Only the short form and the 0x81 and 0x82 long forms are handled; 0x83 lengths are
         /// misread.
         /// </summary>
         internal static short GetLength(Byte[] bytes, int ofs)
@@ -292,6 +300,11 @@ namespace Elledor.Smartcard
             if (control == 0)
             {
                 lens[0] = bytes[ofs + 1];
+                lens[1] = (Byte)0x00;
+            }
+            else if (bytes[ofs + 1] == 0x81)
+            {
+                lens[0] = bytes[ofs + 2];
                 lens[1] = (Byte)0x00;
             }
             else
@@ -363,11 +376,15 @@ namespace Elledor.Smartcard
             int len = pbRecvLen - 2;    // remove SW
             Byte[] data = null;
             
-            // Adds 4 header bytes when the first reply is over 256 bytes and 2 otherwise; a
+            // Adds 4, 3 or 2 header bytes by the form of the declared length; a
             // status-word-only reply leaves data null.
-            if (pbRecvLen > 256)
+            if (pbRecvLen > 2 && pbRecvBuffer[1] == 0x82)
             {
                 data = new byte[totalLen + 4];
+            }
+            else if (pbRecvLen > 2 && pbRecvBuffer[1] == 0x81)
+            {
+                data = new byte[totalLen + 3];
             }
             else if (pbRecvLen > 2)
             {
@@ -435,12 +452,13 @@ namespace Elledor.Smartcard
                 idx += pbRecvLen - 2;
             }
 
-            // Here totalLen over 256 assumes at least one GET RESPONSE was sent; otherwise the
-            // subsequent buffer is null.
+            // Here totalLen over 256 takes the status word from the last reply, the first one
+            // when no GET RESPONSE was sent.
             if (totalLen > 256)
             {
-                statusWord[0] = pbRecvBufferSubsequent[pbRecvLen - 2];
-                statusWord[1] = pbRecvBufferSubsequent[pbRecvLen - 1];
+                Byte[] lastReply = pbRecvBufferSubsequent ?? pbRecvBuffer;
+                statusWord[0] = lastReply[pbRecvLen - 2];
+                statusWord[1] = lastReply[pbRecvLen - 1];
             }
 
             return data;
