@@ -356,9 +356,9 @@ namespace Elledor.Smartcard
                         local = container.Blocks[counter];
                         // Reads a single block when fewer than three blocks follow or when the
                         // block three positions ahead sits on another page; otherwise it reads
-                        // four blocks at once. At counter == Blocks.Length - 3 neither half of the
-                        // test is true, so that position takes the four-block branch.
-                        if (counter > container.Blocks.Length - 3 || (counter < container.Blocks.Length - 3 && local.Page != container.Blocks[counter + 3].Page))
+                        // four blocks at once. The four-block branch is taken only when at least
+                        // three blocks follow.
+                        if (counter >= container.Blocks.Length - 3 || (counter < container.Blocks.Length - 3 && local.Page != container.Blocks[counter + 3].Page))
                         {
                             data_receive = TransmitRead(local.Block, 8);
                             local.Copy(data_receive, 0, 8);
@@ -673,7 +673,7 @@ namespace Elledor.Smartcard
                     byte[] data_receive;
                     // Uses the same single-read or four-block-read choice as ReadDataBlocks, but
                     // only for the first block.
-                    if (container.Blocks.Length < 3 || (container.Blocks.Length > 3 && local.Page != container.Blocks[3].Page))
+                    if (container.Blocks.Length <= 3 || (container.Blocks.Length > 3 && local.Page != container.Blocks[3].Page))
                     {
                         data_receive = TransmitRead(local.Block, 8);
                         local.Copy(data_receive, 0, 8);
