@@ -32,6 +32,7 @@ namespace Elledor.Smartcard
         {
             CardState state = CardState.CardStateEmpty;
             cardType = CardType.UNKNOWN;
+            UInt32 savedContext = hContext;
 
             try
             {
@@ -131,6 +132,7 @@ namespace Elledor.Smartcard
             finally
             {
                 ReleaseContext();
+                hContext = savedContext;
             }
 
             return state;
@@ -225,7 +227,7 @@ namespace Elledor.Smartcard
             bool tmp = true;
             if (UID == null)
             {
-                return false;
+                return true;
             }
 
             for (int i = 0; i < UID.Length; i++)
