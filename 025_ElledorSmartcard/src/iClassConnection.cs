@@ -763,6 +763,18 @@ namespace Elledor.Smartcard {
                 case 4:
                     dynamicKey = cardkey4d;
                     break;
+                case 5:
+                    dynamicKey = cardkey5d;
+                    break;
+                case 6:
+                    dynamicKey = cardkey6d;
+                    break;
+                case 7:
+                    dynamicKey = cardkey7d;
+                    break;
+                case 0:
+                    dynamicKey = cardkey0d;
+                    break;
                 default:
                     break;
             }
@@ -1428,20 +1440,20 @@ namespace Elledor.Smartcard {
             //set keys default -> cardkeyc_elledor
             if (_CardType != CardType.ICLASS2KS)
             {
-                nRet = UpdateAppKey(1, 0, cardkey1d, cardkey0d_elledor);
-                nRet = UpdateAppKey(2, 0, cardkey2d, cardkey0d_elledor);
-                nRet = UpdateAppKey(3, 0, cardkey3d, cardkey1d_elledor);
-                nRet = UpdateAppKey(4, 0, cardkey4d, cardkey1d_elledor);
-                nRet = UpdateAppKey(5, 0, cardkey5d, cardkey2d_elledor);
-                nRet = UpdateAppKey(6, 0, cardkey6d, cardkey2d_elledor);
-                nRet = UpdateAppKey(7, 0, cardkey7d, cardkey3d_elledor);
-                nRet = UpdateAppKey(1, 1, cardkey1c, cardkey0c_elledor);
-                nRet = UpdateAppKey(2, 1, cardkey2c, cardkey0c_elledor);
-                nRet = UpdateAppKey(3, 1, cardkey3c, cardkey1c_elledor);
-                nRet = UpdateAppKey(4, 1, cardkey4c, cardkey1c_elledor);
-                nRet = UpdateAppKey(5, 1, cardkey5c, cardkey2c_elledor);
-                nRet = UpdateAppKey(6, 1, cardkey6c, cardkey2c_elledor);
-                nRet = UpdateAppKey(7, 1, cardkey7c, cardkey3c_elledor);
+                nRet = FirstError(nRet, UpdateAppKey(1, 0, cardkey1d, cardkey0d_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(2, 0, cardkey2d, cardkey0d_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(3, 0, cardkey3d, cardkey1d_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(4, 0, cardkey4d, cardkey1d_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(5, 0, cardkey5d, cardkey2d_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(6, 0, cardkey6d, cardkey2d_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(7, 0, cardkey7d, cardkey3d_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(1, 1, cardkey1c, cardkey0c_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(2, 1, cardkey2c, cardkey0c_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(3, 1, cardkey3c, cardkey1c_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(4, 1, cardkey4c, cardkey1c_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(5, 1, cardkey5c, cardkey2c_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(6, 1, cardkey6c, cardkey2c_elledor));
+                nRet = FirstError(nRet, UpdateAppKey(7, 1, cardkey7c, cardkey3c_elledor));
             }
             else
             {
@@ -1471,20 +1483,20 @@ namespace Elledor.Smartcard {
             //non ICLASS2KS chips
             if (_CardType != CardType.ICLASS2KS)
             {
-                nRet = UpdateAppKey(1, 0, cardkey0d_elledor, cardkey1d);
-                UpdateAppKey(2, 0, cardkey0d_elledor, cardkey2d);
-                UpdateAppKey(3, 0, cardkey1d_elledor, cardkey3d);
-                UpdateAppKey(4, 0, cardkey1d_elledor, cardkey4d);
-                UpdateAppKey(5, 0, cardkey2d_elledor, cardkey5d);
-                UpdateAppKey(6, 0, cardkey2d_elledor, cardkey6d);
-                UpdateAppKey(7, 0, cardkey3d_elledor, cardkey7d);
-                nRet = UpdateAppKey(1, 1, cardkey0c_elledor, cardkey1c);
-                UpdateAppKey(2, 1, cardkey0c_elledor, cardkey2c);
-                UpdateAppKey(3, 1, cardkey1c_elledor, cardkey3c);
-                UpdateAppKey(4, 1, cardkey1c_elledor, cardkey4c);
-                UpdateAppKey(5, 1, cardkey2c_elledor, cardkey5c);
-                UpdateAppKey(6, 1, cardkey2c_elledor, cardkey6c);
-                UpdateAppKey(7, 1, cardkey3c_elledor, cardkey7c);
+                nRet = FirstError(nRet, UpdateAppKey(1, 0, cardkey0d_elledor, cardkey1d));
+                nRet = FirstError(nRet, UpdateAppKey(2, 0, cardkey0d_elledor, cardkey2d));
+                nRet = FirstError(nRet, UpdateAppKey(3, 0, cardkey1d_elledor, cardkey3d));
+                nRet = FirstError(nRet, UpdateAppKey(4, 0, cardkey1d_elledor, cardkey4d));
+                nRet = FirstError(nRet, UpdateAppKey(5, 0, cardkey2d_elledor, cardkey5d));
+                nRet = FirstError(nRet, UpdateAppKey(6, 0, cardkey2d_elledor, cardkey6d));
+                nRet = FirstError(nRet, UpdateAppKey(7, 0, cardkey3d_elledor, cardkey7d));
+                nRet = FirstError(nRet, UpdateAppKey(1, 1, cardkey0c_elledor, cardkey1c));
+                nRet = FirstError(nRet, UpdateAppKey(2, 1, cardkey0c_elledor, cardkey2c));
+                nRet = FirstError(nRet, UpdateAppKey(3, 1, cardkey1c_elledor, cardkey3c));
+                nRet = FirstError(nRet, UpdateAppKey(4, 1, cardkey1c_elledor, cardkey4c));
+                nRet = FirstError(nRet, UpdateAppKey(5, 1, cardkey2c_elledor, cardkey5c));
+                nRet = FirstError(nRet, UpdateAppKey(6, 1, cardkey2c_elledor, cardkey6c));
+                nRet = FirstError(nRet, UpdateAppKey(7, 1, cardkey3c_elledor, cardkey7c));
             }
             else
             {
@@ -1496,6 +1508,14 @@ namespace Elledor.Smartcard {
             nRec = SecureModeCloseSession();
 
             return nRet;
+        }
+
+        /// <summary>
+        /// Keeps the first non-success result of a sequence of key updates.
+        /// </summary>
+        private static SmartcardResult FirstError(SmartcardResult current, SmartcardResult next)
+        {
+            return current != SmartcardResult.Success ? current : next;
         }
 
 
