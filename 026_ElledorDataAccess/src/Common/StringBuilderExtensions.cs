@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace Elledor.DataAccess.Common
@@ -104,11 +105,23 @@ namespace Elledor.DataAccess.Common
 				{
 					self.Append( DataUtility.SqlString( (string) p.Value ) );
 				}
+				else if( p.Value is DateTime )
+				{
+					self.Append( DataUtility.SqlString( ((DateTime) p.Value).ToString( "yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture ) ) );
+				}
+				else if( p.Value is Guid )
+				{
+					self.Append( DataUtility.SqlString( ((Guid) p.Value).ToString() ) );
+				}
+				else if( p.Value is bool )
+				{
+					self.Append( (bool) p.Value ? "1" : "0" );
+				}
 				else
 				{
-					// Other values are written with ToString, so their text depends on the current
-					// culture.
-					self.Append( p.Value.ToString() );
+					// Other values are written with the invariant culture, so their text does not
+					// depend on the current culture.
+					self.Append( Convert.ToString( p.Value, CultureInfo.InvariantCulture ) );
 				}
 			}
 			return self;
