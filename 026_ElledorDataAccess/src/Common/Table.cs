@@ -422,7 +422,7 @@ namespace Elledor.DataAccess.Common
 
 		/// <summary>
 		/// Saves the table's pending changes. Without a caller transaction it opens its own
-		/// connection and transaction, and commits both in the finally block.
+		/// connection and transaction, commits on success and rolls back on failure.
 		/// </summary>
 		public void Update()
 		{
@@ -481,9 +481,14 @@ namespace Elledor.DataAccess.Common
 				{
 					pprehandler.OnPostUpdate();
 				}
+
+				if (null != cf)
+					_Transaction.Commit();
 			}
 			catch (Exception ex)
 			{
+				if (null != cf)
+					_Transaction.Rollback();
 				throw ex;
 			}
 			finally
@@ -503,7 +508,6 @@ namespace Elledor.DataAccess.Common
 				// transaction is never committed here.
 				if (null != cf)
 				{
-					_Transaction.Commit();
 					this._Transaction = null;
 					cf.ReturnConnection(conn);
 				}
@@ -559,7 +563,7 @@ namespace Elledor.DataAccess.Common
 		{
 			foreach (DataRow row in this.DataTable.Rows)
 			{
-				string rs = (string)row["RowStatus"];
+				string rs = row["RowStatus"] as string;
 				if (rs != null && rs != "R")
 					row.SetModified();
 			}
@@ -770,6 +774,7 @@ namespace Elledor.DataAccess.Common
 			{
 				cf.ReturnConnection(dbconn);
 				trans.Dispose();
+				this.Transaction = null;
 			}
 		}
 		#endregion
@@ -973,9 +978,10 @@ namespace Elledor.DataAccess.Common
 						parent.SyncRelations(inSet, parentRow, copyParentRow);
 					}
 				}
-				// An Added copy means no database row matched. A new parent row is created, and it
+				// An Added copy, or a parent that could not be loaded, means no database row
+				// matched. A new parent row is created, and it
 				// gets its key only when parent.Update runs.
-				if (copyChildRow.RowState == DataRowState.Added)
+				if (null == copyParentRow)
 				{
 					// no rows available in database
 					// add relation row to parent table
@@ -1088,7 +1094,7 @@ namespace Elledor.DataAccess.Common
 								keySet.Remove(dr[childObject.PrimaryKeyColumns[0]]);
 							}
 							childObject.Update();
-							SetDataRowSyncPk(childObject.TableName, (Int32)copyChildRow[rel.ChildColumn], (Int32)dr[rel.ChildColumn]);
+							SetDataRowSyncPk(childObject.TableName, (Int32)copyChildRow[childObject.PrimaryKeyColumns[0]], (Int32)dr[childObject.PrimaryKeyColumns[0]]);
 						}
 						// delete rows in existing data that are not in the keySet
 						foreach (DataRow dr in childObject.DataTable.Rows)
@@ -1181,16 +1187,17 @@ namespace Elledor.DataAccess.Common
 			// One slot per Correlation relation. A slot stays null when no id was resolved, and
 			// its foreign key is then left as copied.
 			int?[] ids = new int?[count]; // allocates space for return ids
-			for (int i = 0; i < count; i++)
+			for (int i = 0, j = 0; i < rels.Length; i++)
 			{
 				Relation rel = rels[i];
 				if (rel.SyncMethod == "Correlation")
 				{
+					int k = j++;
 					DataRelation relation = createRelationship(inSet, rel);
 					DataRow pkParentRow = inRow.GetParentRow(relation);
 					if (null == pkParentRow)
 						continue;
-					parentRows[i] = pkParentRow;
+					parentRows[k] = pkParentRow;
 				}
 			}
 			FillByCorrelation(parentRows, inSet, ref ids);
@@ -1200,15 +1207,16 @@ namespace Elledor.DataAccess.Common
 				copyRow = DataTable.NewRow();
 				DataTable.Rows.Add(copyRow);
 				Copy(inRow, copyRow);
-				for (int i = 0; i < count; i++)
+				for (int i = 0, j = 0; i < rels.Length; i++)
 				{
 					Relation rel = rels[i];
 					if (rel.SyncMethod == "Correlation")
 					{
+						int k = j++;
 						// Applied only to a new row. An existing match keeps the foreign keys it
 						// already has in the database.
-						if (ids[i].HasValue && !object.Equals(copyRow[rel.ChildColumn], ids[i].Value))
-							copyRow[rel.ChildColumn] = ids[i];
+						if (ids[k].HasValue && !object.Equals(copyRow[rel.ChildColumn], ids[k].Value))
+							copyRow[rel.ChildColumn] = ids[k];
 					}
 				}
 			}
