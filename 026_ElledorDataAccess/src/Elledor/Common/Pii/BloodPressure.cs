@@ -31,7 +31,7 @@ namespace Elledor.Common.Pii
             if (string.IsNullOrEmpty(bpString)) throw new FormatException();
             // Accepts one to three digits on each side of a single slash, with optional
             // surrounding whitespace, for example " 120/80 ".
-            if (!Regex.IsMatch(bpString, @"^\s*\d{1,3}\w*/\w*\d{1,3}\s*$")) throw new FormatException();
+            if (!Regex.IsMatch(bpString, @"^\s*\d{1,3}\s*/\s*\d{1,3}\s*$")) throw new FormatException();
             // The pattern allows exactly one slash, so the split always yields two parts.
             string[] parts = bpString.Split('/');
             // int.Parse ignores the outer whitespace; the values then go through the property
