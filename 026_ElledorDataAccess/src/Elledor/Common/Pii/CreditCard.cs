@@ -42,12 +42,11 @@ namespace Elledor.Common.Pii
             {
                 if (value != null)
                 {
-                    // Strips every character outside 0-9, a-f and A-F, which also removes letters
-                    // g-z; "1234-56" becomes "123456".
-                    value = Regex.Replace(value, "[^a-fA-F0-9]+", String.Empty); // leave hex chars
-                    // Keeps at most the first five characters, so "123456" is stored as "12345"; a
+                    // Strips every character outside 0-9; "1234-56" becomes "123456".
+                    value = Regex.Replace(value, "[^0-9]+", String.Empty); // leave digits
+                    // Keeps at most the last four characters, so "123456" is stored as "3456"; a
                     // value with nothing left is stored as null.
-                    if (value.Length > 5) this["Account"] = value.Substring(0, 5);
+                    if (value.Length > 4) this["Account"] = value.Substring(value.Length - 4);
                     else if (value.Length < 1) this["Account"] = null;
                     else this["Account"] = value;
                 }
