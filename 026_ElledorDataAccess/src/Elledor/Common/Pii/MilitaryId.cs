@@ -45,7 +45,7 @@ namespace Elledor.Common.Pii
             string IMilitaryService.CompCode { get { return Name; } set { Name = value; } }
             string IPdi.PdiType { get { return Name; } set { Name = value; } }
             #region Name
-            private string _name;
+            private string _name = string.Empty;
             public string Name
             {
                 get { return _name; }
@@ -64,7 +64,7 @@ namespace Elledor.Common.Pii
             }
             #endregion
             #region Value
-            private string _value;
+            private string _value = string.Empty;
             public string Value
             {
                 get { return _value; }
@@ -113,14 +113,14 @@ namespace Elledor.Common.Pii
                 // Stops at the first matching attribute; other attributes are ignored.
                 for (bool looking = true; looking && xReader.MoveToNextAttribute(); )
                 {
-                    // Assigns the fields directly, bypassing the setters, so the counter and IsSet
-                    // do not reflect values read from XML.
-                    if (xReader.Name == attributeName) { _name = xReader.ReadContentAsString(); looking = false; }
+                    // Assigns through the setters, so the counter and IsSet reflect values read
+                    // from XML.
+                    if (xReader.Name == attributeName) { Name = xReader.ReadContentAsString(); looking = false; }
                 }
                 xReader.MoveToElement();
                 // An empty element is skipped and leaves _value unchanged.
                 if (xReader.IsEmptyElement) xReader.Skip();
-                else _value = xReader.ReadString();
+                else Value = xReader.ReadString();
             }
             #endregion
             #endregion
@@ -150,6 +150,7 @@ namespace Elledor.Common.Pii
                     // The counter is zeroed before the setters run, so the copied values alone
                     // determine IsSet.
                     _setCounter     = 0;
+                    _flag           = string.Empty;
                     EffectiveDate   = champus.EffectiveDate;
                     ExpirationDate  = champus.ExpirationDate;
                     Flag            = champus.Flag;
@@ -253,9 +254,16 @@ namespace Elledor.Common.Pii
             /// </summary>
             public BenefitsInformation() : base(4) { _champus = new ChampusInformation(); }
             /// <summary>
-            /// Only Champus is taken from the source; the four string properties stay unset.
+            /// Champus and the four string properties are taken from the source.
             /// </summary>
-            public BenefitsInformation(IBenefits benefits) : base(4) { _champus = new ChampusInformation(benefits.Champus); }
+            public BenefitsInformation(IBenefits benefits) : base(4)
+            {
+                _champus = new ChampusInformation(benefits.Champus);
+                Commissary  = benefits.Commissary;
+                DirectCare  = benefits.DirectCare;
+                Exchange    = benefits.Exchange;
+                Mwr         = benefits.Mwr;
+            }
             /// <summary>
             /// The base copy constructor copies the four strings, and Champus is copied separately.
             /// </summary>
@@ -357,8 +365,7 @@ namespace Elledor.Common.Pii
         /// <param name="militaryId">An IMilitaryId that will be the source of the property values.</param>
         public MilitaryId(IMilitaryId militaryId) : base(militaryId, 15)
         {
-            // BenefitsInformation(IBenefits) copies only Champus from the source, not its string
-            // fields.
+            // BenefitsInformation(IBenefits) copies Champus and the string fields from the source.
             _benefits   = new BenefitsInformation(militaryId.Benefits);
             _pdi        = new NamedValue(militaryId.Pdi);
             _service    = new NamedValue(militaryId.Service);
