@@ -99,6 +99,7 @@ namespace Elledor.Common.Pii
             // existing list untouched. The sequence is enumerated twice, so it must yield the same
             // items both times.
             int count = 0;
+            var seen = new HashSet<PhoneNumber>();
             foreach (PhoneNumber number in numbers)
             {
                 count++;
@@ -107,6 +108,8 @@ namespace Elledor.Common.Pii
                 // current contents throws.
                 if (this._numbers.ContainsKey(number) && this._numbers[number].GetLevel(category) >= 0)
                     throw new ArgumentException(string.Format("The phone number '{0}' already belongs to this collection.", number));
+                if (!seen.Add(number))
+                    throw new ArgumentException(string.Format("The phone number '{0}' appears more than once in the specified numbers.", number), "numbers");
             }
 
             var list = this.GetList(category);
