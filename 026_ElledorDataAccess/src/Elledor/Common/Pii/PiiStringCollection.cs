@@ -9,7 +9,7 @@ namespace Elledor.Common.Pii {
     /// </summary>
     public sealed class PiiStringCollection : ICollection<string> {
         /// <summary>
-        /// Always false in the shown code, so every comparison and lookup here is case-sensitive.
+        /// Set from the constructor argument; when true, strings are folded to lower case before comparison and lookup.
         /// </summary>
         private bool _isCaseInsensitive;
         private Dictionary<string, string> _strings;
@@ -23,7 +23,7 @@ namespace Elledor.Common.Pii {
         /// </summary>
         /// <param name="capacity">The initial capacity of the collection.</param>
         /// <param name="isCaseInsensitive">
-        ///     Currently ignored; strings are always matched case-sensitively.
+        ///     <see langword="true"/> to match strings case-insensitively; otherwise, <see langword="false"/>.
         /// </param>
         /// <exception cref="ArgumentOutOfRangeException">
         ///     Thrown when <paramref name="capacity"/> is less than zero.
@@ -32,8 +32,8 @@ namespace Elledor.Common.Pii {
             // A negative capacity makes the Dictionary constructor throw
             // ArgumentOutOfRangeException.
             _strings = new Dictionary<string, string>(capacity);
-            // The argument is ignored and case-sensitive matching is always used.
-            _isCaseInsensitive = false;
+            // The argument selects case-insensitive or case-sensitive matching.
+            _isCaseInsensitive = isCaseInsensitive;
         }
 
 
