@@ -508,10 +508,11 @@ namespace Elledor.DataAccess.Model.Incident
         /// <param name="AccountID">The primary key value.</param>
         public void FillByPk(Int32 AccountID)
         {
+            this.Recycle();
             // Create the Where clause based on the primary key.
             Parameter param0 = new Parameter(AccountTable.AccountIDCol, AccountID);
-            // Unlike the other Fill methods, this one does not call Recycle first. Rows and select
-            // parameters from an earlier fill may still be present when it runs.
+            // Like the other Fill methods, this one calls Recycle first, so rows and select
+            // parameters from an earlier fill are cleared before it runs.
             base.AddSelectParameter(param0);
             this.SelectWhereText = " WHERE " + param0.Clause;
 
