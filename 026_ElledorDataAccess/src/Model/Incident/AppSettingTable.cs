@@ -482,6 +482,7 @@ namespace Elledor.DataAccess.Model.Incident
         public string GetDefaultServerAddress(string appName)
         {
             // Setup parameters
+            this.Clear();
             Parameter pSetting = new Parameter(SettingCol , Common.AppSettings.DefaultServerAddress.ToString());
             AddSelectParameter(pSetting);
             Parameter pApp = new Parameter(AppNameCol, appName);
@@ -538,6 +539,7 @@ namespace Elledor.DataAccess.Model.Incident
         {
             Parameter pAppName = new Parameter(AppNameCol, appName);
             Parameter pSetting = new Parameter(SettingCol, Common.AppSettings.DefaultOrganization.ToString());
+            this.Clear();
             this.AddSelectParameter(pAppName);
             this.AddSelectParameter(pSetting);
             this.SelectWhereText = string.Format(" WHERE {0} AND {1}", pAppName.Clause, pSetting.Clause);
