@@ -360,11 +360,12 @@ namespace Elledor.DataAccess.Model.Incident
         #endregion
 
         /// <summary>
-        /// Unlike the other fill methods this one does not call Recycle, so select parameters and
-        /// rows left from an earlier fill on the same instance are kept.
+        /// Like the other fill methods this one calls Recycle first, so select parameters and
+        /// rows left from an earlier fill on the same instance are cleared.
         /// </summary>
         public void FillByPk(int IncidentAssignmentAttributeID)
         {
+            this.Recycle();
 			Parameter IncidentAssignmentAttributeIDParm = new Parameter(IncidentAssignmentAttributeIDCol, IncidentAssignmentAttributeID);
 			AddSelectParameter(IncidentAssignmentAttributeIDParm);
             this.SelectWhereText = " WHERE " + IncidentAssignmentAttributeIDParm.Clause;
