@@ -651,12 +651,12 @@ namespace Elledor.DataAccess.Model.Incident
             TraxAssignmentTable trTable = tc.GetTable<TraxAssignmentTable>(false);
             trTable.FillByDescription("On Scene", null);
             // A parent is taken only when the description gives exactly one trax type, and only
-            // when the table then holds exactly one row.
+            // when an assignment of the first incident exists for it.
             if (trTable.DataTable.Rows.Count == 1)
             {
-                iaTable.FillByUniqueID(incidentIDs[0], trTable[0].TraxID, false);
-                if (iaTable.DataTable.Rows.Count == 1)
-                    parentID = iaTable[0].IncidentAssignmentID;
+                IncidentAssignment onSceneAssignment = iaTable.GetByUniqueID(incidentIDs[0], trTable[0].TraxID);
+                if (onSceneAssignment != null)
+                    parentID = onSceneAssignment.IncidentAssignmentID;
             }
 
             // Only the first incident of the list gets the new assignment.
