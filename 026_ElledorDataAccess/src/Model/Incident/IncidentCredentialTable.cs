@@ -373,6 +373,8 @@ namespace Elledor.DataAccess.Model.Incident
 				int ALevelKey = DataTable.Columns.IndexOf(IncidentCredential.C_ACCESSLEVEL);
 				for(int i = 0; i < DataTable.Rows.Count; i++)
 				{
+					if(DataTable.Rows[i].RowState == DataRowState.Deleted)
+						continue;
 					// The first test catches null and empty values. The second catches values that
 					// are only whitespace, so "   " is also replaced with a single space.
 					if(String.IsNullOrEmpty(DataUtility.ReadString(DataTable.Rows[i][ARKey])) ||
