@@ -217,11 +217,11 @@ namespace Elledor.DataAccess.Model.Incident
 
         
         /// <summary>
-        /// This does not clear earlier select parameters, unlike FillByLk, so they stay bound along
-        /// with this one.
+        /// This clears earlier select parameters, like FillByLk, so only this one stays bound.
         /// </summary>
         public void FillByPk(int IncidentLinkID)
         {
+            ClearSelectParameters();
             Parameter p1 = new Parameter(IncidentLinkIDCol, IncidentLinkID);
             AddSelectParameter(p1);
 
