@@ -84,7 +84,11 @@ namespace Elledor.DataAccess.Model.Incident
 
         public void FillByCategory(Enum_ReferenceCategory category)
         {
-            FillByCategory((int)category);
+            ClearSelectParameters();
+            Parameter pCategoryID = new Parameter(ReferenceCategoryIDCol, (int)category);
+            AddSelectParameter(pCategoryID);
+            SelectWhereText = " WHERE " + pCategoryID.Clause + " ORDER BY " + IncidentReference.C_DESCRIPTION;
+            Fill();
         }
         public void FillByCategory(int IncidentID, int categoryID)
         {
