@@ -736,8 +736,8 @@ namespace Elledor.DataAccess.Model.Incident
         /// <summary>
         /// Unlike the static overload, this always overwrites EndDate with the current UTC time. It
         /// reads device row 0 even when the incident itself was not found, so at least one device
-        /// row must exist for the incident. The device and log tables here are not given this
-        /// table's transaction.
+        /// row must exist for the incident. The device and log tables here share this table's
+        /// transaction.
         /// </summary>
         public void EndIncident(int incidentID, string deviceID, int orgTraxID)
         {
@@ -750,10 +750,12 @@ namespace Elledor.DataAccess.Model.Incident
             }
 
             IncidentDeviceTable idTable = new IncidentDeviceTable();
+            idTable.Transaction = this.Transaction;
             idTable.FillByIncidentID(incidentID);
             IncidentDevice device = (IncidentDevice)idTable[0];
 
             IncidentLogTable ilTable = new IncidentLogTable();
+            ilTable.Transaction = this.Transaction;
             ilTable.AddIncidentLog(incidentID, string.Format("Mobile Incident name [{0}]", device.DeviceName), Enum_LogEntryTypes.Incident_Ended);
             ilTable.Update();
         }
