@@ -13,13 +13,13 @@ namespace Elledor.DataAccess.Model.Incident
         public IncidentTimer(Table table, DataRow row)
             : base(table, row)
         {
-            // DBNull flags are turned into false when the wrapper is built. Both IsRepeatCol and
-            // IsProtectedCol are declared non-nullable in IncidentTimerTable, so this lets a fresh
-            // row insert without setting them. Every indexer and SelectByPk call builds a new
-            // wrapper and runs this again.
-            if (Convert.IsDBNull(row[C_ISREPEAT]))
+            // DBNull flags are turned into false when the wrapper is built over a row that is not
+            // deleted. Both IsRepeatCol and IsProtectedCol are declared non-nullable in
+            // IncidentTimerTable, so this lets a fresh row insert without setting them. Every
+            // indexer and SelectByPk call builds a new wrapper and runs this again.
+            if (row.RowState != DataRowState.Deleted && Convert.IsDBNull(row[C_ISREPEAT]))
                 row[C_ISREPEAT] = false;
-            if (Convert.IsDBNull(row[C_ISPROTECTED]))
+            if (row.RowState != DataRowState.Deleted && Convert.IsDBNull(row[C_ISPROTECTED]))
                 row[C_ISPROTECTED] = false;
         }
 
