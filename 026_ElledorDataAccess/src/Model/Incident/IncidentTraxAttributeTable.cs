@@ -264,11 +264,13 @@ namespace Elledor.DataAccess.Model.Incident
         #endregion
         #region QUERY METHODS
         /// <summary>
-        /// Unlike the other fill methods, this one does not call Recycle first, so earlier select
-        /// parameters and rows stay in place.
+        /// Like the other fill methods, this one calls Recycle first, so earlier select
+        /// parameters and rows are cleared.
         /// </summary>
         public void FillByPk(int IncidentTraxAttributeID)
         {
+            Recycle();
+
             // BUILD SELECT
             Parameter parm = new Parameter(IncidentTraxAttributeIDCol, IncidentTraxAttributeID);
             AddSelectParameter(parm);
