@@ -190,10 +190,11 @@ public class IncidentTraxHistoryLinkTable : Table {
 	}
 
 	public void FillByPk(Int32 IncidentTraxHistoryLinkID) {
+		ClearSelectParameters();
 		var IncidentTraxHistoryLinkIDParam = new Parameter(IncidentTraxHistoryLinkIDCol, IncidentTraxHistoryLinkID);
 		AddSelectParameter(IncidentTraxHistoryLinkIDParam);
-		// SelectWhereText is replaced rather than appended to. Unlike FillByLk, this method does
-		// not clear earlier select parameters first.
+		// SelectWhereText is replaced rather than appended to. Like FillByLk, this method
+		// clears earlier select parameters first.
 		SelectWhereText                 = " WHERE " + IncidentTraxHistoryLinkIDParam.Clause;
 		Fill();
 	}
