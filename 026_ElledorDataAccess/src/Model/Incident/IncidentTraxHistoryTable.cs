@@ -213,8 +213,13 @@ namespace Elledor.DataAccess.Model.Incident
 			filter.Append(incidentTraxID);
 			filter.Append(" and ");
 			filter.Append(IncidentTraxHistory.C_TOINCIDENTASSIGNMENTID);
-			// Only rows with a ToIncidentAssignmentID count as moves, whatever their TypeCode.
+			// Only rows with a ToIncidentAssignmentID count as moves, and leadership rows are excluded.
 			filter.Append(" is not null");
+			filter.Append(" and (");
+			filter.Append(TypeCodeCol.Name);
+			filter.Append(" is null or ");
+			filter.Append(TypeCodeCol.Name);
+			filter.Append(" <> 'Leadership')");
 
 			StringBuilder expression = new StringBuilder();
 			expression.Append(IncidentTraxHistory.C_ACTIVITYDATE);
