@@ -630,8 +630,9 @@ namespace Elledor.DataAccess.Model.Incident
 
 		public void FillByPk(int IncidentTraxMedicalHistoryID)
 		{
-			// Unlike the other fills, this adds its parameter without clearing earlier ones, so
-			// parameters from a previous fill on the same instance remain.
+			// Earlier select parameters are cleared so a previous fill on the same instance does
+			// not leave its parameters behind.
+			ClearSelectParameters();
 			var p1 = new Parameter(IncidentTraxMedicalHistoryIDCol, IncidentTraxMedicalHistoryID);
 			AddSelectParameter(p1);
 			SelectWhereText = " WHERE " + p1.Clause;
@@ -981,11 +982,18 @@ namespace Elledor.DataAccess.Model.Incident
 			sb.Append("where ");
 			sb.Append(param.Clause);
 
-			// This replaces the table's select text and is not restored, so later fills on the
-			// same instance keep using the join query.
+			// This replaces the table's select text for this fill only; the plain table select is
+			// put back afterwards so later fills on the same instance use it.
 			SelectCommandText = sb.ToString();
 
-			Fill();
+			try
+			{
+				Fill();
+			}
+			finally
+			{
+				SelectCommandText = _selectCommandText;
+			}
 		}
 		
         /// <summary>
