@@ -535,10 +535,9 @@ namespace Elledor.DataAccess.Model.Incident
             }
             else
             {
-                // Comparing an int with a null int? gives true, so a null assignedLocationID
-                // always counts as a change and stores int.MinValue. A non-null value also counts
-                // as a change whenever a real value is already stored, even if the two are equal.
-                if ((assignedLocationID != null && r.AssignedLocationID > int.MinValue) || r.AssignedLocationID != assignedLocationID)
+                // A null assignedLocationID is compared as int.MinValue, so it clears a stored
+                // value and counts as a change only when a real value was stored.
+                if (r.AssignedLocationID != (assignedLocationID ?? int.MinValue))
                 {
                     r.AssignedLocationID = assignedLocationID ?? int.MinValue;
                     r.IsMovementUpdated = true;
@@ -550,10 +549,9 @@ namespace Elledor.DataAccess.Model.Incident
                     r.AssignmentRole = role;
                     r.IsMovementUpdated = true;
                 }
-                // Same rule as for the location: null always counts as a change, and a non-null
-                // value over a stored value is always reassigned. The old value is kept first for
-                // reporting, with int.MinValue turned into null.
-                if ((incidentAssignmentID != null && r.IncidentAssignmentID > int.MinValue) || r.IncidentAssignmentID != incidentAssignmentID)
+                // Same rule as for the location: null is compared as int.MinValue. The old value
+                // is kept first for reporting, with int.MinValue turned into null.
+                if (r.IncidentAssignmentID != (incidentAssignmentID ?? int.MinValue))
                 {
                     r.OldIncidentAssignmentID = r.IncidentAssignmentID != int.MinValue ? (int?)r.IncidentAssignmentID : null;
 
@@ -568,8 +566,7 @@ namespace Elledor.DataAccess.Model.Incident
                     r.IsLeadershipUpdated = true;
                 }
                 // Same change rule as the assigned location, applied to the current location.
-                if ((locationID != null && r.LocationID > int.MinValue)
-                    || r.LocationID != locationID)
+                if (r.LocationID != (locationID ?? int.MinValue))
                 {
                     r.LocationID = locationID ?? int.MinValue;
                     r.IsMovementUpdated = true;
