@@ -375,6 +375,7 @@ namespace Elledor.DataAccess.Model.Incident
 		/// </summary>
 		public void FillByPk(int IncidentTraxVerifyHistoryID)
 		{
+			this.ClearSelectParameters();
 			Parameter pIncidentTraxVerifyHistoryID = new Parameter(IncidentTraxVerifyHistoryIDCol, IncidentTraxVerifyHistoryID);
 			AddSelectParameter(pIncidentTraxVerifyHistoryID);
 
@@ -431,8 +432,7 @@ namespace Elledor.DataAccess.Model.Incident
 		public void FillByLk(Guid RowID)
 		{
 			// Select parameters are cleared first so a parameter from an earlier fill is not sent
-			// along with RowID. FillByPk does not clear them, so calling it after another fill
-			// adds to the existing parameters.
+			// along with RowID. FillByPk clears them in the same way.
 			this.ClearSelectParameters();
 			Parameter pRowID = new Parameter(RowIDCol, RowID);
 			AddSelectParameter(pRowID);
