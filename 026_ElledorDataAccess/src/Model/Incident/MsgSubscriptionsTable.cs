@@ -392,7 +392,9 @@ namespace Elledor.DataAccess.Model.Incident
         /// </summary>
         public void FillByPk(int MsgSubscriptionsID)
         {
-            // Unlike FillByIncident and Add, this does not call Clear before it fills.
+            // Like FillByIncident and Add, this calls Clear before it fills.
+            Clear();
+
             Parameter MsgSubscriptionsIDParam = new Parameter(MsgSubscriptionsIDCol, MsgSubscriptionsID);
 
             AddSelectParameter(MsgSubscriptionsIDParam);
