@@ -77,10 +77,10 @@ namespace Elledor.DataAccess.Model.Incident
 				delsql = string.Format("DELETE FROM {0} WHERE {1} IS NULL AND {2} IS NOT NULL AND {3} < '{4}'", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_ACCESSEXPIRES, dt.ToString("s")); // timestamps stored as UTC in database and here DateTime.UtcNow
 				delsqls.Add(delsql);
 				// (due to AccessUseRemaining, which is the second condition when checking for validity, checking AccessExpires and RefreshExpires)
-				delsql = string.Format("DELETE FROM {0} WHERE {1} IS NULL AND {2} IS NOT NULL AND {3} < 1", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_ACCESSUSEREMAINING);
+				delsql = string.Format("DELETE FROM {0} WHERE {1} IS NULL AND {2} IS NOT NULL AND {3} = 0", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_ACCESSUSEREMAINING);
 				delsqls.Add(delsql);
 				// (due to AccessKeepAliveSeconds, which is the third condition when checking for validity, checking AccessExpires and RefreshExpires)
-				delsql = string.Format("DELETE FROM {0} WHERE {1} IS NULL AND {2} IS NOT NULL AND {3} IS NOT NULL AND DATEADD(second, {3}, {4}) < '{5}'", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_ACCESSKEEPALIVESECONDS, OAuthAccessToken.C_ACCESSLASTUSED, dt.ToString("s")); // timestamps stored as UTC in database and here DateTime.UtcNow
+				delsql = string.Format("DELETE FROM {0} WHERE {1} IS NULL AND {2} IS NOT NULL AND {3} > 0 AND DATEADD(second, {3}, {4}) < '{5}'", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_ACCESSKEEPALIVESECONDS, OAuthAccessToken.C_ACCESSLASTUSED, dt.ToString("s")); // timestamps stored as UTC in database and here DateTime.UtcNow
 				delsqls.Add(delsql);
 
 				// Cleanup expired Access Tokens (not Refresh Tokens)
@@ -88,10 +88,10 @@ namespace Elledor.DataAccess.Model.Incident
 				delsql = string.Format("UPDATE {0} SET {2} = NULL WHERE {1} IS NOT NULL AND {2} IS NOT NULL AND {3} < '{4}'", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_ACCESSEXPIRES, dt.ToString("s")); // timestamps stored as UTC in database and here DateTime.UtcNow
 				delsqls.Add(delsql);
 				// (due to AccessUseRemaining, which is the second condition when checking for validity, checking AccessExpires and RefreshExpires)
-				delsql = string.Format("UPDATE {0} SET {2} = NULL WHERE {1} IS NOT NULL AND {2} IS NOT NULL AND {3} < 1", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_ACCESSUSEREMAINING);
+				delsql = string.Format("UPDATE {0} SET {2} = NULL WHERE {1} IS NOT NULL AND {2} IS NOT NULL AND {3} = 0", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_ACCESSUSEREMAINING);
 				delsqls.Add(delsql);
 				// (due to AccessKeepAliveSeconds, which is the third condition when checking for validity, checking AccessExpires and RefreshExpires)
-				delsql = string.Format("UPDATE {0} SET {2} = NULL WHERE {1} IS NOT NULL AND {2} IS NOT NULL AND {3} IS NOT NULL AND DATEADD(second, {3}, {4}) < '{5}'", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_ACCESSKEEPALIVESECONDS, OAuthAccessToken.C_ACCESSLASTUSED, dt.ToString("s")); // timestamps stored as UTC in database and here DateTime.UtcNow
+				delsql = string.Format("UPDATE {0} SET {2} = NULL WHERE {1} IS NOT NULL AND {2} IS NOT NULL AND {3} > 0 AND DATEADD(second, {3}, {4}) < '{5}'", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_ACCESSKEEPALIVESECONDS, OAuthAccessToken.C_ACCESSLASTUSED, dt.ToString("s")); // timestamps stored as UTC in database and here DateTime.UtcNow
 				delsqls.Add(delsql);
 
 				// Cleanup expired Refresh Tokens (not Access Tokens)
@@ -99,7 +99,7 @@ namespace Elledor.DataAccess.Model.Incident
 				delsql = string.Format("DELETE FROM {0} WHERE {1} IS NOT NULL AND {2} IS NULL AND {3} < '{4}'", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_REFRESHEXPIRES, dt.ToString("s")); // timestamps stored as UTC in database and here DateTime.UtcNow
 				delsqls.Add(delsql);
 				// (due to RefreshUseRemaining which is the second condition when checking for validity, checking RefreshExpires - there is no condition three checking AccessLastUsed)
-				delsql = string.Format("DELETE FROM {0} WHERE {1} IS NOT NULL AND {2} IS NULL AND {3} < 1", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_REFRESHUSEREMAINING);
+				delsql = string.Format("DELETE FROM {0} WHERE {1} IS NOT NULL AND {2} IS NULL AND {3} = 0", this.TableName, OAuthAccessToken.C_REFRESHTOKEN, OAuthAccessToken.C_ACCESSTOKEN, OAuthAccessToken.C_REFRESHUSEREMAINING);
 				delsqls.Add(delsql);
 
 				// A single command is reused, with only its text swapped for each statement. Every
@@ -114,6 +114,13 @@ namespace Elledor.DataAccess.Model.Incident
 			}
 			catch (System.Exception ex)
 			{
+				if (cf != null)
+				{
+					try { Transaction.Rollback(); } catch { }
+					Transaction = null;
+					cf.ReturnConnection(conn);
+					cf = null;
+				}
 				throw ex;
 			}
 			finally
