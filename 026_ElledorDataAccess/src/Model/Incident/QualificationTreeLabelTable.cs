@@ -66,10 +66,12 @@ namespace Elledor.DataAccess.Model.Incident
 		}
 
 		/// <summary>
-		/// Does not recycle first, so earlier select parameters stay on the table.
+		/// Recycles first, so no earlier select parameters stay on the table.
 		/// </summary>
 		public void FillByPk(int QualificationTreeLabelID)
 		{
+			this.Recycle();
+
 			Parameter QualificationTreeLabelIDParameter = new Parameter(QualificationTreeLabelIDCol, QualificationTreeLabelID);
 			AddSelectParameter(QualificationTreeLabelIDParameter);
 
