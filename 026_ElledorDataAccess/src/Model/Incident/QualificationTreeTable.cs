@@ -306,6 +306,7 @@ namespace Elledor.DataAccess.Model.Incident
                 {
                     if (parentID == int.MinValue)
                     {
+                        Recycle();
                         List<Parameter> parameters = new List<Parameter>();
                         parameters.Add(new Parameter(DisciplineCodeCol, qualificationDisciplineCode, Parameter.Operator.EQ, "QualificationTree"));
                         if (qualificationDisciplineCode >= 100)
