@@ -300,17 +300,17 @@ namespace Elledor.DataAccess.Model.Incident
         }
 
         /// <summary>
-        /// FillByPk does not clear the table, so when other rows were already loaded, this[0] may
-        /// not be the roster with rosterID and that row would be overwritten. A new row gets its
-        /// key from the database, not from rosterID.
+        /// FillByPk does not clear the table, so the roster is taken from the rows this call loaded
+        /// rather than from this[0]. A new row gets its key from the database, not from rosterID.
         /// </summary>
         public Roster AddUpdate(int rosterID, int traxid, int status)
         {
             Roster r = null;
+            int oldrows = this.DataTable.Rows.Count;
             this.FillByPk(rosterID);
-            if (this.DataTable.Rows.Count > 0)
+            if (this.DataTable.Rows.Count > oldrows)
             {
-                r = this[0];
+                r = this[oldrows];
             }
             else
             {
