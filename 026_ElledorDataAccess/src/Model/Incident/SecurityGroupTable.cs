@@ -228,7 +228,7 @@ namespace Elledor.DataAccess.Model.Incident
 		public SecurityGroup FillByName(string name)
 		{
 			// Recycle runs before the new parameter is added, so conditions from an earlier fill
-			// do not pile up. FillByPk(int) below has no such call.
+			// do not pile up.
 			Recycle();
 			Elledor.DataAccess.Common.Parameter param = new Elledor.DataAccess.Common.Parameter(Elledor.DataAccess.Model.Incident.SecurityGroup.C_DESCRIPTION, Elledor.DataAccess.Common.Parameter.DataType.String, name, "@" + Elledor.DataAccess.Model.Incident.SecurityGroup.C_DESCRIPTION);
 			AddSelectParameter(param);
@@ -247,11 +247,12 @@ namespace Elledor.DataAccess.Model.Incident
 		} // FillByOrgTraxID
 
 		/// <summary>
-		/// No reset happens here, so select parameters and rows left from a previous fill on this
-		/// instance may still be present.
+		/// Recycle runs first, so select parameters and rows left from a previous fill on this
+		/// instance are cleared.
 		/// </summary>
 		public void FillByPk(int SecurityGroupID)
 		{
+			Recycle();
 			Elledor.DataAccess.Common.Parameter param = new Elledor.DataAccess.Common.Parameter(SecurityGroupIDCol, SecurityGroupID);
 			AddSelectParameter(param);
 			this.SelectWhereText = " WHERE " + param.Clause;
