@@ -228,11 +228,12 @@ namespace Elledor.DataAccess.Model.Incident
 
 		#region Convenience methods
 		/// <summary>
-		/// Unlike the other fill methods in this class, this one does not call Clear first, so
-		/// earlier select parameters and rows are not reset here.
+		/// Like the other fill methods in this class, this one calls Clear first, so
+		/// earlier select parameters and rows are reset here.
 		/// </summary>
 		public void FillByPk(int SecurityItemID)
 		{
+			Clear();
 			Elledor.DataAccess.Common.Parameter param = new Elledor.DataAccess.Common.Parameter(SecurityItemIDCol, SecurityItemID);
 			AddSelectParameter(param);
 			this.SelectWhereText = " WHERE " + param.Clause;
@@ -278,7 +279,7 @@ namespace Elledor.DataAccess.Model.Incident
 		} // FillBySecurityGroupID
 
 		/// <summary>
-		/// This does the same lookup as FillByPk(int) but clears the table first.
+		/// This does the same lookup as FillByPk(int) and also clears the table first.
 		/// </summary>
 		public void FillBySecurityItemID(int securityItemID)
 		{
