@@ -233,6 +233,7 @@ namespace Elledor.DataAccess.Model.Incident
 
 		public void FillByPk( int SubscribeIncidentTraxMedicalHistoryID )
 		{
+			ClearSelectParameters();
 			Parameter parameter = new Parameter( SubscribeIncidentTraxMedicalHistoryIDCol, SubscribeIncidentTraxMedicalHistoryID );
 			AddSelectParameter( parameter );
 			// This replaces any previous WHERE text. The parameter added just above supplies its
