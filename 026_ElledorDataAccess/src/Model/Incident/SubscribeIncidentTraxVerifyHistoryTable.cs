@@ -144,11 +144,12 @@ namespace Elledor.DataAccess.Model.Incident
 		public System.Collections.Generic.IList<SubscribeIncidentTraxVerifyHistory> Rows { get { return new TypedReadOnlyTableWrapper(this); } }
 
 		/// <summary>
-		/// Unlike FillByLk, this does not clear earlier select parameters before adding its own, so
-		/// parameters from an earlier fill stay on the table.
+		/// Like FillByLk, this clears earlier select parameters before adding its own, so each
+		/// lookup by key filters on that value alone.
 		/// </summary>
 		public void FillByPk(int SubscribeIncidentTraxVerifyHistoryID)
 		{
+			ClearSelectParameters();
 			var parameter = new Parameter(SubscribeIncidentTraxVerifyHistoryIDCol, SubscribeIncidentTraxVerifyHistoryID);
 			AddSelectParameter(parameter);
 			SelectWhereText = string.Format(" WHERE {0}", parameter.Clause);
