@@ -224,8 +224,8 @@ namespace Elledor.DataAccess.Model.Incident
     }
 
     /// <summary>
-    /// Appends to the existing selection without clearing it and returns the row at index 0, which
-    /// throws if nothing was loaded.
+    /// Appends to the existing selection without clearing it and returns the first row loaded by
+    /// this call, which throws if nothing was loaded.
     /// </summary>
     public TraxAssignment FillByIncidentAssignmentID(int incidentAssignmentID)
     {
@@ -239,9 +239,10 @@ namespace Elledor.DataAccess.Model.Incident
       whereClause.Append(")");
 
       this.SelectWhereText = whereClause.ToString();
+      int idx = this.DataTable.Rows.Count;
       this.Fill();
 
-      return this[0];
+      return this[idx];
     }
 
     /// <summary>
