@@ -65,8 +65,9 @@ namespace Elledor.DataAccess.Model.Incident
 					TraxTable trax = new TraxTable();
 					trax.Transaction = this.Table.Transaction;
 					trax.FillByPk(TraxID);
-					// Reading index 0 throws if no tracking row has this TraxID.
-					_Trax = trax[0];
+					// Stays null if no tracking row has this TraxID.
+					if(trax.DataTable.Rows.Count > 0)
+						_Trax = trax[0];
 				}
 				return _Trax;
 			}
