@@ -79,7 +79,8 @@ namespace Elledor.DataAccess.Model.Incident
 			{
 				DataRow result = iAssign.DataTable.Rows.Find( (int)equipRow["TraxID"] );
 				// Column 1 of the matching assignment row becomes the equipment's Assignment text.
-				equipRow["Assignment"] = (string)result[1];
+				if ( result != null )
+					equipRow["Assignment"] = (string)result[1];
 			}
 		}
 
