@@ -156,7 +156,7 @@ namespace Elledor.DataAccess.Model.Incident
 		{
 			// All links of this type are loaded whatever their active state, so an inactive match
 			// is made active again instead of added twice.
-			FillByTraxID( traxID, traxLinkType: traxLinkType );
+			FillByTraxID( traxID, traxLinkType: traxLinkType, clearTable: true );
 			TraxLink matchingRow = null;
 			foreach(var row in Rows) 
 			{
