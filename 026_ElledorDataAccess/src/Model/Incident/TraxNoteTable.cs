@@ -322,11 +322,12 @@ public TraxNote FillByTraxID(int traxID, Enum_NoteTypeCode noteTypeCode)
 		}
 
 		/// <summary>
-		/// Unlike the other fill methods this does not call Clear, so earlier select parameters and
-		/// rows stay in place.
+		/// Like the other fill methods this calls Clear first, so earlier select parameters and
+		/// rows are dropped.
 		/// </summary>
 		public void FillByPk(int TraxNoteID)
 		{
+			this.Clear();
 			Parameter param1 = new Parameter(TraxNoteIDCol, TraxNoteID);
 			AddSelectParameter(param1);
 			SelectWhereText = " WHERE " + param1.Clause;
