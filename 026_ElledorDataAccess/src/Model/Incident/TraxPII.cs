@@ -119,6 +119,7 @@ namespace Elledor.DataAccess.Model.Incident
       string driverLicenseStateCode, DateTime driverLicenseIssued, DateTime driverLicenseExpires, string gender, 
       string genderCode, string socialSecurityNumber, string mothersMaidenName, DateTime birthday)
     {
+      Clear();
       FillByPk(traxID);
       TraxPII p;
       Elledor.Common.Pii.PersonPii pii;
@@ -137,6 +138,7 @@ namespace Elledor.DataAccess.Model.Incident
       }
 
       pii.Address.AddressType = addressType;
+      pii.Address.Lines.Clear();
       pii.Address.Lines.Add(addressLine1);
       pii.Address.Lines.Add(addressLine2);
       pii.Address.City = addressCity;
@@ -235,6 +237,7 @@ namespace Elledor.DataAccess.Model.Incident
             
             if (cpi.PiiObjectType == Elledor.Common.Pii.PiiType.Organization)
             {
+              copyDestination.WritePiiObject(spi);
             }
             else if (cpi.PiiObjectType == Elledor.Common.Pii.PiiType.Person)
             {
