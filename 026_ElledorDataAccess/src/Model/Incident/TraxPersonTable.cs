@@ -88,16 +88,17 @@ public class TraxPersonTable : Table
         sb.Append(parameterFirstName.Clause);
         sb.Append(" AND ");
         sb.Append(parameterOrgTraxID.Clause);
-        // The rows come back newest first, so row 0 is the most recently created match when names
-        // repeat.
+        // The rows come back newest first, so the first row added is the most recently created
+        // match when names repeat.
         sb.Append(" ORDER BY ");
         sb.Append(TraxPerson.C_ROWCREATED); // ensure we get the most recently created row
         sb.Append(" DESC ");
         SelectWhereText = sb.ToString();
+        int rows = DataTable.Rows.Count;
         Fill();
-        // This returns null when no row matches. Fill does not clear the table first, so this[0]
-        // can be a row from an earlier fill.
-        return DataTable.Rows.Count > 0 ? this[0] : null;
+        // This returns null when no row matches. Fill does not clear the table first, so only a
+        // row added by this fill is returned.
+        return DataTable.Rows.Count > rows ? this[rows] : null;
     }
 
     public void FillByOrganizationID(int orgTraxID)
@@ -404,7 +405,8 @@ public class TraxPersonTable : Table
             // Each person's TraxID is looked up in the latest assignments, and column 1 of that
             // row becomes the Assignment text.
             assignDataRow = incidentAssignmentLatest.DataTable.Rows.Find((int)drCurrent["TraxID"]);
-            drCurrent["Assignment"] = (string)assignDataRow[1];
+            if (assignDataRow != null)
+                drCurrent["Assignment"] = (string)assignDataRow[1];
         }
     }
 
