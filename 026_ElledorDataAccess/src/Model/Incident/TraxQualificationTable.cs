@@ -168,13 +168,14 @@ namespace Elledor.DataAccess.Model.Incident {
 				// input "ab", "AB" and "Ab" becomes the single code "AB".
 				foreach (string s in dict.Keys) qualifications.Add(s);
 
-				// Without clearTable, rows already in the table stay. The backward loop below also
-				// weighs them against the list.
+				// Without clearTable, rows already in the table stay. The backward loop below skips
+				// rows of other TraxIDs.
 				FillByTraxID(traxID);
 
 				//--- Read from database and compare to list of qualifications
 				//--- Cross-off each match freeing old rows to be deleted.
 				for (int i = _table.Rows.Count - 1; i >= 0; i--) {
+					if (!traxID.Equals(_table.Rows[i][TraxQualification.C_TRAXID])) continue;
 					int index = -1;
 					int k;
 					for (k = 0; k < qualifications.Count; k++)
