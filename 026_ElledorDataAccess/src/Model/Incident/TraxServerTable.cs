@@ -323,8 +323,9 @@ namespace Elledor.DataAccess.Model.Incident
       {
         // Looking up by name first makes repeated calls with the same name update one row rather
         // than insert duplicates.
+        int startCt = DataTable.Rows.Count;
         FillByName(name);
-        if ( DataTable.Rows.Count == 0 )
+        if ( DataTable.Rows.Count == startCt )
         {
           traxServer = AddNewRow();
 
@@ -340,7 +341,7 @@ namespace Elledor.DataAccess.Model.Incident
         else
         {
           // When the name already exists, the first matching row is reused and its TraxID is kept.
-          traxServer = this[0];
+          traxServer = this[startCt];
         }
 
         traxServer.Name      = name;
