@@ -696,7 +696,7 @@ namespace Elledor.DataAccess.Model.Incident
                         identityCode,
                         orgTraxID));
                 }
-                tr = tt[0];
+                tr = tt[tt.DataTable.Rows.Count - rowCount];
                 // Name and level changes are also written to the assignment with the same TraxID;
                 // designation, NIMS type and sub kind changes are made only on the team.
                 if (updateIfDifferent)
@@ -794,10 +794,11 @@ namespace Elledor.DataAccess.Model.Incident
         {
             TraxTeam tr;
             TraxAssignment ta = null;
+            int startIndex = DataTable.Rows.Count;
             FillByLk(identityCode, orgTraxID);
-            if (DataTable.Rows.Count > 0)
+            if (DataTable.Rows.Count > startIndex)
             {
-                tr = Rows[0];
+                tr = Rows[startIndex];
             }
             else
             {
