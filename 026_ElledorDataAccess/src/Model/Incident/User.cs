@@ -139,7 +139,7 @@ namespace Elledor.DataAccess.Model.Incident
         #endregion
         #region ToString
 		/// <summary>
-		/// Appends every column, including Password, in declaration order. Adding a column means
+		/// Appends every column in declaration order, with the Password value masked. Adding a column means
 		/// adding both its C_ constant and a matching pair of Append lines here.
 		/// </summary>
 		public override string ToString()
@@ -153,7 +153,7 @@ namespace Elledor.DataAccess.Model.Incident
 			buffer.Append(" | " + C_USERNAME + "=");
             buffer.Append(Username);
 			buffer.Append(" | " + C_PASSWORD + "=");
-            buffer.Append(Password);
+            buffer.Append("********");
 			buffer.Append(" | " + C_INACTIVE + "=");
             buffer.Append(Inactive);
 			buffer.Append(" | " + C_TRACKAPP + "=");
