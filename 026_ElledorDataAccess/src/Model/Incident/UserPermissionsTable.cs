@@ -290,7 +290,7 @@ namespace Elledor.DataAccess.Model.Incident
         /// </summary>
         public void OnPreUpdate(DbCommand insertCommand, DbCommand deleteCommand, DbCommand updateCommand, DbConnection connection)
         {
-            updateCommand.CommandText = String.Format("UPDATE UserPermissions SET {0} = @{0}, {1} = @{1}, {2} = @{2}, {3} = @{3}, {4} = @{4}, {5} = @{5}, {6} = @{6} WHERE {7} = @{7} AND {8} = @{8} AND {9} = @{9} AND {10} = @{10} AND {11} = @{11}", UserPermissions.C_ROWID, UserPermissions.C_ACCOUNTRELATIONSHIP, UserPermissions.C_ITEMCREATE, UserPermissions.C_ITEMREAD, UserPermissions.C_ITEMUPDATE, UserPermissions.C_ITEMDELETE, UserPermissions.C_ITEMPRINT, UserPermissions.C_USERID, UserPermissions.C_ORGTRAXID, UserPermissions.C_PERMISSIONORGID, UserPermissions.C_SECURITYGROUPID, UserPermissions.C_TYPECODE);
+            updateCommand.CommandText = String.Format("UPDATE UserPermissions SET {0} = @{0}, {1} = @{1}, {2} = @{2}, {3} = @{3}, {4} = @{4}, {5} = @{5}, {6} = @{6} WHERE {7} = @{7} AND {8} = @{8} AND ({9} = @{9} OR ({9} IS NULL AND @{9} IS NULL)) AND ({10} = @{10} OR ({10} IS NULL AND @{10} IS NULL)) AND {11} = @{11}", UserPermissions.C_ROWID, UserPermissions.C_ACCOUNTRELATIONSHIP, UserPermissions.C_ITEMCREATE, UserPermissions.C_ITEMREAD, UserPermissions.C_ITEMUPDATE, UserPermissions.C_ITEMDELETE, UserPermissions.C_ITEMPRINT, UserPermissions.C_USERID, UserPermissions.C_ORGTRAXID, UserPermissions.C_PERMISSIONORGID, UserPermissions.C_SECURITYGROUPID, UserPermissions.C_TYPECODE);
 
             // The Contains checks let this method run more than once on the same command without
             // adding a parameter twice.
@@ -309,7 +309,7 @@ namespace Elledor.DataAccess.Model.Incident
 
             // DELETE needs only the five key parameters. AddDeleteParameters adds none, so these
             // are the only parameters the command gets.
-            deleteCommand.CommandText = String.Format("DELETE FROM UserPermissions WHERE {0} = @{0} AND {1} = @{1} AND {2} = @{2} AND {3} = @{3} AND {4} = @{4}", UserPermissions.C_USERID, UserPermissions.C_ORGTRAXID, UserPermissions.C_PERMISSIONORGID, UserPermissions.C_SECURITYGROUPID, UserPermissions.C_TYPECODE);
+            deleteCommand.CommandText = String.Format("DELETE FROM UserPermissions WHERE {0} = @{0} AND {1} = @{1} AND ({2} = @{2} OR ({2} IS NULL AND @{2} IS NULL)) AND ({3} = @{3} OR ({3} IS NULL AND @{3} IS NULL)) AND {4} = @{4}", UserPermissions.C_USERID, UserPermissions.C_ORGTRAXID, UserPermissions.C_PERMISSIONORGID, UserPermissions.C_SECURITYGROUPID, UserPermissions.C_TYPECODE);
 
             if (!deleteCommand.Parameters.Contains(UserIDCol.DefaultParameterName)) AddParameter(deleteCommand, UserIDCol);            
             if (!deleteCommand.Parameters.Contains(OrgTraxIDCol.DefaultParameterName)) AddParameter(deleteCommand, OrgTraxIDCol);            
