@@ -281,11 +281,12 @@ namespace Elledor.DataAccess.Model.Incident
             }
         }
 		/// <summary>
-		/// Unlike the other fills this does not clear earlier select parameters first, so a second
-		/// call adds to them.
+		/// Like the other fills this clears earlier rows and select parameters first, so a second
+		/// call does not add to them.
 		/// </summary>
 		public void FillByPk(int UserSettingID)
 		{
+			Clear();
 			Parameter param = new Parameter(UserSettingIDCol, UserSettingID);
             AddSelectParameter(param);
 			this.SelectWhereText = " WHERE " + param.Clause;
