@@ -134,11 +134,12 @@ namespace Elledor.DataAccess.Model.Integration
 		}
 
 		/// <summary>
-		/// Unlike the other fill methods, this one does not clear earlier select parameters before
+		/// Like the other fill methods, this one clears earlier select parameters before
 		/// it adds its own.
 		/// </summary>
 		public void FillByPk(int ElementMapID)
 		{
+			ClearSelectParameters();
 			var parameter = new Parameter(ElementMapIDCol, ElementMapID);
 			AddSelectParameter(parameter);
 			SelectWhereText = " WHERE " + parameter.Clause;
