@@ -159,11 +159,12 @@ namespace Elledor.DataAccess.Model.Integration
             }
         }
 		/// <summary>
-		/// No select parameters are cleared first, so earlier ones stay in place and are used
-		/// again.
+		/// Clears only the select parameters and not the loaded rows, so rows from an earlier fill
+		/// stay and new ones are added.
 		/// </summary>
 		public void FillByPk(int InterfaceMapID)
 		{
+			this.ClearSelectParameters();
 			Parameter param = new Parameter(InterfaceMapIDCol, InterfaceMapID);
             AddSelectParameter(param);
 			this.SelectWhereText = " WHERE " + param.Clause;
