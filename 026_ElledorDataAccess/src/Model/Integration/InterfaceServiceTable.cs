@@ -287,10 +287,11 @@ namespace Elledor.DataAccess.Model.Integration
 		public IList<InterfaceService> Rows { get { return new TypedReadOnlyTableWrapper(this); } }
 
 		/// <summary>
-		/// Adds to the current select parameters without clearing them first.
+		/// Clears the current select parameters, then adds the key parameter.
 		/// </summary>
 		public void FillByPk(int InterfaceServiceID)
 		{
+			ClearSelectParameters();
 			var InterfaceServiceIDParam = new Parameter(InterfaceServiceIDCol, InterfaceServiceID);
 			AddSelectParameter(InterfaceServiceIDParam);
 			SelectWhereText = " WHERE " + InterfaceServiceIDParam.Clause;
