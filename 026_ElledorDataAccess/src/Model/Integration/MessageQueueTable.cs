@@ -372,8 +372,9 @@ namespace Elledor.DataAccess.Model.Integration
         public void FillByPk(
 				Int32 MessageQueueID)
         {
-            // Unlike Fill, this does not clear earlier select parameters, so calling it after
-            // another fill can leave the old parameter on the command.
+            // Like Fill, this clears earlier select parameters so that only the key parameter
+            // stays on the command.
+            ClearSelectParameters();
             Parameter p = new Parameter(MessageQueueIDCol, MessageQueueID);
             AddSelectParameter(p);
             SelectWhereText = " WHERE " + p.Clause;
