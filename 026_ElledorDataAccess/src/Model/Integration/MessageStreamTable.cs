@@ -326,8 +326,8 @@ namespace Elledor.DataAccess.Model.Integration
         public void FillByPk(
 				Int32 MessageStreamID)
         {
-            // No ClearSelectParameters call is made here, unlike Fill, so earlier parameters stay
-            // on the command.
+            // Clears any parameters left from a previous fill before the key is set, as Fill does.
+            ClearSelectParameters();
             Parameter p = new Parameter(MessageStreamIDCol, MessageStreamID);
             AddSelectParameter(p);
             SelectWhereText = " WHERE " + p.Clause;
