@@ -259,7 +259,8 @@ namespace Elledor.DataAccess.Model.Integration
         public void FillByPk(
             int PartnerInterfaceID)
         {
-            // Does not clear earlier select parameters, unlike FillByName and FillByOrgId.
+            // Clears earlier select parameters, like FillByName and FillByOrgId.
+            this.ClearSelectParameters();
             Parameter param1 = new Parameter(PartnerInterfaceIDCol, PartnerInterfaceID);
             this.AddSelectParameter(param1);
 
