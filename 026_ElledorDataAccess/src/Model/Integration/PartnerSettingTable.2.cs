@@ -14,10 +14,12 @@ namespace Elledor.DataAccess.Model.Integration
         /// </summary>
         public PartnerSetting AddPartnerSetting(string appName, string setting, string value, int partnerInterfaceID)
         {
+            Clear(false);
+
             // prepare the select query
             Parameter appNameParameter = new Parameter(AppNameCol, appName);
-            // Nothing is cleared before these parameters are added, unlike the other Fill methods,
-            // so any select parameters or rows already on this table stay in place.
+            // The earlier rows and parameters are cleared before these parameters are added,
+            // like the other Fill methods.
             Parameter settingParameter = new Parameter(SettingCol, setting);
             AddSelectParameter(appNameParameter);
             AddSelectParameter(settingParameter);
