@@ -235,6 +235,7 @@ namespace Elledor.DataAccess.Model.PIV
 		/// </summary>
 		public void FillByPk(int IvIssuerID)
 		{
+			Recycle();
 			Elledor.DataAccess.Common.Parameter p;
 			p = new Elledor.DataAccess.Common.Parameter(IvIssuerIDCol, IvIssuerID);
 			AddSelectParameter(p);
