@@ -363,9 +363,9 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store
 
                         if (!ctv.Inactive)
                         {
-                            if (pretoken.UserID == ctv.UserID)
+                            if (ctv.UserID < 0 || pretoken.UserID == ctv.UserID)
                             {
-                                return IssueAccessToken(ctv, ctv.UserID, scope, pretoken, trans);
+                                return IssueAccessToken(ctv, pretoken.UserID, scope, pretoken, trans);
                             }
 
                             prevalidate.DataTable.Rows[0].Delete();
