@@ -767,7 +767,10 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store
             OAuthClientToken track = trackTable.FillByClientID(client_id);
             if (track != null)
             {
-                if (track.ClientSecretToken == client_secret)
+                OAuthClientTypeTable clientTypeTable = new OAuthClientTypeTable();
+                clientTypeTable.Transaction = trans;
+                OAuthClientType issuerClientType = clientTypeTable.FillByClientType("com.dalsator.issuer");
+                if (track.ClientSecretToken == client_secret && issuerClientType != null && track.OAuthClientTypeID == issuerClientType.OAuthClientTypeID)
                 {
                     ServiceEndPointTable endPointTable = new ServiceEndPointTable();
                     endPointTable.Transaction = trans;
@@ -943,7 +946,7 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store
                 clientTypeScopeTable.Transaction = trans;
                 clientTypeScopeTable.FillByClientType(oAuthClientType.OAuthClientTypeID);
                 if (logging != null) logging.LogInformation("ClientNewToken.oAuthClientTypeScopeTable",
-                    "username:" + user.Username +
+                    "username:" + (user != null ? user.Username : null) +
                     " " + clientTypeScopeTable.DataTable.Rows.Count.ToString());
                 ClientScope clientscope = new ClientScope(oAuthClientType.Scope);
                 foreach (OAuthClientTypeScope oAuthClientTypeScope in clientTypeScopeTable.Rows)
@@ -979,7 +982,7 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store
                         oAuthClientToken.IssuerID,
                         oAuthClientToken.OAuthClientTypeID, 
                         oAuthClientToken.Name,
-                        user.Username));
+                        user != null ? user.Username : null));
                 }
                 oAuthClientTokenTable.Update();
 
@@ -1109,7 +1112,7 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store
                             row = oAuthClientTokenView.Rows[0];
                             if (row.UserID < 0 || (user != null && row.UserID == user.UserID))
                             {
-                                AccessToken.AccessTokenResults rat = AccessToken.IssueAccessToken(row, user.UserID, clientScopes[0], null, trans);
+                                AccessToken.AccessTokenResults rat = AccessToken.IssueAccessToken(row, user != null ? user.UserID : row.UserID, clientScopes[0], null, trans);
                                 if (rat.httpstatuscode == HttpStatusCode.OK)
                                 {
                                     result.access_token = rat.access_token;
@@ -1125,7 +1128,7 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store
             catch (Exception ex)
             {
                 if (logging != null) 
-                    logging.LogError("ClientNewToken:username:" + user.Username, ex);
+                    logging.LogError("ClientNewToken:username:" + (user != null ? user.Username : null), ex);
 
                 throw ex;   //purposely break so rolling back the transaction
             }
