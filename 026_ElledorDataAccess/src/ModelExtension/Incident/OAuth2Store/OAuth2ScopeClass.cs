@@ -183,13 +183,14 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store {
                     }
                 }
 
-                // New items are keyed by the application name, not by the full item string, so a
-                // second new item for the same application throws.
-                _ScopeItems.Add(application, new ScopePermission() {
+                // New items are keyed by the full item string, as items read from a scope string
+                // are.
+                var newitem = new ScopePermission() {
                     Application = application,
                     Permission = permission,
                     ApplicationContexts = new List<string>() { applicationcontext }
-                });
+                };
+                _ScopeItems.Add(ScopePermissionString(newitem), newitem);
             }
 
         }
@@ -269,9 +270,9 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store {
                 }
             }
 
-            // An empty limit keeps every item. With limit "read,write", an item with permission
-            // "admin" gives null.
-            if (permissionlimitlist.Count == 0 || permissionlimitlist.Contains(scopeitem.Permission)) {
+            // An empty limit keeps every item that has contexts. With limit "read,write", an item
+            // with permission "admin" gives null.
+            if (scopeitem.ApplicationContexts.Count > 0 && (permissionlimitlist.Count == 0 || permissionlimitlist.Contains(scopeitem.Permission))) {
 
                 scopeitemstring += scopeitem.Application;
                 scopeitemstring += "-";
@@ -332,10 +333,10 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store {
                 ClientScopeLimit testgroup;
 
                 for (int index = 0; index < _ClientScopeLimits.Count; index++) {
-                    // ResolvedScope returns null when either scope is empty, so HasAnyScope on the
-                    // next line would throw for an empty base or an empty limit.
+                    // ResolvedScope returns null when either scope is empty, so that is checked
+                    // before HasAnyScope.
                     resolvedclientscope = this.ResolvedScope(_ClientScopeLimits[index]);
-                    if (resolvedclientscope.HasAnyScope()) {
+                    if (resolvedclientscope != null && resolvedclientscope.HasAnyScope()) {
                         // Limits with equal constraints are merged into a single group.
                         testgroup = clientscopelimits.Find(testGroup => ClientScopeLimit.ConstraintEquals(testGroup, _ClientScopeLimits[index]));
                         if (testgroup != null) {
