@@ -51,9 +51,6 @@ namespace Elledor.DataAccess.Replication {
                 IncidentLinkTable linkTable = new IncidentLinkTable();
                 linkTable.Transaction = trans;
                 linkTable.FillByParentIncidentID(incidentID);
-                // Link rows go in first so a later AddRows of the same table merges without
-                // duplicating them.
-                AddRows(set, linkTable);
 
                 IncidentTable incident;
                 // No links for this ID means it is treated as a single incident.
@@ -90,7 +87,7 @@ namespace Elledor.DataAccess.Replication {
                             diagramTable.Transaction = trans;
                             Parameter parm = new Parameter(
                                 IncidentDiagramTable.IncidentIDCol,
-                                incidentID, Parameter.Operator.EQ, "d");
+                                row.IncidentID, Parameter.Operator.EQ, "d");
                             diagramTable.AddSelectParameter(parm);
                             diagramTable.SelectWhereText = " d WHERE " + parm.Clause;
                             diagramTable.Fill();
