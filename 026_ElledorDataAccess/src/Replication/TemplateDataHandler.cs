@@ -176,7 +176,7 @@ namespace Elledor.DataAccess.Replication
                 }
 
                 // end page/diagram
-                w.WriteEndElement();
+                if (iv.DataTable.Rows.Count > 0) w.WriteEndElement();
 
                 // handle incident checklist
                 IncidentChecklistTable ict = new IncidentChecklistTable();
