@@ -168,10 +168,10 @@ namespace Elledor.DataAccess.Views.Incident
 
             if (field == AccountIncidentViewListRow.C_IncidentCount)
             {
-                // The count is over group rows after the joins, so an incident is counted once per
-                // matching permission and account row for the same account.
+                // The count is over distinct group incidents after the joins, so an incident is
+                // counted once for each account group.
                 if (SelectedColumns != null && SelectedColumns.Contains(field))
-                    return string.Format(" COUNT(Incident.IncidentID) as {0}", field);
+                    return string.Format(" COUNT(DISTINCT Incident.IncidentID) as {0}", field);
                 else
                     return string.Format(" 0 as {0}", field);
             }
