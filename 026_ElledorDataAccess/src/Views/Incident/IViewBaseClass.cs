@@ -696,7 +696,7 @@ namespace Elledor.DataAccess.Views.Incident
                             overridecriteria = BuildFilterString(f, filtercount);
                         }
 
-                        if (sb.Length > 0) sb.Append(" AND ");
+                        if (sb.Length > 0 && !string.IsNullOrEmpty(overridecriteria)) sb.Append(" AND ");
                         sb.Append(overridecriteria);
                     }
 
