@@ -314,7 +314,7 @@ namespace Elledor.DataAccess.Views.Incident
             sb.Append(" end)");
             sb.Append(" end)");
             sb.Append(" end) AS [Description],");
-            sb.Append(" (case when x.TraxTypeID = 12 then (ta.[Description]) "); 
+            sb.Append(" (case when x.TraxTypeID = 12 then (ta.IdentityCode) "); 
             sb.Append(" else "); 
             sb.Append(" (case when x.TraxTypeID = 5 then (tp.IdentityCode) ");
             sb.Append(" else "); 
