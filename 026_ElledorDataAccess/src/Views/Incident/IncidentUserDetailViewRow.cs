@@ -376,7 +376,7 @@ namespace Elledor.DataAccess.Views.Incident
 
         /// <summary>
         /// This builds one pipe-separated line listing every column in declaration order, each as
-        /// name=value. Defaults appear as they are read, so a missing ID prints as -2147483648.
+        /// name=value, with token values masked. Defaults appear as they are read, so a missing ID prints as -2147483648.
         /// </summary>
         public override string ToString()
         {
@@ -426,10 +426,9 @@ namespace Elledor.DataAccess.Views.Incident
             sb.Append(" | " + C_AccountOrgIdentityCode + "="); sb.Append(AccountOrgIdentityCode);
             sb.Append(" | " + C_AccountOrgITraxID + "="); sb.Append(AccountOrgITraxID);
             sb.Append(" | " + C_AccountOrgIName + "="); sb.Append(AccountOrgIName);
-            // The token values are appended as they are read from the row, like every other
-            // column.
-            sb.Append(" | " + C_ACCESSTOKEN + "="); sb.Append(AccessToken);
-            sb.Append(" | " + C_CLIENTTOKEN + "="); sb.Append(ClientToken);
+            // The token values are masked; only whether each one is set is shown.
+            sb.Append(" | " + C_ACCESSTOKEN + "="); sb.Append(string.IsNullOrEmpty(AccessToken) ? string.Empty : "***");
+            sb.Append(" | " + C_CLIENTTOKEN + "="); sb.Append(string.IsNullOrEmpty(ClientToken) ? string.Empty : "***");
 
             // With no data, the result is still a full line of names with empty strings, False and
             // int.MinValue values.
