@@ -647,6 +647,10 @@ namespace Elledor.DataAccess.Views.Incident
 
 			// ONLY NEEDED if any L_ columns
 			if (SelectedColumns != null && (SelectedColumns.Contains(IncidentViewList2Row.C_L_OrganizationStateTerritoryName)
+				|| SelectedColumns.Contains(IncidentViewList2Row.C_L_TYPE)
+				|| SelectedColumns.Contains(IncidentViewList2Row.C_L_STATETERRITORY)
+				|| SelectedColumns.Contains(IncidentViewList2Row.C_L_CountryCode)
+				|| SelectedColumns.Contains(IncidentViewList2Row.C_L_CountryName)
 				|| SelectedColumns.Contains(IncidentViewList2Row.C_L_OrganizationType)
 				|| SelectedColumns.Contains(IncidentViewList2Row.C_L_OrganizationName)
 				|| SelectedColumns.Contains(IncidentViewList2Row.C_L_OrganizationIdentityCode)
