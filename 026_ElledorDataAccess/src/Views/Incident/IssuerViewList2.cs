@@ -239,7 +239,8 @@ namespace Elledor.DataAccess.Views.Incident
 			buffer.Append(" ON");
 			buffer.Append(String.Format(" UserPermissions.{0}", UserPermissions.C_ORGTRAXID));
 
-            buffer.Append(" > 0");
+            buffer.Append(" =");
+            buffer.Append(String.Format(" Issuer.{0}", Issuer.C_DEMOORGTRAXID));
 
 			return buffer.ToString();
 		}
