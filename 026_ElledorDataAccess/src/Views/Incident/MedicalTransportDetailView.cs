@@ -44,6 +44,7 @@ namespace Elledor.DataAccess.Views.Incident
                END as BirthDate,
                CASE 
        	          WHEN encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)') is not null THEN DATEDIFF(YY,Convert(DateTime,encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)'),112),getdate()) 
+       	             - CASE WHEN Convert(nvarchar(5),Convert(DateTime,encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)'),112),101) > Convert(nvarchar(5),getdate(),101) THEN 1 ELSE 0 END 
        	          ELSE null 
                END as Age 
             from ( 
@@ -180,8 +181,8 @@ namespace Elledor.DataAccess.Views.Incident
             get
             {
                 object activityDate = this._row["ActivityDate"];
-                // The 'as string' cast gives null when the column holds a date value.
-                return Convert.IsDBNull(activityDate) ? string.Empty : activityDate as string;
+                // The column value is converted to its text form.
+                return Convert.IsDBNull(activityDate) ? string.Empty : Convert.ToString(activityDate);
             }
         }
 
