@@ -532,9 +532,9 @@ namespace Elledor.DataAccess.Views.Incident
 
 		public override string ToString()
 		{
-			// The output includes the refresh token, the access token, the client secret and the
-			// user's password, so any log or trace that receives this string also receives those
-			// values.
+			// The refresh token, the access token, the client secret and the user's password are
+			// masked in the output, so a log or trace that receives this string does not receive
+			// those values.
 			StringBuilder rowStr = new StringBuilder();
 			rowStr.Append("OAuthAccessTokenView Row");
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_OAUTHACCESSTOKENID + "=");
@@ -544,7 +544,7 @@ namespace Elledor.DataAccess.Views.Incident
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_SCOPE + "=");
 			rowStr.Append(this.Scope);
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_REFRESHTOKEN + "=");
-			rowStr.Append(this.RefreshToken);
+			rowStr.Append("********");
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_REFRESHEXPIRES + "=");
 			// DateTime values are appended with the current culture's default format, so the text
 			// differs between machines.
@@ -554,7 +554,7 @@ namespace Elledor.DataAccess.Views.Incident
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_REFRESHLASTUSED + "=");
 			rowStr.Append(this.RefreshLastUsed);
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_ACCESSTOKEN + "=");
-			rowStr.Append(this.AccessToken);
+			rowStr.Append("********");
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_ACCESSEXPIRES + "=");
 			rowStr.Append(this.AccessExpires);
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_ACCESSUSEREMAINING + "=");
@@ -571,7 +571,7 @@ namespace Elledor.DataAccess.Views.Incident
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_CLIENTTOKEN + "=");
 			rowStr.Append(this.ClientToken);
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_CLIENTSECRETTOKEN + "=");
-			rowStr.Append(this.ClientSecretToken);
+			rowStr.Append("********");
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_ISSUERID + "=");
 			rowStr.Append(this.IssuerID);
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_CLIENTTYPE + "=");
@@ -587,7 +587,7 @@ namespace Elledor.DataAccess.Views.Incident
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_USERNAME + "=");
 			rowStr.Append(this.Username);
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_PASSWORD + "=");
-			rowStr.Append(this.Password);
+			rowStr.Append("********");
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_INACTIVE + "=");
 			rowStr.Append(this.Inactive);
 			rowStr.Append(" | " + OAuthAccessTokenViewRow.C_FULLNAME + "=");
