@@ -394,7 +394,7 @@ namespace Elledor.DataAccess.Views.Incident
             rtn.Append(" | "); rtn.Append(C_CLIENTTOKEN);
             rtn.Append("="); rtn.Append(this.ClientToken);
             rtn.Append(" | "); rtn.Append(C_CLIENTSECRETTOKEN);
-            rtn.Append("="); rtn.Append(this.ClientSecretToken);
+            rtn.Append("="); rtn.Append("****");
             rtn.Append(" | "); rtn.Append(C_ISSUERID);
             rtn.Append("="); rtn.Append(this.IssuerID);
             rtn.Append(" | "); rtn.Append(C_OWNINGISSUER);
@@ -408,7 +408,7 @@ namespace Elledor.DataAccess.Views.Incident
             rtn.Append(" | "); rtn.Append(C_USERNAME);
             rtn.Append("="); rtn.Append(this.Username);
             rtn.Append(" | "); rtn.Append(C_PASSWORD);
-            rtn.Append("="); rtn.Append(this.Password);
+            rtn.Append("="); rtn.Append("****");
             rtn.Append(" | "); rtn.Append(C_INACTIVE);
             rtn.Append("="); rtn.Append(this.Inactive);
             rtn.Append(" | "); rtn.Append(C_FULLNAME);
