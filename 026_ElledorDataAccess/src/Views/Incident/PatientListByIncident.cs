@@ -200,7 +200,7 @@ namespace Elledor.DataAccess.Views.Incident
             sql.Append("            select\r\n");
             // In the linked form, rows report the parent incident id rather than the child
             // incident they came from.
-            sql.Append("               l.ParentIncidentID as IncidentID,\r\n");
+            sql.Append(IsExternal ? "               i.IncidentID,\r\n" : "               l.ParentIncidentID as IncidentID,\r\n");
             sql.Append("               i.ExternalIncidentID,\r\n");
             sql.Append("               i.OrgTraxID,\r\n");
             sql.Append("               i.IsObsolete,\r\n");
