@@ -266,7 +266,7 @@ namespace Elledor.DataAccess.Views.Incident
 			// duplicates do not multiply results.
 			sb.Append("(select UserID");
 			sb.Append(", OrgTraxID");
-			sb.Append(", RowID");
+			sb.Append(", 0 as RowID");
 			sb.Append(", AccountRelationship");
 			sb.Append(", 0 as PermissionOrgId");
 			sb.Append(", 0 as SecurityGroupID");
@@ -280,7 +280,7 @@ namespace Elledor.DataAccess.Views.Incident
 			// Only read-granted permission rows count, so any organization the user cannot read is
 			// dropped by this inner join.
 			sb.Append(string.Format(" where {0} = {1} and {2} = {3} and {4} = {5}", UserPermissions.C_USERID, UserID, UserPermissions.C_TYPECODE, (int)TypeCode.QualificationDefinition, UserPermissions.C_ITEMREAD, 1));
-			sb.Append("  group by  UserID, OrgTraxID, RowID, AccountRelationship, TypeCode");
+			sb.Append("  group by  UserID, OrgTraxID, AccountRelationship, TypeCode");
 			sb.Append(") UserPermissions");
 			sb.Append(" ON");
 			sb.Append(String.Format(" UserPermissions.{0}", UserPermissions.C_ORGTRAXID));
