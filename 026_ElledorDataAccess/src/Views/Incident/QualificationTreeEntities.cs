@@ -27,14 +27,15 @@ namespace Elledor.DataAccess.Views.Incident
             sbSQL.Append(string.Format(" WHERE {0}={1}", QualificationTree.C_ENTITYTYPECODE, Convert.ToInt32(Enum_EntityTypeCode.Label) ));
 
             this.SelectCommandText = sbSQL.ToString();
-            // Any error from Fill is discarded. The caller sees the view with whatever rows it
-            // holds and has no way to tell that the query failed.
+            // Any error from Fill is passed on to the caller, so a failed query is not
+            // mistaken for the real set of labels in use.
             try
             {
                 Fill();
             }
             catch (Exception)
             {
+                throw;
             }
         }//end GetLabelsInUse
 
