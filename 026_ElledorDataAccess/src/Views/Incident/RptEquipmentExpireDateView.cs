@@ -44,13 +44,13 @@ namespace Elledor.DataAccess.Views.Incident
          sqlText.Append(p.Clause);
          if (rangeEnabled)
          {
-            // The range is inclusive at both ends and compares against the dates converted to UTC
-            // and written with the current culture's default format.
-            sqlText.Append(" and c.ExpireDate >= '");
-            sqlText.Append(fromDate.ToUniversalTime().ToString());
-            sqlText.Append("' and c.ExpireDate <= '");
-            sqlText.Append(toDate.ToUniversalTime().ToString());
-            sqlText.Append("' ");
+            // The range is inclusive at both ends and compares against the dates converted to UTC,
+            // passed as parameters.
+            Parameter fromParm = new Parameter(IncidentCredentialTable.ExpireDateCol, fromDate.ToUniversalTime(), Parameter.Operator.GTE, "@FromDate", "c");
+            Parameter toParm = new Parameter(IncidentCredentialTable.ExpireDateCol, toDate.ToUniversalTime(), Parameter.Operator.LTE, "@ToDate", "c");
+            AddSelectParameter(fromParm);
+            AddSelectParameter(toParm);
+            sqlText.Append(" and ").Append(fromParm.Clause).Append(" and ").Append(toParm.Clause).Append(' ');
          }
          // Ordering by IncidentTraxID then newest IssueDate puts each record's latest credential
          // first, which the filter below relies on.
