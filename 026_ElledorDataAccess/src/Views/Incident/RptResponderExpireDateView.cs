@@ -822,11 +822,11 @@ namespace Elledor.DataAccess.Views.Incident
 
             if (rangeEnabled)
             {
-                sb.Append(" and c.ExpireDate >= '");
-                sb.Append(fromDate.ToUniversalTime().ToString());
-                sb.Append("' and c.ExpireDate <= '");
-                sb.Append(toDate.ToUniversalTime().ToString());
-                sb.Append("' ");
+                Parameter fromParameter = new Parameter(IncidentCredentialTable.ExpireDateCol, fromDate.ToUniversalTime(), Parameter.Operator.GTE, "@FromDate", "c");
+                Parameter toParameter = new Parameter(IncidentCredentialTable.ExpireDateCol, toDate.ToUniversalTime(), Parameter.Operator.LTE, "@ToDate", "c");
+                AddSelectParameter(fromParameter);
+                AddSelectParameter(toParameter);
+                sb.Append(" and ").Append(fromParameter.Clause).Append(" and ").Append(toParameter.Clause).Append(' ');
             }
             sb.Append(" order by i.incidenttraxid, issuedate desc ");
 
