@@ -275,7 +275,7 @@ namespace Elledor.DataAccess.Views.Incident
             {
                 // Each sub-select must return the same 14 columns in the same order as Prefix()
                 // for the union to be valid. Plain "union" also removes duplicate rows.
-                if (sb.Length > 0)
+                if (sb.Length > 0 && !(personAdded && (traxType == TraxTypes.Responder || traxType == TraxTypes.Evacuee || traxType == TraxTypes.Victim)))
                 {
                     sb.Append(" union ");
                 }
