@@ -192,7 +192,7 @@ namespace Elledor.DataAccess.Views.Incident
                         Parameter parameter = new Parameter(
                             columnName, Parameter.DataType.String, startsWith + "%", "@ItemValue", Parameter.Operator.LIKE);
                         AddSelectParameter(parameter);
-                        whereText.Append(" Where ");
+                        whereText.Append(" AND ");
                         whereText.Append(parameter.Clause);
                     }
                 }
@@ -329,7 +329,7 @@ namespace Elledor.DataAccess.Views.Incident
             // A row survives only if at least one organization join matched. That is the user's
             // own organization, gated by the type 8 read check above, or the responder's
             // organization. Rows that reach neither are removed.
-            sql.Append(string.Format(" WHERE TraxOrganization.{0} IS NOT NULL OR rto.{0} IS NOT NULL", Elledor.DataAccess.Model.Incident.TraxOrganization.C_TRAXID));
+            sql.Append(string.Format(" WHERE (TraxOrganization.{0} IS NOT NULL OR rto.{0} IS NOT NULL)", Elledor.DataAccess.Model.Incident.TraxOrganization.C_TRAXID));
             return sql.ToString();
         }
         protected override void ResolvePermissions()
