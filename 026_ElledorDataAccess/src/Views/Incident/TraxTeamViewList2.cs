@@ -394,8 +394,8 @@ namespace Elledor.DataAccess.Views.Incident
 	        builder.Append( string.Format( " TraxCredential.{0}", TraxCredential.C_ORGTRAXID ) );
 	
 	        // These two joins yield one row per qualification on a team's credential. They are
-	        // added only when IncludeQualificationDetails is false.
-	        if ( !IncludeQualificationDetails )
+	        // added only when IncludeQualificationDetails is true.
+	        if ( IncludeQualificationDetails )
 	        {
 	            builder.Append( " LEFT JOIN TraxCredentialQual ON" );
 	            builder.Append( string.Format( " TraxCredential.{0}", TraxCredential.C_TRAXCREDENTIALID ) );
