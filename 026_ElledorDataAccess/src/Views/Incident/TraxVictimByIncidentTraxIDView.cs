@@ -32,7 +32,7 @@ namespace Elledor.DataAccess.Views.Incident
       // lacking a victim or triage.
       ssql.Append("FROM (((IncidentTrax ");
       ssql.Append("LEFT JOIN TraxVictim ON TraxVictim.TraxID = IncidentTrax.TraxID) ");
-      ssql.Append("LEFT JOIN TraxVictimTriage ON TraxVictimTriage.TraxID = TraxVictim.TraxID) ");
+      ssql.Append("LEFT JOIN TraxVictimTriage ON TraxVictimTriage.TraxID = TraxVictim.TraxID AND TraxVictimTriage.VictimID = TraxVictim.VictimID) ");
       ssql.Append("LEFT JOIN ReferenceTriagePriority ON ReferenceTriagePriority.Code = TraxVictimTriage.PriorityCode) ");
 
       Parameter parmIncidentTraxID = new Parameter(IncidentTrax.C_INCIDENTTRAXID, Parameter.DataType.Int32, incidentTraxID, "@IncidentTraxID");
@@ -43,7 +43,7 @@ namespace Elledor.DataAccess.Views.Incident
       // Keeps only the triage rows at the victim's latest TriageTime; two rows sharing that time
       // both survive.
       ssql.Append(" AND (TraxVictimTriage.TriageTime IN (SELECT Max(TriageTime) FROM TraxVictimTriage as TVT2 ");
-      ssql.Append("WHERE TVT2.TraxID = TraxVictim.TraxID) ");
+      ssql.Append("WHERE TVT2.TraxID = TraxVictim.TraxID AND TVT2.VictimID = TraxVictim.VictimID) ");
       // Without this branch the filter would drop victims with no triage at all.
       ssql.Append("OR TraxVictimTriage.TriageTime IS NULL) ");
 
