@@ -25,7 +25,7 @@ namespace Elledor.DataAccess.Views.Incident
             // counts include every linked child.
             SelectCommandText = string.Format(@"select * from (
                 Select i.OrgTraxID, GroupID as IncidentID, Name, ApplicationCode, RunNumber, 
-                IsTraining, InProgress, StartDate, EndDate, IsParentIncident, IsObsolete,
+                IsTraining, InProgress, StartDate, EndDate, MAX(IsParentIncident) as IsParentIncident, IsObsolete,
                 COUNT(referencetraxtypeid) as Total,
                                 count(case when referencetraxtypeid = 4 then 4 else null end) as Responder,
                                 count(case when referencetraxtypeid = 14 then 14 else null end) as Card,
@@ -54,7 +54,7 @@ namespace Elledor.DataAccess.Views.Incident
                 ) x
                 inner join Incident i on GroupID = i.IncidentID
                 group by i.OrgTraxID, GroupID, Name, ApplicationCode, RunNumber, 
-                                IsTraining, InProgress, StartDate, EndDate, IsParentIncident, IsObsolete
+                                IsTraining, InProgress, StartDate, EndDate, IsObsolete
                 ) y where OrgTraxID = {0} and IsObsolete = 0
 				order by StartDate desc", OrgTraxID);
 			Fill();
