@@ -66,14 +66,17 @@ namespace Elledor.DataAccess.Views.Integration
             // column. For example, { "ABC123", "XYZ9" } becomes a clause testing [Identity]
             // against those two strings.
             string inStr = DataUtility.ItemsToSQLInString("[Identity]",identities);
-            // When the helper returns null or an empty string, no WHERE text is set. Fill then
-            // runs the unfiltered select and loads every organization, not none.
+            // When the helper returns null or an empty string, a WHERE text that matches no row is
+            // set. Fill then loads no organization, not every one.
             if (!string.IsNullOrEmpty(inStr))
             {
-                // SelectWhereText is only assigned here, never cleared. A later call whose
-                // identities produce an empty clause keeps whatever filter an earlier call left on
-                // this instance.
+                // SelectWhereText is assigned on every call, so no filter from an earlier call on
+                // this instance is reused.
                 SelectWhereText = " WHERE " + inStr;
+            }
+            else
+            {
+                SelectWhereText = " WHERE 1 = 0";
             }
             
             // Fill runs after the WHERE text is in place, so the rows loaded reflect the filter
