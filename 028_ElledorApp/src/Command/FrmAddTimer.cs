@@ -72,6 +72,8 @@ namespace Elledor.App.Command
                 return;
             }
 
+            _nudTime_Leave(this, EventArgs.Empty);
+
             CommandTimer timer = new CommandTimer(_id, (int)_nudTime.Value, _name)
                 {
                     FirstWarningTime = (int)_nudWarning1.Value,
