@@ -620,8 +620,8 @@ namespace Elledor.App.Command
                 {
                     Cursor.Current = Cursors.WaitCursor;
                     IncidentChecklistTable table = new IncidentChecklistTable();
-                    // The ListView item's Name holds the checklist row key. Errors are swallowed,
-                    // so a failed save leaves the checkbox toggled with no log entry.
+                    // The ListView item's Name holds the checklist row key. Errors are traced and
+                    // shown to the user, and no log entry is written.
                     table.FillByPk(CommonMethods.ReadInt32(e.Item.Name));
                     if (table.Rows.Count > 0)
                     {
@@ -639,8 +639,10 @@ namespace Elledor.App.Command
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    Trace.WriteLine(String.Format("{0}: An error occurred while saving a checklist item - {1}", DateTime.Now, ex));
+                    MessageForm.Show(this, "The checklist item could not be saved: " + ex.Message, "Checklist Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
             }
             finally
@@ -738,8 +740,8 @@ namespace Elledor.App.Command
                 identityVerificationPeople = true;
                 PIV = true;
                 ICSForms = true;
-                // The grace status report also depends on the GraceCommunication setting. Once
-                // hidden, the item is never shown again by this handler.
+                // The grace status report also depends on the GraceCommunication setting. The
+                // item is hidden whenever the report is unavailable.
                 GraceStatus = Properties.Settings.Default.GraceCommunication;
             }
 
@@ -757,6 +759,10 @@ namespace Elledor.App.Command
             if (GraceStatus == false)
             {
                 graceStatusToolStripMenuItem.Visible = false;
+            }
+            else
+            {
+                graceStatusToolStripMenuItem.Visible = true;
             }
         }
         private void viewToolStripMenuItem_DropDownOpened(object sender, EventArgs e)
