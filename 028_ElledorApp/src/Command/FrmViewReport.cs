@@ -48,6 +48,7 @@ namespace Elledor.App.Command
 
 		private void link_Click(object sender, HtmlElementEventArgs e)
 		{
+            e.ReturnValue = false;
             if (pdfViewer)
             {
                 HtmlElement element = (HtmlElement)sender;
