@@ -28,6 +28,7 @@ namespace Elledor.App.Command
             this.policyNumber.Text = null;
             this.religion.Text = null;
             this.restingPulse.Text = null;
+            this.physicianName.Text = null;
             this.allergies.Items.Clear();
             this.medications.Items.Clear();
             this.emergencyContacts.Items.Clear();
