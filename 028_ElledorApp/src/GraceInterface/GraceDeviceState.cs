@@ -137,10 +137,10 @@ namespace Elledor.App.GraceInterface
             string date = log.GetStringAttribute("Date");
             string time = log.GetStringAttribute("Time");
 
-            // Date and Time are joined with a space and parsed under the current culture.
+            // Date and Time are joined with a space and parsed under the invariant culture.
             // CreateUpdate writes them in invariant "MM/dd/yyyy" and "hh:mm:ss tt", so reading
-            // back under a culture with another date order can fail or swap day and month.
-            LastUpdate = Convert.ToDateTime(date + " " + time);
+            // back gives the same day and month whatever the current culture is.
+            LastUpdate = Convert.ToDateTime(date + " " + time, System.Globalization.DateTimeFormatInfo.InvariantInfo);
 
             XElement OnlineStatusElement = log.Element("Online");
             // Each status flag is cast to byte and then to its enum. Only the low byte of the
