@@ -95,7 +95,14 @@ namespace Elledor.App.GraceInterface
 
                 if (connection != null)
                 {
-                    connection.Close();
+                    try
+                    {
+                        connection.Close();
+                    }
+                    catch
+                    {
+                        connection.Abort();
+                    }
                     // Cleared so the timer handler and later Close calls skip the connection.
                     connection = null;
                 }
