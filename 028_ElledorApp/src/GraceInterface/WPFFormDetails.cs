@@ -22,13 +22,16 @@ namespace Elledor.App.GraceInterface
         }
 
         /// <summary>
-        /// Hiding the form and cancelling the close keeps this instance alive, so the same form can
-        /// be shown again later.
+        /// A close by the user hides the form and is cancelled, keeping this instance alive so the
+        /// same form can be shown again later. Other closes, such as exit or shutdown, go ahead.
         /// </summary>
         private void WPFFormDetails_FormClosing(object sender, FormClosingEventArgs e)
         {
-            this.Hide();
-            e.Cancel = true;
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                this.Hide();
+                e.Cancel = true;
+            }
         }
     }
 }
