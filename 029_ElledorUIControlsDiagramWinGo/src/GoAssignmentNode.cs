@@ -225,13 +225,19 @@ namespace Elledor.UIControls.Diagram.WinGo
 
         public void RemoveIncomingLinks()
         {
-            // Removing links while enumerating Links may invalidate the enumeration.
+            // Removing links while enumerating Links may invalidate the enumeration, so they are collected first.
+            List<GoLink> incoming = new List<GoLink>();
             foreach (GoLink link in this.Links)
             {
                 if (link.ToNode == this)
                 {
-                    link.Remove();
+                    incoming.Add(link);
                 }
+            }
+
+            foreach (GoLink link in incoming)
+            {
+                link.Remove();
             }
         }
 
