@@ -312,10 +312,14 @@ namespace Elledor.UIControls.Diagram.WinGo
         private GoAssignmentNode MoveAssignmentToView(GoAssignmentNode assignmentNode, GoCommandView newView)
         {
             var links = new List<GoAssignmentNode>();
+            var nodeLinks = new List<GoLink>();
             var linkEnum = assignmentNode.Links;
             while (linkEnum.MoveNext())
             {
-                var link = linkEnum.Current as GoLink;
+                nodeLinks.Add(linkEnum.Current as GoLink);
+            }
+            foreach (var link in nodeLinks)
+            {
                 if (link.FromNode == assignmentNode)
                 {
                     links.Add(MoveAssignmentToView(link.ToNode as GoAssignmentNode, newView));
@@ -1186,10 +1190,10 @@ namespace Elledor.UIControls.Diagram.WinGo
                 {
                     // A team is nested only under a parent that is not itself a child team, which
                     // keeps the two-level limit. It counts as placed even when it is not nested,
-                    // so it gets no view of its own below.
+                    // and takes its parent's view.
+                    parentData.CommandView = parent.Data.CommandView;
                     if (!parent.Data.IsChildTeam())
                     {
-                        parentData.CommandView = parent.Data.CommandView;
                         parent.AddTeam((GoNestedTeamItem) assignment);
                         MakeAssignmentVisible(parent.Data.TraxID);
                         parent.MakeChildrenVisible();
