@@ -48,9 +48,8 @@ namespace Elledor.UIControls.Diagram.WinGo
                 ICollection<TKey> temp;
                 lock (syncRoot)
                 {
-                    // Returns the inner dictionary's live key collection; reading it later is not
-                    // covered by the lock.
-                    temp = d.Keys;
+                    // Returns a snapshot of the keys taken under the lock.
+                    temp = d.Keys.ToList();
                 }
                 return temp;
             }
@@ -83,7 +82,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                 ICollection<TValue> temp;
                 lock (syncRoot)
                 {
-                    temp = d.Values;
+                    temp = d.Values.ToList();
                 }
                 return temp;
             }
@@ -179,9 +178,8 @@ namespace Elledor.UIControls.Diagram.WinGo
             IEnumerator<KeyValuePair<TKey, TValue>> temp;
             lock (syncRoot)
             {
-                // Only the creation of the enumerator is locked; enumeration runs afterwards
-                // outside the lock and fails if the dictionary changes meanwhile.
-                temp = ((IDictionary<TKey, TValue>)d).GetEnumerator();
+                // A snapshot is taken under the lock; enumeration runs over that copy.
+                temp = d.ToList().GetEnumerator();
             }
             return temp;
         }
@@ -195,7 +193,7 @@ namespace Elledor.UIControls.Diagram.WinGo
             System.Collections.IEnumerator temp;
             lock (syncRoot)
             {
-                temp = ((System.Collections.IEnumerable)d).GetEnumerator();
+                temp = d.ToList().GetEnumerator();
             }
             return temp;
         }
