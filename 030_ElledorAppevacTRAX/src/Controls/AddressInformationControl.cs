@@ -56,13 +56,15 @@ namespace Elledor.App.evacTRAX.Controls {
         public event FieldChangedEventHandler FieldChanged;
 
         public void ReadFrom(IAddress source) {
-            // Only the lines the source has are copied. With one source line, Line 2 keeps its
-            // previous text.
+            // Only the lines the source has are copied. With one source line, Line 2 is cleared.
             if (source.Lines.Count > 0) {
                 _txtLine1.Text = source.Lines[0];
             }
             if (source.Lines.Count > 1) {
                 _txtLine2.Text = source.Lines[1];
+            }
+            else {
+                _txtLine2.Text = String.Empty;
             }
             _txtZip.Text     = source.PostalCode;
             _txtCity.Text    = source.City;
@@ -86,8 +88,8 @@ namespace Elledor.App.evacTRAX.Controls {
             }
             destination.City       = _txtCity.Text.Trim();
             destination.PostalCode = _txtZip.Text.Trim();
-            // Country is written only together with a state. With the no-state row selected, all
-            // four codes and names become null, even if a country was picked.
+            // Country is written together with a state, or alone when its list holds only the
+            // no-state row. Otherwise, with the no-state row selected, all four become null.
             value = this.StateCode;
             if (!String.IsNullOrEmpty(value)) {
                 destination.StateTerritoryCode = value;
@@ -98,8 +100,9 @@ namespace Elledor.App.evacTRAX.Controls {
             else {
                 destination.StateTerritoryCode = null;
                 destination.StateTerritoryName = null;
-                destination.CountryCode        = null;
-                destination.CountryName        = null;
+                bool noStates = _cboState.Items.Count < 2;
+                destination.CountryCode        = noStates ? this.CountryCode : null;
+                destination.CountryName        = noStates ? _cboCountry.Text : null;
             }
         }
 
