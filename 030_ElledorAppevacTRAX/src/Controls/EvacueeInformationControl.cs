@@ -396,8 +396,15 @@ namespace Elledor.App.evacTRAX.Controls
             }
 
 
-            _ctrlPersonalInfo.DOB = evacuee.PersonPii.BirthDate;
-            _ctrlPersonalInfo.GenderCode = PiiHelper.FormatGenderCode(evacuee.PersonPii.GenderCode);
+            if (evacuee.PersonPii.BirthDate > DateTime.MinValue)
+            {
+                _ctrlPersonalInfo.DOB = evacuee.PersonPii.BirthDate;
+            }
+
+            if (evacuee.PersonPii.GenderCode != GenderCode.Unknown)
+            {
+                _ctrlPersonalInfo.GenderCode = PiiHelper.FormatGenderCode(evacuee.PersonPii.GenderCode);
+            }
 
             var address = evacuee.PersonPii.Address;
             if (address.IsSet)
@@ -541,13 +548,14 @@ namespace Elledor.App.evacTRAX.Controls
         /// </summary>
         private void Populate()
         {
-            int orgID = _settings.OrgID;
+            int orgID = default(int);
             bool externalPriorities = false;
             bool externalGenders = false;
             bool externalSpecialNeeds = false;
 
             if (_settings != null)
             {
+                orgID = _settings.OrgID;
                 externalPriorities = _settings.ExternalTriagePriority;
                 externalGenders = _settings.ExternalGender;
                 externalSpecialNeeds = _settings.ExternalSpecialNeeds;
