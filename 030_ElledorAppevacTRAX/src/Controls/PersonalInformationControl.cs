@@ -219,9 +219,10 @@ namespace Elledor.App.evacTRAX.Controls
                     return;
                 }
 
-                // Setting Value does not tick the checkbox, so an unchecked picker still reads
-                // back as MinValue.
+                // Setting Value does not tick the checkbox, so it is ticked here; an unchecked
+                // picker would otherwise read back as MinValue.
                 _dtpDob.Value = value;
+                _dtpDob.Checked = true;
             }
         }
 
