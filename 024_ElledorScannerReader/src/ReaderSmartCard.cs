@@ -286,6 +286,7 @@ namespace Elledor.Scanner.Reader
                     break;
                 case Enum_ReaderCommand.AttachedReaderIDs:
                     attachedReaderIDs = AttachedReaderIDs;
+                    responseType = Enum_ReaderResponses.Success;
                     break;
                 case Enum_ReaderCommand.SupportedCommands:
                     // Index 1 is never assigned and keeps the default enum value.
