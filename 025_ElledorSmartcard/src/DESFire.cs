@@ -646,6 +646,7 @@ namespace Elledor.Smartcard
             if (!DESFireNative)
             {
                 receivedData[0] = recvData[receivedLen - 1];
+                receivedDataLen = receivedLen - 1;
                 if (receivedLen > 2)
                 {
                     receivedLen--;
