@@ -287,15 +287,16 @@ namespace Elledor.Smartcard
                 command.Length, response, ref responseLength);
         }
 
-        private void FormatPICC()
+        private SmartcardResult FormatPICC()
         {
             byte[] command = new byte[1];
             int responseLength = 1;
             byte[] response = new byte[responseLength];
             int i = 0;
             command[i++] = 0xFC;
-            SendWrappedCommand(command,
+            UInt32 status = SendWrappedCommand(command,
                 command.Length, response, ref responseLength);
+            return status != 0 || response[0] != 0 ? SmartcardResult.Error_Default : SmartcardResult.Success;
         }
 
         public byte[] GetFileIDs()
@@ -840,8 +841,7 @@ namespace Elledor.Smartcard
             byte[] aid = new byte[3] { 0x00, 0x00, 0x00 };
             result = SelectApplicaiton(aid);
             result = AuthenticateApplication(masterKey, 0x00);
-            FormatPICC();
-            return SmartcardResult.Success;
+            return FormatPICC();
         }
 
         public CardContainer ContainerItems()
