@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Elledor.Scanner.Reader;
@@ -33,6 +34,20 @@ namespace Readers.Tests
                 Assert.Equal(started, mgr.ReaderStart(source).RespondingReaders().Single().Response);
                 Thread.Sleep(700); // the poll timer's first tick (500 ms) runs with no reader attached
                 Assert.Equal(Enum_ReaderResponses.Success, mgr.ReaderStop(source).RespondingReaders().Single().Response);
+            }
+        }
+
+        [Fact]
+        public void SerialReaderPollsAgainAfterAFailedPoll()
+        {
+            using (var mgr = new ReaderManager())
+            {
+                mgr.ReaderLoad(Enum_ReaderSourceObject.SmartCardSerial);
+                IReader reader = mgr.GetReader<IReader>();
+                MethodInfo tick = reader.GetType().GetMethod("_Timer_Tick", BindingFlags.NonPublic | BindingFlags.Instance);
+                // The port is not open, so every poll fails in the card manager, the second one too.
+                for (int i = 0; i < 2; i++)
+                    Assert.Throws<TargetInvocationException>(() => tick.Invoke(reader, new object[] { null, null }));
             }
         }
 

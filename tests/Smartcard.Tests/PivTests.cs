@@ -1,5 +1,6 @@
 using System;
 using System.Formats.Asn1;
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -131,6 +132,31 @@ namespace Smartcard.Tests
             PIVCardHolderUniqueId chuid = new PIVCardHolderUniqueId(chuidBytes);
             Assert.False(chuid.CheckMessageDigestChuid());
             Assert.False(chuid.CheckMessageDigest(so));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void FacialImage_LengthsFrom128To255_WritesTheBiometricBlock(bool twoLengthBytes)
+        {
+            // CBEFF header (BDB length 30, signature block length 20), the BDB, then the signature block.
+            byte[] bdb = Enumerable.Range(1, 30).Select(i => (byte)i).ToArray();
+            byte[] header = new byte[88];
+            header[5] = 30;
+            header[7] = 20;
+            Func<byte, byte[], byte[]> tlv = (tag, value) => new[] { tag }
+                .Concat(twoLengthBytes ? new byte[] { 0x82, 0, (byte)value.Length } : new byte[] { 0x81, (byte)value.Length })
+                .Concat(value).ToArray();
+            string file = Path.GetTempFileName();
+            try
+            {
+                new PIVFacialImage(tlv(0x53, tlv(0xBC, header.Concat(bdb).Concat(new byte[20]).ToArray()))).Write(file);
+                Assert.Equal(bdb, File.ReadAllBytes(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }
