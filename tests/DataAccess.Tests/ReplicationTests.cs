@@ -56,6 +56,21 @@ namespace DataAccess.Tests
         }
 
         [Fact]
+        public void ExportOfAParentHoldsItsChildsDiagram()
+        {
+            int deviceID;
+            Incident parent = new IncidentTable().StartIncident("Parent", "R8", "C", DateTime.UtcNow, false, 1, 1, "dev-p", "Device P", false, out deviceID, int.MinValue);
+            Incident child = new IncidentTable().StartIncident("Child", "R9", "C", DateTime.UtcNow, false, 1, 1, "dev-c", "Device C", false, out deviceID, int.MinValue);
+            new IncidentLinkTable().UpdateIncidentLink(child.IncidentID, parent.IncidentID, true, false);
+            new IncidentDiagramTable().AddIncidentDiagram(child.IncidentID, "Child page", 1, 1m);
+
+            var xml = new StringWriter();
+            using (XmlWriter w = XmlWriter.Create(xml))
+                new ExportDataHandler().ExportIncidentData(w, parent.IncidentID);
+            Assert.Contains("Child page", xml.ToString());
+        }
+
+        [Fact]
         public void TemplateLoadsAndWritesBack()
         {
             int deviceID;
