@@ -507,6 +507,7 @@ namespace Elledor.Common.BadgePrinting
 					catch (Exception ex)
 					{
 						string msg = ex.Message;
+						errormsg = msg;
 					}
 					finally
 					{
