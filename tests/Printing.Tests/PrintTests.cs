@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Elledor.App.Common.Validate;
+using Elledor.App.Common.Validate.Interfaces;
 using Elledor.Common.BadgePrinting;
 using Xunit;
 
@@ -62,6 +65,40 @@ namespace Printing.Tests
             Assert.Contains(Designs.SpoolRecords(file), r => r[0] == "O" && r[1] == "CardPrinter");
             Assert.Contains(Designs.SpoolRecords(file), r => r[0] == "N" && r[1] == "2");
             File.Delete(file);
+        }
+
+        [Fact]
+        public void PrintData_AfterAProjectWithoutAFieldMap_StillPrintsAMappedProject()
+        {
+            Designs.Write("Visitors.BDB", 300, Designs.Header, new[] { "D", "Visitors" }, new[] { "F", "1", "First_Name", "Text" }, new[] { "h" });
+            Designs.Write("Pass.BDX", 1221, Designs.Header, new[] { "N", "1", "0", "Visitors", "1", "F", "F", "P", "300" },
+                new[] { "B", "1", "", "", "0", "0", "0", "line" }, new[] { "B", "1", "F", "1", "0", "1", "0" }, new[] { "h" });
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            CIBadgePrinting printing = new CIBadgePrinting(true);
+
+            Assert.ThrowsAny<Exception>(() => printing.PrintData("Visitors", "Pass", "CardPrinter", 1, 1, new List<CPrintData> { Record("Ann", "Lee") }, false));
+
+            Assert.Equal(0, printing.PrintData("IncidentRTag", "Front", "CardPrinter", 1, 1, new List<CPrintData> { Record("Bob", tag) }, false));
+            File.Delete(Designs.Printed(Path.GetTempPath()).Single(f => DataRecords(f).Contains("1|2|" + tag)));
+        }
+
+        [Fact]
+        public void PrintOutputFields_ReadBackUnderADayFirstCulture_KeepTheirDates()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                CIBadgePrinting printing = new CIBadgePrinting(true);
+                string xml = printing.XmlWriteIPrintOutputFields(new CPrintOutputFields
+                    { Fields = new[] { "First_Name" }, Issued = new DateTime(2024, 3, 5), Expires = new DateTime(2026, 3, 13) });
+                CPrintOutputFields read = new CPrintOutputFields();
+                printing.XmlRead(xml, (IPrintOutputFields)read);
+
+                Assert.Equal(new DateTime(2024, 3, 5), read.Issued);
+                Assert.Equal(new DateTime(2026, 3, 13), read.Expires);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         [Fact]
