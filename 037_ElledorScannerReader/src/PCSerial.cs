@@ -616,6 +616,9 @@ namespace Elledor.Scanner.Reader {
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            // A second Dispose finds the port already released and does nothing.
+            if (PortScanner == null)
+                return;
             if (disposing)
             {
                 _ReadManager.ReaderCommandEvent -= _ReadManager_ReaderCommandEvent;
