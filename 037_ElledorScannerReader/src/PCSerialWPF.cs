@@ -36,6 +36,9 @@ using Elledor.Scanner.Reader.ReaderPCExt;
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            // A second Dispose finds the port already released and does nothing.
+            if (PortScanner == null)
+                return;
             if (disposing)
             {
                 _ReadManager.ReaderCommandEvent -= _ReadManager_ReaderCommandEvent;
