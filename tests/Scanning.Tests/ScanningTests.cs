@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using Elledor.App.Common.Barcode;
 using Elledor.Common.IDecode;
@@ -43,6 +44,17 @@ namespace Scanning.Tests
             var p = Assert.IsType<Personnel>(result.Result);
             Assert.Equal("DOE", p.LastName);   // identifiers are trimmed and upper-cased
             Assert.Equal("P123", p.IdentityCode);
+        }
+
+        [Fact]
+        public void Qualification_metrics_keep_their_values_through_a_tag()
+        {
+            var p = NewPersonnel();
+            p.Qualifications.Add(new Qualification("EMT", new[] { QMetric.Create(1, 0), QMetric.Create(2, 5), QMetric.Create(3, "B") }));
+
+            var read = (Personnel)Parse(new TagParser(), Tag.Write(p)).Result;
+
+            Assert.Equal(new object[] { 0, 5, "B" }, read.Qualifications.Single().Metrics.OrderBy(m => m.Key).Select(m => m.Value));
         }
 
         [Fact]
