@@ -437,6 +437,7 @@ namespace Elledor.Scanner.Reader
             {
                 case Enum_ReaderCommand.AttachedReaderIDs:
                     deviceIDs = this.AttachedReaderIDs;
+                    cmdResult = Enum_ReaderResponses.Success;
                     break;
                 case Enum_ReaderCommand.Ping:
                     cmdResult = Enum_ReaderResponses.Success;
