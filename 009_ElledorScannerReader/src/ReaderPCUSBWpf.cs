@@ -133,6 +133,7 @@ namespace Elledor.Scanner.Reader
                 case Enum_ReaderCommand.AttachedReaderIDs:
                     // return the list of readers
                     readerList = AttachedReaderIDs;
+                    readerReturn = Enum_ReaderResponses.Success;
                     break;
                 case Enum_ReaderCommand.Ping:
                     readerReturn = Enum_ReaderResponses.Success;
