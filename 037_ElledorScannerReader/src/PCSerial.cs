@@ -36,6 +36,7 @@ namespace Elledor.Scanner.Reader {
                 case Enum_ReaderCommand.AttachedReaderIDs:
                     {
                         AttachedReaderID = this.AttachedReaderIDs;
+                        ReaderResponse = Enum_ReaderResponses.Success;
                     }
                     break;
                 case Enum_ReaderCommand.Ping:
