@@ -95,6 +95,7 @@ using Elledor.Scanner.Reader.ReaderPCExt;
                 case Enum_ReaderCommand.AttachedReaderIDs:
                     {
                         AttachedReaderID = this.AttachedReaderIDs;
+                        ReaderResponse = Enum_ReaderResponses.Success;
                     }
                     break;
                 case Enum_ReaderCommand.Ping:
