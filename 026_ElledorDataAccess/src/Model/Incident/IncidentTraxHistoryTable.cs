@@ -263,10 +263,17 @@ namespace Elledor.DataAccess.Model.Incident
 			query.Append("where ");
 			query.Append(identitycodeParameter.Clause);
 
-			// This replaces the whole select text, so the join query is used instead of the
-			// default single-table select.
+			// This replaces the whole select text for this fill only, so the join query is used
+			// instead of the default single-table select, which is put back afterwards.
 			SelectCommandText = query.ToString();
-			this.Fill();
+			try
+			{
+				this.Fill();
+			}
+			finally
+			{
+				SelectCommandText = _selectCommandText;
+			}
 		}
 
 		public void FillLatecysaZaHistory(int traxID)
