@@ -99,6 +99,31 @@ namespace DataAccess.Tests
         }
 
         [Fact]
+        public void DeletedCredentialIsSaved()
+        {
+            var credentials = new IncidentCredentialTable();
+            credentials.AddIncidentCredential(9001, 1, "ID-9001", DateTime.UtcNow, DateTime.UtcNow.AddDays(1), "L", "R", "S", false);
+            credentials.Remove(credentials[0]);
+            credentials.Update();
+
+            var check = new IncidentCredentialTable();
+            check.FillByIncidentTraxID(9001);
+            Assert.Equal(0, check.DataTable.Rows.Count);
+        }
+
+        [Fact]
+        public void IncidentReferenceFillByCategoryLoadsThatCategory()
+        {
+            int deviceID;
+            Incident incident = Start("Ranks", out deviceID);
+            new IncidentReferenceTable().AddUpdate(Enum_ReferenceCategory.IncidentRank, "CAPT", "Captain", 1, incident.IncidentID);
+
+            var ranks = new IncidentReferenceTable();
+            ranks.FillByCategory(Enum_ReferenceCategory.IncidentRank);
+            Assert.Contains(ranks.Rows, r => r.Code == "CAPT");
+        }
+
+        [Fact]
         public void ConnectionPoolStopsAtItsLimit()
         {
             var factory = new ConnectionFactory("Pool");
