@@ -124,6 +124,44 @@ namespace DataAccess.Tests
         }
 
         [Fact]
+        public void GetOrCreateTeamFindsTheTeamAmongCachedRows()
+        {
+            string code = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var tm = new TransactionManager();
+            var cache = new TableCache(tm);
+            tm.Open("Incident");
+            try
+            {
+                TraxTeamTable.GetOrCreateTeam("A" + code, "Alpha", 1, null, null, 5, 1, false, true, cache);
+                TraxTeam bravo = TraxTeamTable.GetOrCreateTeam("B" + code, "Bravo", 1, null, null, 5, 1, false, true, cache);
+
+                // The cached team table already holds Alpha and Bravo; the lookup returns Bravo.
+                TraxTeam again = TraxTeamTable.GetOrCreateTeam("B" + code, "Bravo", 1, null, null, 5, 1, false, true, cache);
+                Assert.Equal(bravo.TraxID, again.TraxID);
+                Assert.Equal("Bravo", again.Name);
+                tm.Commit();
+            }
+            finally
+            {
+                cache.Dispose();
+                tm.Close();
+            }
+        }
+
+        [Fact]
+        public void CopyWritesChangedOrganizationPii()
+        {
+            var table = new TraxPIITable();
+            TraxPII to = table.AddNewRow();
+            to.WritePiiObject(new Elledor.Common.Pii.OrganizationPii { Url = "old.example" });
+            TraxPII from = table.AddNewRow();
+            from.WritePiiObject(new Elledor.Common.Pii.OrganizationPii { Url = "new.example" });
+
+            table.Copy(from.DataRow, to.DataRow);
+            Assert.Equal("new.example", ((Elledor.Common.Pii.OrganizationPii)to.ReadPiiObject()).Url);
+        }
+
+        [Fact]
         public void ConnectionPoolStopsAtItsLimit()
         {
             var factory = new ConnectionFactory("Pool");
