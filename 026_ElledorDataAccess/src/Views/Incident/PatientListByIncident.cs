@@ -74,10 +74,10 @@ namespace Elledor.DataAccess.Views.Incident
             sql.Append("       \t          ELSE null \r\n");
             sql.Append("               END as BirthDate,\r\n");
             sql.Append("               CASE \r\n");
-            // DATEDIFF(YY) counts year boundaries crossed, not whole years lived. Someone born in
-            // December and checked the following January gets Age 1 even though only a month has
-            // passed.
+            // DATEDIFF(YY) counts year boundaries crossed; one is taken off while this year's
+            // birthday (month and day) is still ahead, so Age is the whole years lived.
             sql.Append("       \t          WHEN encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)') is not null THEN DATEDIFF(YY,Convert(DateTime,encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)'),112),getdate()) \r\n");
+            sql.Append("       \t             - CASE WHEN Convert(nvarchar(5),Convert(DateTime,encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)'),112),101) > Convert(nvarchar(5),getdate(),101) THEN 1 ELSE 0 END \r\n");
             sql.Append("       \t          ELSE null \r\n");
             sql.Append("               END as Age \r\n");
 
@@ -193,6 +193,7 @@ namespace Elledor.DataAccess.Views.Incident
             sql.Append("               END as BirthDate,\r\n");
             sql.Append("               CASE \r\n");
             sql.Append("       \t          WHEN encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)') is not null THEN DATEDIFF(YY,Convert(DateTime,encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)'),112),getdate()) \r\n");
+            sql.Append("       \t             - CASE WHEN Convert(nvarchar(5),Convert(DateTime,encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)'),112),101) > Convert(nvarchar(5),getdate(),101) THEN 1 ELSE 0 END \r\n");
             sql.Append("       \t          ELSE null \r\n");
             sql.Append("               END as Age \r\n");
 
@@ -387,6 +388,7 @@ namespace Elledor.DataAccess.Views.Incident
             sql.Append("               END as BirthDate,\r\n");
             sql.Append("               CASE \r\n");
             sql.Append("       \t          WHEN encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)') is not null THEN DATEDIFF(YY,Convert(DateTime,encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)'),112),getdate()) \r\n");
+            sql.Append("       \t             - CASE WHEN Convert(nvarchar(5),Convert(DateTime,encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)'),112),101) > Convert(nvarchar(5),getdate(),101) THEN 1 ELSE 0 END \r\n");
             sql.Append("       \t          ELSE null \r\n");
             sql.Append("               END as Age \r\n");
             sql.Append("            from ( \r\n");
@@ -496,6 +498,7 @@ namespace Elledor.DataAccess.Views.Incident
             sql.Append("               END as BirthDate,\r\n");
             sql.Append("               CASE \r\n");
             sql.Append("       \t          WHEN encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)') is not null THEN DATEDIFF(YY,Convert(DateTime,encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)'),112),getdate()) \r\n");
+            sql.Append("       \t             - CASE WHEN Convert(nvarchar(5),Convert(DateTime,encrypteddata.value('(//PII/BirthDate)[1]', 'nvarchar(50)'),112),101) > Convert(nvarchar(5),getdate(),101) THEN 1 ELSE 0 END \r\n");
             sql.Append("       \t          ELSE null \r\n");
             sql.Append("               END as Age \r\n");
             sql.Append("            from ( \r\n");
