@@ -46,7 +46,8 @@ namespace Elledor.DataAccess.Views.Incident
 		}
 
 		/// <summary>
-		/// When the built IN clause is empty, no filter is set and Fill loads every organisation.
+		/// When the built IN clause is empty, a filter that matches no row is set and Fill loads no
+		/// organisation. The filter is set on every call, so none from an earlier call is reused.
 		/// </summary>
 		public void FillByIdentities(IEnumerable<string> identities)
 		{
@@ -55,6 +56,10 @@ namespace Elledor.DataAccess.Views.Incident
 			if (!string.IsNullOrEmpty(inStr))
 			{
 				this.SelectWhereText = " WHERE " + inStr;
+			}
+			else
+			{
+				this.SelectWhereText = " WHERE 1 = 0";
 			}
 
 			this.Fill();
