@@ -162,6 +162,17 @@ namespace DataAccess.Tests
         }
 
         [Fact]
+        public void FailedUpdateSavesNoRow()
+        {
+            // The second row repeats the first one's key, so its insert fails after the first one's succeeded.
+            var people = new TraxPersonTable();
+            people.AddNewRow().TraxID = 900001;
+            people.AddNewRow().TraxID = 900001;
+            Assert.ThrowsAny<Exception>(() => people.Update());
+            Assert.Null(new TraxPersonTable().FillByPk(900001, true));
+        }
+
+        [Fact]
         public void ConnectionPoolStopsAtItsLimit()
         {
             var factory = new ConnectionFactory("Pool");

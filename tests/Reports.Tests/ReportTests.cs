@@ -173,7 +173,7 @@ namespace Reports.Tests
         public void PatientSummaryAndTransportReportsOfTheLinkedIncidentsPatients()
         {
             // Both read address and birth date from the personal-data XML and the age from the birth date.
-            int age = DateTime.Now.Year - 1980;
+            int age = DateTime.Now.Year - 1980 - (DateTime.Today < new DateTime(DateTime.Today.Year, 3, 15) ? 1 : 0);
             using (var form = new CommandReport())
             {
                 form.RunPatientSummary(Data.IncidentID, "Triage");
@@ -192,6 +192,33 @@ namespace Reports.Tests
             {
                 form.RunPatientTransport(Data.IncidentID, "General Hospital", "Org One", "E2");
                 Assert.Equal(0, Source(form, "CommandDataSet_MedicalTransportView").Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void PatientAgeCountsThisYearsBirthdayOnlyOnceItHasCome()
+        {
+            // A birthday still ahead this year (tomorrow, 40 years back): the patient is 39 on both reports.
+            var pii = new Elledor.Common.Pii.PersonPii { BirthDate = DateTime.Today.AddDays(1).AddYears(-40) };
+            pii.Address.City = "Springfield";
+            new TraxPIITable().AddUpdateTraxPII(Data.LinkedPatientID, pii);
+            try
+            {
+                using (var form = new CommandReport())
+                {
+                    form.RunPatientSummary(Data.IncidentID, "Triage");
+                    Assert.Equal(39, Convert.ToInt32(Assert.Single(Source(form, "CommandDataSet_PatientSummaryView").Rows.Cast())["Age"]));
+                }
+                using (var form = new CommandReport())
+                {
+                    form.RunPatientTransport(Data.IncidentID, "General Hospital", "Org One", "E1");
+                    Assert.Equal(39, Convert.ToInt32(Assert.Single(Source(form, "CommandDataSet_MedicalTransportView").Rows.Cast())["Age"]));
+                }
+            }
+            finally
+            {
+                pii.BirthDate = new DateTime(1980, 3, 15);
+                new TraxPIITable().AddUpdateTraxPII(Data.LinkedPatientID, pii);
             }
         }
 
