@@ -251,7 +251,7 @@ namespace Elledor.DataAccess.Model.Incident
       returnValue.Append(" | " + C_SCOPE + "=");
       returnValue.Append(Scope);
       returnValue.Append(" | " + C_REFRESHTOKEN + "=");
-      returnValue.Append(RefreshToken);
+      returnValue.Append("********");
       returnValue.Append(" | " + C_REFRESHEXPIRES + "=");
       returnValue.Append(RefreshExpires);
       returnValue.Append(" | " + C_REFRESHUSEREMAINING + "=");
@@ -259,7 +259,7 @@ namespace Elledor.DataAccess.Model.Incident
       returnValue.Append(" | " + C_REFRESHLASTUSED + "=");
       returnValue.Append(RefreshLastUsed);
       returnValue.Append(" | " + C_ACCESSTOKEN + "=");
-      returnValue.Append(AccessToken);
+      returnValue.Append("********");
       returnValue.Append(" | " + C_ACCESSEXPIRES + "=");
       returnValue.Append(AccessExpires);
       returnValue.Append(" | " + C_ACCESSUSEREMAINING + "=");
