@@ -178,9 +178,8 @@ namespace Elledor.DataAccess.Model.Incident
       returnValue.Append(" | " + C_CLIENTTOKEN + "=");
       returnValue.Append(ClientToken);
       returnValue.Append(" | " + C_CLIENTSECRETTOKEN + "=");
-      // The client secret is written out in the text, so this string carries the secret wherever
-      // it is logged or shown.
-      returnValue.Append(ClientSecretToken);
+      // The client secret is masked, so a log that receives this string does not receive it.
+      returnValue.Append("********");
       returnValue.Append(" | " + C_ISSUERID + "=");
       returnValue.Append(IssuerID);
       returnValue.Append(" | " + C_USERID + "=");
