@@ -281,7 +281,7 @@ namespace Elledor.DataAccess.Model.Integration
             b.Append(UserName);
 
             b.Append(@" | " + C_PASSWORD + @"=");
-            b.Append(Password);
+            b.Append("********");
 
             b.Append(@" | " + C_METHODNAME + @"=");
             b.Append(MethodName);
