@@ -377,6 +377,26 @@ namespace Command.Tests
         }
 
         [Fact]
+        public void MedicalInfoWindowRefreshClearsThePhysician()
+        {
+            FrmMain main = NewIncident("Scan Medical Refresh");
+            Timer[] answers = OnMessage(new string[1], DialogResult.Yes);
+            string before = null, after = null;
+            Timer info = OnDialog("FrmMedicalInfo", f =>
+            {
+                before = ((TextBox)Get(f, "physicianName")).Text;
+                Call(main, "IsMedicalFormDisplayed"); // what another scan does while the window is open
+                after = ((TextBox)Get(f, "physicianName")).Text;
+                f.Close();
+            });
+            Scan(Org(new CBarcodeMedicalV2 { PID = "M401", BloodType = "A+", PhysicianName = "DR WHO", PhysicianPhone = "2065551234" }).GenerateBarcode());
+            Stop(answers);
+            Stop(info);
+            Assert.Equal("DR WHO", before);
+            Assert.Equal("", after);
+        }
+
+        [Fact]
         public void CompanyScanReachesTheWpfCompanyParDialog()
         {
             FrmMain main = NewIncident("Scan Company");

@@ -161,9 +161,9 @@ namespace EvacTrax.Tests
                 Program.Config.ExternalGender = true;
                 Program.Config.Save();
 
-                // The tag fills the identity code, names and gender; the personnel barcodes (v1, v2) the names (gender Unknown);
-                // the licence, which the unregistered decoder does not read, changes nothing and asks nothing.
-                Assert.Equal("Confirm Overwrite;T100|IDA|LUND|Female;Confirm Overwrite;JOHN|DOE|Unknown;Confirm Overwrite;JANE|ROE|Unknown;JANE|ROE|Unknown",
+                // The tag fills the identity code, names and gender; the personnel barcodes (v1, v2) the names (they carry no
+                // gender, so Female stays); the licence, which the unregistered decoder does not read, changes nothing and asks nothing.
+                Assert.Equal("Confirm Overwrite;T100|IDA|LUND|Female;Confirm Overwrite;JOHN|DOE|Female;Confirm Overwrite;JANE|ROE|Female;JANE|ROE|Female",
                     string.Join(";", seen.Select(x => x.StartsWith("T100|") ? x : x.Substring(x.IndexOf('|') + 1))));
                 Assert.Equal(IDecodeLicenseStatus.Unregistered, IDecodeManager.Instance.LicenseStatus);
                 Assert.Equal(1L, Count("SELECT COUNT(*) FROM TraxPerson WHERE IdentityCode = 'SCAN-1' AND FirstName = 'JANE' AND LastName = 'ROE'"));

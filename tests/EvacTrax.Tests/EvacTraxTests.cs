@@ -203,6 +203,9 @@ namespace EvacTrax.Tests
                 StartIncident(main, "Fire West");
                 Register(main, "Anna", "Berg", f =>
                 {
+                    var dob = Find<DateTimePicker>(f, "_dtpDob");
+                    dob.Checked = true;
+                    dob.Value = new DateTime(1980, 5, 1);
                     // Family tab: Add New switches the form to a blank member.
                     ((FamilyMembershipControl)f.Controls.Find("_ctrlFamily", true)[0]).AddFamilyMember(false);
                     Type(f, "_txtFName", "Ben");
@@ -220,6 +223,10 @@ namespace EvacTrax.Tests
                 OnDialog<EvacueeForm>(f => { Type(f, "_txtFName", "Annika"); Click(f, "_btnFinish"); });
                 Click(main, "_btnUpdate");
                 Assert.Equal("Annika", Scalar("SELECT FirstName FROM TraxPerson WHERE TraxID = " + anna));
+                // The birth date loaded into the edit form is saved again.
+                var pii = new Elledor.DataAccess.Model.Incident.TraxPIITable();
+                pii.FillByPk(anna);
+                Assert.Equal(new DateTime(1980, 5, 1), ((Elledor.Common.Pii.PersonPii)pii[0].ReadPiiObject()).BirthDate);
             }
         }
 
