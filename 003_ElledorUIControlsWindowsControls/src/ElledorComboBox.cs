@@ -337,6 +337,8 @@ namespace Elledor.UIControls.Windows.Controls
                 this.elledorIsLoading = true;
                 base.DataSource = value;
                 this.elledorIsLoading = false;
+                _elledorSafeDisplayMember = string.Empty;
+                _elledorSafeValueMember = string.Empty;
                 // The DataSource changed, so the draw mode is chosen again to decide whether the
                 // color columns apply.
                 SetDrawMethod();
