@@ -5,8 +5,8 @@ namespace Elledor.App.Command.Remoting {
 	public static class SignalerExtensions {
 
 		/// <summary>
-		/// Only RemotingException is turned into false; other exceptions from the call still
-		/// propagate.
+		/// Remoting, socket and web failures of the call (an unreachable service) are turned into
+		/// false; other exceptions from the call still propagate.
 		/// </summary>
 		public static bool TryGetCommandIncident(this ISignaler signaler, out CommandIncident incident) {
 			if (signaler == null) throw new ArgumentNullException("signaler");
@@ -14,6 +14,12 @@ namespace Elledor.App.Command.Remoting {
 				incident = signaler.GetCommandIncident();
 				return true;
 			} catch (System.Runtime.Remoting.RemotingException) {
+				incident = null;
+				return false;
+			} catch (System.Net.Sockets.SocketException) {
+				incident = null;
+				return false;
+			} catch (System.Net.WebException) {
 				incident = null;
 				return false;
 			}
