@@ -93,6 +93,8 @@ namespace Elledor.Common.WebServices
 			}
 			catch (Exception x)
 			{
+				// Closes the response an HTTP error status (e.g. a SOAP fault) comes with, freeing its connection.
+				if (x is WebException && ((WebException)x).Response != null) ((WebException)x).Response.Close();
 				// Abort() makes the pending call fail with RequestCanceled; that is reported
 				// through RequestCanceled rather than Error.
 				if (x is WebException && ((WebException)x).Status == WebExceptionStatus.RequestCanceled)
