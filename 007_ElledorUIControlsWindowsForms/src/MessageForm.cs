@@ -17,7 +17,7 @@ namespace Elledor.UIControls.Windows.Forms
         /// Runs on the parent's UI thread when called from another thread. That call is
         /// BeginInvoke, so it returns at once, before the dialog closes, and the user's choice is
         /// lost. A null or disposed parent skips the marshalling, and the dialog is shown on the
-        /// calling thread.
+        /// calling thread, without an owner.
         /// </summary>
         public static void ShowMessage(Form parent, string msg, string cap, MessageBoxIcon icon)
         {
@@ -27,7 +27,7 @@ namespace Elledor.UIControls.Windows.Forms
             }
             else
             {
-                Show(parent, msg, cap, MessageBoxButtons.OK, icon);
+                Show(parent != null && parent.IsDisposed ? null : parent, msg, cap, MessageBoxButtons.OK, icon);
             }
         }
 
