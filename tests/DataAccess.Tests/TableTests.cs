@@ -191,5 +191,25 @@ namespace DataAccess.Tests
             var e = Assert.Throws<ArgumentException>(() => new ConnectionFactory("BadType"));
             Assert.Contains("NoSuchFactory", e.Message);
         }
+
+        // 006's DbScripter: statements over several lines or with a space before ';', and a second script on the same
+        // scripter, each call opening and closing its own connection.
+        [Fact]
+        public void ScripterRunsMultiLineStatementsAndASecondScript()
+        {
+            string sdf = System.IO.Path.Combine(Database.Dir, "Script.sdf");
+            using (var scripter = new Elledor.Data.Scripting.DbScripter { ConnectionString = "Data Source=" + sdf })
+            {
+                scripter.ExecuteScript("CREATE TABLE T (A int) ;\nINSERT INTO T\nVALUES (1);");
+                scripter.ExecuteScript("UPDATE T\nSET A = A + 1;");
+            }
+            using (var conn = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + sdf))
+            {
+                conn.Open();
+                var sum = conn.CreateCommand();
+                sum.CommandText = "SELECT SUM(A) FROM T";
+                Assert.Equal(2L, Convert.ToInt64(sum.ExecuteScalar()));
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -112,6 +113,48 @@ namespace UIControls.Tests
                 Assert.NotNull(((HoverButton)bar.CancelButton).MouseOverImage);
                 bar.LookAndFeel = LookAndFeel.VisualStudio;
                 Assert.Equal("OK", bar.OkButton.Text);
+            }
+        }
+
+        // Job: a list box marks the user's changes dirty, so the form saves them: a further item picked in a
+        // multi-select list, and every item deselected.
+        [Fact]
+        public void ListBox_MarksAddedAndClearedSelectionDirty()
+        {
+            using (var form = new Form())
+            {
+                var list = new ElledorListBox { SelectionMode = SelectionMode.MultiSimple };
+                form.Controls.Add(list);
+                list.Items.AddRange(new object[] { "a", "b", "c" });
+                form.Show();
+                list.SetSelected(0, true);
+                list.elledorIsDirty = false;
+                list.SetSelected(1, true);
+                Assert.True(list.elledorIsDirty);
+                list.elledorIsDirty = false;
+                list.ClearSelected();
+                Assert.True(list.elledorIsDirty);
+            }
+        }
+
+        // Job: a list view bound to a new table with other column names shows that table's rows.
+        [Fact]
+        public void ListView_LoadsANewTableWithOtherColumns()
+        {
+            using (var list = new ElledorListView())
+            {
+                var first = new DataTable();
+                first.Columns.Add("Name");
+                first.Columns.Add("Code");
+                first.Rows.Add("one", "1");
+                list.DataSource = first;
+                var second = new DataTable();
+                second.Columns.Add("Unit");
+                second.Columns.Add("Status");
+                second.Rows.Add("two", "2");
+                list.DataSource = second;
+                Assert.Single(list.Items);
+                Assert.Equal("two", list.Items[0].Text);
             }
         }
     }
