@@ -66,7 +66,7 @@ namespace Elledor.Scanner.Reader
             if (disposing)
             {
                 // Cleanup any managed resources that should be disposed
-                lastAttachedDevices.Clear();
+                if (lastAttachedDevices != null) lastAttachedDevices.Clear();
                 lastAttachedDevices = null; 
                 _scanner = null;
                 ScanManagerMessage = null;
@@ -133,6 +133,7 @@ namespace Elledor.Scanner.Reader
                 case Enum_ReaderCommand.AttachedReaderIDs:
                     // return the list of readers
                     readerList = AttachedReaderIDs;
+                    readerReturn = Enum_ReaderResponses.Success;
                     break;
                 case Enum_ReaderCommand.Ping:
                     readerReturn = Enum_ReaderResponses.Success;

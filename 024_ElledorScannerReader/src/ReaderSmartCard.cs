@@ -163,6 +163,8 @@ namespace Elledor.Scanner.Reader
                                 Elledor.Smartcard.SmartcardResult result = Elledor.Smartcard.SmartcardResult.Success;
 
                                 IConnection connection = scManager.OpenConnection(reader);
+                                if (connection == null)
+                                    return;
                                 byte[] uid = connection.GetCardUID();
                                 if (scManager.CompareUID(_prevUID, uid))
                                     return;
@@ -284,6 +286,7 @@ namespace Elledor.Scanner.Reader
                     break;
                 case Enum_ReaderCommand.AttachedReaderIDs:
                     attachedReaderIDs = AttachedReaderIDs;
+                    responseType = Enum_ReaderResponses.Success;
                     break;
                 case Enum_ReaderCommand.SupportedCommands:
                     // Index 1 is never assigned and keeps the default enum value.

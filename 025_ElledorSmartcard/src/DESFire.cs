@@ -287,15 +287,16 @@ namespace Elledor.Smartcard
                 command.Length, response, ref responseLength);
         }
 
-        private void FormatPICC()
+        private SmartcardResult FormatPICC()
         {
             byte[] command = new byte[1];
             int responseLength = 1;
             byte[] response = new byte[responseLength];
             int i = 0;
             command[i++] = 0xFC;
-            SendWrappedCommand(command,
+            UInt32 status = SendWrappedCommand(command,
                 command.Length, response, ref responseLength);
+            return status != 0 || response[0] != 0 ? SmartcardResult.Error_Default : SmartcardResult.Success;
         }
 
         public byte[] GetFileIDs()
@@ -423,8 +424,8 @@ namespace Elledor.Smartcard
             command[j++] = 0xCD;
             command[j++] = file;
             command[j++] = 0x00;
-            command[j++] = 0xEE;
-            command[j++] = 0xEE;
+            command[j++] = 0x00;
+            command[j++] = 0x00;
             command[j++] = sizeArray[0];
             command[j++] = sizeArray[1];
             command[j++] = sizeArray[2];
@@ -646,6 +647,7 @@ namespace Elledor.Smartcard
             if (!DESFireNative)
             {
                 receivedData[0] = recvData[receivedLen - 1];
+                receivedDataLen = receivedLen - 1;
                 if (receivedLen > 2)
                 {
                     receivedLen--;
@@ -839,8 +841,7 @@ namespace Elledor.Smartcard
             byte[] aid = new byte[3] { 0x00, 0x00, 0x00 };
             result = SelectApplicaiton(aid);
             result = AuthenticateApplication(masterKey, 0x00);
-            FormatPICC();
-            return SmartcardResult.Success;
+            return FormatPICC();
         }
 
         public CardContainer ContainerItems()
@@ -1032,7 +1033,8 @@ namespace Elledor.Smartcard
         {
             SmartcardResult result = SmartcardResult.Success;
             CardContainer container = GetCardContainers();
-            if ((type & CardContainer.General) == CardContainer.General)
+            if ((type & CardContainer.General) == CardContainer.General
+                || (type & CardContainer.Medical) == CardContainer.Medical)
             {
                 if ((container & CardContainer.None) == CardContainer.None)
                 {

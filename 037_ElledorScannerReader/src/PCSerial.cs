@@ -36,6 +36,7 @@ namespace Elledor.Scanner.Reader {
                 case Enum_ReaderCommand.AttachedReaderIDs:
                     {
                         AttachedReaderID = this.AttachedReaderIDs;
+                        ReaderResponse = Enum_ReaderResponses.Success;
                     }
                     break;
                 case Enum_ReaderCommand.Ping:
@@ -616,6 +617,9 @@ namespace Elledor.Scanner.Reader {
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            // A second Dispose finds the port already released and does nothing.
+            if (PortScanner == null)
+                return;
             if (disposing)
             {
                 _ReadManager.ReaderCommandEvent -= _ReadManager_ReaderCommandEvent;

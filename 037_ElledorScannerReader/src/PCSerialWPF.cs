@@ -36,6 +36,9 @@ using Elledor.Scanner.Reader.ReaderPCExt;
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            // A second Dispose finds the port already released and does nothing.
+            if (PortScanner == null)
+                return;
             if (disposing)
             {
                 _ReadManager.ReaderCommandEvent -= _ReadManager_ReaderCommandEvent;
@@ -92,6 +95,7 @@ using Elledor.Scanner.Reader.ReaderPCExt;
                 case Enum_ReaderCommand.AttachedReaderIDs:
                     {
                         AttachedReaderID = this.AttachedReaderIDs;
+                        ReaderResponse = Enum_ReaderResponses.Success;
                     }
                     break;
                 case Enum_ReaderCommand.Ping:

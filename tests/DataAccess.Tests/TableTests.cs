@@ -99,6 +99,80 @@ namespace DataAccess.Tests
         }
 
         [Fact]
+        public void DeletedCredentialIsSaved()
+        {
+            var credentials = new IncidentCredentialTable();
+            credentials.AddIncidentCredential(9001, 1, "ID-9001", DateTime.UtcNow, DateTime.UtcNow.AddDays(1), "L", "R", "S", false);
+            credentials.Remove(credentials[0]);
+            credentials.Update();
+
+            var check = new IncidentCredentialTable();
+            check.FillByIncidentTraxID(9001);
+            Assert.Equal(0, check.DataTable.Rows.Count);
+        }
+
+        [Fact]
+        public void IncidentReferenceFillByCategoryLoadsThatCategory()
+        {
+            int deviceID;
+            Incident incident = Start("Ranks", out deviceID);
+            new IncidentReferenceTable().AddUpdate(Enum_ReferenceCategory.IncidentRank, "CAPT", "Captain", 1, incident.IncidentID);
+
+            var ranks = new IncidentReferenceTable();
+            ranks.FillByCategory(Enum_ReferenceCategory.IncidentRank);
+            Assert.Contains(ranks.Rows, r => r.Code == "CAPT");
+        }
+
+        [Fact]
+        public void GetOrCreateTeamFindsTheTeamAmongCachedRows()
+        {
+            string code = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var tm = new TransactionManager();
+            var cache = new TableCache(tm);
+            tm.Open("Incident");
+            try
+            {
+                TraxTeamTable.GetOrCreateTeam("A" + code, "Alpha", 1, null, null, 5, 1, false, true, cache);
+                TraxTeam bravo = TraxTeamTable.GetOrCreateTeam("B" + code, "Bravo", 1, null, null, 5, 1, false, true, cache);
+
+                // The cached team table already holds Alpha and Bravo; the lookup returns Bravo.
+                TraxTeam again = TraxTeamTable.GetOrCreateTeam("B" + code, "Bravo", 1, null, null, 5, 1, false, true, cache);
+                Assert.Equal(bravo.TraxID, again.TraxID);
+                Assert.Equal("Bravo", again.Name);
+                tm.Commit();
+            }
+            finally
+            {
+                cache.Dispose();
+                tm.Close();
+            }
+        }
+
+        [Fact]
+        public void CopyWritesChangedOrganizationPii()
+        {
+            var table = new TraxPIITable();
+            TraxPII to = table.AddNewRow();
+            to.WritePiiObject(new Elledor.Common.Pii.OrganizationPii { Url = "old.example" });
+            TraxPII from = table.AddNewRow();
+            from.WritePiiObject(new Elledor.Common.Pii.OrganizationPii { Url = "new.example" });
+
+            table.Copy(from.DataRow, to.DataRow);
+            Assert.Equal("new.example", ((Elledor.Common.Pii.OrganizationPii)to.ReadPiiObject()).Url);
+        }
+
+        [Fact]
+        public void FailedUpdateSavesNoRow()
+        {
+            // The second row repeats the first one's key, so its insert fails after the first one's succeeded.
+            var people = new TraxPersonTable();
+            people.AddNewRow().TraxID = 900001;
+            people.AddNewRow().TraxID = 900001;
+            Assert.ThrowsAny<Exception>(() => people.Update());
+            Assert.Null(new TraxPersonTable().FillByPk(900001, true));
+        }
+
+        [Fact]
         public void ConnectionPoolStopsAtItsLimit()
         {
             var factory = new ConnectionFactory("Pool");
@@ -116,6 +190,26 @@ namespace DataAccess.Tests
             Assert.ThrowsAny<Exception>(() => new ConnectionFactory("NoSuchModel"));
             var e = Assert.Throws<ArgumentException>(() => new ConnectionFactory("BadType"));
             Assert.Contains("NoSuchFactory", e.Message);
+        }
+
+        // 006's DbScripter: statements over several lines or with a space before ';', and a second script on the same
+        // scripter, each call opening and closing its own connection.
+        [Fact]
+        public void ScripterRunsMultiLineStatementsAndASecondScript()
+        {
+            string sdf = System.IO.Path.Combine(Database.Dir, "Script.sdf");
+            using (var scripter = new Elledor.Data.Scripting.DbScripter { ConnectionString = "Data Source=" + sdf })
+            {
+                scripter.ExecuteScript("CREATE TABLE T (A int) ;\nINSERT INTO T\nVALUES (1);");
+                scripter.ExecuteScript("UPDATE T\nSET A = A + 1;");
+            }
+            using (var conn = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + sdf))
+            {
+                conn.Open();
+                var sum = conn.CreateCommand();
+                sum.CommandText = "SELECT SUM(A) FROM T";
+                Assert.Equal(2L, Convert.ToInt64(sum.ExecuteScalar()));
+            }
         }
     }
 }

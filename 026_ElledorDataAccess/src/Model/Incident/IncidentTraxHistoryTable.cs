@@ -213,8 +213,13 @@ namespace Elledor.DataAccess.Model.Incident
 			filter.Append(incidentTraxID);
 			filter.Append(" and ");
 			filter.Append(IncidentTraxHistory.C_TOINCIDENTASSIGNMENTID);
-			// Only rows with a ToIncidentAssignmentID count as moves, whatever their TypeCode.
+			// Only rows with a ToIncidentAssignmentID count as moves, and leadership rows are excluded.
 			filter.Append(" is not null");
+			filter.Append(" and (");
+			filter.Append(TypeCodeCol.Name);
+			filter.Append(" is null or ");
+			filter.Append(TypeCodeCol.Name);
+			filter.Append(" <> 'Leadership')");
 
 			StringBuilder expression = new StringBuilder();
 			expression.Append(IncidentTraxHistory.C_ACTIVITYDATE);
@@ -258,10 +263,17 @@ namespace Elledor.DataAccess.Model.Incident
 			query.Append("where ");
 			query.Append(identitycodeParameter.Clause);
 
-			// This replaces the whole select text, so the join query is used instead of the
-			// default single-table select.
+			// This replaces the whole select text for this fill only, so the join query is used
+			// instead of the default single-table select, which is put back afterwards.
 			SelectCommandText = query.ToString();
-			this.Fill();
+			try
+			{
+				this.Fill();
+			}
+			finally
+			{
+				SelectCommandText = _selectCommandText;
+			}
 		}
 
 		public void FillLatecysaZaHistory(int traxID)
