@@ -12,15 +12,18 @@ namespace Elledor.App.evacTRAX.Data {
     /// </summary>
     public class EvacueeInfo {
         /// <summary>
-        /// Time-based codes have tenth-of-a-second resolution, so two instances made within the
-        /// same tenth share a code and collide as family dictionary keys.
+        /// Time-based codes have tenth-of-a-second resolution; a code generated within the same
+        /// tenth as the previous one is advanced so that each generated code stays unique.
         /// </summary>
         public static string GeneratedIDFormat = "yyyyMMddHHmmssf";
+        private static readonly object _generatedIDLock = new object();
+        private static DateTime _lastGeneratedIDTime = DateTime.MinValue;
+        private static string _lastGeneratedID;
         public static string DefaultAgeUnits = "Years";
         private string _ageUnits = DefaultAgeUnits;
         private readonly NamedID _class = new NamedID();
         private readonly Dictionary<string, EvacueeInfo> _family = new Dictionary<string, EvacueeInfo>();
-        private string _identityCode = DateTime.UtcNow.ToString(GeneratedIDFormat);
+        private string _identityCode = NextGeneratedID();
         /// <summary>
         /// int.MinValue is the "unassigned" marker here, as it is for Age.
         /// </summary>
@@ -42,6 +45,22 @@ namespace Elledor.App.evacTRAX.Data {
             // int.MinValue marks an unknown age; Save skips the age columns of the triage row when
             // it holds this value.
             Age = int.MinValue;
+        }
+
+        private static string NextGeneratedID() {
+            lock (_generatedIDLock) {
+                DateTime t = DateTime.UtcNow;
+                string code = t.ToString(GeneratedIDFormat);
+
+                if (_lastGeneratedID != null && string.CompareOrdinal(code, _lastGeneratedID) <= 0) {
+                    t = _lastGeneratedIDTime.AddMilliseconds(100);
+                    code = t.ToString(GeneratedIDFormat);
+                }
+
+                _lastGeneratedIDTime = t;
+                _lastGeneratedID = code;
+                return code;
+            }
         }
 
         /// <summary>
@@ -328,8 +347,8 @@ namespace Elledor.App.evacTRAX.Data {
             DateTime now = DateTime.Now;
 
             if (_ageUnits == "Years" || _ageUnits == "Months") {
-                // Example: born 15 Aug 2000, now 10 Mar 2024 gives iY 24, iM -5, so iY becomes 23
-                // and iM becomes 7, for 283 months.
+                // Example: born 15 Aug 2000, now 10 Mar 2024 gives iY 24, iM -5, iD -5, so iY
+                // becomes 23 and iM becomes -6, then 6, for 282 months.
                 int iY = now.Year - dob.Year;
                 int iM = now.Month - dob.Month;
                 int iD = now.Day - dob.Day;
@@ -338,13 +357,13 @@ namespace Elledor.App.evacTRAX.Data {
                     iY--;
                 }
 
+                if (iD < 0) {
+                    // The current month is not yet complete, so it is not counted.
+                    iM--;
+                }
+
                 if (iM < 0) {
                     iM = 12 + iM;
-                }
-                else if (iM == 0 && iD < 0) {
-                    // Same month but day not yet reached yields iM -1; in months mode that cancels
-                    // against the decremented year, e.g. iY 23 gives 23*12-1 = 275.
-                    iM--;
                 }
 
                 Age = _ageUnits == "Years" ? iY : iY * 12 + iM;
