@@ -386,13 +386,16 @@ namespace Elledor.App.evacTRAX.Data
         }
 
         /// <summary>
-        /// Same rules as the stCCName constructor. Title and suffix are cleared even when the
-        /// status is not successful.
+        /// Same rules as the stCCName constructor. Every part is cleared first, so a status that
+        /// is not successful leaves the name empty.
         /// </summary>
         public void Set(IDecode.PC.stCCName name)
         {
             Title = null;
             Suffix = null;
+            First = null;
+            Middle = null;
+            Last = null;
 
             if (name.Status == IDecodeManager.CCNameStatus.SUCCESSFUL)
             {
