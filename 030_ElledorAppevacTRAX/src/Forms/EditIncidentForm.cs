@@ -102,7 +102,7 @@ namespace Elledor.App.evacTRAX.Forms {
                 incidents[0] = new NamedID(-1, "[Select External Incident]");
                 _cboIncident.Enabled = true;
                 _cboIncident.DataSource = incidents;
-                if (data.ExternalIncident.ID > -1) {
+                if (data.ExternalIncident.ID > 0) {
                     _cboIncident.SelectedValue = data.ExternalIncident.ID;
                 }
 
@@ -113,9 +113,10 @@ namespace Elledor.App.evacTRAX.Forms {
 
             //For Low-Level Rule External Incident Only, Disable OK button if no external incident was selected
             if( (((Elledor.Common.Configuration.ProgramSettings)Program.Config).AppRules & Elledor.DataAccess.Common.AppRules.RequireMedicalIncident) != 0 ) {
-                // Under the external-incident-only rule, OK starts disabled. It is enabled again
-                // only once a real external incident is chosen.
-                _btnOk.Enabled = false;
+                // Under the external-incident-only rule, OK starts disabled unless a real external
+                // incident is already selected. It is enabled again only once a real external incident is chosen.
+                if (!(_cboIncident.SelectedValue is int) || (int)_cboIncident.SelectedValue < 0)
+                    _btnOk.Enabled = false;
             }
         }
 
