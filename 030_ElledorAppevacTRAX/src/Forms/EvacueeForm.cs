@@ -239,6 +239,13 @@ namespace Elledor.App.evacTRAX.Forms
 		{
 			if (e.IsError)
 			{
+				if (InvokeRequired)
+				{
+					// The message dialog is owned by this form, so it is shown on the UI thread.
+					BeginInvoke((MethodInvoker)delegate { EvacueeScanned(sender, e); });
+					return;
+				}
+
 				if (e.Error != null)
 				{
 					Trace.WriteLine(string.Format("{0}: Barcode parsing error - {1}", DateTime.Now, e.Error));
