@@ -288,6 +288,12 @@ namespace Elledor.App.evacTRAX.Forms
 
         private void ServerManagerError(ServerManager sender, ManagerErrorEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new ServerManagerEventHandler<ManagerErrorEventArgs>(ServerManagerError), sender, e);
+                return;
+            }
+
             // Only the inner exception is inspected, so a timeout is recognised only when the
             // server manager wraps the WebException. Any other error goes to the generic error
             // form.
@@ -944,6 +950,12 @@ namespace Elledor.App.evacTRAX.Forms
 
         public void EvacueeScanned(object sender, EvacueeScannedEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action<object, EvacueeScannedEventArgs>(EvacueeScanned), sender, e);
+                return;
+            }
+
             if (e.IsError)
             {
                 if (e.Error != null)
