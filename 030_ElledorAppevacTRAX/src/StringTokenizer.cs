@@ -52,7 +52,7 @@ namespace Elledor.App.evacTRAX
         public StringToken GetCurrentToken()
 		{
 			// The index is zero-based, taken from the count of tokens read so far.
-			return (_tokenStart > -1 && _tokenStop > -1) ? new StringToken(_tokenCount - 1, _sourceString.Substring(_tokenStart, _tokenStop - _tokenStart + 1)) : null;
+			return (_tokenStart > -1 && _tokenStop >= _tokenStart - 1) ? new StringToken(_tokenCount - 1, _sourceString.Substring(_tokenStart, _tokenStop - _tokenStart + 1)) : null;
 		}
 
 		public bool MoveToNextToken()
