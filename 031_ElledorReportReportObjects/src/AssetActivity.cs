@@ -104,6 +104,7 @@ namespace Elledor.Report.ReportObjects
                             else if (day2AssetID == day1AssetID && day2Assignment == day1Assignment)
                             {
                                 // found a duplicate, unusable, move past it and try again.
+                                day2 = null;
                                 i++;
                                 continue;
                             }
