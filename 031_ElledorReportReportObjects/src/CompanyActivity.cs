@@ -117,6 +117,7 @@ namespace Elledor.Report.ReportObjects
                                         // Runs of the same assignment merge into one period
                                         // starting at the first row. Advancing i skips the merged
                                         // rows.
+                                        nextDr = null;
                                         i++;
                                         continue;
                                     }
