@@ -142,6 +142,7 @@ namespace Elledor.Report.ReportObjects
                                         // example, rows A, A, B give one A period from the first A
                                         // to B.
                                         i++;
+                                        nextDr = null;
                                         continue;
                                     }
                                 
