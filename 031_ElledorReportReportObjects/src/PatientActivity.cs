@@ -117,6 +117,7 @@ namespace Elledor.Report.ReportObjects
                                         // period that starts at the first of them. Moving i
                                         // forward skips the merged rows in the outer loop.
                                         i++;
+                                        nextDr = null;
                                         continue;
                                     }
                                 
