@@ -110,6 +110,7 @@ namespace Elledor.Report.ReportObjects
                                 // first row. Advancing i stops the outer loop from emitting them
                                 // again.
                                 i++;
+                                nextDr = null;
                                 continue;
                             }
 
