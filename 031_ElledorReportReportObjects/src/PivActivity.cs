@@ -102,6 +102,7 @@ namespace Elledor.Report.ReportObjects
                                 // Advancing i keeps the folded repeat from getting an output row
                                 // of its own.
                                 i++;
+                                drPivActivity2 = null;
                                 continue;
                             }
                             else
