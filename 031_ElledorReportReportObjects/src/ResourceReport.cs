@@ -349,6 +349,7 @@ namespace Elledor.Report.ReportObjects
 				reportViewer1.LocalReport.DisplayName = reportName;
 				// data.DataTable is read after the fill, so it holds the rows loaded by whichever
 				// Fill method ran above.
+				reportViewer1.LocalReport.DataSources.Clear();
 				reportViewer1.LocalReport.DataSources.Add(new Microsoft.Reporting.WinForms.ReportDataSource(dsName, data.DataTable));
 				reportViewer1.RefreshReport();
 			}
@@ -403,6 +404,7 @@ namespace Elledor.Report.ReportObjects
                 reportViewer1.LocalReport.DisplayName = reportName;
                 // "ResourceDataSet_Assignment" must match the dataset name inside each assignment
                 // .rdlc.
+                reportViewer1.LocalReport.DataSources.Clear();
                 reportViewer1.LocalReport.DataSources.Add(new Microsoft.Reporting.WinForms.ReportDataSource("ResourceDataSet_Assignment", data.DataTable));
                 reportViewer1.RefreshReport();
             }
@@ -452,6 +454,7 @@ namespace Elledor.Report.ReportObjects
                 reportViewer1.LocalReport.DisplayName = reportName;
                 // "ResourceDataSet_Organization" must match the dataset name inside both
                 // organization .rdlc files.
+                reportViewer1.LocalReport.DataSources.Clear();
                 reportViewer1.LocalReport.DataSources.Add(new Microsoft.Reporting.WinForms.ReportDataSource("ResourceDataSet_Organization", data.DataTable));
                 reportViewer1.RefreshReport();
             }
@@ -570,6 +573,7 @@ namespace Elledor.Report.ReportObjects
                 reportViewer1.LocalReport.DisplayName = reportName;
                 // "ResourceDataSet_Equipment" must match the dataset name inside every equipment
                 // .rdlc.
+                reportViewer1.LocalReport.DataSources.Clear();
                 reportViewer1.LocalReport.DataSources.Add(new Microsoft.Reporting.WinForms.ReportDataSource("ResourceDataSet_Equipment", data.DataTable));
                 reportViewer1.RefreshReport();
             }
@@ -640,6 +644,7 @@ namespace Elledor.Report.ReportObjects
                 reportViewer1.LocalReport.DisplayName = reportName;
                 // "ResourceDataSet_Qualification" must match the dataset name inside each
                 // qualification .rdlc.
+                reportViewer1.LocalReport.DataSources.Clear();
                 reportViewer1.LocalReport.DataSources.Add(new Microsoft.Reporting.WinForms.ReportDataSource("ResourceDataSet_Qualification", data.DataTable));
                 reportViewer1.RefreshReport();
             }
@@ -710,6 +715,7 @@ namespace Elledor.Report.ReportObjects
                 reportViewer1.LocalReport.ReportEmbeddedResource = reportPath;
                 reportViewer1.LocalReport.DisplayName = reportName;
                 // "ResourceDataSet_Company" must match the dataset name inside each company .rdlc.
+                reportViewer1.LocalReport.DataSources.Clear();
                 reportViewer1.LocalReport.DataSources.Add(new Microsoft.Reporting.WinForms.ReportDataSource("ResourceDataSet_Company", data.DataTable));
                 reportViewer1.RefreshReport();
             }
