@@ -342,8 +342,9 @@ namespace Elledor.Report.ReportObjects
                 reportViewer1.ProcessingMode = ProcessingMode.Local;
                 reportViewer1.LocalReport.ReportEmbeddedResource = resourceName;
                 reportViewer1.LocalReport.DisplayName = displayName;
-                // Each run adds another data source to the viewer's collection; the name must
+                // Each run replaces the data sources in the viewer's collection; the name must
                 // match the dataset name inside the report definition.
+                reportViewer1.LocalReport.DataSources.Clear();
                 reportViewer1.LocalReport.DataSources.Add(new ReportDataSource(ds, pda.DataTable));
                 reportViewer1.LocalReport.Refresh();
             }
@@ -395,6 +396,7 @@ namespace Elledor.Report.ReportObjects
                 reportViewer1.ProcessingMode = ProcessingMode.Local;
                 reportViewer1.LocalReport.ReportEmbeddedResource = resourceName;
                 reportViewer1.LocalReport.DisplayName = displayName;
+                reportViewer1.LocalReport.DataSources.Clear();
                 reportViewer1.LocalReport.DataSources.Add(new ReportDataSource("ResourceDataSet_Assignment", ada.DataTable));
                 reportViewer1.LocalReport.Refresh();
             }
@@ -439,6 +441,7 @@ namespace Elledor.Report.ReportObjects
                 reportViewer1.ProcessingMode = ProcessingMode.Local;
                 reportViewer1.LocalReport.ReportEmbeddedResource = resourceName;
                 reportViewer1.LocalReport.DisplayName = displayName;
+                reportViewer1.LocalReport.DataSources.Clear();
                 reportViewer1.LocalReport.DataSources.Add(new ReportDataSource("ResourceDataSet_Organization", oda.DataTable));
                 reportViewer1.LocalReport.Refresh();
             }
@@ -560,6 +563,7 @@ namespace Elledor.Report.ReportObjects
                 reportViewer1.ProcessingMode = ProcessingMode.Local;
                 reportViewer1.LocalReport.ReportEmbeddedResource = resourceName;
                 reportViewer1.LocalReport.DisplayName = displayName;
+                reportViewer1.LocalReport.DataSources.Clear();
                 reportViewer1.LocalReport.DataSources.Add(new ReportDataSource("ResourceDataSet_Equipment", eda.DataTable));
                 reportViewer1.LocalReport.Refresh();
             }
@@ -624,6 +628,7 @@ namespace Elledor.Report.ReportObjects
                 reportViewer1.ProcessingMode = ProcessingMode.Local;
                 reportViewer1.LocalReport.ReportEmbeddedResource = resourceName;
                 reportViewer1.LocalReport.DisplayName = displayName;
+                reportViewer1.LocalReport.DataSources.Clear();
                 reportViewer1.LocalReport.DataSources.Add(new ReportDataSource("ResourceDataSet_Qualification", qda.DataTable));
                 reportViewer1.LocalReport.Refresh();
             }
