@@ -50,9 +50,9 @@ namespace Elledor.Web.Common
                         throw new Exception("EMSystemsHandler Error | ReceiveEMSystemsConfigData | InterfaceService Not Found!");
                     XmlDocument outputDoc = InvokePartnerWebService("GET_CONFIGURATION", dtServices[0]);                    
                     XmlElement message = outputguide.CreateElement("Message");
-                    // The partner reply is copied as markup under a new Message root; an empty
-                    // reply leaves Message empty.
-                    message.InnerXml = outputDoc.InnerXml;
+                    // The partner reply's root element is copied as markup under a new Message
+                    // root; the reply's XML declaration is left out.
+                    message.InnerXml = outputDoc.DocumentElement.OuterXml;
                     outputguide.AppendChild(message);
                 }
                 catch (Exception ex)
@@ -102,7 +102,7 @@ namespace Elledor.Web.Common
                         throw new Exception("EMSystemsHandler Error | ReceiveEMSystemsIncidentData | InterfaceService Not Found!");
                     XmlDocument outputDoc = InvokePartnerWebService("GET_INCIDENTS", dtServices[0]);
                     XmlElement message = outputguide.CreateElement("Message");
-                    message.InnerXml = outputDoc.InnerXml;
+                    message.InnerXml = outputDoc.DocumentElement.OuterXml;
                     outputguide.AppendChild(message);
                 }
                 catch (Exception ex)
@@ -225,7 +225,7 @@ namespace Elledor.Web.Common
                         throw new Exception("EMSystemsHandler Error | ReceiveEMSystemsVersionData | InterfaceService Not Found!");
                     XmlDocument outputDoc = InvokePartnerWebService("GET_VERSIONS", dtServices[0]);
                     XmlElement message = outputguide.CreateElement("Message");
-                    message.InnerXml = outputDoc.InnerXml;
+                    message.InnerXml = outputDoc.DocumentElement.OuterXml;
                     outputguide.AppendChild(message);
                 }
                 catch (Exception ex)
