@@ -517,6 +517,8 @@ namespace Elledor.Web.Common {
                 ConnectionFactory cf = new ConnectionFactory("Integration");
                 DbConnection conn = cf.Open();
                 DbTransaction trans = conn.BeginTransaction();
+                try
+                {
                 PartnerInterfaceView piView = new PartnerInterfaceView();
                 piView.Transaction = trans;
                 piView.FillByOrganization(stateTerritoryCode, type, identityCode);
@@ -526,8 +528,6 @@ namespace Elledor.Web.Common {
 
                 string partnerName = (string)piView.DataTable.Rows[0]["Name"];
 
-                try
-                {
                     destination = GetMessageDestination(partnerName, node.InnerText, trans);
                     trans.Commit();
                 }
@@ -859,7 +859,10 @@ namespace Elledor.Web.Common {
                 } catch (Exception ex) {
                     throw new Exception("The external reference data was not committed.", ex);
                 }
-            } else if (!string.IsNullOrEmpty(messageType) && messageType.IndexOf("error", StringComparison.InvariantCultureIgnoreCase) > -1) {
+            } else if ((!string.IsNullOrEmpty(messageType) && messageType.IndexOf("error", StringComparison.InvariantCultureIgnoreCase) > -1)
+                || (string.Equals(messageType, "ReceiveExternalReferenceData", StringComparison.InvariantCultureIgnoreCase)
+                    && !string.Equals(messageStatus, "ReceiveExternalReferenceData ClientDataCurrent", StringComparison.InvariantCultureIgnoreCase)
+                    && !string.Equals(messageStatus, "ReceiveExternalReferenceData Not Found", StringComparison.InvariantCultureIgnoreCase))) {
                 return MessageHandler.CreateElledorErrorMessage(MessageHandler.MessageType.NotifyMessageError, "The external server returned an unexpected result.", NamespaceManager);
             }
 
@@ -1715,9 +1718,7 @@ namespace Elledor.Web.Common {
                         } else {
                             XmlNodeList propNodeList = node.SelectNodes("d:" + ep.TargetName, NamespaceManager);
                             if (ep.TargetName.Equals("DisableForInput")) {
-                                // Same flag folding for a newly added property row. Here "eta" ORs
-                                // in 15 rather than the 16 used in the update branch, so the two
-                                // branches do not give the same value for the same input.
+                                // Same flag folding for a newly added property row.
                                 uint bitWiseValue = 0;
                                 foreach (XmlNode propertyNode in propNodeList) {
                                     string pv = propertyNode.InnerText;
@@ -1735,7 +1736,7 @@ namespace Elledor.Web.Common {
                                             bitWiseValue = bitWiseValue | Convert.ToUInt32(8);
                                             break;
                                         case "eta":
-                                            bitWiseValue = bitWiseValue | Convert.ToUInt32(15);
+                                            bitWiseValue = bitWiseValue | Convert.ToUInt32(16);
                                             break;
                                     }
                                 }
@@ -1872,9 +1873,9 @@ namespace Elledor.Web.Common {
             XmlNodeList nodeList = doc.SelectNodes("//d:ElledorIncident/d:" + em.TargetElementName, NamespaceManager);
             ElementDataTable edt = new ElementDataTable();
             edt.Transaction = trans;
-            // The table is not cleared between nodes here, unlike WriteConfigTable, so rows filled
-            // for earlier nodes remain in edt when the counts below are checked.
+            // The table is cleared between nodes, as in WriteConfigTable.
             foreach (XmlNode node in nodeList) {
+                edt.Clear();
                 string tvattr = node.SelectSingleNode("d:" + em.TargetValueName, NamespaceManager).InnerText;
                 if (!lookupByKey) {
                     edt.FillByTargetValue(pi.PartnerInterfaceID, em.ElementMapID, tvattr);
@@ -2456,9 +2457,7 @@ namespace Elledor.Web.Common {
                     }
                     string startDateSts = GetElementPropertyValue(ed, "StartDate");
                     if (startDateSts != null) {
-                        // On insert the start date is converted to UTC, but the update branch
-                        // stores it as parsed, so the two branches can differ by the server's UTC
-                        // offset.
+                        // The start date is converted to UTC, as in the update branch.
                         theRow.StartDate = Convert.ToDateTime(startDateSts).ToUniversalTime();
                     } else if (theRow.StartDate == DateTime.MinValue) {
                         theRow.StartDate = DateTime.UtcNow;
@@ -2503,7 +2502,7 @@ namespace Elledor.Web.Common {
                     }
                     string startDateSts = GetElementPropertyValue(ed, "StartDate");
                     if (startDateSts != null) {
-                        theRow.StartDate = Convert.ToDateTime(startDateSts);
+                        theRow.StartDate = Convert.ToDateTime(startDateSts).ToUniversalTime();
                     } else if (theRow.StartDate == DateTime.MinValue) {
                         theRow.StartDate = DateTime.UtcNow;
                     }
