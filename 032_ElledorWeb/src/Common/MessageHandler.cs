@@ -359,8 +359,9 @@ using System.Web;
                     partnerInterface.FillByOrganization(stateTerritoryCode, type, identityCode);
                     if (partnerInterface.DataTable.Rows.Count == 0) throw new Exception(string.Format("CreateIncidentMessages - PartnerInterfaceView(s) record not found!  StateTerritory={0} Type={1} IdentityCode={2}", stateTerritoryCode, type, identityCode));
 
-                    XmlNode elledorMessageNode = inElledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message", NamespaceManager);
+                    XmlNode sourceMessageNode = inElledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message", NamespaceManager);
                     foreach (DataRow row in partnerInterface.DataTable.Rows) {
+                        XmlNode elledorMessageNode = sourceMessageNode.CloneNode(true);
                         // ... If found, it must be remapped as an internal trax value for the partner
                         int partnerInterfaceId = (int)row[PartnerInterface.C_PARTNERINTERFACEID];
 
