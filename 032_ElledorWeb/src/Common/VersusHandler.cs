@@ -19,6 +19,8 @@ namespace Elledor.Web.Common
         public string SendAddUpdateName(XmlDocument elledorDoc, int orgID, string Uri)
         {
             VersusServiceClient versus = new VersusServiceClient();
+            try
+            {
             versus.Endpoint.Address = new EndpointAddress(Uri);
 
             XmlNamespaceManager namespaces = ElledorMessage.InitNamespaces;
@@ -177,6 +179,20 @@ namespace Elledor.Web.Common
             resp = versus.UpdateExtendedData(id, InTransit ? "N52" : "N51", null, transportTime, null);
 
             return "success";
+            }
+            finally
+            {
+                if (versus.State == CommunicationState.Faulted)
+                {
+                    versus.Abort();
+                }
+                else
+                {
+                    try { versus.Close(); }
+                    catch (CommunicationException) { versus.Abort(); }
+                    catch (TimeoutException) { versus.Abort(); }
+                }
+            }
         }
     }
 }
