@@ -34,6 +34,9 @@ namespace Elledor.App.Common.Barcode
             bool isError = false;
             IList<string> validationErrors = null;
 
+            if (barcodeData.Length == 0)
+                return new BarcodeResult();
+
             /* If the first character is the Assignment type value OR
              * the first 17 characters of the string contain the EMBARC separator
              * value, then we will interrogate this for v1 support 
