@@ -264,13 +264,13 @@ namespace Elledor.App.Common.Barcode {
             object oValue = 0;
             if(GetSetting_Provider != null) {
                 oValue = GetSetting_Provider(sFieldName,null);
-                // Accepts int, long and short. The (int) unbox below throws InvalidCastException
-                // for long and short, because unboxing needs the exact type.
+                // Accepts int, long and short. The value is converted to int below, so a long
+                // outside the int range throws OverflowException.
                 if ((null == oValue) || ((!(oValue is int)) && (!(oValue is long)) && (!(oValue is short)))) {
                     oValue = 0;
                 }
             }
-            return (int)oValue;
+            return Convert.ToInt32(oValue);
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace Elledor.App.Common.Barcode {
             } else if((!(oValue is int)) && (!(oValue is long)) && (!(oValue is short))) {
                 throw new Exception("Unable to retrieve integer value through external data feed for field " + sFieldName);
             }
-            return (int)oValue;
+            return Convert.ToInt32(oValue);
         }
 
         public static void SaveSetting(string sFieldName, object oValue) {
