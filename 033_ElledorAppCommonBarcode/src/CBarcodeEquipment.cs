@@ -404,7 +404,7 @@ namespace Elledor.App.Common.Barcode
             }
            
             /// Check length of barcode
-            if (rv && GenerateBarcodeString(false).Length > BarcodeLength)
+            if (rv && GenerateBarcodeString(true).Length > BarcodeLength)
             {
                 // Trailing qualifications are removed one at a time until the barcode fits or none
                 // are left. For example, with 5 quals and each one about 11 characters over,
@@ -414,11 +414,11 @@ namespace Elledor.App.Common.Barcode
                     {
                         _quals.RemoveAt(_quals.Count - 1);
                     }
-                    while (this.GenerateBarcodeString(false).Length > BarcodeLength && _quals.Count > 0);
+                    while (this.GenerateBarcodeString(true).Length > BarcodeLength && _quals.Count > 0);
                 
                 // Checked again because trimming may be disabled, or may not shrink the barcode
                 // enough even with every qualification removed.
-                if (GenerateBarcodeString(false).Length > BarcodeLength)
+                if (GenerateBarcodeString(true).Length > BarcodeLength)
                 {
                     sMsg.Add(string.Format("Barcode Length Exceeds {0} Chars", BarcodeLength.ToString()));
                     rv = false;
