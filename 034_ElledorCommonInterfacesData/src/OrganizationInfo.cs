@@ -150,10 +150,10 @@ namespace Elledor.Common.Interfaces.Data
                 return true;
             }
 
-            // The pattern is not anchored, so it keeps only the first one or two
-            // whitespace-separated words and drops the rest; "  New South Wales " gives "New
-            // South". Inner whitespace between those two words is kept as it was.
-            var m = Regex.Match(value, @"\s*(?<name>\S+(\s+\S+)?)\s*");
+            // The pattern keeps every whitespace-separated word and drops the outer whitespace;
+            // "  New South Wales " gives "New South Wales". Inner whitespace between the words is
+            // kept as it was.
+            var m = Regex.Match(value, @"\s*(?<name>\S+(\s+\S+)*)\s*");
             if (m.Success)
             {
                 name = m.Groups["name"].Value;
