@@ -88,8 +88,8 @@ namespace Elledor.Common.WebServices
 		{
 			var method = new CommandServerData(ElledorServiceType.Receive, ElledorMessageType.ReceiveReferenceData, new object[] { xsdPath });
 			this.Invoke(method);
-			// ParseContent stores an XmlDocument for this message type, so this cast to DataSet
-			// yields null.
+			// ParseContent stores a DataSet for this message type, read with the schema named by
+			// xsdPath.
 			return _msg.Content as DataSet;
 		}
 
@@ -403,6 +403,7 @@ namespace Elledor.Common.WebServices
 				switch (type)
 				{
 					case ElledorMessageType.ReceiveDateTime:
+						r.ReadToDescendant("DateTimeNow");
 						_msg.Content = DateTime.Parse(r.ReadElementContentAsString());
 						break;
 					case ElledorMessageType.ReceiveIncidentData:
@@ -416,9 +417,7 @@ namespace Elledor.Common.WebServices
 						r.ReadStartElement();
 						if (r.MoveToContent() == XmlNodeType.Element)
 						{
-							var doc = new XmlDocument();
-							doc.Load(r);
-							_msg.Content = doc;
+							_msg.Content = this.ReadMessageDataSet(r, (string)args[0]);
 						}
 						break;
 					case ElledorMessageType.ReceiveIvConfig:
