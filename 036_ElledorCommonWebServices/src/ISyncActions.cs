@@ -19,9 +19,8 @@ namespace Elledor.Common.WebServices
 		/// <returns>State to pass to <see cref="EndSync"/>.</returns>
 		object BeginSync();
 		/// <summary>
-		/// Called when operations have completed. Note that this method
-		/// is not called if the synchronization fails (e.g. if <see cref="BeginSync"/>
-		/// throws an exception).
+		/// Called when operations have completed, even if they failed. Note that
+		/// this method is not called if <see cref="BeginSync"/> throws an exception.
 		/// </summary>
 		/// <param name="data">The state returned by <see cref="BeginSync"/>.</param>
 		void EndSync(object data);

@@ -690,7 +690,7 @@ namespace Elledor.Common.WebServices
 		}
 
 		// Invokes an action asynchronously - wraps it in a lock so no two actions will run at once.
-		private void Invoke<T>(Action<T> threadMethod, T args)
+		private void Invoke<T>(Action<T> threadMethod, T args) where T : InvokeArgs
 		{
 			// Callers block here until the previous worker finishes, so a request from the UI
 			// thread can stall for the full length of a sync.
@@ -703,13 +703,27 @@ namespace Elledor.Common.WebServices
 				{
 					lock (_syncLock)
 					{
-						// If BeginSync throws, the operation and EndSync are skipped and the
-						// exception goes unhandled on the worker thread.
-						var data = _syncActions.BeginSync();
-						threadMethod(args);
-						// Not in a finally block, so an exception from the operation also skips
-						// EndSync.
-						_syncActions.EndSync(data);
+						try
+						{
+							// If BeginSync throws, the operation and EndSync are skipped. An exception
+							// from either is reported as a manager error and ends the contact.
+							var data = _syncActions.BeginSync();
+							try
+							{
+								threadMethod(args);
+							}
+							finally
+							{
+								// EndSync runs even when the operation throws.
+								_syncActions.EndSync(data);
+							}
+						}
+						catch (Exception ex)
+						{
+							var error = new ServerManagerException("The operation could not be completed.", ex);
+							OnManagerError(error);
+							OnServerContactFinished(args.Name, args.Address, false, false, null, error);
+						}
 					}
 				};
 				this.workerThread = new Thread(workerDelegate)
