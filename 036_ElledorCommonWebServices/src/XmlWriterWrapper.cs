@@ -23,9 +23,9 @@ namespace Elledor.Common.WebServices
 		public override Encoding Encoding { get { return _w.Settings.Encoding; } }
 		public override void Write(bool value) { _w.WriteValue(value); }
 		/// <summary>
-		/// A char is written as its numeric code, not as text, so 'A' becomes 65.
+		/// A char is written as text, so 'A' stays 'A'.
 		/// </summary>
-		public override void Write(char value) { _w.WriteValue((int)value); }
+		public override void Write(char value) { _w.WriteValue(value.ToString()); }
 		public override void Write(char[] buffer) { _w.WriteChars(buffer, 0, buffer.Length); }
 		public override void Write(char[] buffer, int index, int count) { _w.WriteChars(buffer, index, count); }
 		public override void Write(decimal value) { _w.WriteValue(value); }
