@@ -295,6 +295,7 @@ namespace Elledor.Scanner.Reader
             if (Container != null)
             {
                 Result = Container.ShowDialog();
+                Container.Content = null;
             }
 
             return Result;
@@ -577,13 +578,12 @@ namespace Elledor.Scanner.Reader
                     }
                 }
 
-                // Nothing is written unless every field differs from its registered default (empty
-                // string, int.MinValue). An incomplete form returns without any message.
-                if (DeviceName != string.Empty && Port != string.Empty && BaudRate != int.MinValue && DataBits != int.MinValue && HandShake != string.Empty && Parity != string.Empty && StopBits != string.Empty)
+                // Nothing is written unless every field is set and differs from its registered
+                // default (empty string, int.MinValue). An incomplete form returns without any message.
+                if (!string.IsNullOrEmpty(DeviceName) && !string.IsNullOrEmpty(Port) && BaudRate.HasValue && BaudRate != int.MinValue && DataBits.HasValue && DataBits != int.MinValue && !string.IsNullOrEmpty(HandShake) && !string.IsNullOrEmpty(Parity) && !string.IsNullOrEmpty(StopBits))
                 {
                     mySerialSetingItem.Name = DeviceName;
                     mySerialSetingItem.COMPortName = Port;
-                    // Convert.ToInt32 on a null int? gives 0.
                     mySerialSetingItem.SerialPortBaudRate = Convert.ToInt32(BaudRate);
                     mySerialSetingItem.SerialPortDataBits = Convert.ToInt32(DataBits);
                     mySerialSetingItem.SerialPortHandshake = HandShake;
