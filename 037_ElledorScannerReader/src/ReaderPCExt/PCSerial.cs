@@ -263,6 +263,12 @@ namespace Elledor.Scanner.Reader.ReaderPCExt
                 }
                 catch (TimeoutException)
                 {
+                    // Nothing arrived since the last scan, so there is no barcode to report.
+                    if (bufferIndex == 0)
+                    {
+                        break;
+                    }
+
                     // Copies only the bytes gathered so far, so a scan of 12 bytes yields a
                     // 12-byte array no matter how large the buffer has grown. Resetting
                     // bufferIndex lets the same buffer hold the next scan.
@@ -282,8 +288,8 @@ namespace Elledor.Scanner.Reader.ReaderPCExt
 					{
 					}
 					// After any other read error the partial scan is discarded and the loop keeps
-					// reading while the port stays open. Because of this, a closed port is the
-					// only way out without a barcode.
+					// reading while the port stays open. Because of this, a closed port or a
+					// timeout with no bytes is the only way out without a barcode.
 					bufferIndex = 0;
                 }
             }
