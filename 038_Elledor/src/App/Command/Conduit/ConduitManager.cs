@@ -143,13 +143,15 @@ namespace Elledor.App.Command.Conduit
 
                 lock (this)
                 {
-                    // Cleared before the waiter is released, so a new signal that arrives in
-                    // between is seen as queueing behind the waiter rather than running alongside
-                    // it.
-                    _currentHandlerStarted = DateTime.MinValue;
+                    // Kept set while a waiter is released, so a new signal that arrives before
+                    // the waiter runs is left to the waiter rather than running alongside it.
                     if (_handlerIsWaiting)
                     {
                         _waitForCurrentHandlerEvent.Set();
+                    }
+                    else
+                    {
+                        _currentHandlerStarted = DateTime.MinValue;
                     }
                 }
             }
