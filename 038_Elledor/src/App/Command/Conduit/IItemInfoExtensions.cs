@@ -16,8 +16,6 @@ namespace Elledor.App.Command.Conduit
                 return null;
             }
 
-            bool typeResolved = false;
-            
             // Only OrgInfo carries a category, and an already known type is never overwritten.
             if (self.Organization is OrgInfo && string.IsNullOrEmpty(self.Organization.OrgType))
             {
@@ -41,16 +39,13 @@ namespace Elledor.App.Command.Conduit
 
                     // The AlternateCode is the canonical string ID used in the DB and trax.
                     self.Organization.OrgType = reference.AlternateCode;
-                    typeResolved = true;
                 }
             }
 
-            // When the type was filled from the category, the code and country checks are skipped
-            // and a record is sought even with empty code or country.
-            if (!typeResolved &&
-                (string.IsNullOrEmpty(self.Organization.OrgCode) ||
+            // A record is sought only when the code, country and type are all present.
+            if (string.IsNullOrEmpty(self.Organization.OrgCode) ||
                 string.IsNullOrEmpty(self.Organization.OrgCountry) ||
-                string.IsNullOrEmpty(self.Organization.OrgType)))
+                string.IsNullOrEmpty(self.Organization.OrgType))
             {
                 return null;
             }
