@@ -345,8 +345,8 @@ namespace Elledor.App.Command.Conduit
                 }
 
                 // The unit is matched without regard to case. Any value other than YEARS, MONTHS
-                // or DAYS is treated as hours.
-                string age = _Triage.AgeUnit.ToUpper();
+                // or DAYS, including no unit at all, is treated as hours.
+                string age = (_Triage.AgeUnit ?? string.Empty).ToUpper();
                 DateTime now = DateTime.Now;
 
                 // Whole years and months are worked out by comparing calendar fields, not by
