@@ -167,22 +167,18 @@ namespace Elledor.App.Command.Conduit
 					incs.Add(ilt[i].IncidentID);
 				}
 
-				// The log query covers only the linked incidents. The command incident is appended
-				// afterwards, and no log rows are loaded when there are no links.
-				if (ilt.DataTable.Rows.Count > 0)
-				{
-					var logtab = tm.SetTransaction(new IncidentLogTable());
-					logtab.FillByIncident(_latestLogEntry, incs.ToArray());
+				incs.Add(commandIncidentID);
+				// The log query covers the linked incidents and the command incident.
+				var logtab = tm.SetTransaction(new IncidentLogTable());
+				logtab.FillByIncident(_latestLogEntry, incs.ToArray());
 
-					if (logtab.DataTable.Rows.Count > 0)
-					{
-						// Adding the table to _set lets ParseLogEntries find it through
-						// ImportFromDataSet.
-						_set.Tables.Add(logtab.DataTable);
-					}
+				if (logtab.DataTable.Rows.Count > 0)
+				{
+					// Adding the table to _set lets ParseLogEntries find it through
+					// ImportFromDataSet.
+					_set.Tables.Add(logtab.DataTable);
 				}
 
-				incs.Add(commandIncidentID);
 				// _relatedIncidents always ends with the command incident. The activity and
 				// leadership views use it.
 				_relatedIncidents = incs.ToArray();
