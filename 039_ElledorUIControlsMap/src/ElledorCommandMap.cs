@@ -711,7 +711,7 @@ namespace Elledor.UIControls.Map
 
             // Only the map page, once its incident script reports loaded, triggers the replay of
             // stored entities and the mouse hook. Other completed navigations are ignored.
-            if (webBrowser.Document.Title == "Command Incident Map" && (bool)InvokeScript("IsIncidentLoaded"))
+            if (webBrowser.Document.Title == "Command Incident Map" && true.Equals(InvokeScript("IsIncidentLoaded")))
             {
                 // ReloadMap runs before MapLoaded is raised, so listeners see a map that already
                 // shows the entities the manager holds.
@@ -953,7 +953,7 @@ namespace Elledor.UIControls.Map
                     else
                     {
                         MapEntity patient = new MapEntity(person.TraxID, person.IdentityCode, "Patient", new VELatLong());
-                        patient.Triage = GetResourceTriageFromCode(person.Triage.PriorityCode);
+                        patient.Triage = GetResourceTriageFromCode(person.Triage != null ? person.Triage.PriorityCode : null);
                         AddNewPatient(patient);
                     }
                 }
