@@ -145,7 +145,7 @@ namespace Elledor.Scanner.Reader
             DateTime dt = dtDefault;
             try
             {
-                if (o != System.DBNull.Value)
+                if (o != null && o != System.DBNull.Value)
                 {
                     string s = o as string;
                     if (s == null)
