@@ -1241,8 +1241,8 @@ using System.Reflection;
 
     private IReaderCommandEventArgs OnReaderCommandEvent(string[] ReaderID, Enum_ReaderCommand readerCommand)
 	{
-		var args = new IReaderCommandEventArgs(readerCommand);
-        ReaderCommandEvent?.Invoke(this, new IReaderCommandEventArgs(ReaderID, readerCommand));
+		var args = new IReaderCommandEventArgs(ReaderID, readerCommand);
+        ReaderCommandEvent?.Invoke(this, args);
 		return args;
 	}
 
