@@ -756,8 +756,7 @@ namespace Elledor.Report.ReportObjects
                 b = null; //reset this each iteration
                 // Walks forward past every row that matches the current run and advances i with
                 // it, so the outer loop resumes at the next run. When the loop ends, b is either
-                // the first row of a different run or the last row of the table if it still
-                // matched.
+                // the first row of a different run or null if the run reaches the table's end.
                 while ( j < ResultDataTable.Rows.Count - 1 )
                 {
                     b = ResultDataTable.Rows[++j];
@@ -768,6 +767,7 @@ namespace Elledor.Report.ReportObjects
                     {
                         break;
                     }
+                    b = null;
                     i++;
                 }
 
@@ -779,9 +779,6 @@ namespace Elledor.Report.ReportObjects
                 drNew["IsMachineRead"] = a["IsMachineRead"];
                 drNew["Assignment"] = assignmentA;
 
-                // b can be non-null even when it belongs to the same run, namely when the run
-                // reaches the table's last row. Duration is then measured to that last row, not to
-                // the end date.
                 if ( b != null )
                 {
                     DateTime aDate = ( DateTime )a["ActivityDate"];
