@@ -243,6 +243,23 @@ namespace Reports.Tests
             Assert.Equal("0", result.Rows[1]["Duration"].ToString());      // Off Scene is never counted
             Assert.Equal("600", result.Rows[2]["Duration"].ToString());    // the last run ends at the incident's end
         }
+
+        [Fact]
+        public void ResourceActivityRunAtTheEndOfTheHistoryEndsAtTheIncidentsEnd()
+        {
+            var history = new DataTable();
+            history.Columns.Add("ActivityDate", typeof(DateTime));
+            history.Columns.Add("DeviceName", typeof(string));
+            history.Columns.Add("IsMachineRead", typeof(bool));
+            history.Columns.Add("Assignment", typeof(string));
+            DateTime t = Data.Start;
+            history.Rows.Add(t, "D1", true, "Search");
+            history.Rows.Add(t.AddMinutes(5), "D1", true, "Search");
+
+            DataTable result = CommandReport.ProcessResourceActivity(history, t.AddMinutes(40));
+
+            Assert.Equal("2400", Assert.Single(result.Rows.Cast())["Duration"].ToString());   // 10:00 until the end at 10:40, not the repeat at 10:05
+        }
     }
 
     internal static class Rows
