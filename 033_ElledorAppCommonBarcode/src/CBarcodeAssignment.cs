@@ -86,9 +86,9 @@ namespace Elledor.App.Common.Barcode {
             } else if(bAdjustData) {
                 Assignment = Assignment.Trim().ToUpper();
             }
-            // Runs only when the fields are valid. An over-long barcode produces an empty string,
-            // and its length of 0 never exceeds the limit, so this check never fails.
-            if(bRet && GenerateBarcodeString(false).Length > BarcodeLength) {
+            // Runs only when the fields are valid. The barcode is built without the length limit,
+            // so an over-long one is measured at its full length and fails here.
+            if(bRet && GenerateBarcodeString(true).Length > BarcodeLength) {
                 sMsg.Add(string.Format("Barcode Length Exceeds {0} Chars", BarcodeLength.ToString()));
                 bRet = false;
             }
