@@ -49,7 +49,7 @@ namespace Foundation.Tests
             org.OrgCountry = "";
 
             Assert.Equal("ca", org.OrgState);
-            Assert.Equal("New South", org.OrgStateName);
+            Assert.Equal("New South Wales", org.OrgStateName);
             Assert.Equal(int.MinValue, org.OrgID);
             Assert.Equal(OrganizationInfo.NO_COUNTRY, org.OrgCountry);
             Assert.False(org.IsValidOrg);
