@@ -97,6 +97,26 @@ namespace Scanning.Tests
             Assert.NotEmpty(r4.ValidationErrors);
         }
 
+        [Fact]
+        public void An_empty_scan_is_left_to_other_parsers()
+        {
+            var result = Parse(new ElledorBarcodeReadParser(), "");
+            Assert.Equal(ReadParserResult.ParseCode.NoParsersFound, result.ResultCode);
+        }
+
+        [Fact]
+        public void A_scanned_equipment_barcode_longer_than_its_limit_fails_validation()
+        {
+            const char S = (char)0xF0;
+            string v1 = (char)0xF2 + "E1" + S + "ORG1" + S + "ACME" + S + "X1" + S + "PUMP" + S + "1999" + S + "FIRE DEPT" + S + "EMT";
+            var barcode = (ICBarcodeBase)Parse(new ElledorBarcodeReadParser(), v1).Result;
+            barcode.BarcodeLength = 40;
+
+            System.Collections.Generic.IList<string> messages;
+            Assert.False(barcode.ValidateData(out messages));
+            Assert.Contains("Barcode Length Exceeds 40 Chars", messages);
+        }
+
         class Destination : ICommonScanDestination
         {
             public ResponderWrapper Responder;
