@@ -89,6 +89,37 @@ namespace Startup.Tests
             }
         }
 
+        private sealed class SyncActions : ISyncActions
+        {
+            public int Ended;
+            public object BeginSync() { return null; }
+            public void EndSync(object data) { Ended++; }
+        }
+
+        /// <summary>
+        /// A sync for an incident with no incident or device row fails on the worker thread: the failure is reported as
+        /// an error, the contact is reported finished (evacTRAX enables its server controls again) and EndSync runs.
+        /// </summary>
+        [Fact]
+        public void SyncOfUnknownIncidentIsReportedAndFinished()
+        {
+            Database.Init();
+            using (var server = new Listener(Message("SendIncidentData", "Update Successful")))
+            {
+                var actions = new SyncActions();
+                var mgr = new ServerManager(actions) { DeviceUID = "device-1" };
+                ServerContactStatusEventArgs finished = null;
+                Exception error = null;
+                mgr.ServerContactFinished += (o, e) => finished = e;
+                mgr.ServerManagerError += (o, e) => error = e.Error;
+                mgr.SyncData("local", server.Url, int.MaxValue, false);
+                mgr.WaitForCurrentOperation();
+                Assert.NotNull(error);
+                Assert.Same(error, finished.Error);
+                Assert.Equal(1, actions.Ended);
+            }
+        }
+
         /// <summary>
         /// Received data is read against the schema resource named by the caller (026's embedded
         /// Elledor.DataAccess.xml.externalreferencedata.xsd): tables and column types come from the schema.
@@ -108,6 +139,33 @@ namespace Startup.Tests
                 var row = ds.Tables["ExternalReference"].Rows[0];
                 Assert.Equal(3, row["SortOrder"]);
                 Assert.Equal("M", row["Code"]);
+            }
+        }
+
+        /// <summary>
+        /// The server time comes back as Services.svc writes it: Message/DateTimeNow.
+        /// </summary>
+        [Fact]
+        public void ServerTimeReceived()
+        {
+            var now = new DateTime(2024, 5, 6, 7, 8, 9);
+            using (var server = new Listener(Message("ReceiveDateTime", "Receive DateTime Successful", "<DateTimeNow>" + now + "</DateTimeNow>")))
+            {
+                Assert.Equal(now, new CommandServer(null, "device-1", server.Url).ReceiveDateTime());
+            }
+        }
+
+        /// <summary>
+        /// Reference data comes back as Services.svc writes it: the data set inside Message.
+        /// </summary>
+        [Fact]
+        public void ReferenceDataReceived()
+        {
+            string data = "<NewDataSet><Reference><ReferenceID>4</ReferenceID><Name>Red</Name></Reference></NewDataSet>";
+            using (var server = new Listener(Message("ReceiveReferenceData", "", data)))
+            {
+                var ds = new CommandServer(null, "device-1", server.Url).ReceiveReferenceData(null);
+                Assert.Equal("Red", ds.Tables["Reference"].Rows[0]["Name"]);
             }
         }
     }
