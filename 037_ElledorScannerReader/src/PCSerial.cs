@@ -392,7 +392,7 @@ namespace Elledor.Scanner.Reader {
                 catch { }
             }
         }
-        private void OnReaderStatusEvent()
+        protected void OnReaderStatusEvent()
         {
             if (ReaderStatusEventIgnore)
             {
@@ -504,7 +504,8 @@ namespace Elledor.Scanner.Reader {
         }
          /// <summary>
          /// A running reader is stopped without a status change, then restarted whether the dialog
-         /// was accepted or cancelled. The method returns true only on OK.
+         /// was accepted or cancelled. A failed restart sets UnInitialized and raises the status
+         /// event. The method returns true only on OK.
          /// </summary>
          public bool ReaderShowSettings()
         {
@@ -520,9 +521,9 @@ namespace Elledor.Scanner.Reader {
             {
                 LoadConfigurationNames(); val = true;
             }
-            if (readerStarted)
+            if (readerStarted && !ReaderStart())
             {
-                ReaderStart();
+                _ReaderStatus = Enum_ReaderStatus.UnInitialized; OnReaderStatusEvent();
             }
             return val;
         }
