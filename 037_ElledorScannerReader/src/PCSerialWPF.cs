@@ -72,9 +72,9 @@ using Elledor.Scanner.Reader.ReaderPCExt;
             // A null or false result leaves the configuration names untouched, so the method
             // returns false and the host reports Cancel.
             if (x != null) { if (((bool)x) && ((bool)x)) { LoadConfigurationNames(); val = true; } }
-            if (readerStarted)
+            if (readerStarted && !ReaderStart())
             {
-                ReaderStart();
+                _ReaderStatus = Enum_ReaderStatus.UnInitialized; OnReaderStatusEvent();
             }
             return val;
         }
