@@ -115,7 +115,7 @@ namespace Elledor.Scanner.Reader
         /// Handler exceptions are swallowed so that notifying listeners can never abort start or
         /// stop.
         /// </summary>
-        private void OnReaderStatusEvent()
+        protected void OnReaderStatusEvent()
         {
             if (ReaderStatusEventIgnore) { return; }
 
@@ -324,7 +324,8 @@ namespace Elledor.Scanner.Reader
 
         /// <summary>
         /// The reader is stopped silently and is restarted afterwards if it was running, whatever
-        /// the dialog returns. Configuration names are reloaded only on OK.
+        /// the dialog returns. A failed restart raises the status event, with UnInitialized unless
+        /// ReaderStart set Failed. Configuration names are reloaded only on OK.
         /// </summary>
         public bool ReaderShowSettings()
         {
@@ -344,9 +345,10 @@ namespace Elledor.Scanner.Reader
             }
             instance.Dispose();
             instance = null;
-            if (wasRunning)
-            {                
-                ReaderStart();
+            if (wasRunning && !ReaderStart())
+            {
+                if (_ReaderStatus == Enum_ReaderStatus.Started) { _ReaderStatus = Enum_ReaderStatus.UnInitialized; }
+                OnReaderStatusEvent();
             }
 
             return ret;
