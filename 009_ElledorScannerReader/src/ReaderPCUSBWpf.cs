@@ -76,9 +76,10 @@ namespace Elledor.Scanner.Reader
         }
 
         /// <summary>
-        /// Stops a running reader while the dialog is open and restarts it afterwards. It returns
-        /// true only when the dialog ends with DialogResult true, and the configuration names are
-        /// reloaded only then.
+        /// Stops a running reader while the dialog is open and restarts it afterwards; a failed
+        /// restart raises the status event, with UnInitialized unless ReaderStart set Failed. It
+        /// returns true only when the dialog ends with DialogResult true, and the configuration
+        /// names are reloaded only then.
         /// </summary>
         public Boolean ReaderShowSettings()
         {
@@ -108,9 +109,10 @@ namespace Elledor.Scanner.Reader
             ReaderDev.Dispose();
             ReaderDev = null;
             // Restarting the Reader if it was live
-            if (readerWasStarted)
+            if (readerWasStarted && !ReaderStart())
             {
-                ReaderStart();
+                if (_ReaderStatus == Enum_ReaderStatus.Started) { _ReaderStatus = Enum_ReaderStatus.UnInitialized; }
+                OnReaderStatusEvent();
             }
 
             return ret;
