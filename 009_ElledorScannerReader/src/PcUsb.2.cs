@@ -127,6 +127,7 @@ namespace Elledor.Scanner.Reader
             if (((object)(Container)) != null)
             {
                 result = Container.ShowDialog();
+                Container.Content = null;
             }
 
             return result;
