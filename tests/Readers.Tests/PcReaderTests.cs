@@ -87,6 +87,33 @@ namespace Readers.Tests
         }
 
         [Fact]
+        public void SerialReaderWhoseRestartFailsAfterSettingsReportsItStopped()
+        {
+            ConfigManager.Initialize(NewConfigFile());
+            using (var mgr = new ReaderManager())
+            using (var reader = new RunningSerial(mgr))
+            {
+                var statuses = new System.Collections.Generic.List<Enum_ReaderStatus>();
+                reader.ReaderStatusEvent += (s, e) => statuses.Add(e.Status);
+                OnDialog<SerialPortSettingsDialog>(f => Field<Button>(f, "btnDone").PerformClick(), () => reader.ReaderShowSettings());
+
+                // No configured port opens, so the restart fails and the reader no longer claims to run.
+                Assert.Equal(Enum_ReaderStatus.UnInitialized, reader.ReaderStatus);
+                Assert.Equal(Enum_ReaderStatus.UnInitialized, Assert.Single(statuses));
+            }
+        }
+
+        /// <summary>A PCSerial that is running one (unopened) port, as after a successful start.</summary>
+        private class RunningSerial : PCSerial
+        {
+            public RunningSerial(IReadManager mgr) : base(mgr)
+            {
+                _scanner = new System.Collections.Generic.Dictionary<string, IScanner> { { "Gone", new SerialPort() } };
+                _ReaderStatus = Enum_ReaderStatus.Started;
+            }
+        }
+
+        [Fact]
         public void UsbSettingsDialogListsConfiguredDeviceAndSavesRename()
         {
             const string id = @"HID\VID_05E0&PID_1200\7&1A2B";
