@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.Remoting;
 using System.Threading;
+using System.Threading.Tasks;
 using Elledor.App.Command.Remoting;
 using Elledor.App.Command.Conduit;
 using Elledor.DataAccess.Model.Incident;
@@ -30,6 +32,7 @@ namespace Conduit.Tests
     internal sealed class FakeDestination : IUIDestination
     {
         public readonly List<IResourceInfo> People = new List<IResourceInfo>();
+        public readonly List<IIncidentLogEntry> Log = new List<IIncidentLogEntry>();
         public readonly ManualResetEvent SyncEnded = new ManualResetEvent(false);
 
         public void AddDeviceIncidents(object sender, ListedEventArgs<IIncidentInfo> e) { }
@@ -40,7 +43,7 @@ namespace Conduit.Tests
         public void AddPeople(object sender, ListedEventArgs<IResourceInfo> e) { lock (People) People.AddRange(e.Items); }
         public void UpdatePeople(object sender, ListedEventArgs<IResourceInfo> e) { lock (People) People.AddRange(e.Items); }
         public void MoveResources(object sender, ListedEventArgs<IMovedItem> e) { }
-        public void LogEntriesAdded(object sender, ListedEventArgs<IIncidentLogEntry> e) { }
+        public void LogEntriesAdded(object sender, ListedEventArgs<IIncidentLogEntry> e) { lock (Log) Log.AddRange(e.Items); }
         public void SyncInProgressBegin(object sender, EventArgs e) { }
         public void SyncInProgressEnd(object sender, EventArgs e) { SyncEnded.Set(); }
         public string DestinationName { get { return "Test destination"; } }
@@ -138,6 +141,55 @@ namespace Conduit.Tests
                 ConduitManager.UnregisterDestination(destination);
                 ConduitManager.Terminate();
             }
+        }
+
+        [Fact]
+        public void SignalPushesCommandIncidentOwnLogEntries()
+        {
+            int deviceID;
+            var incident = new IncidentTable().StartIncident("Log", "R3", "C", DateTime.UtcNow, false, 1, 1, "cmd-3", "Command", false, out deviceID, int.MinValue);
+            new IncidentLogTable().AddIncidentLog(incident.IncidentID, "Staging area set", IncidentLog.TYPE_ADDLOGENTRY);
+            var destination = new FakeDestination();
+            ConduitManager.Initialize(incident.IncidentID, "cmd-3");
+            try
+            {
+                ConduitManager.RegisterDestination(destination);
+                ConduitManager.SimulateSignal(this);
+                Assert.True(destination.SyncEnded.WaitOne(TimeSpan.FromSeconds(30)));
+                Assert.Contains(destination.Log, l => l.Entry == "Staging area set");
+            }
+            finally
+            {
+                ConduitManager.UnregisterDestination(destination);
+                ConduitManager.Terminate();
+            }
+        }
+
+        [Fact]
+        public void SignalDuringHandOffToWaiterDoesNotRunAlongsideIt()
+        {
+            // ConduitManager's signal tracker: one handler runs, one waits; the running one ends and releases the waiter.
+            var type = typeof(ConduitManager).GetNestedType("SignalTracker", BindingFlags.NonPublic);
+            var tracker = Activator.CreateInstance(type, true);
+            var argsType = typeof(ConduitManager).Assembly.GetType("Elledor.App.Command.Conduit.SignalledEventArgs");
+            Func<bool> begin = () => (bool) type.GetMethod("BeginSignalHandler").Invoke(tracker, new[] { Activator.CreateInstance(argsType) });
+            Action end = () => type.GetMethod("EndSignalHandler").Invoke(tracker, null);
+            var waiting = type.GetField("_handlerIsWaiting", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            Assert.True(begin());
+            var waiter = Task.Run(begin);
+            Assert.True(SpinWait.SpinUntil(() => (bool) waiting.GetValue(tracker), TimeSpan.FromSeconds(10)));
+            bool third;
+            lock (tracker)
+            {
+                // A new signal between the end and the waiter taking over is left to the waiter.
+                end();
+                third = begin();
+            }
+            Assert.False(third);
+            Assert.True(waiter.Wait(TimeSpan.FromSeconds(10)) && waiter.Result);
+            end();
+            Assert.True(begin());
         }
     }
 }
