@@ -54,7 +54,7 @@ namespace Elledor.App.Command
                 {
                     MapEntity me = new MapEntity(resource.TraxID, resource.IdentityCode, "Patient", latLong)
                     {
-                        Triage = ElledorCommandMap.GetResourceTriageFromCode(person.Triage.PriorityCode)
+                        Triage = ElledorCommandMap.GetResourceTriageFromCode(person.Triage != null ? person.Triage.PriorityCode : null)
                     };
                     elledorCommandMap1.AddNewPatient(me);
                 }
