@@ -41,5 +41,15 @@ namespace Conduit.Tests
                 Assert.False(map.IsMapLoaded);
             }
         }
+
+        [Fact]
+        public void MapAddsPatientWithoutTriage()
+        {
+            using (var map = new ElledorCommandMap())
+            {
+                var patient = new PersonInfo { PersonType = ItemType.Victim, TraxID = 8, IdentityCode = "T8" };
+                Assert.Null(Record.Exception(() => ((IUIDestination) map).AddPeople(this, new ListedEventArgs<IResourceInfo>(patient))));
+            }
+        }
     }
 }
