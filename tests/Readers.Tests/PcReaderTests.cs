@@ -35,6 +35,18 @@ namespace Readers.Tests
         }
 
         [Fact]
+        public void AttachedReaderIdsBySourceReturnTheReaderResponse()
+        {
+            ConfigManager.Initialize(NewConfigFile());
+            using (var mgr = new ReaderManager())
+            {
+                mgr.ReaderLoad(Enum_ReaderSourceObject.PCUSB);
+                Assert.Equal(Enum_ReaderResponses.Success,
+                    mgr.ReaderAttachedReaderIDs(Enum_ReaderSourceObject.PCUSB).RespondingReaders().Single().Response);
+            }
+        }
+
+        [Fact]
         public void SerialSettingsDialogListsConfiguredDeviceAndSavesThroughConfigManager()
         {
             string file = NewConfigFile();
