@@ -950,14 +950,14 @@ namespace Elledor.App.evacTRAX.Forms
 
         public void EvacueeScanned(object sender, EvacueeScannedEventArgs e)
         {
-            if (InvokeRequired)
-            {
-                BeginInvoke(new Action<object, EvacueeScannedEventArgs>(EvacueeScanned), sender, e);
-                return;
-            }
-
             if (e.IsError)
             {
+                if (InvokeRequired)
+                {
+                    BeginInvoke(new Action<object, EvacueeScannedEventArgs>(EvacueeScanned), sender, e);
+                    return;
+                }
+
                 if (e.Error != null)
                 {
                     Trace.WriteLine(string.Format("{0}: Barcode parsing error - {1}", DateTime.Now, e.Error));
