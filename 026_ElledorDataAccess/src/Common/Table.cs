@@ -1068,7 +1068,7 @@ namespace Elledor.DataAccess.Common
 						childObject.Fill();
 						foreach (DataRow dr in childObject.DataTable.Rows)
 						{
-							DataRow oldRow = (DataRow)dr;
+							DataRow oldRow = dr;
 							keySet.Add(oldRow[childObject.PrimaryKeyColumns[0]], 0);
 						}
 						foreach (DataRow copyChildRow in childRows)
@@ -1099,7 +1099,7 @@ namespace Elledor.DataAccess.Common
 						// delete rows in existing data that are not in the keySet
 						foreach (DataRow dr in childObject.DataTable.Rows)
 						{
-							DataRow oldRow = (DataRow)dr;
+							DataRow oldRow = dr;
 							if (keySet.Contains(oldRow[childObject.PrimaryKeyColumns[0]]))
 							{
 								oldRow.Delete();
