@@ -141,7 +141,7 @@ namespace Elledor.DataAccess.Views.Incident
       /// Reads the same column as ReferenceTraxTypeID but falls back to -1, and casts without
       /// checking that the value is a defined TraxTypes member.
       /// </summary>
-      public Elledor.DataAccess.Common.TraxTypes TraxType { get { return (Elledor.DataAccess.Common.TraxTypes)GetField(C_REFERENCETRAXTYPEID, (int)-1); } }
+      public Elledor.DataAccess.Common.TraxTypes TraxType { get { return (Elledor.DataAccess.Common.TraxTypes)GetField(C_REFERENCETRAXTYPEID, -1); } }
       public bool IsLeader { get { return GetField(C_ISLEADER, false); } }
       public int SeatPosition { get { return GetField(C_SEATPOSITION, int.MinValue); } }
 
