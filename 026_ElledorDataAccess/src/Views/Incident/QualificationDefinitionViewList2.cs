@@ -367,12 +367,12 @@ namespace Elledor.DataAccess.Views.Incident
                                 if (indexOfAllowUpdate >= 0)
                                 {
                                     hasItemsThatCantBeUpdated = true;
-                                    this.DataTable.Rows[i][indexOfAllowUpdate] = (int)0;
+                                    this.DataTable.Rows[i][indexOfAllowUpdate] = 0;
                                 }
                                 if (indexOfAllowDelete  >= 0)
                                 {
                                     hasItemsThatCantBeUpdated = true;
-                                    this.DataTable.Rows[i][indexOfAllowDelete] = (int)0;
+                                    this.DataTable.Rows[i][indexOfAllowDelete] = 0;
                                 }
                             }
                         }
