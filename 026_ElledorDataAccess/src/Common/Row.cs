@@ -199,8 +199,7 @@ namespace Elledor.DataAccess.Common
 		
 		public bool IsEqual(object CurValue, Byte[] Value)
 		{
-			bool result = false;
-			return result;			
+			return false;
 		}
 	}
 }
