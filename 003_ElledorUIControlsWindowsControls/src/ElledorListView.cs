@@ -26,7 +26,7 @@ namespace Elledor.UIControls.Windows.Controls
         bool _elledorColumnAutoSize = false;
         int _elledorSelectedMin = 0;
         int _elledorCheckedMin = 0;
-        EventHandler h;
+        EventHandler _elledorValidationError;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.ErrorProvider errorProvider1;
 
@@ -214,11 +214,11 @@ namespace Elledor.UIControls.Windows.Controls
                         errorProvider1.SetIconPadding(elledorErrPrvdrIconAlignmentControl, elledorErrPrvdrIconPadding);
                         errorProvider1.SetError(elledorErrPrvdrIconAlignmentControl, _elledorValidateErrorMsg);
 
-                        if (h != null)
+                        if (_elledorValidationError != null)
                         {
                             elledorControlError e = new elledorControlError();
                             e.ErrorMsg = value;
-                            h(this, e);
+                            _elledorValidationError(this, e);
                         }
                     }
                     else
@@ -895,8 +895,8 @@ namespace Elledor.UIControls.Windows.Controls
         [Description("Error event.")]
         public event EventHandler elledorValidationError
         {
-            add { h += value; }
-            remove { h -= value; }
+            add { _elledorValidationError += value; }
+            remove { _elledorValidationError -= value; }
         }
 
         #endregion
