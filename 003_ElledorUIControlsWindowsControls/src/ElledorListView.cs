@@ -621,7 +621,7 @@ namespace Elledor.UIControls.Windows.Controls
         public int elledorCheckedItemsCount()
         {
             // Counts checked items that are not blocked, and always 0 when CheckBoxes is off.
-            return (int)elledorCheckedValues.Length;
+            return elledorCheckedValues.Length;
         }
 
         /// <summary>
