@@ -82,7 +82,7 @@ namespace Elledor.UIControls.Windows.Forms
         /// Holds the country index whose states are loaded; -2 never equals a SelectedIndex, which
         /// is always -1 or more.
         /// </summary>
-        private int _CountryChangedHandler = -2;
+        private int _loadedCountryIndex = -2;
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.TableLayoutPanel _tableMainLayout;
@@ -201,18 +201,18 @@ namespace Elledor.UIControls.Windows.Forms
             {
                 // SelectedValueChanged can fire without the index moving, so reloading is skipped
                 // when the index matches the one last loaded.
-                if( _cboCountry.SelectedIndex == _CountryChangedHandler )
+                if( _cboCountry.SelectedIndex == _loadedCountryIndex )
                     return;
 
                 _states.Clear();
             }
 
-            _CountryChangedHandler = _cboCountry.SelectedIndex;
+            _loadedCountryIndex = _cboCountry.SelectedIndex;
 
             // Combo indices must line up with the rows of _countries, which holds because the
             // combo is bound to _countries.DataTable; rebinding the combo to a sorted or filtered
             // view would pick the wrong country's states.
-            _states.FillStateByCountry( _countries[ _CountryChangedHandler ].ReferenceID );
+            _states.FillStateByCountry( _countries[ _loadedCountryIndex ].ReferenceID );
             this._cboState.DataSource = _states.DataTable;
 
             // The buffered state is applied only during Init; later country changes made by the
