@@ -142,14 +142,14 @@ namespace Elledor.UIControls.Windows.Forms
             // "Z" for type and "ZZ" for country and state are the placeholder selections, so they
             // count as nothing chosen, as does null.
             bool valType = ( this._cboType.SelectedValue != null && (string)this._cboType.SelectedValue != "Z" );
-            bool valCij = ( _cboCountry.SelectedValue != null && (string)_cboCountry.SelectedValue != "ZZ" );
+            bool valCountry = ( _cboCountry.SelectedValue != null && (string)_cboCountry.SelectedValue != "ZZ" );
             bool valState = ( _cboState.SelectedValue != null && (string)_cboState.SelectedValue != "ZZ" );
 
             this._cboType.elledorValidateErrorMsg = valType ? string.Empty : "A type must be selected.";
-            _cboCountry.elledorValidateErrorMsg = valCij ? string.Empty : "A country must be selected.";
+            _cboCountry.elledorValidateErrorMsg = valCountry ? string.Empty : "A country must be selected.";
             _cboState.elledorValidateErrorMsg = valState ? string.Empty : "A state must be selected.";
 
-            return valName && valCode && valType && valCij && valState;
+            return valName && valCode && valType && valCountry && valState;
         }
 
         public void Init()
