@@ -37,7 +37,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             Reference referenceNew = state.NewRow();
             referenceNew.Description = "<Select State>";
             referenceNew.Code = int.MinValue.ToString();
-            referenceNew.ReferenceCategoryID = 2;
+            referenceNew.ReferenceCategoryID = (int)Enum_ReferenceCategory.State;
             referenceNew.ReferenceID = int.MinValue;
             // A placeholder is put at index 0 with Code int.MinValue, because Code is the value
             // member. Marking that value invalid below stops the placeholder from passing as a
@@ -92,7 +92,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             // The type list's value member is AlternateCode, so the placeholder's int.MinValue
             // goes there rather than in Code.
             referenceNew.AlternateCode = int.MinValue.ToString();
-            referenceNew.ReferenceCategoryID = 3;
+            referenceNew.ReferenceCategoryID = (int)Enum_ReferenceCategory.Organization_Type;
             referenceNew.ReferenceID = int.MinValue;
             reference.InsertAt(referenceNew, 0);
             CommonMethods.Fill(this.cboType, reference.DataTable, ReferenceTable.ReferenceColumn.Description.ToString(), ReferenceTable.ReferenceColumn.AlternateCode.ToString());
@@ -109,7 +109,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             // rather than the int.MinValue used by type and state. The Values setter selects this
             // same int.MaxValue when no country can be found.
             referenceNew.ReferenceID = int.MaxValue;
-            referenceNew.ReferenceCategoryID = 1;
+            referenceNew.ReferenceCategoryID = (int)Enum_ReferenceCategory.Country;
             reference.InsertAt(referenceNew, 0);
             CommonMethods.Fill(this.cboCountry, reference.DataTable, ReferenceTable.ReferenceColumn.Description.ToString(), ReferenceTable.ReferenceColumn.ReferenceID.ToString());
             cboCountry.elledorInValidValues = new string[] { int.MaxValue.ToString() };
