@@ -172,14 +172,14 @@ namespace Elledor.Scanner.Reader
             //updates settings
             this.ReadersSettings[reader.ToString()] = Conversion.ConvertToString(this.ReaderMgr.ReaderSettingsGet(reader), reader.ToString());
 
-            string[] p1 = null;
-            bool bp2 = false;
+            string[] priorities = null;
+            bool readAll = false;
             // Priority values are captured before the reader is torn down so they can be restored
             // onto the new instance.
             if ( this.ReaderMgr.ReaderSupportsContainerReadPriority(reader) )
             {
-                p1 = this.ReaderMgr.ReaderContainerItemPriorityGet(reader);
-                bp2 = this.ReaderMgr.ReaderContainerItemsReadAllGet(reader);
+                priorities = this.ReaderMgr.ReaderContainerItemPriorityGet(reader);
+                readAll = this.ReaderMgr.ReaderContainerItemsReadAllGet(reader);
             }
 
             //stop previous instances
@@ -202,8 +202,8 @@ namespace Elledor.Scanner.Reader
 
             if (this.ReaderMgr.ReaderSupportsContainerReadPriority(reader))
             {
-                this.ReaderMgr.ReaderContainerItemPrioritySet(reader, p1);
-                this.ReaderMgr.ReaderContainerItemsReadAllSet(reader, bp2);
+                this.ReaderMgr.ReaderContainerItemPrioritySet(reader, priorities);
+                this.ReaderMgr.ReaderContainerItemsReadAllSet(reader, readAll);
             }
 
             //restart readers
