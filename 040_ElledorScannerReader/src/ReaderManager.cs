@@ -506,10 +506,10 @@ using System.Reflection;
     private void ReaderUnWire(IReader iReader)
 	{
 		// Unwire as many here as possible
-		((IReaderEvents)iReader).ReaderReadDataEvent -= new IReaderReadDataEventHandler(iReader_ReaderReadDataEvent);
-		((IReaderEvents)iReader).ReaderStatusEvent -= new IReaderStatusEventHandler(iReader_ReaderStatusEvent);
-		((IReaderEvents)iReader).ReaderSettingsChangedEvent -= new IReaderSettingsChangedEventHandler(iReader_ReaderSettingsChangedEvent);
-		((IReaderEvents)iReader).ReaderDeviceAdded -= new IReaderDeviceAddedEventHandler(iReader_ReaderDeviceAdded);
+		iReader.ReaderReadDataEvent -= new IReaderReadDataEventHandler(iReader_ReaderReadDataEvent);
+		iReader.ReaderStatusEvent -= new IReaderStatusEventHandler(iReader_ReaderStatusEvent);
+		iReader.ReaderSettingsChangedEvent -= new IReaderSettingsChangedEventHandler(iReader_ReaderSettingsChangedEvent);
+		iReader.ReaderDeviceAdded -= new IReaderDeviceAddedEventHandler(iReader_ReaderDeviceAdded);
 		// Only readers implementing IReaderError have an Error event to unwire. A new delegate
 		// with the same target and method removes the one added in ReaderWireUp.
 		if (iReader is IReaderError)
@@ -525,10 +525,10 @@ using System.Reflection;
 	private void ReaderWireUp(IReader iReader)
 	{
 		// Wire up as many here as possible
-		((IReaderEvents)iReader).ReaderReadDataEvent += new IReaderReadDataEventHandler(iReader_ReaderReadDataEvent);
-		((IReaderEvents)iReader).ReaderStatusEvent += new IReaderStatusEventHandler(iReader_ReaderStatusEvent);
-		((IReaderEvents)iReader).ReaderSettingsChangedEvent += new IReaderSettingsChangedEventHandler(iReader_ReaderSettingsChangedEvent);
-		((IReaderEvents)iReader).ReaderDeviceAdded += new IReaderDeviceAddedEventHandler(iReader_ReaderDeviceAdded);
+		iReader.ReaderReadDataEvent += new IReaderReadDataEventHandler(iReader_ReaderReadDataEvent);
+		iReader.ReaderStatusEvent += new IReaderStatusEventHandler(iReader_ReaderStatusEvent);
+		iReader.ReaderSettingsChangedEvent += new IReaderSettingsChangedEventHandler(iReader_ReaderSettingsChangedEvent);
+		iReader.ReaderDeviceAdded += new IReaderDeviceAddedEventHandler(iReader_ReaderDeviceAdded);
 		// Error forwarding is wired only for readers implementing IReaderError.
 		if (iReader is IReaderError)
 			((IReaderError)iReader).Error += new EventHandler<ReaderErrorEventArgs>(iReader_Error);
@@ -589,7 +589,7 @@ using System.Reflection;
 		// An unknown ReaderID returns an args with no responding readers rather than a failure.
 		if (_Readers.ContainsKey(ReaderID))
 		{
-			IReader iReader = (IReader)_Readers[ReaderID];
+			IReader iReader = _Readers[ReaderID];
 			rtn.AddRespondingReader(new ReaderResponse(
 				iReader.ReaderSourceObject
 				, iReader.ReaderName
@@ -690,7 +690,7 @@ using System.Reflection;
 
 		if (_Readers.ContainsKey(ReaderID))
 		{
-			IReader iReader = (IReader)_Readers[ReaderID];
+			IReader iReader = _Readers[ReaderID];
 			rtn.AddRespondingReader(new ReaderResponse(
 				iReader.ReaderSourceObject
 				, iReader.ReaderName
