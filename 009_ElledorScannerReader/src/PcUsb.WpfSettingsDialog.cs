@@ -95,7 +95,7 @@ namespace Elledor.Scanner.Reader
             // properties. SaveForm reads those properties rather than the row, and compares them
             // with the row's Dev_Name to detect a rename.
             USBSettingsDialogDevice d = this.SelectedItem as USBSettingsDialogDevice;
-            if (((object)(d)) != null)
+            if (d != null)
             {
                 DeviceName = d.Dev_Name;
                 DeviceType = d.Dev_Type.ToString ();
@@ -109,7 +109,7 @@ namespace Elledor.Scanner.Reader
         {
             // A null dictionary keeps the empty one made by the parameterless constructor, so
             // _ReaderSettings is never null.
-            if (((object)(dict)) != null)
+            if (dict != null)
                 _ReaderSettings = dict;
         }
 
@@ -124,7 +124,7 @@ namespace Elledor.Scanner.Reader
             PopulateControls();
             InitializePcUsb(null);
 
-            if (((object)(Container)) != null)
+            if (Container != null)
             {
                 result = Container.ShowDialog();
                 Container.Content = null;
@@ -390,43 +390,43 @@ namespace Elledor.Scanner.Reader
             // Every template part is optional. A missing part just leaves that button unwired
             // instead of failing the template.
             Close = (Button)GetTemplateChild("PART_Close");
-            if (((object)(Close)) != null)
+            if (Close != null)
             {
                 Close.Click += Close_Click;
             }
 
             WindowClose = (Button)GetTemplateChild("PART_WindowClose");
-            if (((object)(WindowClose)) != null)
+            if (WindowClose != null)
             {
                 WindowClose.Click += WindowClose_Click;
             }
 
             Test = (Button)GetTemplateChild("PART_Test");
-            if (((object)(Test)) != null)
+            if (Test != null)
             {
                 Test.Click += Test_Click;
             }
 
             Refresh = (Button)GetTemplateChild("PART_Refresh");
-            if (((object)(Refresh)) != null)
+            if (Refresh != null)
             {
                 Refresh.Click += Refresh_Click;
             }
 
             Save = (Button)GetTemplateChild("PART_Save");
-            if (((object)(Save)) != null)
+            if (Save != null)
             {
                 Save.Click += Save_Click;
             }
 
             Delete = (Button)GetTemplateChild("PART_Delete");
-            if (((object)(Delete)) != null)
+            if (Delete != null)
             {
                 Delete.Click+=Delete_Click;
             }
 
             DragWidget = (Thumb)GetTemplateChild("PART_DragWidget");
-            if (((object)(DragWidget)) != null)
+            if (DragWidget != null)
             {
                 DragWidget.DragDelta += DragWidget_DragDelta;
             }
@@ -592,7 +592,7 @@ namespace Elledor.Scanner.Reader
         /// </summary>
         private void CloseForm()
         {
-            if (((object)(Container)) != null)
+            if (Container != null)
                 Container.DialogResult = true;
         }
 
@@ -664,7 +664,7 @@ namespace Elledor.Scanner.Reader
 
         private void DragWidget_DragDelta(object sender, DragDeltaEventArgs e)
         {
-            if (((object)(Container)) != null)
+            if (Container != null)
             {
                 // Moves the borderless window by the drag offset. WindowStyle.None removes the
                 // normal title bar.
@@ -734,7 +734,7 @@ namespace Elledor.Scanner.Reader
             Container = CreateContainer();
 
             Rect area = new Rect();
-            if (((object)(Container)) != null && ((object)(Container.Owner)) != null)
+            if (Container != null && Container.Owner != null)
             {
                 area = new Rect(Container.Owner.Left,
                                 Container.Owner.Top,
@@ -768,7 +768,7 @@ namespace Elledor.Scanner.Reader
 
             FrameworkElement owner = ResolveOwner();
 
-            if (((object)(owner)) != null)
+            if (owner != null)
             {
                 result.Owner = Window.GetWindow(owner);
             }
@@ -791,7 +791,7 @@ namespace Elledor.Scanner.Reader
         {
             FrameworkElement result = null;
 
-            if (((object)(Application.Current)) != null)
+            if (Application.Current != null)
             {
                 foreach (Window window in Application.Current.Windows)
                 {
@@ -803,7 +803,7 @@ namespace Elledor.Scanner.Reader
                 }
             }
 
-            if (((object)(result)) == null && ((object)(Application.Current)) != null && Application.Current.Windows.Count > 0)
+            if (result == null && Application.Current != null && Application.Current.Windows.Count > 0)
             {
                 result = Application.Current.Windows[0];
             }
