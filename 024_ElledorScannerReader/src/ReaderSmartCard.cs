@@ -452,8 +452,7 @@ namespace Elledor.Scanner.Reader
 
         public bool ReaderReset()
         {
-            bool result = true;
-            return result;
+            return true;
         }
 
         public virtual bool ReaderShowSettings()

@@ -369,18 +369,15 @@ namespace Elledor.App.Common.Barcode {
         /// Accepts any code.
         /// </summary>
         public bool ValidateCountryCode(string sCountry) {
-            bool bRet = true;
-            return bRet;
+            return true;
         }
 
         public bool ValidateStateCode(string sCountry, string sState) {
-            bool bRet = true;
-            return bRet;
+            return true;
         }
 
         public bool ValidateTypeCode(string sTypeCode) {
-            bool bRet = true;
-            return bRet;
+            return true;
         }
 
         /// <summary>
