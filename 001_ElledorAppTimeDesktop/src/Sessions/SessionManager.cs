@@ -163,13 +163,13 @@ namespace Elledor.App.Time.Desktop.Sessions {
 		/// <returns>The new session.</returns>
 		public Session StartSession(string applicationId) {
 			// The new session is returned grabbed, so the caller must Release it.
-			Session id = null;
+			Session session = null;
 			lock(_sessions) {
-				id = new Session(applicationId);
-				id.Grab();
-				_sessions[id.Id] = id;
+				session = new Session(applicationId);
+				session.Grab();
+				_sessions[session.Id] = session;
 			}
-			return id;
+			return session;
 		}
 
 		/// <summary>Ends the session with the specified id.</summary>
