@@ -39,7 +39,7 @@ namespace Elledor.App.Time.Desktop {
 				try {
 					// A named mutex keeps one background instance per machine session; failing to
 					// create it exits with code 3.
-					_mutex = new Mutex(false, "Elledor.App.Time.Desktop.WinTime.Mutex");
+					_mutex = new Mutex(false, Elledor.Common.Time.Desktop.Utility.ServiceHelper.WINTIME_MUTEX_NAME);
 				} catch {
 					return 3;
 				}
