@@ -80,7 +80,7 @@ namespace Elledor.Smartcard
 
                 byte[] toSmartcardBuffer = new byte[blocksize + 2];
                 int toSmartcardBufferSize = blocksize + 2;
-                UInt32 rc = SmartcardNative.SCardTransmitDLL((UInt32)_hCard, (UInt32)_hActiveProtocol, cmd, toSmartcardBuffer, ref toSmartcardBufferSize);
+                UInt32 rc = SmartcardNative.SCardTransmitDLL(_hCard, _hActiveProtocol, cmd, toSmartcardBuffer, ref toSmartcardBufferSize);
 
                 // The check relies on the reader returning exactly blocksize + 2 bytes. A shorter
                 // reply shifts where the status word is read from.
@@ -146,7 +146,7 @@ namespace Elledor.Smartcard
 
                 byte[] smartcardResponseBuffer = new byte[2];
                 int smartcardResponseBufferSize = 2;
-                UInt32 rc = SmartcardNative.SCardTransmitDLL((UInt32)_hCard, (UInt32)_hActiveProtocol, cmd, smartcardResponseBuffer, ref smartcardResponseBufferSize);
+                UInt32 rc = SmartcardNative.SCardTransmitDLL(_hCard, _hActiveProtocol, cmd, smartcardResponseBuffer, ref smartcardResponseBufferSize);
 
                 // A failed transmit, a reply shorter than 2 bytes, or a first byte other than 0x90
                 // counts as a failure.
@@ -208,7 +208,7 @@ namespace Elledor.Smartcard
             cmd[2] = 0x00;
             cmd[3] = 0x00;
             cmd[4] = 0x00;
-            UInt32 rc = SmartcardNative.SCardTransmitDLL((UInt32)_hCard, (UInt32)_hActiveProtocol, cmd, receive, ref receiveLen);
+            UInt32 rc = SmartcardNative.SCardTransmitDLL(_hCard, _hActiveProtocol, cmd, receive, ref receiveLen);
 
             byte[] cardUID = new byte[8];
             if (rc == 0 && receiveLen == 10)
@@ -235,7 +235,7 @@ namespace Elledor.Smartcard
             cmd[4] = 0x00;
             byte[] toSmartcardBuffer = new byte[32];
             int toSmartcardBufferSize = 32;
-            UInt32 rc = SmartcardNative.SCardTransmitDLL((UInt32)_hCard, (UInt32)_hActiveProtocol, cmd, toSmartcardBuffer, ref toSmartcardBufferSize);
+            UInt32 rc = SmartcardNative.SCardTransmitDLL(_hCard, _hActiveProtocol, cmd, toSmartcardBuffer, ref toSmartcardBufferSize);
             if (rc != 0 || toSmartcardBufferSize < 4 || toSmartcardBuffer[toSmartcardBufferSize - 2] != 0x90 || toSmartcardBuffer[toSmartcardBufferSize - 1] != 0x00)
             {
                 return 0;

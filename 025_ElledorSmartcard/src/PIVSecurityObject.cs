@@ -95,7 +95,7 @@ namespace Elledor.Smartcard
                 ushort hs = (ushort)_securityObjectMapHash[key];
                 if (hs != 0x0)
                 {
-                    retVal = (byte[])_securityObjectHash[(ushort)hs];
+                    retVal = (byte[])_securityObjectHash[hs];
                 }
             }
 
