@@ -1212,9 +1212,9 @@ namespace Elledor.Web.Common {
                 // Throws FormatException on non-numeric text.
                 int node = Convert.ToInt32(nodeToChange.InnerText);
                 if (keyDict.ContainsKey(tableName)) {
-                    IDictionary<int, int> tmpDict = (IDictionary<int, int>)keyDict[tableName];
+                    IDictionary<int, int> tmpDict = keyDict[tableName];
                     if (tmpDict.ContainsKey(node)) {
-                        nodeValue = (int)tmpDict[node];
+                        nodeValue = tmpDict[node];
                     }
                 }
                 nodeToChange.InnerText = nodeValue.ToString();
