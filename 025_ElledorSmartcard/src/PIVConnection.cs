@@ -190,8 +190,7 @@ namespace Elledor.Smartcard
 
         public bool VerifySecurityObject()
         {
-            bool retVal = this.PIVSecurityObject.CheckSignature();
-            return retVal;
+            return this.PIVSecurityObject.CheckSignature();
         }
 
         public bool VerifyChuid()
@@ -215,8 +214,7 @@ namespace Elledor.Smartcard
 
         public bool VerifyCardCapabilities()
         {
-            bool retVal = this.PIVCardCapabilities.CheckMessageDigest(this.PIVSecurityObject);
-            return retVal;
+            return this.PIVCardCapabilities.CheckMessageDigest(this.PIVSecurityObject);
         }
 
         public bool VerifyPrintedInfo()
@@ -224,8 +222,7 @@ namespace Elledor.Smartcard
             // make sure pin has been verified
             if (!_verifyPIN) { return false; }
 
-            bool retVal = this.PrintedInformation.CheckMessageDigest(this.PIVSecurityObject);
-            return retVal;
+            return this.PrintedInformation.CheckMessageDigest(this.PIVSecurityObject);
         }
 
         public bool VerifyFingerprints()
@@ -233,8 +230,7 @@ namespace Elledor.Smartcard
             // make sure pin has been verified
             if (!_verifyPIN) { return false; }
 
-            bool retVal = this.PIVFingerprints.CheckMessageDigest(this.PIVSecurityObject);
-            return retVal;
+            return this.PIVFingerprints.CheckMessageDigest(this.PIVSecurityObject);
         }
 
         public bool VerifyFacialImage()
@@ -242,8 +238,7 @@ namespace Elledor.Smartcard
             // make sure pin has been verified
             if (!_verifyPIN) { return false; }
 
-            bool retVal = this.PIVFacialImage.CheckMessageDigest(this.PIVSecurityObject);
-            return retVal;
+            return this.PIVFacialImage.CheckMessageDigest(this.PIVSecurityObject);
         }
 
         private PIVFingerprints _fpContainer;

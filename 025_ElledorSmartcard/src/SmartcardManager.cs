@@ -188,8 +188,7 @@ namespace Elledor.Smartcard
 
         private UInt32 ReleaseContext()
         {
-            UInt32 retVal = SmartcardNative.SCardReleaseContext(hContext);
-            return retVal;
+            return SmartcardNative.SCardReleaseContext(hContext);
         }
 
         /// <summary>
