@@ -674,13 +674,13 @@ namespace Elledor.Common.WebServices
 			}
 
 			// Setup the command and test the connection
-			var connectionTecysaZa = new CommandServer(null, DeviceUID, uri) { Timeout = timeoutMilliseconds };
-			var isServerOnline = connectionTecysaZa.TestConnection();
+			var cmdTestConnection = new CommandServer(null, DeviceUID, uri) { Timeout = timeoutMilliseconds };
+			var isServerOnline = cmdTestConnection.TestConnection();
 
 			// Something went wrong
-			if (connectionTecysaZa.Error != null)
-				error = new ServerManagerException("There was an error while contacting the server.", connectionTecysaZa.Error);
-			else if (connectionTecysaZa.ServerResponse.Type == CommandServer.ElledorMessageType.SendMessageError)
+			if (cmdTestConnection.Error != null)
+				error = new ServerManagerException("There was an error while contacting the server.", cmdTestConnection.Error);
+			else if (cmdTestConnection.ServerResponse.Type == CommandServer.ElledorMessageType.SendMessageError)
 				error = new ServerManagerException("The server was contacted but returned an error.");
 
 			// Transport errors take precedence over a server error message in what is reported.
