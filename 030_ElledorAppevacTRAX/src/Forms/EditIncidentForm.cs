@@ -112,7 +112,7 @@ namespace Elledor.App.evacTRAX.Forms {
             }
 
             //For Low-Level Rule External Incident Only, Disable OK button if no external incident was selected
-            if( (((Elledor.Common.Configuration.ProgramSettings)Program.Config).AppRules & Elledor.DataAccess.Common.AppRules.RequireMedicalIncident) != 0 ) {
+            if( (Program.Config.AppRules & Elledor.DataAccess.Common.AppRules.RequireMedicalIncident) != 0 ) {
                 // Under the external-incident-only rule, OK starts disabled unless a real external
                 // incident is already selected. It is enabled again only once a real external incident is chosen.
                 if (!(_cboIncident.SelectedValue is int) || (int)_cboIncident.SelectedValue < 0)
@@ -144,7 +144,7 @@ namespace Elledor.App.evacTRAX.Forms {
 
                 //For Low-Level Rule External Incident Only, 
                 //  Disable OK button if no external incident was selected
-                if( (((Elledor.Common.Configuration.ProgramSettings)Program.Config).AppRules & Elledor.DataAccess.Common.AppRules.RequireMedicalIncident) != 0 ) {
+                if( (Program.Config.AppRules & Elledor.DataAccess.Common.AppRules.RequireMedicalIncident) != 0 ) {
                     _btnOk.Enabled = false;
                 }
             }

@@ -219,7 +219,7 @@ namespace Elledor.App.evacTRAX.Forms
 		/// </summary>
 		private void CustomizeControls()
 		{
-			var appRules = ((Elledor.Common.Configuration.ProgramSettings)Program.Config).AppRules;
+			var appRules = Program.Config.AppRules;
 
 			// The heading depends on one AppRules bit: clear gives "Priority", set gives "Acuity".
 			if (((int)appRules & 65536) == 0)
