@@ -222,7 +222,7 @@ namespace Elledor.App.evacTRAX.Forms
 			var appRules = Program.Config.AppRules;
 
 			// The heading depends on one AppRules bit: clear gives "Priority", set gives "Acuity".
-			if (((int)appRules & 65536) == 0)
+			if ((appRules & AppRules.TriageLevelLabel) == 0)
 			{
 				_ctrlEvacueeInfo.TrackInfo.PriorityCodeLabel = "Priority";
 			}
