@@ -189,7 +189,7 @@ namespace Elledor.Common.WebServices
 				if (xmlDoc != null)
 				{
 					xmlDoc.Close();
-					((IDisposable)xmlDoc).Dispose();
+					xmlDoc.Dispose();
 					xmlDoc = null;
 				}
 				if (mem != null)
@@ -198,7 +198,7 @@ namespace Elledor.Common.WebServices
 					// ToArray works after Close on a MemoryStream, and the writer must be closed
 					// first so its buffered bytes are flushed.
 					soap = mem.ToArray();
-					((IDisposable)mem).Dispose();
+					mem.Dispose();
 					mem = null;
 				}
 			}
@@ -279,7 +279,7 @@ namespace Elledor.Common.WebServices
 			finally
 			{
 				xmlr.Close();
-				((IDisposable)xmlr).Dispose();
+				xmlr.Dispose();
 			}
 		}
 
@@ -438,7 +438,7 @@ namespace Elledor.Common.WebServices
 			finally
 			{
 				r.Close();
-				((IDisposable)r).Dispose();
+				r.Dispose();
 			}
 		}
 
