@@ -38,7 +38,7 @@ namespace Elledor.QRCodeGenerator
                         data = Base64Decode(data.Substring(7, data.Length - 7));
                     }
                 }
-                QRCodeWriter std_drawing = new QRCodeWriter();
+                QRCodeWriter writer = new QRCodeWriter();
                 System.Collections.Hashtable hints = new Hashtable();
                 switch (errorcorrection)
                 {
@@ -61,7 +61,7 @@ namespace Elledor.QRCodeGenerator
                         break;
                 }
                 
-                ByteMatrix qrResult = std_drawing.encode(data, BarcodeFormat.QR_CODE, imagesizew, imagesizeh, hints);
+                ByteMatrix qrResult = writer.encode(data, BarcodeFormat.QR_CODE, imagesizew, imagesizeh, hints);
 
                 // The bitmap takes its size from the matrix ZXing returns, which can differ from
                 // the requested size.
@@ -169,8 +169,8 @@ namespace Elledor.QRCodeGenerator
             {
                 byte[] bytes = Convert.FromBase64String(data);
 
-                Encoding utf8Encoding = Encoding.GetEncoding("iso-8859-1");
-                result = utf8Encoding.GetString(bytes);
+                Encoding latin1Encoding = Encoding.GetEncoding("iso-8859-1");
+                result = latin1Encoding.GetString(bytes);
             }
             catch (Exception)
             {}
