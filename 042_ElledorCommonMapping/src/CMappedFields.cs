@@ -119,11 +119,7 @@ namespace Elledor.Common.Mapping
 		{
 			foreach (FieldDefinition fd in fdFields)
 			{
-                Elledor.Common.Mapping.MappedField field;
-
-                field = new Elledor.Common.Mapping.MappedField(fd.Name, fd.Name);
-
-				_Mapping.AddUpdate(field);
+				_Mapping.AddUpdate(new Elledor.Common.Mapping.MappedField(fd.Name, fd.Name));
 				m_lDataTable.Columns.Add(new DataColumn(fd.Name, fd.Type));
 			}
 		
