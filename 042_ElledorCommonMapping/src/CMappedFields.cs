@@ -6,7 +6,7 @@ using Elledor.App.Common.Validate;
 namespace Elledor.Common.Mapping
 {
     /// <summary>
-    /// One class for both shapes 021 uses: the mapping column (name, type, length) and the print
+    /// One class for both shapes the badge printing uses: the mapping column (name, type, length) and the print
     /// field of Elledor.App.Common.Validate (content type, MaxLength, size, ID Works field type).
     /// A MaxLength of zero or less means no limit. Sorts by Name.
     /// </summary>
