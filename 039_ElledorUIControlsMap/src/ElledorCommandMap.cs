@@ -979,18 +979,18 @@ namespace Elledor.UIControls.Map
                 string id;
                 if (ids.TryGetValue(resource.TraxID, out id))
                 {
-                    var triage = resource as IPersonInfo;
-                    if (triage != null)
+                    var personInfo = resource as IPersonInfo;
+                    if (personInfo != null)
                     {
-                        switch (triage.PersonType)
+                        switch (personInfo.PersonType)
                         {
                             case ItemType.Victim:
                                 {
                                     // Patients without triage data keep their current colour.
-                                    if (triage.Triage != null)
+                                    if (personInfo.Triage != null)
                                     {
-                                        person = _mapManager[MapEntityType.Patient, triage.TraxID];
-                                        ResourceTriageType newTriage = GetResourceTriageFromCode(triage.Triage.PriorityCode);
+                                        person = _mapManager[MapEntityType.Patient, personInfo.TraxID];
+                                        ResourceTriageType newTriage = GetResourceTriageFromCode(personInfo.Triage.PriorityCode);
                                         if (person.Triage != newTriage)
                                         {
                                             person.Triage = newTriage;
@@ -1001,8 +1001,8 @@ namespace Elledor.UIControls.Map
                                 }
                             case ItemType.Responder:
                                 {
-                                    person = _mapManager[MapEntityType.Responder, triage.TraxID];
-                                    var newTitle = MakeResponderTitle(triage.LastName, triage.FirstName);
+                                    person = _mapManager[MapEntityType.Responder, personInfo.TraxID];
+                                    var newTitle = MakeResponderTitle(personInfo.LastName, personInfo.FirstName);
                                     if (person.Title != newTitle)
                                     {
                                         person.Title = newTitle;
