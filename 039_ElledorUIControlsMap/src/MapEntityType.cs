@@ -83,15 +83,15 @@ namespace Elledor.UIControls.Map
     /// </summary>
     public enum ResourceTriageType
     {
-        PatientBlack = (int)0, //Black indicates an expectant case where personnel, time, and or other required resources are not available
+        PatientBlack = 0, //Black indicates an expectant case where personnel, time, and or other required resources are not available
 
-        PatientRed = (int)1, //Red indicates immediate (need for immediate care with decontamination for survival)
+        PatientRed = 1, //Red indicates immediate (need for immediate care with decontamination for survival)
 
-        PatientYellow = (int)2, //Yellow indicates delayed medical transport (unstable and require prolonged care)
+        PatientYellow = 2, //Yellow indicates delayed medical transport (unstable and require prolonged care)
 
-        PatientGreen = (int)3, //Green indicates ambulatory
+        PatientGreen = 3, //Green indicates ambulatory
 
-        PatientWhite = (int)4, //White is used where EMS has not been notified, and patient care has not been delayed
+        PatientWhite = 4, //White is used where EMS has not been notified, and patient care has not been delayed
 
     }
 }
