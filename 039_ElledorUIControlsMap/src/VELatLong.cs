@@ -183,7 +183,7 @@ namespace Elledor.UIControls.Map
           out Single lonDeg, out Single lonMin, out Single lonSec, out Boolean east)
         {
             north = latitude >= 0;
-            Double lat = (Double)Math.Abs(latitude);
+            Double lat = Math.Abs(latitude);
 
             latDeg = (Single)Math.Truncate(lat / 3600.0);
             lat -= latDeg * 3600.0;
@@ -192,8 +192,7 @@ namespace Elledor.UIControls.Map
             latSec = (Single)(lat - (latMin * 60.0));
 
             east = longitude >= 0;
-            // The Single cast leaves the value unchanged because longitude is already Single.
-            double lon = Math.Abs((Single)longitude);
+            double lon = Math.Abs(longitude);
 
             lonDeg = (Single)Math.Truncate(lon / 3600.0);
             lon -= lonDeg * 3600.0;
@@ -210,7 +209,7 @@ namespace Elledor.UIControls.Map
           out Single lonDeg, out Single lonMin, out Single lonSec, out Single lonSecThous, out Boolean east)
         {
             north = latitude >= 0;
-            Double lat = (Double)Math.Abs(latitude);
+            Double lat = Math.Abs(latitude);
 
             latDeg = (Single)Math.Truncate(lat / 3600.0);
             lat -= latDeg * 3600.0;
