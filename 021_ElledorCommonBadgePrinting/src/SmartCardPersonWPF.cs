@@ -237,7 +237,7 @@ namespace Elledor.Common.BadgePrinting
                                     {
                                         // The write runs on a background thread so the dispatcher
                                         // stays responsive; the thread reuses conn, which stays
-                                        // open until ProcessSmartcardResult2 closes it.
+                                        // open until ProcessSmartcardResultOnDispatcher closes it.
                                         new Thread(() => ProcessSmartcard(conn, ProcessSmartcardResult)) { Name = "ProcessSmartCard", IsBackground = true }.Start();
                                     }
                                     else if (box != MessageBoxResult.None)
@@ -492,18 +492,18 @@ namespace Elledor.Common.BadgePrinting
         {
             if (!Dispatcher.Thread.Equals(Thread.CurrentThread))
             {
-                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action<SmartcardResult>(ProcessSmartcardResult2), result);
+                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action<SmartcardResult>(ProcessSmartcardResultOnDispatcher), result);
             }
             else
             {
-                ProcessSmartcardResult2(result);
+                ProcessSmartcardResultOnDispatcher(result);
             }
         }
         /// <summary>
         /// Final step for a card: sets Status, remembers the UID on success, closes the connection
         /// and resumes polling unless the control is exiting.
         /// </summary>
-        private void ProcessSmartcardResult2(SmartcardResult result)
+        private void ProcessSmartcardResultOnDispatcher(SmartcardResult result)
         {
             switch (result)
             {
