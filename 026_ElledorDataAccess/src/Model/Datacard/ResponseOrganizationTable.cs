@@ -217,6 +217,6 @@ namespace Elledor.DataAccess.Model.Datacard
         /// Member order matches the column order of the select text, so values can serve as column
         /// positions.
         /// </summary>
-        public enum i { OrganizationID, StateProvinceCode, TypeCode, IdentityCode, IdentityCodeTypeCode, RowID, RowCreated, RowVersion, RowStatus } ;
+        public enum ColumnIndex { OrganizationID, StateProvinceCode, TypeCode, IdentityCode, IdentityCodeTypeCode, RowID, RowCreated, RowVersion, RowStatus } ;
     }
 }
