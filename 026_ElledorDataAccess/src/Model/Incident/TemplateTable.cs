@@ -21,7 +21,7 @@ namespace Elledor.DataAccess.Model.Incident
 		/// Member order mirrors the column order of the select text, so each value equals that
 		/// column's ordinal (Name = 1, RowStatus = 7).
 		/// </summary>
-		public enum ca : int {
+		public enum ColumnIndex : int {
 			TemplateID = 0,
 			Name,
 			IsProtected,
