@@ -287,7 +287,7 @@ namespace Elledor.DataAccess.Model.Incident
 		/// <summary>
 		/// Member values equal the column ordinals of the select text (Code = 1, RowStatus = 11).
 		/// </summary>
-		public enum cb : int {
+		public enum ColumnIndex : int {
 			TemplateItemID = 0,
 			Code,
 			Name,
