@@ -142,7 +142,7 @@ namespace Elledor.DataAccess.Model.Incident
 		/// <summary>
 		/// Members are listed in the same order as the columns in the select list.
 		/// </summary>
-		public enum eb
+		public enum ColumnIndex
 		{
 			SubscribeIncidentTraxHistoryID,
 			SubscribeTraxID,
