@@ -72,22 +72,22 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
 
             txtIdentityCode.elledorModel = Elledor.DataAccess.Common.Model.INCIDENT;
             txtIdentityCode.elledorTableName = person.TableName;
-            txtIdentityCode.elledorTableFieldName = TraxPersonTable.cn.IdentityCode.ToString();
+            txtIdentityCode.elledorTableFieldName = TraxPersonTable.ColumnIndex.IdentityCode.ToString();
             txtIdentityCode.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
             txtLastName.elledorModel = Elledor.DataAccess.Common.Model.INCIDENT;
             txtLastName.elledorTableName = person.TableName;
-            txtLastName.elledorTableFieldName = TraxPersonTable.cn.LastName.ToString();
+            txtLastName.elledorTableFieldName = TraxPersonTable.ColumnIndex.LastName.ToString();
             txtLastName.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
             txtFirstName.elledorModel = Elledor.DataAccess.Common.Model.INCIDENT;
             txtFirstName.elledorTableName = person.TableName;
-            txtFirstName.elledorTableFieldName = TraxPersonTable.cn.FirstName.ToString();
+            txtFirstName.elledorTableFieldName = TraxPersonTable.ColumnIndex.FirstName.ToString();
             txtFirstName.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
             cboRank.elledorModel = Elledor.DataAccess.Common.Model.INCIDENT;
             cboRank.elledorTableName = person.TableName;
-            cboRank.elledorTableFieldName = TraxPersonTable.cn.OrgRank.ToString();
+            cboRank.elledorTableFieldName = TraxPersonTable.ColumnIndex.OrgRank.ToString();
             cboRank.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
             // Rank, Fill the existing ones 
             incRefT.FillByCategory(IncidentID, Enum_ReferenceCategory.IncidentRank, IncidentReferenceTable.Enum_Columns.Description, true);

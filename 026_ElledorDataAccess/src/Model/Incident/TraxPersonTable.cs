@@ -806,7 +806,7 @@ public class TraxPersonTable : Table
         }
     }
 
-    public enum cn
+    public enum ColumnIndex
     {
         TraxID,
         IdentityCode,
