@@ -15,7 +15,7 @@ namespace Elledor.DataAccess.Model.Incident
 		/// <summary>
 		/// The member order matches the column order of the select text.
 		/// </summary>
-		public enum ec
+		public enum ColumnIndex
 		{
 			SubscribeIncidentTraxMedicalHistoryID,
 			SubscribeTraxID,
