@@ -132,8 +132,8 @@ namespace Elledor.DataAccess.Model.Incident
                 le = entry.Trim();
             // Text longer than the Entry column's maximum is cut, not rejected. For example, 130
             // characters after trimming are stored as the first 100.
-            if (le.Trim().Length > Columns[IncidentLogTable.C.Entry.ToString()].MaximumLength)
-                le = le.Substring(0, Columns[IncidentLogTable.C.Entry.ToString()].MaximumLength);
+            if (le.Trim().Length > Columns[IncidentLogTable.ColumnIndex.Entry.ToString()].MaximumLength)
+                le = le.Substring(0, Columns[IncidentLogTable.ColumnIndex.Entry.ToString()].MaximumLength);
 
             log.Entry = le;
             log.TypeCode = typeCode;
@@ -269,7 +269,7 @@ namespace Elledor.DataAccess.Model.Incident
 			// As above, an empty array skips the Fill and leaves the current contents as they are.
 			if ( !String.IsNullOrEmpty( incidentIDCriteria ) )
 			{
-				SelectWhereText = String.Format( " WHERE {0} ORDER BY {1}", incidentIDCriteria, C.RowVersion );
+				SelectWhereText = String.Format( " WHERE {0} ORDER BY {1}", incidentIDCriteria, ColumnIndex.RowVersion );
 				Fill();
 			}
 		}
@@ -440,7 +440,7 @@ namespace Elledor.DataAccess.Model.Incident
 		/// <summary>
 		/// List of common Literal/string index names values
 		/// </summary>
-		public enum C : int
+		public enum ColumnIndex : int
 		{
 			/// <summary>
 			/// These values follow the column order used in the SELECT text and in the schema built
