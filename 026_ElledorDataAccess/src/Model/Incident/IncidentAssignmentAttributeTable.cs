@@ -42,7 +42,7 @@ namespace Elledor.DataAccess.Model.Incident
         /// <summary>
         /// The IncidentAssignmentAttributes Model Columns.
         /// </summary>
-        public enum m
+        public enum ColumnIndex
         {
 		    IncidentAssignmentAttributeID,
 		    IncidentAssignmentID,
