@@ -263,7 +263,7 @@ namespace Elledor.DataAccess.Model.Incident {
 			}
 		}
 		
-		public enum ct
+		public enum ColumnIndex
 		{
 
 			/// <summary>Represents the UserSecurityID column in the UserSecurity database table.</summary>
