@@ -297,7 +297,7 @@ namespace Elledor.DataAccess.Model.Incident
         }
 
         // Enumerations
-        public enum ef // ef = EnumField
+        public enum ColumnIndex
         {
             /// <summary>
             /// These values follow the column order of the SELECT and the DataTable schema, 0 to
@@ -328,7 +328,7 @@ namespace Elledor.DataAccess.Model.Incident
         }
 
         /// <summary>
-        /// The columns are listed in the same order as the ef values and the DataTable schema built
+        /// The columns are listed in the same order as the ColumnIndex values and the DataTable schema built
         /// in the constructor.
         /// </summary>
         private static readonly string _selectCommandText =
@@ -467,7 +467,7 @@ namespace Elledor.DataAccess.Model.Incident
 
             // Define schema for disconnected dataset
             _table.Columns.Add(new DataColumn(TraxLocation.C_TRAXID, typeof(System.Int32)));
-            // The DataTable columns are added in the same order as the ef enum, so index 1 is
+            // The DataTable columns are added in the same order as the ColumnIndex enum, so index 1 is
             // NIMSType, and so on.
             _table.Columns.Add(new DataColumn(TraxLocation.C_NIMSTYPE, typeof(System.Int32)));
             _table.Columns.Add(new DataColumn(TraxLocation.C_LATITUDE, typeof(System.Decimal)));
