@@ -59,17 +59,17 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             this.cboOrganization.elledorErrPrvdrIconAlignmentControl = this.lblOrganization;
 
             this.txtIdentityCode.elledorModel = "Incident"; this.txtIdentityCode.elledorTableName = "TraxTeam";
-            this.txtIdentityCode.elledorTableFieldName = TraxTeamTable.cr.IdentityCode.ToString();
+            this.txtIdentityCode.elledorTableFieldName = TraxTeamTable.ColumnIndex.IdentityCode.ToString();
             this.txtIdentityCode.elledorErrPrvdrIconAlignmentControl = this.lblIdentityCode;
 
             this.txtName.elledorModel = "Incident"; this.txtName.elledorTableName = "TraxTeam";
-            this.txtName.elledorTableFieldName = TraxTeamTable.cr.Name.ToString();
+            this.txtName.elledorTableFieldName = TraxTeamTable.ColumnIndex.Name.ToString();
             this.txtName.elledorErrPrvdrIconAlignmentControl = this.lblName;
             txtName.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
             this.cboNIMSType.elledorErrPrvdrIconAlignmentControl = this.lblNIMSType;
             cboNIMSType.elledorModel = "Incident"; cboNIMSType.elledorTableName = "TraxTeam";
-            cboNIMSType.elledorTableFieldName = TraxTeamTable.cr.NIMSType.ToString();
+            cboNIMSType.elledorTableFieldName = TraxTeamTable.ColumnIndex.NIMSType.ToString();
             cboNIMSType.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
             dtNIMSType.FillByCategory(Enum_ReferenceCategory.ResourceType,
                 ReferenceTable.ReferenceColumn.SortOrder, true);
@@ -82,7 +82,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             this.cboDesignation.elledorIsNullable = true;
             this.cboDesignation.elledorErrPrvdrIconAlignmentControl = this.lblDesignation;
             cboDesignation.elledorModel = "Incident"; cboDesignation.elledorTableName = "TraxTeam";
-            cboDesignation.elledorTableFieldName = TraxTeamTable.cr.Designation.ToString();
+            cboDesignation.elledorTableFieldName = TraxTeamTable.ColumnIndex.Designation.ToString();
             cboDesignation.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
             // The designation and kind lists depend on IncidentID. It must be set before this
             // method runs, or the default int.MinValue is used.
@@ -96,7 +96,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             this.cboSubKind.elledorIsNullable = true;
             this.cboSubKind.elledorErrPrvdrIconAlignmentControl = this.lblSubKind;
             cboSubKind.elledorModel = "Incident"; cboSubKind.elledorTableName = "TraxTeam";
-            cboSubKind.elledorTableFieldName = TraxTeamTable.cr.SubKind.ToString();
+            cboSubKind.elledorTableFieldName = TraxTeamTable.ColumnIndex.SubKind.ToString();
             cboSubKind.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
             dtSubKind.FillByCategory(IncidentID,
                 Enum_ReferenceCategory.SubKind,

@@ -19,7 +19,7 @@ namespace Elledor.DataAccess.Model.Incident
         /// Members follow the same order as the columns in the select, insert and constructor
         /// lists.
         /// </summary>
-        public enum cr
+        public enum ColumnIndex
         {
             TraxID,
             IdentityCode,
