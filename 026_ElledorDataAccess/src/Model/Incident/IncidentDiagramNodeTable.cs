@@ -55,7 +55,7 @@ namespace Elledor.DataAccess.Model.Incident
         // to correct this, you should simply choose
         // a different name and do not alter any
         // generated names
-        public enum ax
+        public enum ColumnIndex
         {
             /// <summary>
             /// Each value is the ordinal of its column, from 0 to 13. The order follows the SELECT
