@@ -411,7 +411,7 @@ namespace Elledor.DataAccess.Model.Incident
 		/// <summary>
 		/// Enumeration that lists each of the columns for the table.
 		/// </summary>
-		public enum bo
+		public enum ColumnIndex
 		{
 			/// <summary>QualificationMetricID</summary>
 			QualificationMetricID
