@@ -17,7 +17,7 @@ namespace Elledor.DataAccess.Model.Incident
         /// <summary>
         /// Enumeration representing the column ordinal of the table.
         /// </summary>
-        public enum k
+        public enum ColumnIndex
         {
             /// <summary>
             /// Column ordinal for property AccountID.
@@ -324,7 +324,7 @@ namespace Elledor.DataAccess.Model.Incident
 
         #region Constructors
         /// <summary>
-        /// The DataTable columns are added in the same order as the ordinals in enum k and the
+        /// The DataTable columns are added in the same order as the ordinals in enum ColumnIndex and the
         /// SELECT list. Reordering one of the three without the others makes them disagree.
         /// </summary>
         public AccountTable()
