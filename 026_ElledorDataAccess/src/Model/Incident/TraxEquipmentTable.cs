@@ -528,7 +528,7 @@ namespace Elledor.DataAccess.Model.Incident
 		/// The member order matches the column order used in the select, the insert and the
 		/// DataTable below.
 		/// </summary>
-		public enum ch
+		public enum ColumnIndex
 		{
 			//WARNING: This emum has columns added and removed based on the DDL of this 
 			//table. Do not add or remove items from this enumeration
