@@ -215,7 +215,7 @@ namespace Elledor.DataAccess.Model.Incident
         /// Positions must match the column order of the select text and the DataColumns added in
         /// the instance constructor.
         /// </summary>
-        public enum ci // column index
+        public enum ColumnIndex
 		{
 			TraxID = 0,
 			DecodeType = 1,
