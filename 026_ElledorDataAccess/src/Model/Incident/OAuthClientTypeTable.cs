@@ -38,7 +38,7 @@ namespace Elledor.DataAccess.Model.Incident
 
 
 
-    public enum ai : int
+    public enum ColumnIndex : int
     {
       OAuthClientTypeID = 0,
       ClientType = 1,
