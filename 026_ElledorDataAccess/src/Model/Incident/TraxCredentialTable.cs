@@ -14,7 +14,7 @@ namespace Elledor.DataAccess.Model.Incident
   {
     //--Enumerations used by code to reference column ordinal values for TraxCredential
 
-    public enum ce : int
+    public enum ColumnIndex : int
     {
       /// <summary>
       /// These ordinals must match the column order in the SELECT text and in the DataColumn list
@@ -93,7 +93,7 @@ namespace Elledor.DataAccess.Model.Incident
       // MaximumLength.
       RowStatusCol = new Column(TraxCredential.C_ROWSTATUS, "String", "@" + TraxCredential.C_ROWSTATUS, false, 1, false);
       ColumnsDict = new Dictionary<String, Column>();
-      // Column order here has to agree with the ce enum and with the DataColumns added in the
+      // Column order here has to agree with the ColumnIndex enum and with the DataColumns added in the
       // constructor.
       _selectCommandText = "SELECT TraxCredentialID, CredentialXml, IssueDate, ExpireDate, PrintCount, StatusCode, Rank, HireDate, TerminationDate, Version, TraxID, OrgTraxID, RowID, RowCreated, RowVersion, RowStatus FROM TraxCredential";
       // Parameter names in this text have to match the names given to the Column objects ("@" plus
