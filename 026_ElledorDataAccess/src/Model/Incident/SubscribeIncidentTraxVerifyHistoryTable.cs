@@ -217,7 +217,7 @@ namespace Elledor.DataAccess.Model.Incident
 		/// The ordinals match the order of columns added to the DataTable and of the SELECT list;
 		/// reordering either breaks the mapping.
 		/// </summary>
-		public enum ed
+		public enum ColumnIndex
 		{
 			SubscribeIncidentTraxVerifyHistoryID = 0,
 			SubscribeTraxID = 1,
