@@ -361,7 +361,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
                 if (tbl.Rows.Count > 0 || UnSelectableItemEntry.Length > 0)
                 {
                     //--- Sort Location by Name
-                    if (SortStatement.Length <= 0) { SortStatement = LocationTable.bi.Name.ToString(); }
+                    if (SortStatement.Length <= 0) { SortStatement = LocationTable.ColumnIndex.Name.ToString(); }
                     DataTable dtView = new DataView(tbl.DataTable, "", SortStatement, DataViewRowState.CurrentRows).ToTable();
                     if (UnSelectableItemEntry.Length > 0)
                     {

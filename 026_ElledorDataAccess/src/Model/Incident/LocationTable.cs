@@ -50,7 +50,7 @@ public class LocationTable : Table
     /// The ordinal of each member matches the column position in _selectCommandText and in the
     /// DataTable built by the constructor. Reordering either one breaks reads by index.
     /// </summary>
-    public enum bi
+    public enum ColumnIndex
     {
         LocationID = 0,
         TypeCode = 1,
