@@ -13,7 +13,7 @@ namespace Elledor.DataAccess.Model.Incident
     /// </summary>
     public class TraxCardTable : ElledorDataAccess.Table
     {
-        public enum cd
+        public enum ColumnIndex
         {
             TraxID,
             Name,
