@@ -54,7 +54,7 @@ namespace Elledor.DataAccess.Model.Incident
 		/// <summary>
 		/// Table definition 
 		/// </summary>
-	    public enum at
+	    public enum ColumnIndex
 		{
 		    IncidentChecklistID = 0, 
 		    Name = 1, 
@@ -103,10 +103,10 @@ namespace Elledor.DataAccess.Model.Incident
         {
             Parameter p = new Parameter(IncidentIDCol, IncidentID);
             AddSelectParameter(p);
-            // The sort column comes from the enum member's name, so at.Ordinal must keep the same
+            // The sort column comes from the enum member's name, so ColumnIndex.Ordinal must keep the same
             // spelling as the Ordinal column. Unlike FillByLk, this method does not clear earlier
             // select parameters before adding its own.
-            SelectWhereText = string.Format(" WHERE {0} ORDER BY {1}", p.Clause, at.Ordinal.ToString());
+            SelectWhereText = string.Format(" WHERE {0} ORDER BY {1}", p.Clause, ColumnIndex.Ordinal.ToString());
             Fill();
         }
 		
