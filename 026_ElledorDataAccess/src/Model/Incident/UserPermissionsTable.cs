@@ -121,7 +121,7 @@ namespace Elledor.DataAccess.Model.Incident
         /// <summary>
         /// Its members follow the column order of the SELECT and INSERT statements.
         /// </summary>
-        public enum aa { UserID, OrgTraxID, RowID, AccountRelationship, PermissionOrgId, SecurityGroupID, TypeCode, ItemCreate, ItemRead, ItemUpdate, ItemDelete, ItemPrint };
+        public enum ColumnIndex { UserID, OrgTraxID, RowID, AccountRelationship, PermissionOrgId, SecurityGroupID, TypeCode, ItemCreate, ItemRead, ItemUpdate, ItemDelete, ItemPrint };
 
         /// <summary>
         /// Replaces the loaded rows with every row stored for one user. The ORDER BY starts with
