@@ -173,9 +173,9 @@ namespace Elledor.DataAccess.Model.Incident
     /// The ordinals follow the column order of the SELECT text. Reordering one without the other
     /// breaks positional reads.
     /// </summary>
-    public enum cq {
+    public enum ColumnIndex {
       TraxID = 0, Name = 1, Protocol = 2, Address = 3, Port = 4, Path = 5, IsProtected = 6, IsSelected = 7, RowID = 8, RowCreated = 9, RowVersion = 10, RowStatus = 11
-    } // enum cq
+    } // enum ColumnIndex
     #endregion
 
     public TraxServer FindSelectedServer()
