@@ -268,7 +268,7 @@ namespace Elledor.DataAccess.Model.Incident {
 			}
 		}
 		
-		public enum cs
+		public enum ColumnIndex
 		{
 
 			/// <summary>Represents the UserID column in the User database table.</summary>
