@@ -118,7 +118,7 @@ public TraxNote FillByTraxID(int traxID, Enum_NoteTypeCode noteTypeCode)
 		/// <summary>
 		/// Enumerates the columns in the table.
 		/// </summary>
-		public enum cl
+		public enum ColumnIndex
 		{
 			TraxNoteID = 0,
 			Note = 1,
