@@ -41,7 +41,7 @@ namespace Elledor.DataAccess.Model.Incident
     /// <summary>
     /// Enumeration of column names for TraxPII table.
     /// </summary>
-    public enum co
+    public enum ColumnIndex
     {
       /// <summary>TraxID column</summary>
       TraxID = 0,
