@@ -8,7 +8,7 @@ namespace Elledor.DataAccess.Model.Integration
 {
 	/// <summary>
 	/// Typed table over ElementData. The column list, the SELECT text, the DataTable schema and the
-	/// cw enum all use the same column order. Keep that order in step when a column is added or
+	/// ColumnIndex enum all use the same column order. Keep that order in step when a column is added or
 	/// moved.
 	/// </summary>
 	public class ElementDataTable : Table
@@ -76,7 +76,7 @@ namespace Elledor.DataAccess.Model.Integration
 		/// schema. Their integer values therefore match column positions only while the three stay
 		/// aligned.
 		/// </summary>
-		public enum cw
+		public enum ColumnIndex
 		{
 			ElementDataID,
 			ElementMapID,
