@@ -316,7 +316,7 @@ namespace Elledor.DataAccess.Model.Integration
         /// <summary>
         /// Defines the fields of the PartnerSetting table
         /// </summary>
-        public enum df
+        public enum ColumnIndex
         {
             /// <summary>PartnerSettingID (int) </summary>
             PartnerSettingID = 0,
