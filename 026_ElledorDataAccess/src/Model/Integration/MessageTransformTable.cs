@@ -47,7 +47,7 @@ namespace Elledor.DataAccess.Model.Integration
 		/// <summary>
 		/// Member order follows the column order of the select statement and the DataTable.
 		/// </summary>
-		public enum ei
+		public enum ColumnIndex
 		{
 			MessageTransformID, XslTransform, InputStream, OutputStream, MessageQueueID, RowID, RowCreated, RowVersion, RowStatus
 		}
