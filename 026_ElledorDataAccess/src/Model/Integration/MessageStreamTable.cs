@@ -34,7 +34,7 @@ namespace Elledor.DataAccess.Model.Integration
         /// The ordinals match the column order of the select text and of the DataColumns added in
         /// the constructor.
         /// </summary>
-        public enum dc
+        public enum ColumnIndex
         {
             MessageStreamID = 0,
             Stream = 1,
