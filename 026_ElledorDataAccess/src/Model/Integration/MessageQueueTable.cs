@@ -40,7 +40,7 @@ namespace Elledor.DataAccess.Model.Integration
         /// in the constructor. Moving a column in one place without the others makes an ordinal
         /// read the wrong field.
         /// </summary>
-        public enum db
+        public enum ColumnIndex
         {
             MessageQueueID = 0,
             MessageEnvelopeID = 1,
