@@ -280,7 +280,7 @@ namespace Elledor.DataAccess.Model.PIV
 		/// <summary>
 		/// Members follow the order in which the constructor adds columns to _table.
 		/// </summary>
-		public enum dn
+		public enum ColumnIndex
 		{
 			PivCertificateID,
 			Name,
