@@ -298,7 +298,7 @@ namespace Elledor.DataAccess.Model.PIV
 		/// <summary>
 		/// Enumération des colonnes de la table.
 		/// </summary>
-		public enum em
+		public enum ColumnIndex
 		{
 			PivDeviceID,
 			DeviceName,
