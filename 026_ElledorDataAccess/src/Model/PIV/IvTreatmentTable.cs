@@ -40,7 +40,7 @@ namespace Elledor.DataAccess.Model.PIV
 		internal static readonly IDictionary<string, Column> ColumnsDict = new Dictionary<string, Column>();
 
 		// Column indexes
-		public enum tci : int
+		public enum ColumnIndex : int
 		{
 			IvTreatmentID,
 			IvType,
