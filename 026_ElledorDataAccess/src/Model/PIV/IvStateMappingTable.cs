@@ -33,7 +33,7 @@ namespace Elledor.DataAccess.Model.PIV
 		internal static readonly IDictionary<string, Column> ColumnsDict = new Dictionary<string, Column>();
 
 		// Column indexes
-		public enum tci : int
+		public enum ColumnIndex : int
 		{
 			IvStateMappingID,
 			IvIssuerID,
