@@ -48,7 +48,7 @@ namespace Elledor.DataAccess.Model.PIV
 		internal static readonly IDictionary<string, Column> ColumnsDict = new Dictionary<string, Column>();
 
 		/// <summary>
-		/// The column order here matches the el enum, so a reader can fetch fields by ordinal.
+		/// The column order here matches the ColumnIndex enum, so a reader can fetch fields by ordinal.
 		/// </summary>
 		private static readonly string _selectCommandText = "SELECT IvQualificationID, Code, OrganizationID, IvPrivilegeID, RowID, RowCreated, RowVersion, RowStatus FROM IvQualification";
 		private static readonly string _insertCommandText = "INSERT INTO IvQualification(Code, OrganizationID, IvPrivilegeID, RowID, RowCreated, RowVersion, RowStatus) VALUES (@Code, @OrganizationID, @IvPrivilegeID, @RowID, @RowCreated, @RowVersion, @RowStatus)";
@@ -227,7 +227,7 @@ namespace Elledor.DataAccess.Model.PIV
 		/// <summary>
 		/// Ordinals follow the order of the columns in the select statement and in the DataTable.
 		/// </summary>
-		public enum el { 
+		public enum ColumnIndex { 
 			IvQualificationID = 0, 
 			Code = 1, 
 			OrganizationID = 2, 
