@@ -200,7 +200,7 @@ namespace Elledor.DataAccess.Model.PIV
 
             ColumnsDict = new Dictionary<string, Column>();
 
-            // The SELECT column order has to match the ds enum ordinals and the DataColumn order
+            // The SELECT column order has to match the ColumnIndex enum ordinals and the DataColumn order
             // added in the instance constructor.
             _selectCommandText = "SELECT PivSubscriberID, Name, Issuer, IssueDate, ExpireDate, RelativePath, Signature, Type, OrganizationID, RowID, RowCreated, RowVersion, RowStatus FROM PivSubscriber";
             _insertCommandText = "INSERT INTO PivSubscriber(Name, Issuer, IssueDate, ExpireDate, RelativePath, Signature, Type, OrganizationID, RowID, RowCreated, RowVersion, RowStatus) VALUES (@Name, @Issuer, @IssueDate, @ExpireDate, @RelativePath, @Signature, @Type, @OrganizationID, @RowID, @RowCreated, @RowVersion, @RowStatus)";
@@ -425,7 +425,7 @@ namespace Elledor.DataAccess.Model.PIV
         /// <summary>
         /// Column ordinals of the PivSubscriber table.
         /// </summary>
-        public enum ds
+        public enum ColumnIndex
         {
             /// <summary>
             /// These ordinals must stay in step with the DataColumn order and the SELECT list
