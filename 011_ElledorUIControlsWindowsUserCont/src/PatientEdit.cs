@@ -44,17 +44,17 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
 
             txtIdentityCode.elledorModel = "Incident";
             txtIdentityCode.elledorTableName = "TraxPerson";
-            txtIdentityCode.elledorTableFieldName = TraxPersonTable.ColumnEnum.IdentityCode.ToString();
+            txtIdentityCode.elledorTableFieldName = TraxPersonTable.ColumnIndex.IdentityCode.ToString();
             txtIdentityCode.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleRight;
 
             txtLastName.elledorModel = "Incident";
             txtLastName.elledorTableName = "TraxPerson";
-            txtLastName.elledorTableFieldName = TraxPersonTable.ColumnEnum.LastName.ToString();
+            txtLastName.elledorTableFieldName = TraxPersonTable.ColumnIndex.LastName.ToString();
             txtLastName.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
             txtFirstName.elledorModel = "Incident";
             txtFirstName.elledorTableName = "TraxPerson";
-            txtFirstName.elledorTableFieldName = TraxPersonTable.ColumnEnum.FirstName.ToString();
+            txtFirstName.elledorTableFieldName = TraxPersonTable.ColumnIndex.FirstName.ToString();
             txtFirstName.elledorErrPrvdrIconAlignment = ErrorIconAlignment.MiddleLeft;
 
             CControl.FillIncidentReference(cboGender, Enum_ReferenceCategory.Gender,
