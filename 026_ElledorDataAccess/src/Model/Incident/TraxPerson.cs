@@ -30,10 +30,10 @@ namespace Elledor.DataAccess.Model.Incident
         private Trax _Trax;
         private String _TraxType;
         private List<TraxQualification> _TraxQualifications = null;
-        private bool io;
+        private bool _IsUpdated;
         private bool ip;
 
-        public bool IsUpdated { get { return io; } set { io = value; } }
+        public bool IsUpdated { get { return _IsUpdated; } set { _IsUpdated = value; } }
         public bool IsNew { get { return ip; } set { ip = value; } }
 
         /// <summary>
