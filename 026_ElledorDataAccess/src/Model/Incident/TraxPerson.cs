@@ -31,10 +31,10 @@ namespace Elledor.DataAccess.Model.Incident
         private String _TraxType;
         private List<TraxQualification> _TraxQualifications = null;
         private bool _IsUpdated;
-        private bool ip;
+        private bool _IsNew;
 
         public bool IsUpdated { get { return _IsUpdated; } set { _IsUpdated = value; } }
-        public bool IsNew { get { return ip; } set { ip = value; } }
+        public bool IsNew { get { return _IsNew; } set { _IsNew = value; } }
 
         /// <summary>
         /// Attempts to use the TraxOrganization ID to fill and return the TraxOrganization
