@@ -368,7 +368,7 @@ namespace Elledor.App.Command
             // still puts the assignment on the diagram.
             try
             {
-                ay(this, e);
+                _itemAdded(this, e);
             }
             catch (Exception exc)
             {
@@ -497,7 +497,7 @@ namespace Elledor.App.Command
             {
                 // Database, diagram, map and log run in one try, so a failure at any step skips
                 // the steps after it.
-                ay(this, new AddedUIEventArgs
+                _itemAdded(this, new AddedUIEventArgs
                 {
                     Item = info,
                     DeviceUID = _incidentDeviceUID,
@@ -586,7 +586,7 @@ namespace Elledor.App.Command
                 // 
                 try
                 {
-                    ay(this, new AddedUIEventArgs
+                    _itemAdded(this, new AddedUIEventArgs
                     {
                         DeviceUID = _incidentDeviceUID,
                         IncidentID = incident.IncidentID,
@@ -608,7 +608,7 @@ namespace Elledor.App.Command
 
                 try
                 {
-                    az(this, e);
+                    _resourcesMoved(this, e);
                 }
                 catch (Exception exc)
                 {
@@ -643,7 +643,7 @@ namespace Elledor.App.Command
             // 
             try
             {
-                ay(this, new AddedUIEventArgs
+                _itemAdded(this, new AddedUIEventArgs
                 {
                     DeviceUID = _incidentDeviceUID,
                     IncidentID = incident.IncidentID,
@@ -748,7 +748,7 @@ namespace Elledor.App.Command
 
                         try
                         {
-                            az(this, eventArgs);
+                            _resourcesMoved(this, eventArgs);
                         }
                         catch (Exception exc)
                         {
@@ -864,7 +864,7 @@ namespace Elledor.App.Command
                             info.Triage.SetAgeFromDOB(info.Pii.BirthDate);
                         }
 
-                        ay(this, new AddedUIEventArgs 
+                        _itemAdded(this, new AddedUIEventArgs 
                         {
                             DeviceUID = _incidentDeviceUID,
                             IncidentID = incident.IncidentID,

@@ -88,7 +88,7 @@ namespace Elledor.App.Command
                 frmFrmDeviceIncidents = null;
 
                 // Raises DeviceIncidentsAttached with only the incidents the operator selected.
-                ax(this, new ListedEventArgs<IIncidentInfo>(incidents));
+                _deviceIncidentsAttached(this, new ListedEventArgs<IIncidentInfo>(incidents));
             }
             else
             {
@@ -138,15 +138,15 @@ namespace Elledor.App.Command
         }
 
         // Backing fields of the IUISource events below.
-        private EventHandler<ListedEventArgs<IIncidentInfo>> ax;
-        private EventHandler<AddedUIEventArgs> ay;
-        private EventHandler<ResourcesMovedUIEventArgs> az;
-        private EventHandler<RequestInfoUIEventArgs> ba;
+        private EventHandler<ListedEventArgs<IIncidentInfo>> _deviceIncidentsAttached;
+        private EventHandler<AddedUIEventArgs> _itemAdded;
+        private EventHandler<ResourcesMovedUIEventArgs> _resourcesMoved;
+        private EventHandler<RequestInfoUIEventArgs> _requestInfo;
 
-        public event EventHandler<ListedEventArgs<IIncidentInfo>> DeviceIncidentsAttached { add { ax += value; } remove { ax -= value; } }
-        public event EventHandler<AddedUIEventArgs> ItemAdded { add { ay += value; } remove { ay -= value; } }
-        public event EventHandler<ResourcesMovedUIEventArgs> ResourcesMoved { add { az += value; } remove { az -= value; } }
-        public event EventHandler<RequestInfoUIEventArgs> RequestInfo { add { ba += value; } remove { ba -= value; } }
+        public event EventHandler<ListedEventArgs<IIncidentInfo>> DeviceIncidentsAttached { add { _deviceIncidentsAttached += value; } remove { _deviceIncidentsAttached -= value; } }
+        public event EventHandler<AddedUIEventArgs> ItemAdded { add { _itemAdded += value; } remove { _itemAdded -= value; } }
+        public event EventHandler<ResourcesMovedUIEventArgs> ResourcesMoved { add { _resourcesMoved += value; } remove { _resourcesMoved -= value; } }
+        public event EventHandler<RequestInfoUIEventArgs> RequestInfo { add { _requestInfo += value; } remove { _requestInfo -= value; } }
 
         /// <summary>
         /// These IUISource events are never raised here, so subscriptions are discarded.

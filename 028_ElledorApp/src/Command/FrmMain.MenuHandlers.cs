@@ -111,7 +111,7 @@ namespace Elledor.App.Command
 
                 try
                 {
-                    ay(this, uiea);
+                    _itemAdded(this, uiea);
                 }
                 catch (Exception ex)
                 {
@@ -126,7 +126,7 @@ namespace Elledor.App.Command
 
                 try
                 {
-                    az(this, uiea);
+                    _resourcesMoved(this, uiea);
                 }
                 catch (Exception ex)
                 {

@@ -205,7 +205,7 @@ namespace Elledor.App.Command
                 {
 				    // Persisting the company must succeed before it is drawn; on failure the
 				    // method returns and the diagram is left untouched.
-				    ay(this, args);
+				    _itemAdded(this, args);
                 }
                 catch (Exception ex)
                 {

@@ -92,7 +92,7 @@ namespace Elledor.App.Command {
             // is loaded.
             RequestInfoUIEventArgs args = new RequestInfoUIEventArgs(traxId, (incident != null) ? incident.IncidentID : int.MinValue);
 
-            ba.Invoke(this, args);
+            _requestInfo.Invoke(this, args);
 
             // An error from the lookup takes priority over a missing result. The failure is traced
             // with a timestamp and the user sees only a generic message.
