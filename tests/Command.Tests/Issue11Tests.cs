@@ -361,7 +361,7 @@ namespace Command.Tests
             Call(main, "viewManager_PaletteItemAdded", main, new Elledor.UIControls.Diagram.Events.PaletteItemAddedEventArgs { Type = Elledor.UIControls.Diagram.CommandResourceType.Timer });
             var timers = (System.Collections.IEnumerable)Get(main, "_commandTimers");
             var timer = (Elledor.App.Command.Timers.CommandTimer)timers.Cast<object>().Single();
-            for (int i = 0; i < 3 && timer.State != Elledor.App.Command.Timers.TimerState2.Ended; i++)
+            for (int i = 0; i < 3 && timer.State != Elledor.App.Command.Timers.TimerState.Ended; i++)
                 Call(timer, "TimerTicked", timer, EventArgs.Empty);
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry = 'Rotate crews has expired!' AND IncidentID = " + IncidentID(main)));
         }
@@ -723,7 +723,7 @@ namespace Command.Tests
             OnDialog<FrmAddTimer>(t => { ((NumericUpDown)Get(t, "_nudTime")).Value = 1; ((Control)Get(t, "_txtNote")).Text = "Bay check"; Call(t, "SaveForm"); });
             Palette(main, Elledor.UIControls.Diagram.CommandResourceType.Timer, bay);
             var timer = (Elledor.App.Command.Timers.CommandTimer)timers.Cast<object>().Single();
-            for (int i = 0; i < 3 && timer.State != Elledor.App.Command.Timers.TimerState2.Ended; i++)
+            for (int i = 0; i < 3 && timer.State != Elledor.App.Command.Timers.TimerState.Ended; i++)
                 Call(timer, "TimerTicked", timer, EventArgs.Empty);
             Call(main, "expiredTimersToolStripMenuItem_Click", main, EventArgs.Empty);
             var expired = (Form)Get(main, "frmExpiredTimers");

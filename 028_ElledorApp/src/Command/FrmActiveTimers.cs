@@ -111,16 +111,16 @@ namespace Elledor.App.Command
 
             switch (e.Timer.State)
             {
-                case TimerState2.Ended:
-                case TimerState2.Aborted:
+                case TimerState.Ended:
+                case TimerState.Aborted:
                     RemoveFromList(e.Timer);
                     break;
                 default:
                     // A timer restarted after ending or aborting gets its row back. The
                     // TimeRemainingChanged handler was detached on removal and is not reattached
                     // here.
-                    if (e.PreviousState == TimerState2.Aborted ||
-                        e.PreviousState == TimerState2.Ended)
+                    if (e.PreviousState == TimerState.Aborted ||
+                        e.PreviousState == TimerState.Ended)
                     {
                         CreateItem(e.Timer);
                     }
@@ -137,8 +137,8 @@ namespace Elledor.App.Command
                 return;
             }
 
-            if (e.Timer.State == TimerState2.Ended ||
-                e.Timer.State == TimerState2.Aborted)
+            if (e.Timer.State == TimerState.Ended ||
+                e.Timer.State == TimerState.Aborted)
             {
                 return;
             }

@@ -44,7 +44,7 @@ namespace Elledor.App.Command
                 // Only timers already aborted or ended when the form is built are listed; later
                 // expiries arrive through TimerStateChangedHandler.
                 foreach (CommandTimer timer in _timers)
-                    if (timer.State == TimerState2.Aborted || timer.State == TimerState2.Ended)
+                    if (timer.State == TimerState.Aborted || timer.State == TimerState.Ended)
                         CreateItem(timer);
 
                 lstExpired.EndUpdate();
@@ -65,15 +65,15 @@ namespace Elledor.App.Command
 
             switch (e.Timer.State)
             {
-                case TimerState2.Started:
-                case TimerState2.FirstWarning:
-                case TimerState2.SecondWarning:
+                case TimerState.Started:
+                case TimerState.FirstWarning:
+                case TimerState.SecondWarning:
                     // A running timer leaves the list only if it came from an expired state.
-                    if (e.PreviousState == TimerState2.Aborted || e.PreviousState == TimerState2.Ended)
+                    if (e.PreviousState == TimerState.Aborted || e.PreviousState == TimerState.Ended)
                         RemoveFromList(e.Timer);
                     break;
                 default:
-                    if (e.PreviousState != TimerState2.Aborted || e.PreviousState != TimerState2.Ended)
+                    if (e.PreviousState != TimerState.Aborted || e.PreviousState != TimerState.Ended)
                         CreateItem(e.Timer);
                     break;
             }

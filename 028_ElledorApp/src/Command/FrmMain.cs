@@ -496,13 +496,13 @@ namespace Elledor.App.Command {
 			if (e.Timer.Id > 0) {
 
 				switch (e.Timer.State) {
-					case TimerState2.SecondWarning:
+					case TimerState.SecondWarning:
 						viewManager.SetAssignmentImagePath(e.Timer.Id, Path.Combine(Application.StartupPath, "Assets", "Clock_Red.png"));
 						break;
-					case TimerState2.FirstWarning:
+					case TimerState.FirstWarning:
 						viewManager.SetAssignmentImagePath(e.Timer.Id, Path.Combine(Application.StartupPath, "Assets", "Clock_Yellow.png"));
 						break;
-					case TimerState2.Started:
+					case TimerState.Started:
 						viewManager.SetAssignmentImagePath(e.Timer.Id, Path.Combine(Application.StartupPath, "Assets", "Clock_White.png"));
 						break;
 
@@ -514,7 +514,7 @@ namespace Elledor.App.Command {
 				}
 			}
 
-			if (e.Timer.State == TimerState2.Ended) {
+			if (e.Timer.State == TimerState.Ended) {
 				if ( String.IsNullOrEmpty( e.Timer.Note) ) {
 					AddLogEntry("Timer has expired!", Enum_LogEntryTypes.Timer_Expired, incidentDeviceID);
 				} else {

@@ -11,7 +11,7 @@ namespace Elledor.App.Command.Timers {
         private System.Windows.Forms.Timer _t;
 
         public CommandTimer(int id, int time, string name) {
-            State = TimerState2.Initialized;
+            State = TimerState.Initialized;
 
             Id = id;
             // Times below 1 are raised to 1, so a started timer always gets at least one tick.
@@ -56,7 +56,7 @@ namespace Elledor.App.Command.Timers {
         public bool Mute { get; set; }
         public string Name { get; set; }
         public string Note { get; set; }
-        public TimerState2 State { get; private set; }
+        public TimerState State { get; private set; }
         public int FirstWarningTime { get; set; }
         public int SecondWarningTime { get; set; }
         public int Time { get; private set; }
@@ -74,7 +74,7 @@ namespace Elledor.App.Command.Timers {
             if(!_t.Enabled) {
                 TimeRemaining = Time;
                 
-                UpdateState(TimerState2.Started);
+                UpdateState(TimerState.Started);
                 _t.Enabled = true;
             }
         }
@@ -89,8 +89,8 @@ namespace Elledor.App.Command.Timers {
                 _t.Enabled = false;
 
                 // Clear the state automatically
-                if(State != TimerState2.Ended)
-                    UpdateState(TimerState2.Aborted);
+                if(State != TimerState.Ended)
+                    UpdateState(TimerState.Aborted);
             }
         }
 
@@ -99,9 +99,9 @@ namespace Elledor.App.Command.Timers {
         /// <summary>
         /// Raises TimerStateChanged only on a real change, passing the previous state.
         /// </summary>
-        private void UpdateState(TimerState2 state) {
+        private void UpdateState(TimerState state) {
             if(State != state) {
-                TimerState2 currState = State;
+                TimerState currState = State;
                 State = state;
 
                 if(TimerStateChanged != null)
@@ -119,15 +119,15 @@ namespace Elledor.App.Command.Timers {
             if(TimeRemaining <= 0) {
                 // Timer countdown has ended
                 _t.Enabled = false;
-                UpdateState(TimerState2.Ended);
+                UpdateState(TimerState.Ended);
             }
             else if(0 < TimeRemaining && TimeRemaining <= SecondWarningTime) {
                 // Timer remaining time has entered the second warning time
-                UpdateState(TimerState2.SecondWarning);
+                UpdateState(TimerState.SecondWarning);
             }
             else if(SecondWarningTime < TimeRemaining && TimeRemaining <= FirstWarningTime) {
                 // Timer remaining time has entered the first warning time
-                UpdateState(TimerState2.FirstWarning);
+                UpdateState(TimerState.FirstWarning);
             }
 
             // Raised after any state change, so handlers see the updated State.

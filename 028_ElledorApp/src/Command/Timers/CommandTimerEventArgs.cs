@@ -7,7 +7,7 @@ namespace Elledor.App.Command.Timers {
     /// Carries the timer and the state it held before the event.
     /// </summary>
     public class CommandTimerEventArgs : EventArgs {
-        public CommandTimerEventArgs(CommandTimer source, TimerState2 previousState) {
+        public CommandTimerEventArgs(CommandTimer source, TimerState previousState) {
             Timer = source;
             PreviousState = previousState;
         }
@@ -16,10 +16,10 @@ namespace Elledor.App.Command.Timers {
         /// <summary>
         /// For TimeRemainingChanged this holds the current state, not an earlier one.
         /// </summary>
-        public TimerState2 PreviousState { get; private set; }
+        public TimerState PreviousState { get; private set; }
     }
 
-    public enum TimerState2 {
+    public enum TimerState {
         Initialized,
         Started,
         FirstWarning,
