@@ -8,7 +8,7 @@ namespace Elledor.App.Command.Timers {
         public event CommandTimerEventHandler TimerStateChanged;
         public event CommandTimerEventHandler TimeRemainingChanged;
 
-        private System.Windows.Forms.Timer _t;
+        private System.Windows.Forms.Timer _timer;
 
         public CommandTimer(int id, int time, string name) {
             State = TimerState.Initialized;
@@ -20,10 +20,10 @@ namespace Elledor.App.Command.Timers {
             // A null name becomes "Master".
             Name = name == null ? "Master" : name;
 
-            _t = new System.Windows.Forms.Timer();
+            _timer = new System.Windows.Forms.Timer();
             // One tick per minute; Time, TimeRemaining and the warning times are all in minutes.
-            _t.Interval = 60 * 1000; // 1 minute
-            _t.Tick += new EventHandler(TimerTicked);
+            _timer.Interval = 60 * 1000; // 1 minute
+            _timer.Tick += new EventHandler(TimerTicked);
         }
 
         ~CommandTimer() { Dispose(false); }
@@ -37,10 +37,10 @@ namespace Elledor.App.Command.Timers {
 
         protected virtual void Dispose(bool disposing) {
             if(disposing) {
-                if(_t != null) {
-                    _t.Tick -= new EventHandler(TimerTicked);
-                    _t.Dispose();
-                    _t = null;
+                if(_timer != null) {
+                    _timer.Tick -= new EventHandler(TimerTicked);
+                    _timer.Dispose();
+                    _timer = null;
 
                     TimerStateChanged = null;
                     TimeRemainingChanged = null;
@@ -66,27 +66,27 @@ namespace Elledor.App.Command.Timers {
 
         #region Methods
         public void Start() {
-            if(_t == null)
+            if(_timer == null)
                 throw new ObjectDisposedException(typeof(CommandTimer).ToString());
 
             // Starting a running timer does nothing; starting a stopped one resets the countdown
             // to the full Time.
-            if(!_t.Enabled) {
+            if(!_timer.Enabled) {
                 TimeRemaining = Time;
                 
                 UpdateState(TimerState.Started);
-                _t.Enabled = true;
+                _timer.Enabled = true;
             }
         }
 
         public void Stop() {
-            if(_t == null)
+            if(_timer == null)
                 throw new ObjectDisposedException(typeof(CommandTimer).ToString());
 
             // Stopping after the countdown has ended leaves the state at Ended rather than
             // Aborted.
-            if(_t.Enabled) {
-                _t.Enabled = false;
+            if(_timer.Enabled) {
+                _timer.Enabled = false;
 
                 // Clear the state automatically
                 if(State != TimerState.Ended)
@@ -118,7 +118,7 @@ namespace Elledor.App.Command.Timers {
 
             if(TimeRemaining <= 0) {
                 // Timer countdown has ended
-                _t.Enabled = false;
+                _timer.Enabled = false;
                 UpdateState(TimerState.Ended);
             }
             else if(0 < TimeRemaining && TimeRemaining <= SecondWarningTime) {
