@@ -123,7 +123,7 @@ namespace Elledor.App.Command
 			if (!this.ValidateControls()) return;
 
 			IncidentChecklistTable itemTable = new IncidentChecklistTable();
-			DataTable workTable = lvCheckList.DataSource as DataTable;
+			DataTable workTable = lvCheckList.DataSource;
 
 			foreach (DataRow dataRow in workTable.Rows)
 			{
@@ -149,7 +149,7 @@ namespace Elledor.App.Command
 			string text = this.ShowChecklistEditForm(null);
 			if (text != null)
 			{
-				DataRowCollection workRows = lvCheckList.DataSource.Rows as DataRowCollection;
+				DataRowCollection workRows = lvCheckList.DataSource.Rows;
 				DataTable workTable = lvCheckList.DataSource;
 
 				DataRow newRow = workTable.NewRow();
@@ -183,7 +183,7 @@ namespace Elledor.App.Command
 				var text = this.ShowChecklistEditForm(sourceText);
 				if (text != null)
 				{
-					DataView workView = new DataView(lvCheckList.DataSource as DataTable);
+					DataView workView = new DataView(lvCheckList.DataSource);
 					// The name is passed through SqlString to build the filter literal, so quotes
 					// in a name cannot break the filter expression.
 					workView.RowFilter = string.Format("{0} = {1}", IncidentChecklist.C_NAME, DataUtility.SqlString(sourceText));
@@ -220,7 +220,7 @@ namespace Elledor.App.Command
 			}
 			int index = 0;
 			string listText;
-			foreach (DataRow row in (lvCheckList.DataSource as DataTable).Rows)
+			foreach (DataRow row in lvCheckList.DataSource.Rows)
 			{
 				listText = row[IncidentChecklist.C_NAME] as string;
 				if (sourceText == null || sourceText != listText)
@@ -258,7 +258,7 @@ namespace Elledor.App.Command
 		{
 			if (lvCheckList.SelectedItems.Count > 0)
 			{
-				DataTable workTable = lvCheckList.DataSource as DataTable;
+				DataTable workTable = lvCheckList.DataSource;
 
 				// Rows are deleted from the highest selected index down, so a removal does not
 				// shift the positions of the rows still to be deleted. AcceptChanges then drops
@@ -314,7 +314,7 @@ namespace Elledor.App.Command
 				{
 					string[] saveSelection = lvCheckList.elledorSelectedValues;
 
-					DataTable workTable = lvCheckList.DataSource as DataTable;
+					DataTable workTable = lvCheckList.DataSource;
 					for (int i = selectedIndex; i < list.Count; i++)
 					{
 						int swapOrdinal = workTable.Rows[list[i]][IncidentChecklist.C_ORDINAL].ReadInt32();
@@ -354,7 +354,7 @@ namespace Elledor.App.Command
 				{
 					string[] saveSelection = lvCheckList.elledorSelectedValues;
 
-					DataTable workTable = lvCheckList.DataSource as DataTable;
+					DataTable workTable = lvCheckList.DataSource;
 					for (int i = selectedIndex; i < li.Count; i++)
 					{
 						int swapOrdinal = workTable.Rows[li[i]][IncidentChecklist.C_ORDINAL].ReadInt32();

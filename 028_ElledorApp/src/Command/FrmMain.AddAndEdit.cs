@@ -772,7 +772,7 @@ namespace Elledor.App.Command
 
                             if (null != patientRow)
                             {
-                                ((PersonInfo)info).InitTriage(patientRow);
+                                info.InitTriage(patientRow);
                             }
                         }
                         catch (Exception excPriorityCode)

@@ -178,7 +178,7 @@ namespace Elledor.App.Command
 
                 for (int i = 0; i < tblTraxQualifications.Rows.Count; i++)
                 {
-                    TraxQualification Record = (TraxQualification)tblTraxQualifications[i];
+                    TraxQualification Record = tblTraxQualifications[i];
                     // The identity code serves as both the key and the only displayed column.
                     // Dictionary.Add throws if the fill returns the same code twice.
                     items.Add(Record.IdentityCode, CommonMethods.elledorStringArrayToListString(new string[] { Record.IdentityCode }));
@@ -227,7 +227,7 @@ namespace Elledor.App.Command
 
                 for (int i = 0; i < tblTraxQualifications.Rows.Count; i++)
                 {
-                    TraxQualification Record = (TraxQualification)tblTraxQualifications[i];
+                    TraxQualification Record = tblTraxQualifications[i];
                     // Uses the same keying as the equipment list: each identity code is both the
                     // key and the single column value.
                     items.Add(Record.IdentityCode, CommonMethods.elledorStringArrayToListString(new string[] { Record.IdentityCode }));

@@ -556,7 +556,7 @@ namespace Elledor.App.Command
             AddNewPerson(personInfo);
 
             // update trust now because scan responders occur at an unknown frequency
-            ((PersonInfo) personInfo).UpdateTrust(new LatestVerifyHistoryView().Fill(personInfo.TraxID, incident.IncidentID));
+            personInfo.UpdateTrust(new LatestVerifyHistoryView().Fill(personInfo.TraxID, incident.IncidentID));
 
             viewManager.SelectResource(personInfo.TraxID);
         }
