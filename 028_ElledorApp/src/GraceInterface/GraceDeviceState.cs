@@ -145,28 +145,28 @@ namespace Elledor.App.GraceInterface
             XElement OnlineStatusElement = log.Element("Online");
             // Each status flag is cast to byte and then to its enum. Only the low byte of the
             // decoded value survives, and a value with no named enum member is still stored.
-            if (OnlineStatusElement != null) Flags.Online = (OnlineStatus)(byte)OnlineStatusElement.GetBinaryValue();
+            if (OnlineStatusElement != null) Flags.Online = (OnlineStatus)OnlineStatusElement.GetBinaryValue();
 
             XElement AlarmStatusElement = log.Element("Alarm");
-            if (AlarmStatusElement != null) Flags.Alarm = (AlarmStatus)(byte)AlarmStatusElement.GetBinaryValue();
+            if (AlarmStatusElement != null) Flags.Alarm = (AlarmStatus)AlarmStatusElement.GetBinaryValue();
 
             XElement EvacStatusElement = log.Element("Evac");
-            if (EvacStatusElement != null) Flags.Evac = (EvacStatus)(byte)EvacStatusElement.GetBinaryValue();
+            if (EvacStatusElement != null) Flags.Evac = (EvacStatus)EvacStatusElement.GetBinaryValue();
 
             XElement ParStatusElement = log.Element("PAR");
-            if (ParStatusElement != null) Flags.Par = (ParStatus)(byte)ParStatusElement.GetBinaryValue();
+            if (ParStatusElement != null) Flags.Par = (ParStatus)ParStatusElement.GetBinaryValue();
 
             XElement AutoParStatusElement = log.Element("AutoPAR");
-            if (AutoParStatusElement != null) Flags.AutoPar = (AutoParStatus)(byte)AutoParStatusElement.GetBinaryValue();
+            if (AutoParStatusElement != null) Flags.AutoPar = (AutoParStatus)AutoParStatusElement.GetBinaryValue();
 
             XElement RollCallStatusElement = log.Element("RollCall");
-            if (RollCallStatusElement != null) Flags.RollCall = (RollCallStatus)(byte)RollCallStatusElement.GetBinaryValue();
+            if (RollCallStatusElement != null) Flags.RollCall = (RollCallStatus)RollCallStatusElement.GetBinaryValue();
 
             XElement TemperatureAlarmStatusElement = log.Element("TemperatureAlarm");
-            if (TemperatureAlarmStatusElement != null) Flags.TemperatureAlarm = (TemperatureAlarmStatus)(byte)TemperatureAlarmStatusElement.GetBinaryValue();
+            if (TemperatureAlarmStatusElement != null) Flags.TemperatureAlarm = (TemperatureAlarmStatus)TemperatureAlarmStatusElement.GetBinaryValue();
 
             XElement PressureAlarmStatusElement = log.Element("PressureAlarm");
-            if (PressureAlarmStatusElement != null) Flags.PressureAlarm = (PressureAlarmStatus)(byte)PressureAlarmStatusElement.GetBinaryValue();
+            if (PressureAlarmStatusElement != null) Flags.PressureAlarm = (PressureAlarmStatus)PressureAlarmStatusElement.GetBinaryValue();
 
             XElement LocationElement = log.Element("Location");
             if (LocationElement != null) Location = LocationElement.GetNumericValue();

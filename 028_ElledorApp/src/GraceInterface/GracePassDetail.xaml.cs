@@ -63,7 +63,7 @@ namespace Elledor.App.GraceInterface
             if (acknowledged != null && acknowledged == true)
             {
                 textBlock.Text = prefix + "Acknowledged";
-                ((Control)background).Background = Brushes.LimeGreen;
+                background.Background = Brushes.LimeGreen;
                 background.Visibility = Visibility.Visible;
                 return;
             }
@@ -71,7 +71,7 @@ namespace Elledor.App.GraceInterface
             if (received != null && received == true)
             {
                 textBlock.Text = prefix + "Received";
-                ((Control)background).Background = Brushes.LightGray;
+                background.Background = Brushes.LightGray;
                 background.Visibility = Visibility.Visible;
                 return;
             }
@@ -79,7 +79,7 @@ namespace Elledor.App.GraceInterface
             if (sent != null && sent == true)
             {
                 textBlock.Text = prefix + "Sent";
-                ((Control)background).Background = Brushes.LightGray;
+                background.Background = Brushes.LightGray;
                 background.Visibility = Visibility.Visible;
                 return;
             }
@@ -87,7 +87,7 @@ namespace Elledor.App.GraceInterface
             if (commanded != null && commanded == true)
             {
                 textBlock.Text = prefix + "Commanded";
-                ((Control)background).Background = Brushes.LightGray;
+                background.Background = Brushes.LightGray;
                 background.Visibility = Visibility.Visible;
                 return;
             }

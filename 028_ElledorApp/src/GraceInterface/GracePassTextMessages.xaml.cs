@@ -18,7 +18,7 @@ namespace Elledor.App.GraceInterface
             Loaded += (o, e) =>
             {
                 var source = (HwndSource)PresentationSource.FromVisual(this);
-                var target = source.CompositionTarget as HwndTarget;
+                var target = source.CompositionTarget;
                 if (target != null)
                 {
                     target.RenderMode = RenderMode.SoftwareOnly;
