@@ -318,7 +318,7 @@ namespace Elledor.App.Command
 
 			TeamInfo tm = new TeamInfo();
 			tm.IdentityCode = teamID;
-			tm.Level = 8;
+			tm.Level = Enum_CommandLevel.Personnel;
 			tm.Name = teamName;
 			tm.ParentTraxID = parentTraxID;
 			TeamInfo itm = tm;

@@ -49,7 +49,7 @@ namespace Elledor.App.Command {
 		int incidentDeviceID = Int32.MinValue;
 		int offSceneTraxID = Int32.MinValue;
 		int _LastAssignmentLevel = Int32.MinValue;
-		int _LastCompanyLevel = 8;
+		int _LastCompanyLevel = Enum_CommandLevel.Personnel;
 		string _LastEquipmentType = String.Empty;
 
 		string TemplatePageName = String.Empty;
