@@ -15,7 +15,7 @@ namespace Elledor.Common.ScanHandling {
             }
             else {
                 // An UNDEFINED category is stored as 90 instead of its enum value.
-                self.OrgCategoryID = 90;
+                self.OrgCategoryID = (int)ResourceCategory.Unknown;
             }
 
             self.OrgCode = orgTag.IdentityCode;
