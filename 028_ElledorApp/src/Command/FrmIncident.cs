@@ -373,7 +373,7 @@ namespace Elledor.App.Command
             //
             // Load incident dropdown
             //
-            _table.FillByApplicationCode((Enum_ApplicationCode) 5, IncidentTable.IncidentColumn.Name, false);
+            _table.FillByApplicationCode(Enum_ApplicationCode.COMMAND, IncidentTable.IncidentColumn.Name, false);
 
             // _values is created before InitializeComponent and handed to incidentEdit1 only after
             // CControl.InitControls, so initialisation cannot overwrite the new incident defaults
@@ -529,7 +529,7 @@ namespace Elledor.App.Command
                     _values = incidentEdit1.Values;
                     // The application code is stamped on the result here, using the same code (5)
                     // that the list was filled with in the constructor.
-                    _values.ApplicationCode = IncidentTable.ApplicationCodeString((Enum_ApplicationCode)5);
+                    _values.ApplicationCode = IncidentTable.ApplicationCodeString(Enum_ApplicationCode.COMMAND);
 					DialogResult = DialogResult.OK;
 				}
 			}
