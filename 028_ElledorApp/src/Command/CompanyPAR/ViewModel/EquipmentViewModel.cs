@@ -42,7 +42,7 @@ namespace Elledor.App.Command.CompanyPAR.ViewModel
 
         public ResourceCategory Category
         {
-            get { return (_Equipment != null) ? _Equipment.Category : (ResourceCategory)0; }
+            get { return (_Equipment != null) ? _Equipment.Category : ResourceCategory.None; }
             set { if (_Equipment != null) _Equipment.Category = value; }
         }
 
@@ -78,7 +78,7 @@ namespace Elledor.App.Command.CompanyPAR.ViewModel
 
         public NIMSKind Kind
         {
-            get { return (_Equipment != null) ? _Equipment.Kind : (NIMSKind)0; }
+            get { return (_Equipment != null) ? _Equipment.Kind : NIMSKind.None; }
             set { if (_Equipment != null) _Equipment.Kind = value; }
         }
 

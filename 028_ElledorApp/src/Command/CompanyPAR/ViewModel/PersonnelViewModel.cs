@@ -74,7 +74,7 @@ namespace Elledor.App.Command.CompanyPAR.ViewModel
         public ResourceCategory Category
         {
             // Without a person the category reads as the enum's zero value and writes are dropped.
-            get { return (_Personnel != null) ? _Personnel.Category : (ResourceCategory)0; }
+            get { return (_Personnel != null) ? _Personnel.Category : ResourceCategory.None; }
             set { if (_Personnel != null) _Personnel.Category = value; }
         }
 
