@@ -335,7 +335,7 @@ namespace Elledor.App.Command
 			// when exactly one reference row matches.
 			string nimsTypeStr = t.Attributes["NIMSType"] != null ? t.Attributes["NIMSType"].Value : "None";
 			ReferenceTable rt = new ReferenceTable();
-			rt.FillByDescription(36, nimsTypeStr);
+			rt.FillByDescription((int)Enum_ReferenceCategory.ResourceType, nimsTypeStr);
 			if (rt.Rows.Count == 1)
 			{
 				itm.NIMSType = Convert.ToInt32(rt[0].Code);
@@ -474,7 +474,7 @@ namespace Elledor.App.Command
 						ReferenceTable rTable = new ReferenceTable();
 						// The state row's parent reference is its country. When either lookup
 						// finds nothing, OrgCountry keeps its old value.
-						rTable.FillByCode(2, Program.CommandSettings.OrgState);
+						rTable.FillByCode((int)Enum_ReferenceCategory.State, Program.CommandSettings.OrgState);
 
 						if (rTable.Rows.Count > 0)
 						{
