@@ -312,11 +312,11 @@ namespace Elledor.App.Command
                     Int32 tmpAssignmentTraxID = 0;
 
                     // Grace Assignment Handling
-                    if (((byte)device.Flags.Online & 2) == 2)
+                    if ((device.Flags.Online & OnlineStatus.Off) == OnlineStatus.Off)
                     {
                         tmpAssignmentName = gConfig.Off;
                     }
-                    else if (((byte)device.Flags.Online & 4) == 4)
+                    else if ((device.Flags.Online & OnlineStatus.Rehab) == OnlineStatus.Rehab)
                     {
                         tmpAssignmentName = gConfig.Rehab;
                     }
