@@ -71,21 +71,21 @@ namespace Elledor.App.Command
 
             // A non-null form means a device incident dialog is already open modally. Later
             // batches are appended to it instead of opening a second dialog.
-            if (frmFrmDeviceIncidents == null)
+            if (frmDeviceIncidents == null)
             {
                 // first list
                 IList<IIncidentInfo> incidents;
 
-                using (frmFrmDeviceIncidents = new FrmDeviceIncidents(e.Items))
+                using (frmDeviceIncidents = new FrmDeviceIncidents(e.Items))
                 {
-                    frmFrmDeviceIncidents.ShowDialog(this);
+                    frmDeviceIncidents.ShowDialog(this);
                     // Reads the selection before the using block disposes the form.
-                    incidents = frmFrmDeviceIncidents.GetSelectedIncidents();
+                    incidents = frmDeviceIncidents.GetSelectedIncidents();
                 }
 
                 // Clears the field so that the next batch after the dialog closes opens a fresh
                 // dialog.
-                frmFrmDeviceIncidents = null;
+                frmDeviceIncidents = null;
 
                 // Raises DeviceIncidentsAttached with only the incidents the operator selected.
                 _deviceIncidentsAttached(this, new ListedEventArgs<IIncidentInfo>(incidents));
@@ -93,7 +93,7 @@ namespace Elledor.App.Command
             else
             {
                 // subsequent list
-                frmFrmDeviceIncidents.Append(e.Items);
+                frmDeviceIncidents.Append(e.Items);
             }
         }
 

@@ -267,7 +267,7 @@ namespace Elledor.App.Command {
 		private int hotTrackTab = -1;
 		private int hotTrackTabLastGood = -1;
 		Elledor.App.GraceInterface.GraceInterfaceManager graceInterface;
-		private FrmDeviceIncidents frmFrmDeviceIncidents;
+		private FrmDeviceIncidents frmDeviceIncidents;
 
 		private void UpdateHotTrack() {
 			// Determine whether one of the tabs is
