@@ -14,7 +14,7 @@ namespace Command.Tests
     /// startup method (what ApplicationStartup.Go calls once the licence passes). Modal dialogs opened from
     /// FrmMain are answered by <see cref="OnDialog{T}"/>.
     /// </summary>
-    public class Issue10Tests
+    public class MainWindowStartTests
     {
         private static Form[] Startup()
         {
@@ -31,12 +31,12 @@ namespace Command.Tests
         /// <summary>Runs <paramref name="answer"/> on the next visible form of type T (e.g. a modal dialog).</summary>
         private static void OnDialog<T>(Action<T> answer) where T : Form
         {
-            Issue11Tests.OnForm(f => f is T, f => answer((T)f));
+            IncidentJobTests.OnForm(f => f is T, f => answer((T)f));
         }
 
         private static void Pump(int ms)
         {
-            Issue11Tests.Pump(ms);
+            IncidentJobTests.Pump(ms);
         }
 
         [Fact]

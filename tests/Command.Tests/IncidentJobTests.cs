@@ -12,18 +12,18 @@ using Xunit;
 namespace Command.Tests
 {
     /// <summary>
-    /// Issue 11: Command's incident jobs from the main window, behind the licence check (the program's startup
+    /// Command's incident jobs from the main window, behind the licence check (the program's startup
     /// method), with an organisation set so no options dialog opens. Each test starts a new incident through
     /// the incident dialog, runs one job through FrmMain's own handler and checks the rows written.
     /// </summary>
-    /// <summary>The tests that share the one main window (Issue11Tests and Issue12Tests).</summary>
+    /// <summary>The tests that share the one main window (IncidentJobTests and MenuJobTests).</summary>
     [CollectionDefinition("Main window")]
-    public class MainWindow : ICollectionFixture<Issue11Tests.Window>
+    public class MainWindow : ICollectionFixture<IncidentJobTests.Window>
     {
     }
 
     [Collection("Main window")]
-    public class Issue11Tests
+    public class IncidentJobTests
     {
         /// <summary>
         /// Closes the shared main window after the collection's last test, as File > Exit does, keeping the incident in
@@ -93,7 +93,7 @@ namespace Command.Tests
             else
             {
                 var settings = (CommandSettings)ProgramSettings.Current;
-                if (settings.OrgID < 1) settings.OrgID = 9001; // Issue10Tests clears it
+                if (settings.OrgID < 1) settings.OrgID = 9001; // MainWindowStartTests clears it
                 Call(shared, "OpenIncidentHandler", Get(shared, "newIncidentToolStripMenuItem"), EventArgs.Empty);
             }
             Pump(1500);

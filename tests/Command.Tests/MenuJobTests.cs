@@ -19,11 +19,11 @@ using Xunit;
 namespace Command.Tests
 {
     /// <summary>
-    /// Issue 12: options, export/import, reports, printing and scans, each run from FrmMain's own handlers behind
+    /// Options, export/import, reports, printing and scans, each run from FrmMain's own handlers behind
     /// the licence check (the program's startup method), on a fresh Incident database. The window is made once.
     /// </summary>
     [Collection("Main window")]
-    public class Issue12Tests : IDisposable
+    public class MenuJobTests : IDisposable
     {
         /// <summary>The dialogs and reports a test left to the finalizer are finalized now, not all at once when the run ends.</summary>
         public void Dispose()
@@ -35,28 +35,28 @@ namespace Command.Tests
         private static readonly Type ProgramType = typeof(FrmMain).Assembly.GetType("Elledor.App.Command.Program");
 
         /// <summary>
-        /// The program's one main window (started once per process, behind the licence check, by Issue11Tests) with a
+        /// The program's one main window (started once per process, behind the licence check, by IncidentJobTests) with a
         /// new incident named <paramref name="name"/> started through File > New incident. One window for all classes:
         /// the conduit registers the first window that loads an incident, and the scan handler keeps it attached.
         /// </summary>
         private static FrmMain NewIncident(string name)
         {
             Printing.Tests.Designs.Folder.ToString(); // the design folder's registry key, before anything reads the registry
-            return Issue11Tests.NewIncident(name);
+            return IncidentJobTests.NewIncident(name);
         }
 
         private static CommandSettings Settings { get { return (CommandSettings)ProgramSettings.Current; } }
 
-        private static object Get(object o, string name) { return Issue11Tests.Get(o, name); }
+        private static object Get(object o, string name) { return IncidentJobTests.Get(o, name); }
 
-        private static object Call(object o, string name, params object[] args) { return Issue11Tests.Call(o, name, args); }
+        private static object Call(object o, string name, params object[] args) { return IncidentJobTests.Call(o, name, args); }
 
         private static void Click(FrmMain main, string handler) { Call(main, handler, null, EventArgs.Empty); } // a menu click (sender not the form)
 
         /// <summary>Runs answer on the next visible form whose type is named typeName (e.g. a modal dialog).</summary>
         private static Timer OnDialog(string typeName, Action<Form> answer)
         {
-            return Issue11Tests.OnForm(f => f.GetType().Name == typeName, answer);
+            return IncidentJobTests.OnForm(f => f.GetType().Name == typeName, answer);
         }
 
         /// <summary>Closes a progress dialog once its worker is done; the text it showed last goes to status[0].</summary>
@@ -165,15 +165,15 @@ namespace Command.Tests
                 f.DialogResult = DialogResult.OK;
             });
             Click(main, "assignRemotesToolStripMenuItem_Click");
-            Issue11Tests.Pump(2000);
+            IncidentJobTests.Pump(2000);
             Stop(answer);
             Assert.Contains("HANDHELD-1/Handheld Fire", listed);
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLink WHERE IncidentID = {0} AND ParentIncidentID = {1} AND IsActive = 1", remote.IncidentID, IncidentID(main)));
 
             // The handheld's data reaches the database (as CommandServer stores it); another process (a small remoting
             // client run by Mono's csharp) signals Command's CommandReceiver (Command.exe.config: tcp 127.0.0.1:9262).
-            object type = Issue11Tests.Scalar("SELECT TypeCode FROM IncidentLog WHERE IncidentID = " + IncidentID(main));
-            Issue11Tests.Exec("INSERT INTO IncidentLog (Entry, TypeCode, IncidentID, RowID, RowCreated, RowVersion, RowStatus) VALUES (@e, @t, @i, @row, @now, @now, 'R')",
+            object type = IncidentJobTests.Scalar("SELECT TypeCode FROM IncidentLog WHERE IncidentID = " + IncidentID(main));
+            IncidentJobTests.Exec("INSERT INTO IncidentLog (Entry, TypeCode, IncidentID, RowID, RowCreated, RowVersion, RowStatus) VALUES (@e, @t, @i, @row, @now, @now, 'R')",
                 "@e", "Handheld crew entered", "@t", type, "@i", remote.IncidentID, "@row", Guid.NewGuid().ToString(), "@now", DateTime.UtcNow.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss"));
             string script = Path.Combine(Database.Dir, "signal.cs");
             File.WriteAllText(script, "((Elledor.App.Command.Remoting.ISignaler)Activator.GetObject(typeof(Elledor.App.Command.Remoting.ISignaler),"
@@ -188,7 +188,7 @@ namespace Command.Tests
             bool shown = false;
             for (int i = 0; i < 100 && !shown; i++)
             {
-                Issue11Tests.Pump(100);
+                IncidentJobTests.Pump(100);
                 shown = log.Items.Cast<ListViewItem>().Any(item => item.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(sub => sub.Text == "Handheld crew entered"));
             }
             Assert.True(shown);
@@ -292,7 +292,7 @@ namespace Command.Tests
             try
             {
                 mgr.GetReader<DapReader>().Scan(Encoding.GetEncoding(28591).GetBytes(data));
-                Issue11Tests.Pump(300);
+                IncidentJobTests.Pump(300);
             }
             finally { guard.Stop(); guard.Dispose(); }
             Assert.True(unexpected == null, "Unexpected message: " + unexpected);
@@ -320,7 +320,7 @@ namespace Command.Tests
             Scan(code);
         }
 
-        private static long Count(string sql, params object[] args) { return Convert.ToInt64(Issue11Tests.Scalar(string.Format(sql, args))); }
+        private static long Count(string sql, params object[] args) { return Convert.ToInt64(IncidentJobTests.Scalar(string.Format(sql, args))); }
 
         /// <summary>An assignment barcode scanned: the assignment is added to the incident and selected.</summary>
         private static int ScanAssignment(FrmMain main, string name)
@@ -334,7 +334,7 @@ namespace Command.Tests
         {
             FrmMain main = NewIncident("Scan Assignment");
             int id = ScanAssignment(main, "RIT");
-            Assert.Equal("RIT", Issue11Tests.Scalar("SELECT Description FROM TraxAssignment WHERE TraxID = " + id));
+            Assert.Equal("RIT", IncidentJobTests.Scalar("SELECT Description FROM TraxAssignment WHERE TraxID = " + id));
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentAssignment WHERE AssignmentTraxID = {0} AND IncidentID = {1}", id, IncidentID(main)));
         }
 
@@ -461,7 +461,7 @@ namespace Command.Tests
                 });
                 trace.GetStringBuilder().Clear();
                 Click(main, handler);
-                Issue11Tests.Pump(300);
+                IncidentJobTests.Pump(300);
                 Stop(pick, shown);
                 string error = trace.ToString().Split('\n').FirstOrDefault(l => l.Contains(" - "));
                 seen[handler] = result + (error == null ? "" : "; traced: " + error.Trim());
@@ -550,15 +550,15 @@ namespace Command.Tests
             Scan(Org(new CBarcodeEquipmentV2 { ORGName = "HARBOR FIRE", EID = "E700", Description = "AMBULANCE", EquipmentType = "ALS" }).GenerateBarcode());
             ScanPatient("PATIENT0700", "MOE");
             // Command has no handler that sets a destination or a transport (handhelds send them): the rows go in as they arrive.
-            object patient = Issue11Tests.Scalar("SELECT it.IncidentTraxID FROM IncidentTrax it JOIN TraxPerson p ON p.TraxID = it.TraxID WHERE p.IdentityCode = 'PATIENT0700' AND it.IncidentID = " + incident);
-            object ambulance = Issue11Tests.Scalar("SELECT TraxID FROM TraxEquipment WHERE IdentityCode = 'E700'");
+            object patient = IncidentJobTests.Scalar("SELECT it.IncidentTraxID FROM IncidentTrax it JOIN TraxPerson p ON p.TraxID = it.TraxID WHERE p.IdentityCode = 'PATIENT0700' AND it.IncidentID = " + incident);
+            object ambulance = IncidentJobTests.Scalar("SELECT TraxID FROM TraxEquipment WHERE IdentityCode = 'E700'");
             string now = DateTime.UtcNow.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss");
-            Issue11Tests.Exec("INSERT INTO Location (TypeCode, Name, RowID, RowCreated, RowVersion, RowStatus) VALUES ('HOSPITAL', @n, @row, @now, @now, 'R')",
+            IncidentJobTests.Exec("INSERT INTO Location (TypeCode, Name, RowID, RowCreated, RowVersion, RowStatus) VALUES ('HOSPITAL', @n, @row, @now, @now, 'R')",
                 "@n", "Mercy Hospital", "@row", Guid.NewGuid().ToString(), "@now", now);
-            object hospital = Issue11Tests.Scalar("SELECT LocationID FROM Location WHERE Name = 'Mercy Hospital'");
-            Issue11Tests.Exec("INSERT INTO IncidentTraxHistory (TypeCode, ActivityDate, IncidentTraxID, AssignedLocationID, RowID, RowCreated, RowVersion, RowStatus) VALUES ('DEST', @now, @it, @loc, @row, @now, @now, 'R')",
+            object hospital = IncidentJobTests.Scalar("SELECT LocationID FROM Location WHERE Name = 'Mercy Hospital'");
+            IncidentJobTests.Exec("INSERT INTO IncidentTraxHistory (TypeCode, ActivityDate, IncidentTraxID, AssignedLocationID, RowID, RowCreated, RowVersion, RowStatus) VALUES ('DEST', @now, @it, @loc, @row, @now, @now, 'R')",
                 "@now", now, "@it", patient, "@loc", hospital, "@row", Guid.NewGuid().ToString());
-            Issue11Tests.Exec("INSERT INTO IncidentTraxMedicalHistory (TypeCode, ActivityDate, IncidentTraxID, TransportEquipmentTraxID, RowID, RowCreated, RowVersion, RowStatus) VALUES ('TRANSPORT', @now, @it, @eq, @row, @now, @now, 'R')",
+            IncidentJobTests.Exec("INSERT INTO IncidentTraxMedicalHistory (TypeCode, ActivityDate, IncidentTraxID, TransportEquipmentTraxID, RowID, RowCreated, RowVersion, RowStatus) VALUES ('TRANSPORT', @now, @it, @eq, @row, @now, @now, 'R')",
                 "@now", now, "@it", patient, "@eq", ambulance, "@row", Guid.NewGuid().ToString());
 
             string[] listed = null;
