@@ -187,12 +187,12 @@ namespace Elledor.App.Command {
                             return;
                         }
 
-                        var tempp = Common.Validate.Conversion.ConvertToDictionary(Program.CommandSettings.SmartCardSettings);
+                        var smartCardSettings = Common.Validate.Conversion.ConvertToDictionary(Program.CommandSettings.SmartCardSettings);
                         // The printer is chosen by matching the "Name" entry of the saved
                         // smart-card settings exactly against the drivers the badge library
                         // reports. If the settings string has no "Name" key, the dictionary
                         // indexer throws, and the catch below reports it.
-                        var encIcmDevice = badgePrinting.Printers().Where(p => !string.IsNullOrEmpty(p) && tempp["Name"].Equals(p)).FirstOrDefault();
+                        var encIcmDevice = badgePrinting.Printers().Where(p => !string.IsNullOrEmpty(p) && smartCardSettings["Name"].Equals(p)).FirstOrDefault();
                         if (encIcmDevice == null) {
                             UIControls.Windows.Forms.MessageForm.Show(this,
                                 "Failed to load a driver.", "Encode Error",
