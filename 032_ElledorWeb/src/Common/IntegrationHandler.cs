@@ -1962,8 +1962,7 @@ namespace Elledor.Web.Common {
 
             TraxOrganizationTable trax = new TraxOrganizationTable();
             trax.Transaction = iTrans;
-            TraxOrganization troRet = trax.AddTraxOrganizationRow(stateTerritoryCode, typeCode, identityCode, name, false);
-            return troRet;
+            return trax.AddTraxOrganizationRow(stateTerritoryCode, typeCode, identityCode, name, false);
         }
 
         /// <summary>
