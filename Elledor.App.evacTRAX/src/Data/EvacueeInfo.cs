@@ -515,7 +515,7 @@ namespace Elledor.App.evacTRAX.Data {
                 IncidentTraxMedicalHistory mHist = trHist.AddNewRow();
                 mHist.ActivityDate = tNow;
                 mHist.IncidentTraxID = tri.IncidentTraxID;
-                mHist.TypeCode = "TRIAGE";
+                mHist.TypeCode = IncidentTraxMedicalHistory.TYPE_TRIAGE;
                 mHist.IncidentDeviceID = incidentDeviceId;
 
                 // An unknown age leaves both age columns unset instead of storing the marker
