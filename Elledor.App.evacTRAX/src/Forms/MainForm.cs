@@ -502,7 +502,7 @@ namespace Elledor.App.evacTRAX.Forms
                         TraxTable tabTrax = new TraxTable();
                         tabTrax.Transaction = tran;
                         Trax tax = tabTrax.AddNewRow();
-                        tax.ReferenceTraxTypeID = 12;
+                        tax.ReferenceTraxTypeID = (int)TraxType.Assignment;
                         // The new Trax row must be saved before the assignment row, because
                         // ta.TraxID is copied from the key the update produces.
                         tabTrax.Update();
