@@ -211,7 +211,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
                 if (_Row.NIMSType < 0)
                 {
                     // default type if not already present
-                    _Row.NIMSType = 7;
+                    _Row.NIMSType = (int)Enumerations.Enum_ResourceType.None;
                 } // end if (_Row.NIMSType < 0)
                 cboNIMSType.elledorSelectedValues = new string[] { _Row.NIMSType.ToString() };
                 this.cboDesignation.Text = _Row.Designation;
