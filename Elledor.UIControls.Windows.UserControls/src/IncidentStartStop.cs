@@ -270,9 +270,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
         /// </summary>
         public bool elledorValidate_Control()
         {
-            bool bResult = true;
-
-            return bResult;
+            return true;
         }
 
         public bool elledorIsDirty()
