@@ -261,10 +261,10 @@ namespace Elledor.App.evacTRAX.Data
                 nameColumn = ExternalReference.C_DESCRIPTION;
                 idColumn = ExternalReference.C_EXTERNALREFERENCEID;
 
-                ExternalReferenceTable table1 = new ExternalReferenceTable();
-                table1.Transaction = t;
-                table1.FillByCategory(category, orgTraxID);
-                table = table1.DataTable;
+                ExternalReferenceTable externalReferences = new ExternalReferenceTable();
+                externalReferences.Transaction = t;
+                externalReferences.FillByCategory(category, orgTraxID);
+                table = externalReferences.DataTable;
             }
             else
             {
@@ -272,10 +272,10 @@ namespace Elledor.App.evacTRAX.Data
                 codeColumn = Reference.C_CODE;
                 idColumn = Reference.C_REFERENCEID;
 
-                ReferenceTable table2 = new ReferenceTable();
-                table2.Transaction = t;
-                table2.FillByCategory(category);
-                table = table2.DataTable;
+                ReferenceTable references = new ReferenceTable();
+                references.Transaction = t;
+                references.FillByCategory(category);
+                table = references.DataTable;
             }
 
             Dictionary<string, NamedID> result =
