@@ -199,10 +199,10 @@ namespace Elledor.App.evacTRAX.Data
                             refTable.FillByCode((int)Enum_ReferenceCategory.Triage_Priority, priorityCode);
                             if (refTable.DataTable.Rows.Count > 0)
                             {
-                                Reference extRef = refTable[0];
-                                retVal.Priority.Code = extRef.Code;
-                                retVal.Priority.ID = extRef.ReferenceID;
-                                retVal.Priority.Name = extRef.Description;
+                                Reference priorityRef = refTable[0];
+                                retVal.Priority.Code = priorityRef.Code;
+                                retVal.Priority.ID = priorityRef.ReferenceID;
+                                retVal.Priority.Name = priorityRef.Description;
                             }
                         }
                     }
@@ -213,10 +213,10 @@ namespace Elledor.App.evacTRAX.Data
                         refTable.FillByCode((int)Enum_ReferenceCategory.Trax_Victims, barcode.Class);
                         if (refTable.DataTable.Rows.Count > 0)
                         {
-                            Reference extRef = refTable[0];
-                            retVal.Class.ID = extRef.ReferenceID;
-                            retVal.Class.Code = extRef.Code;
-                            retVal.Class.Name = extRef.Description;
+                            Reference classRef = refTable[0];
+                            retVal.Class.ID = classRef.ReferenceID;
+                            retVal.Class.Code = classRef.Code;
+                            retVal.Class.Name = classRef.Description;
                         }
                     }
 
@@ -243,10 +243,10 @@ namespace Elledor.App.evacTRAX.Data
                             refTable.FillByCode((int)Enum_ReferenceCategory.SpecialNeedsCodes, specialNeedsCode);
                             if (refTable.DataTable.Rows.Count > 0)
                             {
-                                Reference extRef = refTable[0];
-                                retVal.SpecialNeeds.Code = extRef.Code;
-                                retVal.SpecialNeeds.ID = extRef.ReferenceID;
-                                retVal.SpecialNeeds.Name = extRef.Description;
+                                Reference needsRef = refTable[0];
+                                retVal.SpecialNeeds.Code = needsRef.Code;
+                                retVal.SpecialNeeds.ID = needsRef.ReferenceID;
+                                retVal.SpecialNeeds.Name = needsRef.Description;
                             }
                         }
                     }
