@@ -74,7 +74,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             //---------------------------------------Tables
             //---------------------------------------------------
             IncidentTable tbl = new IncidentTable();
-            TraxOrganizationTable tblOrig = new TraxOrganizationTable();
+            TraxOrganizationTable tblOrg = new TraxOrganizationTable();
             #endregion
 
 
@@ -149,7 +149,7 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
             #region Stand-Alone Controls
             // Runs after the per-control settings above, so it sees the model, table and field
             // names already assigned.
-            CControl.InitControls(this, tbl, tblOrig);
+            CControl.InitControls(this, tbl, tblOrg);
             #endregion
 
             #endregion
@@ -278,11 +278,11 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
                 // leaves the previous text while the Tag still changes.
                 if (_Incident.OrgTraxID > 0)
                 {
-                    TraxOrganizationTable tblOrig = new TraxOrganizationTable();
-                    tblOrig.FillByPk(_Incident.OrgTraxID);
-                    if (tblOrig.Rows.Count > 0)
+                    TraxOrganizationTable tblOrg = new TraxOrganizationTable();
+                    tblOrg.FillByPk(_Incident.OrgTraxID);
+                    if (tblOrg.Rows.Count > 0)
                     {
-                        cboOrganization.Text = tblOrig.Rows[0].Name;
+                        cboOrganization.Text = tblOrg.Rows[0].Name;
                     }
                 }
                 else
