@@ -32,7 +32,7 @@ namespace Elledor.App.evacTRAX.Forms
 		private bool _noClose;
 
 		private EnvironmentConfig _envConfig;
-		private string _cboEncoder;
+		private string _encoderName;
 
 		public EvacueeInfo Evacuee
 		{
@@ -129,7 +129,7 @@ namespace Elledor.App.evacTRAX.Forms
 					Dictionary<String, String> pair = Elledor.App.Common.Validate.Conversion.ConvertToDictionary(Program.Config.SmartCardSettings);
 					// Stays null when nothing matches, which keeps Print disabled for smart card
 					// output.
-					_cboEncoder = printer.Printers()
+					_encoderName = printer.Printers()
 						.Where(p => !String.IsNullOrEmpty(p) && pair["Name"].Equals(p))
 						.FirstOrDefault();
 				}
@@ -152,7 +152,7 @@ namespace Elledor.App.evacTRAX.Forms
 					{
 						_btnPrint.Enabled =
 							_lstEvacuees.SelectedIndices.Count > 0 &&
-							!String.IsNullOrEmpty(_cboEncoder);
+							!String.IsNullOrEmpty(_encoderName);
 					}
 				}
 			};
@@ -268,7 +268,7 @@ namespace Elledor.App.evacTRAX.Forms
 						{
 							printer.CardIdentityPersonnelBarcodeComparer = _envConfig.ScanHandler;
 							// A non-zero result counts as failure.
-							int result = printer.ManagedPrintProcessData(String.Empty, 1, 1, false, _cboEncoder, fields, this);
+							int result = printer.ManagedPrintProcessData(String.Empty, 1, 1, false, _encoderName, fields, this);
 							if (result != 0)
 							{
 								_noClose = true;
