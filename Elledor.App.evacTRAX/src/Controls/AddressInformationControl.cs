@@ -201,16 +201,16 @@ namespace Elledor.App.evacTRAX.Controls {
         /// Starts at -2 because SelectedIndex is never below -1, so the first country change always
         /// reloads the states.
         /// </summary>
-        private Int32 DataChangedHandler_Last = -2;
+        private Int32 _loadedCountryIndex = -2;
 
         private void DataChangedHandler(Object sender, EventArgs e) {
             if (sender == _cboCountry) {
                 // Rebinding or reselecting the same country raises this event again. Skipping an
                 // unchanged index keeps the state list and the user's state choice intact.
-                if (DataChangedHandler_Last == _cboCountry.SelectedIndex) {
+                if (_loadedCountryIndex == _cboCountry.SelectedIndex) {
                     return;
                 }
-                DataChangedHandler_Last = _cboCountry.SelectedIndex;
+                _loadedCountryIndex = _cboCountry.SelectedIndex;
                 // States load before FieldChanged is raised, so listeners reading the state list
                 // see the one for the new country.
                 this.PopulateStates();
