@@ -60,7 +60,7 @@ namespace Elledor.App.evacTRAX
 			if (_currentIndex >= _sourceString.Length)
 				return false;
 
-			bool haveDelimiters = true;
+			bool beforeDelimiter = true;
 			bool findTokenStart = true;
 			int whitespace = -1;
 			// When a segment holds only whitespace or is empty, _tokenStart stays at the segment
@@ -75,7 +75,7 @@ namespace Elledor.App.evacTRAX
 
 				if (_delimiters.IndexOf(c) > -1)
 				{
-					haveDelimiters = false;
+					beforeDelimiter = false;
 				}
 				else if (char.IsWhiteSpace(c))
 				{
@@ -96,7 +96,7 @@ namespace Elledor.App.evacTRAX
 						whitespace = -1;
 				}
 
-				if (!haveDelimiters)
+				if (!beforeDelimiter)
 					break;
 			}
 			while (++_currentIndex < _sourceString.Length);
@@ -105,7 +105,7 @@ namespace Elledor.App.evacTRAX
 			_tokenStop = (whitespace < 0) ? _currentIndex - 1 : whitespace - 1;
 			// Steps past the delimiter so the next call starts after it. A trailing delimiter
 			// gives no final empty token.
-			if (!haveDelimiters) _currentIndex++;
+			if (!beforeDelimiter) _currentIndex++;
 
 			return true;
 		}
