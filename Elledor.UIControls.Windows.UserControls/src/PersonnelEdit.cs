@@ -166,19 +166,19 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
 
         }
         /// <summary>
-        /// The field bIsDirty is a re-entry guard, and the local of the same name holds the result.
+        /// The field bIsDirty is a re-entry guard, and the local bReturn holds the result.
         /// A nested call made during CommonMethods.IsDirty finds the field set and returns false.
         /// </summary>
         public bool elledorIsDirty()
         {
-            bool bIsDirty = false;
+            bool bReturn = false;
             if (!this.bIsDirty)
             {
                 this.bIsDirty = true;
-                bIsDirty = CommonMethods.IsDirty(this);
+                bReturn = CommonMethods.IsDirty(this);
                 this.bIsDirty = false;
             }
-            return bIsDirty;
+            return bReturn;
         }
 
         /// <summary>
