@@ -38,9 +38,9 @@ namespace Elledor.UIControls.Windows.UserControls.Incident
 
         public void elledorInit_Control()
         {
-            // The guard only blocks a nested call made while this method is still running. Line
-            // 134 clears it again, so a later call runs the whole setup a second time, including
-            // the column adds.
+            // The guard only blocks a nested call made while this method is still running. The end
+            // of the method clears it again, so a later call runs the whole setup a second time,
+            // including the column adds.
             if (bInit) return;
             bInit = true;
 
