@@ -276,11 +276,11 @@ namespace Elledor.DataAccess.Model.Incident
 			}
 		}
 
-		public void FillLatecysaZaHistory(int traxID)
+		public void FillLatestHistory(int traxID)
 		{
 			// This view does not take this table's Transaction, so rows not yet committed in that
 			// transaction may not appear.
-			GetLatecysaZaHistoryView view = new GetLatecysaZaHistoryView();
+			GetLatestHistoryView view = new GetLatestHistoryView();
 			view.Fill(traxID);
 			// A row is imported only when the view returns exactly one; zero or several leave the
 			// table as it was.

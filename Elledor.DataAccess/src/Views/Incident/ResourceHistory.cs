@@ -75,9 +75,9 @@ namespace Elledor.DataAccess.Views.Incident
         }
     }
     
-    public class GetLatecysaZaHistoryView : View
+    public class GetLatestHistoryView : View
     {
-        public GetLatecysaZaHistoryView()
+        public GetLatestHistoryView()
             : base("Incident", "IncidentTraxHistory")
         { }
 
