@@ -1089,7 +1089,7 @@ namespace Elledor.DataAccess.Replication {
 
                 // Only a Trax with reference type 10 gets its own incident assignment when none
                 // exists. Its ParentID is set further down.
-                if (trax.ReferenceTraxTypeID == 10 && routerecord == null)
+                if (trax.ReferenceTraxTypeID == (int)TraxType.Team && routerecord == null)
                 {
                     routerecord = iaTable.AddNewRow();
                     routerecord.AssignmentTraxID = trax.TraxID;
