@@ -86,7 +86,7 @@ where ";
             // added only in that case, to match its clause.
             if(excludeTeams)
             {
-                Parameter referenceTypeParam = new Parameter(TraxTable.ReferenceTraxTypeIDCol, 10, Parameter.Operator.NEQ, "t");
+                Parameter referenceTypeParam = new Parameter(TraxTable.ReferenceTraxTypeIDCol, (int)TraxType.Team, Parameter.Operator.NEQ, "t");
                 this.AddSelectParameter(referenceTypeParam);
 
                 sb.Append(" and ").Append(referenceTypeParam.Clause);
