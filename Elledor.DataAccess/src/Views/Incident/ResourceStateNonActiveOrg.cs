@@ -17,7 +17,7 @@ namespace Elledor.DataAccess.Views.Incident
       {
          // Both parameters are qualified with the ResourceState table so the clauses resolve
          // against the joined table.
-         Parameter treadOnlyType = new Parameter(ResourceStateTable.ReferenceTraxTypeIDCol, 1,
+         Parameter treadOnlyType = new Parameter(ResourceStateTable.ReferenceTraxTypeIDCol, (int)TraxType.Organization,
                                                  Parameter.Operator.EQ, "ResourceState");
          AddSelectParameter(treadOnlyType);
 
