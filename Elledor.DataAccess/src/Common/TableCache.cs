@@ -40,7 +40,7 @@ namespace Elledor.DataAccess.Common
 			Table table;
 			if( !cache.TryGetValue( typeof( T ), out table ) )
 			{
-				table = ( Table ) manager.SetTransaction<T>( new T() );
+				table = manager.SetTransaction<T>( new T() );
 				cache[ typeof( T ) ] = table;
 			}
 			else if( clearTable )
