@@ -45,7 +45,7 @@ namespace Elledor.DataAccess.Views.Incident
       {
          // The incident IDs are expanded into an SQL IN list that is placed directly after
          // it.IncidentID.
-         string incidentList = DataUtility.ItemsToSQLInString((IEnumerable<int>)relatedIncidents);
+         string incidentList = DataUtility.ItemsToSQLInString(relatedIncidents);
 
          // Select items with different device IDs, then remove any that our device has already received
          SelectCommandText = String.Format("select st.SubscribeTraxID, ht.* "
