@@ -134,11 +134,11 @@ namespace Elledor.DataAccess.Views.Incident
             return tables[tableType];
 
          // Table types must have a public parameterless constructor.
-         var type = (Table)tableType.GetConstructor(new Type[] { }).Invoke(null);
-         type.Transaction = Transaction;
+         var table = (Table)tableType.GetConstructor(new Type[] { }).Invoke(null);
+         table.Transaction = Transaction;
 
-         tables[tableType] = type;
-         return type;
+         tables[tableType] = table;
+         return table;
       }
 
       private void UpdateTraxTable(TraxTable t, int id)
