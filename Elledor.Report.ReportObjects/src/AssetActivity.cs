@@ -210,7 +210,7 @@ namespace Elledor.Report.ReportObjects
             {
                 if (mainFactory != null && connection != null)
                 {
-                    mainFactory.ReturnConnection((System.Data.Common.DbConnection)connection);
+                    mainFactory.ReturnConnection(connection);
                 }
             }
         }

@@ -55,7 +55,7 @@ namespace Elledor.Report.ReportObjects
                 // The connection goes back to the factory even when the procedure fails.
                 if (mainFactory != null && connection != null)
                 {
-                    mainFactory.ReturnConnection((System.Data.Common.DbConnection)connection);
+                    mainFactory.ReturnConnection(connection);
                 }
             }
         }

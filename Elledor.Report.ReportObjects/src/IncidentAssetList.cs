@@ -41,7 +41,7 @@ namespace Elledor.Report.ReportObjects
                 // The connection goes back to the factory even if the fill throws.
                 if (mainFactory != null && connection != null)
                 {
-                    mainFactory.ReturnConnection((System.Data.Common.DbConnection)connection);
+                    mainFactory.ReturnConnection(connection);
                 }
             }
         }

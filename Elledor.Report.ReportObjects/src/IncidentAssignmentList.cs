@@ -42,7 +42,7 @@ namespace Elledor.Report.ReportObjects
                 // The connection is returned in every case, including when an exception is thrown.
                 if (mainFactory != null && connection != null)
                 {
-                    mainFactory.ReturnConnection((System.Data.Common.DbConnection)connection);
+                    mainFactory.ReturnConnection(connection);
                 }
             }
         }

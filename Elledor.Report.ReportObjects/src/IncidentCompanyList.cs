@@ -42,7 +42,7 @@ namespace Elledor.Report.ReportObjects
                 // The factory gets the connection back even when the fill throws.
                 if (mainFactory != null && connection != null)
                 {
-                    mainFactory.ReturnConnection((System.Data.Common.DbConnection)connection);
+                    mainFactory.ReturnConnection(connection);
                 }
             }
         }

@@ -157,7 +157,7 @@ namespace Elledor.Report.ReportObjects
                 // The connection goes back to the factory even when the query throws.
                 if (mainFactory != null && connection != null)
                 {
-                    mainFactory.ReturnConnection((System.Data.Common.DbConnection)connection);
+                    mainFactory.ReturnConnection(connection);
                 }
             }
         }

@@ -43,7 +43,7 @@ namespace Elledor.Report.ReportObjects
                 // The pooled connection is handed back whether or not the fill succeeded.
                 if (mainFactory != null && connection != null)
                 {
-                    mainFactory.ReturnConnection((System.Data.Common.DbConnection)connection);
+                    mainFactory.ReturnConnection(connection);
                 }
             }
         }

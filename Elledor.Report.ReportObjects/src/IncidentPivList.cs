@@ -41,7 +41,7 @@ namespace Elledor.Report.ReportObjects
                 // The connection is always handed back to the factory, even after an error.
                 if (mainFactory != null && connection != null)
                 {
-                    mainFactory.ReturnConnection((System.Data.Common.DbConnection)connection);
+                    mainFactory.ReturnConnection(connection);
                 }
             }
         }
