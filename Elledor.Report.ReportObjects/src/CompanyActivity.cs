@@ -97,8 +97,7 @@ namespace Elledor.Report.ReportObjects
                     {
                         nextDr = dt.Rows[++j];
                         int tempGroupID = (int)nextDr["GroupID"];
-                        // tempPersonID holds the next row's TraxID, not a person id.
-                        int tempPersonID = (int)nextDr["TraxID"];
+                        int tempTraxID = (int)nextDr["TraxID"];
                         string nextAssignment = (string)nextDr["Assignment"];
 
                         // Compare the Group ID
@@ -106,7 +105,7 @@ namespace Elledor.Report.ReportObjects
                         if (groupID == tempGroupID)
                         {
                             // Compare the Person ID
-                            if (tempPersonID == traxID)
+                            if (tempTraxID == traxID)
                             {
                                 // Compare the Assignment
                                 if (nextAssignment != assignment)
