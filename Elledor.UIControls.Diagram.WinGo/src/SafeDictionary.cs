@@ -10,13 +10,13 @@ namespace Elledor.UIControls.Diagram.WinGo
     public class SafeDictionary<TKey, TValue> : IDictionary<TKey, TValue>
     {
         private readonly object syncRoot = new object();
-        private Dictionary<TKey, TValue> d = new Dictionary<TKey, TValue>();
+        private Dictionary<TKey, TValue> dictionary = new Dictionary<TKey, TValue>();
 
         public void Add(TKey key, TValue value)
         {
             lock (syncRoot)
             {
-                d.Add(key, value);
+                dictionary.Add(key, value);
             }
         }
 
@@ -26,7 +26,7 @@ namespace Elledor.UIControls.Diagram.WinGo
             bool temp;
             lock (syncRoot)
             {
-                temp = d.ContainsKey(key);
+                temp = dictionary.ContainsKey(key);
             }
             return temp;
         }
@@ -36,7 +36,7 @@ namespace Elledor.UIControls.Diagram.WinGo
             bool temp;
             lock (syncRoot)
             {
-                temp = d.ContainsValue(value);
+                temp = dictionary.ContainsValue(value);
             }
             return temp;
         }
@@ -49,7 +49,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                 lock (syncRoot)
                 {
                     // Returns a snapshot of the keys taken under the lock.
-                    temp = d.Keys.ToList();
+                    temp = dictionary.Keys.ToList();
                 }
                 return temp;
             }
@@ -60,7 +60,7 @@ namespace Elledor.UIControls.Diagram.WinGo
             bool temp;
             lock (syncRoot)
             {
-                temp = d.Remove(key);
+                temp = dictionary.Remove(key);
             }
             return temp;
         }
@@ -70,7 +70,7 @@ namespace Elledor.UIControls.Diagram.WinGo
             bool temp;
             lock (syncRoot)
             {
-                temp = d.TryGetValue(key, out value);
+                temp = dictionary.TryGetValue(key, out value);
             }
             return temp;
         }
@@ -82,7 +82,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                 ICollection<TValue> temp;
                 lock (syncRoot)
                 {
-                    temp = d.Values.ToList();
+                    temp = dictionary.Values.ToList();
                 }
                 return temp;
             }
@@ -97,7 +97,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                 {
                     // Throws KeyNotFoundException for a missing key, as Dictionary does; use
                     // TryGetValue to avoid that.
-                    temp = d[key];
+                    temp = dictionary[key];
                 }
                 return temp;
             }
@@ -106,7 +106,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                 lock (syncRoot)
                 {
                     // The setter adds or overwrites, while Add throws on a duplicate key.
-                    d[key] = value;
+                    dictionary[key] = value;
                 }
             }
         }
@@ -117,7 +117,7 @@ namespace Elledor.UIControls.Diagram.WinGo
         {
             lock (syncRoot)
             {
-                ((ICollection<KeyValuePair<TKey, TValue>>)d).Add(item);
+                ((ICollection<KeyValuePair<TKey, TValue>>)dictionary).Add(item);
             }
         }
 
@@ -125,7 +125,7 @@ namespace Elledor.UIControls.Diagram.WinGo
         {
             lock (syncRoot)
             {
-                d.Clear();
+                dictionary.Clear();
             }
         }
 
@@ -135,7 +135,7 @@ namespace Elledor.UIControls.Diagram.WinGo
             bool temp;
             lock (syncRoot)
             {
-                temp = ((ICollection<KeyValuePair<TKey, TValue>>)d).Contains(item);
+                temp = ((ICollection<KeyValuePair<TKey, TValue>>)dictionary).Contains(item);
             }
             return temp;
         }
@@ -144,14 +144,14 @@ namespace Elledor.UIControls.Diagram.WinGo
         {
             lock (syncRoot)
             {
-                ((IDictionary<TKey, TValue>)d).CopyTo(array, arrayIndex);
+                ((IDictionary<TKey, TValue>)dictionary).CopyTo(array, arrayIndex);
             }
         }
 
         public int Count
         {
             // Read without the lock.
-            get { return d.Count; }
+            get { return dictionary.Count; }
         }
 
         public bool IsReadOnly
@@ -164,7 +164,7 @@ namespace Elledor.UIControls.Diagram.WinGo
             bool temp;
             lock (syncRoot)
             {
-                temp = ((ICollection<KeyValuePair<TKey, TValue>>)d).Remove(item);
+                temp = ((ICollection<KeyValuePair<TKey, TValue>>)dictionary).Remove(item);
             }
             return temp;
         }
@@ -179,7 +179,7 @@ namespace Elledor.UIControls.Diagram.WinGo
             lock (syncRoot)
             {
                 // A snapshot is taken under the lock; enumeration runs over that copy.
-                temp = d.ToList().GetEnumerator();
+                temp = dictionary.ToList().GetEnumerator();
             }
             return temp;
         }
@@ -193,7 +193,7 @@ namespace Elledor.UIControls.Diagram.WinGo
             System.Collections.IEnumerator temp;
             lock (syncRoot)
             {
-                temp = d.ToList().GetEnumerator();
+                temp = dictionary.ToList().GetEnumerator();
             }
             return temp;
         }
