@@ -115,11 +115,11 @@ namespace Elledor.UIControls.Diagram.WinGo
       if (this.Initializing || this.Count < 2)
         return;
       RectangleF bounds = this.Bounds;
-      GoObject image = (GoObject) this.Image;
-      GoObject textObject = (GoObject) this.TextObject;
+      GoObject image = this.Image;
+      GoObject textObject = this.TextObject;
       // The taller child sets the row: when the image is taller the text is centred on it,
       // otherwise the image is centred on the text.
-      if ((double) image.Height >= (double) textObject.Height)
+      if (image.Height >= textObject.Height)
       {
         image.Position = bounds.Location;
         textObject.SetSpotLocation(GoObject.MiddleLeft, image, GoObject.MiddleRight);
@@ -142,8 +142,8 @@ namespace Elledor.UIControls.Diagram.WinGo
       {
         // With fewer than two children the whole group is outlined; otherwise only the text is.
         if (this.Count <= 1)
-          return (GoObject) this;
-        return (GoObject) this.TextObject;
+          return this;
+        return this.TextObject;
       }
     }
 
@@ -154,9 +154,9 @@ namespace Elledor.UIControls.Diagram.WinGo
       if (this.Image == null)
         return;
       // The text gets whatever the image leaves, and long text ends with an ellipsis.
-      width -= ((GoObject) this.Image).Width;
-      ((GoObject) this.TextObject).Width = width;
-      ((GoText) this.TextObject).StringTrimming = StringTrimming.EllipsisCharacter;
+      width -= this.Image.Width;
+      this.TextObject.Width = width;
+      this.TextObject.StringTrimming = StringTrimming.EllipsisCharacter;
     }
 
     /// <summary>
@@ -196,16 +196,16 @@ namespace Elledor.UIControls.Diagram.WinGo
         switch (this._Role)
         {
           case CommandTeamRole.Engineer:
-            ((GoText) this.TextObject).Bold = false;
-            ((GoText) this.TextObject).TextColor = Color.Blue;
+            this.TextObject.Bold = false;
+            this.TextObject.TextColor = Color.Blue;
             break;
           case CommandTeamRole.Firefighter:
-            ((GoText) this.TextObject).Bold = false;
-            ((GoText) this.TextObject).TextColor = Color.Black;
+            this.TextObject.Bold = false;
+            this.TextObject.TextColor = Color.Black;
             break;
           case CommandTeamRole.Leader:
-            ((GoText) this.TextObject).Bold = true;
-            ((GoText) this.TextObject).TextColor = Color.Black;
+            this.TextObject.Bold = true;
+            this.TextObject.TextColor = Color.Black;
             break;
         }
         this.InvalidateViews();

@@ -35,12 +35,12 @@ namespace Elledor.UIControls.Diagram.WinGo
       this.image = goImage;
       // The image is added before the text, so a count of at least two means both children are
       // present.
-      this.Add((GoObject) this.image);
+      this.Add(this.image);
       GoText goText = new GoText();
       goText.Font = new Font("Tahoma", 10f);
       goText.Selectable = false;
       this.textObject = goText;
-      this.Add((GoObject) this.textObject);
+      this.Add(this.textObject);
     }
 
     /// <summary>
