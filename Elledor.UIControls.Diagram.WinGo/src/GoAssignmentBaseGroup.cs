@@ -93,7 +93,7 @@ namespace Elledor.UIControls.Diagram.WinGo
     {
       // Paths are rebuilt only when the bounds change, so repaints at the same size and position
       // reuse the cached geometry.
-      if (this.Bounds.Equals((object) this._prevBounds))
+      if (this.Bounds.Equals(this._prevBounds))
         return;
       this._prevBounds = this.Bounds;
       // The old paths are disposed before being replaced so the GDI+ handles are released rather
@@ -116,7 +116,7 @@ namespace Elledor.UIControls.Diagram.WinGo
       if (this._shadowBrush == null)
         return;
       this._shadowBrush.Dispose();
-      this._shadowBrush = (PathGradientBrush) null;
+      this._shadowBrush = null;
     }
 
     /// <summary>
@@ -137,22 +137,22 @@ namespace Elledor.UIControls.Diagram.WinGo
       // lock keeps two groups from using it at the same time.
       lock (GoAssignmentBaseGroup._emptyBitmap)
       {
-        Graphics graphics = Graphics.FromImage((Image) GoAssignmentBaseGroup._emptyBitmap);
+        Graphics graphics = Graphics.FromImage(GoAssignmentBaseGroup._emptyBitmap);
         graphics.PageUnit = GraphicsUnit.Pixel;
         float stringWidth1 = this.GetStringWidth(graphics, this._titleFont, this._parentNode.Data.Name);
         // The widest of the three direct counts sets the left column width; DrawCounts uses it to
         // place the labels after the numbers.
         this.maxDirectCountWidth = Math.Max(this.GetStringWidth(graphics, this._descriptionFont, this._parentNode.Data.DirectChildPersonnel.ToString()), Math.Max(this.GetStringWidth(graphics, this._descriptionFont, this._parentNode.Data.DirectChildEquipment.ToString()), this.GetStringWidth(graphics, this._descriptionFont, this._parentNode.Data.DirectChildPatients.ToString())));
         this.maxDescriptionWidth = Math.Max(this.GetStringWidth(graphics, this._descriptionFont, "- Responders"), Math.Max(this.GetStringWidth(graphics, this._descriptionFont, "- Equipment"), this.GetStringWidth(graphics, this._descriptionFont, "- Patients")));
-        float stringWidth2 = Math.Max(this.GetStringWidth(graphics, this._descriptionFont, "(" + (object) this._parentNode.Data.TotalChildPersonnel + ")"), Math.Max(this.GetStringWidth(graphics, this._descriptionFont, "(" + (object) this._parentNode.Data.TotalChildEquipment + ")"), this.GetStringWidth(graphics, this._descriptionFont, "(" + (object) this._parentNode.Data.TotalChildPatients + ")")));
+        float stringWidth2 = Math.Max(this.GetStringWidth(graphics, this._descriptionFont, "(" + this._parentNode.Data.TotalChildPersonnel + ")"), Math.Max(this.GetStringWidth(graphics, this._descriptionFont, "(" + this._parentNode.Data.TotalChildEquipment + ")"), this.GetStringWidth(graphics, this._descriptionFont, "(" + this._parentNode.Data.TotalChildPatients + ")")));
         // The width is the largest of a 165 pixel minimum, the title plus 50, and the three count
         // columns plus 25. For example, a 140 pixel title gives 190.
         float num1 = 165f;
         float num2 = stringWidth1 + 50f;
         float num3 = this.maxDirectCountWidth + stringWidth2 + this.maxDescriptionWidth + 25f;
-        if ((double) num1 < (double) num2)
+        if (num1 < num2)
           num1 = num2;
-        if ((double) num1 < (double) num3)
+        if (num1 < num3)
           num1 = num3;
         RectangleF rectangleF = base.ComputeBounds();
         // Only the width is widened; the height and position come from the base layout, and the
@@ -183,39 +183,39 @@ namespace Elledor.UIControls.Diagram.WinGo
         if (this._borderPen != null)
         {
           this._borderPen.Dispose();
-          this._borderPen = (Pen) null;
+          this._borderPen = null;
         }
         if (this._backBrush != null)
         {
           this._backBrush.Dispose();
-          this._backBrush = (Brush) null;
+          this._backBrush = null;
         }
         if (this._headerBrush != null)
         {
           this._headerBrush.Dispose();
-          this._headerBrush = (Brush) null;
+          this._headerBrush = null;
         }
         if (this._shadowBrush != null)
         {
           this._shadowBrush.Dispose();
-          this._shadowBrush = (PathGradientBrush) null;
+          this._shadowBrush = null;
         }
         if (this._descriptionBrush != null)
         {
           this._descriptionBrush.Dispose();
-          this._descriptionBrush = (Brush) null;
+          this._descriptionBrush = null;
         }
         if (this._parentNode.Selected)
         {
           this._borderPen = new Pen(this._selectedHeaderColor, 2f);
-          this._backBrush = (Brush) new SolidBrush(this._selectedBackColor);
-          this._headerBrush = (Brush) new SolidBrush(this._selectedHeaderColor);
+          this._backBrush = new SolidBrush(this._selectedBackColor);
+          this._headerBrush = new SolidBrush(this._selectedHeaderColor);
         }
         else
         {
           this._borderPen = new Pen(this._assignmentHeaderColor, 2f);
-          this._backBrush = (Brush) new SolidBrush(this._assignmentBackColor);
-          this._headerBrush = (Brush) new SolidBrush(this._assignmentHeaderColor);
+          this._backBrush = new SolidBrush(this._assignmentBackColor);
+          this._headerBrush = new SolidBrush(this._assignmentHeaderColor);
         }
         // Highlight overrides the selected or normal border colour; only the border pen changes,
         // and the back and header brushes still follow the selection.
@@ -241,7 +241,7 @@ namespace Elledor.UIControls.Diagram.WinGo
         numArray[2] = 1f;
         colorBlend3.Positions = numArray;
         this._shadowBrush.InterpolationColors = colorBlend1;
-        this._descriptionBrush = (Brush) new SolidBrush(this._descriptionColor);
+        this._descriptionBrush = new SolidBrush(this._descriptionColor);
       }
       catch
       {
@@ -253,7 +253,7 @@ namespace Elledor.UIControls.Diagram.WinGo
     /// <param name="view">The GoView parent of this instance.</param>
     public override void Paint(Graphics g, GoView view)
     {
-      ((GoObject) this).Brush = (Brush) Brushes.White;
+      ((GoObject) this).Brush = Brushes.White;
       base.Paint(g, view);
     }
 
@@ -269,7 +269,7 @@ namespace Elledor.UIControls.Diagram.WinGo
         return;
       // A short arrow is drawn above the box only when this assignment's command view differs from
       // its parent's.
-      if (this._parentNode.Data.Parent != null && (object) this._parentNode.Data.CommandView != (object) this._parentNode.Data.Parent.Data.CommandView)
+      if (this._parentNode.Data.Parent != null && this._parentNode.Data.CommandView != this._parentNode.Data.Parent.Data.CommandView)
         g.DrawLine(this._arrowPen, this.Left + this.Width / 2f, this.Top - 15f, this.Left + this.Width / 2f, this.Top);
       // The paths are refreshed before the brushes because the shadow brush is created from the
       // current shadow path.
@@ -279,7 +279,7 @@ namespace Elledor.UIControls.Diagram.WinGo
       {
         // The shadow is filled first so the back and header paint over it and only the offset
         // margin stays visible.
-        g.FillPath((Brush) this._shadowBrush, this._shadowPath);
+        g.FillPath(this._shadowBrush, this._shadowPath);
         g.FillPath(this._backBrush, this._backPath);
         g.FillPath(this._headerBrush, this._headerPath);
         // The white entity area and its divider appear only when the node has items and the list
@@ -314,22 +314,22 @@ namespace Elledor.UIControls.Diagram.WinGo
       int num3 = 90;
       // The three rows sit at 40, 65 and 90 pixels below the top, inside the 105 pixel band above
       // the entity area.
-      g.DrawString(this._parentNode.Data.DirectChildPersonnel.ToString(), this._descriptionFont, this._descriptionBrush, this.Left + 10f, this.Top + (float) num1, this._leftFormat);
-      g.DrawString(this._parentNode.Data.DirectChildEquipment.ToString(), this._descriptionFont, this._descriptionBrush, this.Left + 10f, this.Top + (float) num2, this._leftFormat);
-      g.DrawString(this._parentNode.Data.DirectChildPatients.ToString(), this._descriptionFont, this._descriptionBrush, this.Left + 10f, this.Top + (float) num3, this._leftFormat);
+      g.DrawString(this._parentNode.Data.DirectChildPersonnel.ToString(), this._descriptionFont, this._descriptionBrush, this.Left + 10f, this.Top + num1, this._leftFormat);
+      g.DrawString(this._parentNode.Data.DirectChildEquipment.ToString(), this._descriptionFont, this._descriptionBrush, this.Left + 10f, this.Top + num2, this._leftFormat);
+      g.DrawString(this._parentNode.Data.DirectChildPatients.ToString(), this._descriptionFont, this._descriptionBrush, this.Left + 10f, this.Top + num3, this._leftFormat);
       // The labels start after the widest direct count measured in ComputeBounds, so the labels
       // line up in one column whatever the number of digits.
-      g.DrawString("- Responders", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + 10f, this.Top + (float) num1, this._leftFormat);
-      g.DrawString("- Equipment", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + 10f, this.Top + (float) num2, this._leftFormat);
-      g.DrawString("- Patients", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + 10f, this.Top + (float) num3, this._leftFormat);
+      g.DrawString("- Responders", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + 10f, this.Top + num1, this._leftFormat);
+      g.DrawString("- Equipment", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + 10f, this.Top + num2, this._leftFormat);
+      g.DrawString("- Patients", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + 10f, this.Top + num3, this._leftFormat);
       // The bracketed totals are left out only when all three totals are zero.
       if (this._parentNode.Data.TotalChildPersonnel == 0 && this._parentNode.Data.TotalChildEquipment == 0 && this._parentNode.Data.TotalChildPatients == 0)
         return;
       // Totals start 20 pixels after the count and label columns. ComputeBounds allows only 25
       // pixels of extra width for these gaps plus the 10 pixel left margin.
-      g.DrawString("(" + (object) this._parentNode.Data.TotalChildPersonnel + ")", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + this.maxDescriptionWidth + 20f, this.Top + (float) num1, this._leftFormat);
-      g.DrawString("(" + (object) this._parentNode.Data.TotalChildEquipment + ")", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + this.maxDescriptionWidth + 20f, this.Top + (float) num2, this._leftFormat);
-      g.DrawString("(" + (object) this._parentNode.Data.TotalChildPatients + ")", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + this.maxDescriptionWidth + 20f, this.Top + (float) num3, this._leftFormat);
+      g.DrawString("(" + this._parentNode.Data.TotalChildPersonnel + ")", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + this.maxDescriptionWidth + 20f, this.Top + num1, this._leftFormat);
+      g.DrawString("(" + this._parentNode.Data.TotalChildEquipment + ")", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + this.maxDescriptionWidth + 20f, this.Top + num2, this._leftFormat);
+      g.DrawString("(" + this._parentNode.Data.TotalChildPatients + ")", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + this.maxDescriptionWidth + 20f, this.Top + num3, this._leftFormat);
     }
 
     /// <summary>
