@@ -226,20 +226,18 @@ namespace Elledor.UIControls.Diagram.WinGo
         this._shadowBrush = new PathGradientBrush(this._shadowPath);
         this._shadowBrush.WrapMode = WrapMode.Clamp;
         ColorBlend colorBlend1 = new ColorBlend(3);
-        ColorBlend colorBlend2 = colorBlend1;
         Color[] colors = new Color[3];
         colors[0] = Color.Transparent;
         colors[1] = Color.FromArgb(180, Color.DimGray);
         colors[2] = Color.FromArgb(180, Color.DimGray);
-        colorBlend2.Colors = colors;
-        ColorBlend colorBlend3 = colorBlend1;
+        colorBlend1.Colors = colors;
         float[] numArray = new float[3];
         // Positions run 0, 0.1 and 1: with a path gradient, the outer edge stays transparent and
         // the colour reaches the dim grey within the outer tenth, so the shadow fades only at its
         // rim.
         numArray[1] = 0.1f;
         numArray[2] = 1f;
-        colorBlend3.Positions = numArray;
+        colorBlend1.Positions = numArray;
         this._shadowBrush.InterpolationColors = colorBlend1;
         this._descriptionBrush = new SolidBrush(this._descriptionColor);
       }
