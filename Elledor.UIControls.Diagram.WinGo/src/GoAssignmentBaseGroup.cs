@@ -139,25 +139,25 @@ namespace Elledor.UIControls.Diagram.WinGo
       {
         Graphics graphics = Graphics.FromImage(GoAssignmentBaseGroup._emptyBitmap);
         graphics.PageUnit = GraphicsUnit.Pixel;
-        float stringWidth1 = this.GetStringWidth(graphics, this._titleFont, this._parentNode.Data.Name);
+        float titleWidth = this.GetStringWidth(graphics, this._titleFont, this._parentNode.Data.Name);
         // The widest of the three direct counts sets the left column width; DrawCounts uses it to
         // place the labels after the numbers.
         this.maxDirectCountWidth = Math.Max(this.GetStringWidth(graphics, this._descriptionFont, this._parentNode.Data.DirectChildPersonnel.ToString()), Math.Max(this.GetStringWidth(graphics, this._descriptionFont, this._parentNode.Data.DirectChildEquipment.ToString()), this.GetStringWidth(graphics, this._descriptionFont, this._parentNode.Data.DirectChildPatients.ToString())));
         this.maxDescriptionWidth = Math.Max(this.GetStringWidth(graphics, this._descriptionFont, "- Responders"), Math.Max(this.GetStringWidth(graphics, this._descriptionFont, "- Equipment"), this.GetStringWidth(graphics, this._descriptionFont, "- Patients")));
-        float stringWidth2 = Math.Max(this.GetStringWidth(graphics, this._descriptionFont, "(" + this._parentNode.Data.TotalChildPersonnel + ")"), Math.Max(this.GetStringWidth(graphics, this._descriptionFont, "(" + this._parentNode.Data.TotalChildEquipment + ")"), this.GetStringWidth(graphics, this._descriptionFont, "(" + this._parentNode.Data.TotalChildPatients + ")")));
+        float maxTotalWidth = Math.Max(this.GetStringWidth(graphics, this._descriptionFont, "(" + this._parentNode.Data.TotalChildPersonnel + ")"), Math.Max(this.GetStringWidth(graphics, this._descriptionFont, "(" + this._parentNode.Data.TotalChildEquipment + ")"), this.GetStringWidth(graphics, this._descriptionFont, "(" + this._parentNode.Data.TotalChildPatients + ")")));
         // The width is the largest of a 165 pixel minimum, the title plus 50, and the three count
         // columns plus 25. For example, a 140 pixel title gives 190.
-        float num1 = 165f;
-        float num2 = stringWidth1 + 50f;
-        float num3 = this.maxDirectCountWidth + stringWidth2 + this.maxDescriptionWidth + 25f;
-        if (num1 < num2)
-          num1 = num2;
-        if (num1 < num3)
-          num1 = num3;
+        float width = 165f;
+        float widthForTitle = titleWidth + 50f;
+        float widthForCounts = this.maxDirectCountWidth + maxTotalWidth + this.maxDescriptionWidth + 25f;
+        if (width < widthForTitle)
+          width = widthForTitle;
+        if (width < widthForCounts)
+          width = widthForCounts;
         RectangleF rectangleF = base.ComputeBounds();
         // Only the width is widened; the height and position come from the base layout, and the
         // base width is kept when it is already larger.
-        this._lastRect = new RectangleF(rectangleF.X, rectangleF.Y, Math.Max(num1, rectangleF.Width), rectangleF.Height);
+        this._lastRect = new RectangleF(rectangleF.X, rectangleF.Y, Math.Max(width, rectangleF.Width), rectangleF.Height);
         // The Graphics is disposed inside the lock so no other caller can use the bitmap before it
         // is released.
         graphics.Dispose();
@@ -225,20 +225,20 @@ namespace Elledor.UIControls.Diagram.WinGo
         // PaintDecoration does.
         this._shadowBrush = new PathGradientBrush(this._shadowPath);
         this._shadowBrush.WrapMode = WrapMode.Clamp;
-        ColorBlend colorBlend1 = new ColorBlend(3);
+        ColorBlend colorBlend = new ColorBlend(3);
         Color[] colors = new Color[3];
         colors[0] = Color.Transparent;
         colors[1] = Color.FromArgb(180, Color.DimGray);
         colors[2] = Color.FromArgb(180, Color.DimGray);
-        colorBlend1.Colors = colors;
-        float[] numArray = new float[3];
+        colorBlend.Colors = colors;
+        float[] positions = new float[3];
         // Positions run 0, 0.1 and 1: with a path gradient, the outer edge stays transparent and
         // the colour reaches the dim grey within the outer tenth, so the shadow fades only at its
         // rim.
-        numArray[1] = 0.1f;
-        numArray[2] = 1f;
-        colorBlend1.Positions = numArray;
-        this._shadowBrush.InterpolationColors = colorBlend1;
+        positions[1] = 0.1f;
+        positions[2] = 1f;
+        colorBlend.Positions = positions;
+        this._shadowBrush.InterpolationColors = colorBlend;
         this._descriptionBrush = new SolidBrush(this._descriptionColor);
       }
       catch
@@ -288,16 +288,16 @@ namespace Elledor.UIControls.Diagram.WinGo
           g.DrawLine(this._borderPen, this.Left, this.Top + 105f, this.Left + this.Width, this.Top + 105f);
         }
         g.DrawPath(this._borderPen, this._backPath);
-        float num1 = 0.0f;
+        float iconWidth = 0.0f;
         if (this._icon != null)
         {
           g.DrawImage(this.Icon, this.Right - 20f, this.Top + 4f, 16f, 16f);
           // The title rectangle is narrowed by 20 pixels when an icon is drawn so the centred
           // title does not run under it.
-          num1 = 20f;
+          iconWidth = 20f;
         }
-        float num2 = 0.0f;
-        g.DrawString(this._parentNode.Data.Name, this._titleFont, Brushes.White, new RectangleF(this.Left + num2, this.Top, this.Width - num1 - num2, 25f), this._centeredFormat);
+        float titleLeft = 0.0f;
+        g.DrawString(this._parentNode.Data.Name, this._titleFont, Brushes.White, new RectangleF(this.Left + titleLeft, this.Top, this.Width - iconWidth - titleLeft, 25f), this._centeredFormat);
         this.DrawCounts(g);
       }
       catch
@@ -307,27 +307,27 @@ namespace Elledor.UIControls.Diagram.WinGo
 
     private void DrawCounts(Graphics g)
     {
-      int num1 = 40;
-      int num2 = 65;
-      int num3 = 90;
+      int personnelRowTop = 40;
+      int equipmentRowTop = 65;
+      int patientsRowTop = 90;
       // The three rows sit at 40, 65 and 90 pixels below the top, inside the 105 pixel band above
       // the entity area.
-      g.DrawString(this._parentNode.Data.DirectChildPersonnel.ToString(), this._descriptionFont, this._descriptionBrush, this.Left + 10f, this.Top + num1, this._leftFormat);
-      g.DrawString(this._parentNode.Data.DirectChildEquipment.ToString(), this._descriptionFont, this._descriptionBrush, this.Left + 10f, this.Top + num2, this._leftFormat);
-      g.DrawString(this._parentNode.Data.DirectChildPatients.ToString(), this._descriptionFont, this._descriptionBrush, this.Left + 10f, this.Top + num3, this._leftFormat);
+      g.DrawString(this._parentNode.Data.DirectChildPersonnel.ToString(), this._descriptionFont, this._descriptionBrush, this.Left + 10f, this.Top + personnelRowTop, this._leftFormat);
+      g.DrawString(this._parentNode.Data.DirectChildEquipment.ToString(), this._descriptionFont, this._descriptionBrush, this.Left + 10f, this.Top + equipmentRowTop, this._leftFormat);
+      g.DrawString(this._parentNode.Data.DirectChildPatients.ToString(), this._descriptionFont, this._descriptionBrush, this.Left + 10f, this.Top + patientsRowTop, this._leftFormat);
       // The labels start after the widest direct count measured in ComputeBounds, so the labels
       // line up in one column whatever the number of digits.
-      g.DrawString("- Responders", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + 10f, this.Top + num1, this._leftFormat);
-      g.DrawString("- Equipment", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + 10f, this.Top + num2, this._leftFormat);
-      g.DrawString("- Patients", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + 10f, this.Top + num3, this._leftFormat);
+      g.DrawString("- Responders", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + 10f, this.Top + personnelRowTop, this._leftFormat);
+      g.DrawString("- Equipment", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + 10f, this.Top + equipmentRowTop, this._leftFormat);
+      g.DrawString("- Patients", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + 10f, this.Top + patientsRowTop, this._leftFormat);
       // The bracketed totals are left out only when all three totals are zero.
       if (this._parentNode.Data.TotalChildPersonnel == 0 && this._parentNode.Data.TotalChildEquipment == 0 && this._parentNode.Data.TotalChildPatients == 0)
         return;
       // Totals start 20 pixels after the count and label columns. ComputeBounds allows only 25
       // pixels of extra width for these gaps plus the 10 pixel left margin.
-      g.DrawString("(" + this._parentNode.Data.TotalChildPersonnel + ")", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + this.maxDescriptionWidth + 20f, this.Top + num1, this._leftFormat);
-      g.DrawString("(" + this._parentNode.Data.TotalChildEquipment + ")", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + this.maxDescriptionWidth + 20f, this.Top + num2, this._leftFormat);
-      g.DrawString("(" + this._parentNode.Data.TotalChildPatients + ")", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + this.maxDescriptionWidth + 20f, this.Top + num3, this._leftFormat);
+      g.DrawString("(" + this._parentNode.Data.TotalChildPersonnel + ")", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + this.maxDescriptionWidth + 20f, this.Top + personnelRowTop, this._leftFormat);
+      g.DrawString("(" + this._parentNode.Data.TotalChildEquipment + ")", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + this.maxDescriptionWidth + 20f, this.Top + equipmentRowTop, this._leftFormat);
+      g.DrawString("(" + this._parentNode.Data.TotalChildPatients + ")", this._descriptionFont, this._descriptionBrush, this.Left + this.maxDirectCountWidth + this.maxDescriptionWidth + 20f, this.Top + patientsRowTop, this._leftFormat);
     }
 
     /// <summary>
