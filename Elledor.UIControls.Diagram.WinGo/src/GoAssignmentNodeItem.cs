@@ -123,7 +123,7 @@ namespace Elledor.UIControls.Diagram.WinGo
       {
         image.Position = bounds.Location;
         textObject.SetSpotLocation(GoObject.MiddleLeft, image, GoObject.MiddleRight);
-        textObject.Position = new PointF(textObject.Position.X + 7f, textObject.Position.Y);
+        textObject.Position = new PointF(textObject.Position.X + SPACING, textObject.Position.Y);
       }
       else
       {

@@ -93,12 +93,12 @@ namespace Elledor.UIControls.Diagram.WinGo
                     label.SetSpotLocation(LeftCenter, image, RightCenter);
                     // Adds a 7 pixel gap after centring, since SetSpotLocation leaves the label
                     // touching the image.
-                    label.Position = new PointF(label.Position.X + 7f, label.Position.Y);
+                    label.Position = new PointF(label.Position.X + SPACING, label.Position.Y);
                     return;
                 }
 
                 // label to the right of the image, image aligned to the left of the label
-                label.Position = new PointF(Image.Right + 7f, Handle.Top);
+                label.Position = new PointF(Image.Right + SPACING, Handle.Top);
                 image.SetSpotLocation(RightCenter, label, LeftCenter);
             }
         }
