@@ -509,7 +509,7 @@ namespace Elledor.UIControls.Diagram.WinGo
         /// <returns></returns>
         private NodeChangedEventArgs BuildNodeChangedEventArgs(GoCommandNote note)
         {
-            var args = new NodeChangedEventArgs
+            return new NodeChangedEventArgs
                 {
                     IncidentDiagramNodeID = note.IncidentDiagramNodeID,
                     IncidentDiagramParentNodeID = note.ParentIncidentDiagramNodeID,
@@ -525,7 +525,6 @@ namespace Elledor.UIControls.Diagram.WinGo
                     NoteText = note.Text,
                     Deleted = note.Deleted
                 };
-            return args;
         }
 
         internal void OnEditNote(GoCommandNote note)
@@ -826,8 +825,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                 }
             }
 
-            var evt = CountsChanged;
-            OnEvent(evt, new CountsChangedEventArgs {ParCounts = counts});
+            OnEvent(CountsChanged, new CountsChangedEventArgs {ParCounts = counts});
 
         }
 
