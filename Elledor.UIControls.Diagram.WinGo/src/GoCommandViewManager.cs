@@ -284,7 +284,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                     {
                         GoLink link;
                         IGoLink goLink;
-                        var gnle = ((GoNode)(GoAssignmentNode)parent).Links;
+                        var gnle = ((GoAssignmentNode)parent).Links;
                         while (gnle.MoveNext())
                         {
                             goLink = gnle.Current;
@@ -1960,7 +1960,7 @@ namespace Elledor.UIControls.Diagram.WinGo
             var sel = (GoSelection) e.Data.GetData(typeof (GoSelection));
             // The selection is copied first, since moving nodes changes the selection while it is
             // enumerated.
-            foreach (var node in ((GoCollection)sel).CopyArray())
+            foreach (var node in sel.CopyArray())
             {
                 if (node is GoAssignmentNode)
                 {
