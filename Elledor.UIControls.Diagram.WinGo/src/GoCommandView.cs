@@ -915,14 +915,12 @@ namespace Elledor.UIControls.Diagram.WinGo
                                 GoToolLinkingNew linkingTool = new GoToolLinkingNew(this);
                                 if (wNode != null)
                                 {
-                                    GoAssignmentNode aNode = wNode as GoAssignmentNode;
-
-                                    if (manager.AllowCreateLink(hoverNode, aNode))
-                                        manager.MoveAssignment(aNode.Data.TraxID, null, hoverNode.Data.TraxID, false, true, int.MinValue);
+                                    if (manager.AllowCreateLink(hoverNode, wNode))
+                                        manager.MoveAssignment(wNode.Data.TraxID, null, hoverNode.Data.TraxID, false, true, int.MinValue);
 
                                     this.OnSelectionMoved(EventArgs.Empty); manager.Refresh(); this.OnSelectionMoved(EventArgs.Empty);
 
-                                    manager.OnNodeChanged(aNode);
+                                    manager.OnNodeChanged(wNode);
                                 }
                             }
                         }
