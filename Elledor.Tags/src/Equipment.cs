@@ -136,7 +136,7 @@ namespace Elledor.Tags
 			var fields = base.GetFields();
 			// IdentityCode is checked here, at 0 to 15 characters and flagged as required, in
 			// addition to whatever the base class adds.
-			fields.Add(new Tags.Validation.StringField(FLD_IDENTITYCODE, 0, 15, true) { Value = IdentityCode });
+			fields.Add(new Tags.Validation.StringField(FLD_IDENTITYCODE, 0, MAXL_IDENTITYCODE, true) { Value = IdentityCode });
 			fields.Add(new Tags.Validation.DateTimeField(FLD_DATEINSERVICE) { Value = dateInService });
 			fields.Add(new Tags.Validation.DateTimeField(FLD_DATEOFMANUFACTURE) { Value = dateOfManufacture });
 			fields.Add(new Tags.Validation.StringField(FLD_DESCRIPTION, 0, 25, true) { Value = description });

@@ -127,7 +127,7 @@ namespace Elledor.Tags
 			fields.Add(new Tags.Validation.Field<BaseMedicalInformation>(FLD_BASELINEMEDICALINFO) { Value = baselineMedicalInfo });
 			fields.Add(new Tags.Validation.EnumerableField<ContactInformation>(FLD_EMERGENCYCONTACTS) { Value = emergencyContacts });
 			fields.Add(new Tags.Validation.Field<Gender>(FLD_GENDER) { Value = gender });
-			fields.Add(new Tags.Validation.StringField(FLD_IDENTITYCODE, 0, 15, true) { Value = identityCode });
+			fields.Add(new Tags.Validation.StringField(FLD_IDENTITYCODE, 0, MAXL_IDENTITYCODE, true) { Value = identityCode });
 			fields.Add(new Tags.Validation.Field<InsuranceCarrier>(FLD_INSURANCECARRIER) { Value = insuranceCarrier });
 			fields.Add(new Tags.Validation.Field<bool>(FLD_ISORGANDONOR) { Value = isOrganDonor });
 			fields.Add(new Tags.Validation.EnumerableField<string>(FLD_MEDICATIONS) { Value = medications });

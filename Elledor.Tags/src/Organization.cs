@@ -154,7 +154,7 @@ namespace Elledor.Tags
 
 			fields.Add(new Field<ResourceCategory>(FLD_CATEGORY, true) { Value = category });
 			fields.Add(new StringField(FLD_COUNTRYCODE, 2, true) { Value = countryCode });
-			fields.Add(new StringField(FLD_IDENTITYCODE, 0, 15, true) { Value = identityCode });
+			fields.Add(new StringField(FLD_IDENTITYCODE, 0, MAXL_IDENTITYCODE, true) { Value = identityCode });
 			fields.Add(new StringField(FLD_NAME, 0, MAXL_NAME) { Value = name });
 			fields.Add(new StringField(FLD_TERRITORYCODE, 2, true) { Value = territoryCode });
 

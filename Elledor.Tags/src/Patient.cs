@@ -440,9 +440,9 @@ namespace Elledor.Tags
             fields.Add(new StringField("FirstName", 0, 25) { Value = firstName });
             // IdentityCode is the only required string. Since blank input is stored as null, a
             // blank code fails here.
-            fields.Add(new StringField(FLD_IDENTITYCODE, 0, 15, true) { Value = identityCode });
+            fields.Add(new StringField(FLD_IDENTITYCODE, 0, MAXL_IDENTITYCODE, true) { Value = identityCode });
             fields.Add(new StringField("LastName", 0, 25) { Value = lastName });
-            fields.Add(new StringField(FLD_PARENTIDENTITYCODE, 0, 15) { Value = parentIdentityCode });
+            fields.Add(new StringField(FLD_PARENTIDENTITYCODE, 0, MAXL_IDENTITYCODE) { Value = parentIdentityCode });
             fields.Add(new EnumerableField<string>(FLD_SPECIALNEEDS, CheckNeed)
                            { Value = specialNeeds });
             fields.Add(new DateTimeField(FLD_TRIAGETIME, true) { Value = triageTime });

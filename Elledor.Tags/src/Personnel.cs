@@ -158,7 +158,7 @@ namespace Elledor.Tags {
 
       var fields = base.GetFields();
 
-      fields.Add( new StringField( FLD_IDENTITYCODE, 0, 15, isRequired: true ) { Value = IdentityCode } );
+      fields.Add( new StringField( FLD_IDENTITYCODE, 0, MAXL_IDENTITYCODE, isRequired: true ) { Value = IdentityCode } );
 
       fields.Add( new DateField( "BirthDate" ) { Value = birthDate } );
 
