@@ -533,8 +533,8 @@ namespace Elledor.Tags
 			fields.Add( new Field<ResourceList<Equipment>>( FLD_EQUIPMENT ) { Value = equipment } );
 			fields.Add( new Field<ResourceList<Personnel>>( FLD_PEOPLE ) { Value = people } );
 			fields.Add( new Field<bool>( FLD_HASLEADER ) { Value = hasLeader } );
-			fields.Add( new StringField( FLD_SUBKIND, 0, 25 ) { Value = subKind } );
-			fields.Add( new StringField( FLD_DESIGNATION, 0, 25 ) { Value = designation } );
+			fields.Add( new StringField( FLD_SUBKIND, 0, MAXL_SUBKIND ) { Value = subKind } );
+			fields.Add( new StringField( FLD_DESIGNATION, 0, MAXL_DESIGNATION ) { Value = designation } );
 			return fields;
 		}
 
