@@ -119,7 +119,7 @@ namespace Elledor.Tags
 				{
 					var header = new StreamHeader(StreamFlags.None);
 					if (opts.WriteLength) header.Flags |= StreamFlags.UseLength;
-					byte[] bytes = new byte[5];
+					byte[] bytes = new byte[StreamHeader.HEADER_SIZE];
 					header.Write(bytes, 0);
 					output.Write(bytes, 0, bytes.Length);
 				}
@@ -139,7 +139,7 @@ namespace Elledor.Tags
 			if (opts.HeaderMode == StreamHeaderMode.Auto || opts.HeaderMode == StreamHeaderMode.RequireHeader)
 			{
 				if (header.Read(source, 0))
-					index = 5;
+					index = StreamHeader.HEADER_SIZE;
 				else if (opts.HeaderMode == StreamHeaderMode.RequireHeader)
 					return new TagReadResult() { ResultCode = ReadResultCode.InvalidHeader };
 			}
