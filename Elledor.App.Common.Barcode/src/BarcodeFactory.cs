@@ -45,7 +45,7 @@ namespace Elledor.App.Common.Barcode
              * barcodes to now not work.
              */
             
-            if ((byte)barcodeData[0] == 0xF3 || barcodeData.IndexOf(((char)V1SEPARATOR), 0, Math.Min(17, barcodeData.Length)) >= 0)
+            if ((byte)barcodeData[0] == (byte)BarcodeType.Assignment || barcodeData.IndexOf(((char)V1SEPARATOR), 0, Math.Min(17, barcodeData.Length)) >= 0)
             {
                 // Only the first character is cast to an enum byte value here, so a v1 label whose
                 // first character is not a defined BarcodeType leaves version at -1 and falls
