@@ -142,7 +142,7 @@ namespace Elledor.App.Common.Barcode
 
             // A null array here becomes an empty array in the BarcodeResult constructor, so
             // ValidationErrors is never null.
-            return new BarcodeResult(result,(BarcodeType)type,isRecognized, isError, validationErrorArray);
+            return new BarcodeResult(result,type,isRecognized, isError, validationErrorArray);
         }
 
         public enum BarcodeType : byte
