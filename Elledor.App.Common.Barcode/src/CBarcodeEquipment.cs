@@ -136,10 +136,10 @@ namespace Elledor.App.Common.Barcode
         protected override IList<string> OnHandles(string sBarcodeData)
         {
             // Test header type map
-            int eofI = sBarcodeData.IndexOf(Convert.ToChar(0xf0));
+            int eofI = sBarcodeData.IndexOf(Convert.ToChar(ASC_ORIG_SEP));
             // Indexing [0] requires non-empty input. eofI > 0 also rejects strings that have no
             // separator at all (IndexOf gives -1).
-            if (sBarcodeData[0] == Convert.ToChar(0xf2) && 0 < eofI && eofI <= 16)
+            if (sBarcodeData[0] == Convert.ToChar(ASC_EQUIPMENT) && 0 < eofI && eofI <= 16)
             {
                 return ParseV1(sBarcodeData);
             }
@@ -159,7 +159,7 @@ namespace Elledor.App.Common.Barcode
 
             // Drops the type character before splitting, so the positions count from the first
             // real field.
-            String[] sData = sBarcodeData.Substring(1).Split(Convert.ToChar(0xf0).ToString().ToCharArray());
+            String[] sData = sBarcodeData.Substring(1).Split(Convert.ToChar(ASC_ORIG_SEP).ToString().ToCharArray());
             if (sData != null && sData.Length > 0)
             {
                 // EID

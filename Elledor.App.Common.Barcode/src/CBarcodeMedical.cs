@@ -138,11 +138,11 @@ namespace Elledor.App.Common.Barcode
         protected override IList<string> OnHandles(string sBarcodeData)
         {
             // The version number is expected to end at the first character 240.
-            int iPos = sBarcodeData.IndexOf(Convert.ToChar(240));  //END of Version #
+            int iPos = sBarcodeData.IndexOf(Convert.ToChar(ASC_ORIG_SEP));  //END of Version #
             // This form is accepted only when it starts with character 244 and a 240 appears
             // within the first 27 characters (index 0 to 26). An empty string throws on the
             // first-character check, so callers must pass at least one character.
-            if (sBarcodeData[0] == Convert.ToChar(244) && 0 <= iPos && iPos <= 26) //V1 Parsing
+            if (sBarcodeData[0] == Convert.ToChar(ASC_MEDICAL) && 0 <= iPos && iPos <= 26) //V1 Parsing
             {
                 // An empty list means the data was taken as this type; null means this class does
                 // not handle it.
@@ -164,7 +164,7 @@ namespace Elledor.App.Common.Barcode
             // The leading character is dropped before splitting on 240, so index 0 is the PID and
             // not the marker.
             sFields = sBarcodeData.Substring(1).Split(
-                    Convert.ToChar(240).ToString().ToCharArray());
+                    Convert.ToChar(ASC_ORIG_SEP).ToString().ToCharArray());
 
             if (null != sFields && 0 < sFields.Length)
             {
@@ -219,55 +219,55 @@ namespace Elledor.App.Common.Barcode
             // fields. It does not follow the V1 position order that ParseV1 reads, because
             // medications and allergies come last here. A reader must use this order.
             StringBuilder sb = new StringBuilder("ELLEDOR");
-            sb.Append(Convert.ToChar(244));
+            sb.Append(Convert.ToChar(ASC_MEDICAL));
             // The version and flag text follow the lead character. Changing them alters what
             // readers see as the version.
             sb.Append("02");
             sb.Append("0");
 
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(this.ORGCountry);
             sb.Append(this.ORGState);
             sb.Append(this.ORGType);
             sb.Append(this.ORGID);
 
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_pid);
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_physicianName);
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_physicianPhone);
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_insuranceCarrier);
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_policyNumber);
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_emergencyContact);
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_emergencyContactPhone);
 
             // Organ donor through religion follow the contact fields. Medications and allergies
             // follow after them.
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_organDonor);
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_pulseResting);
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_bloodPressure);
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_bloodType);
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_gender);
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(_religion);
 
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(this.BuildRecords(_medication));
-            sb.Append(Convert.ToChar(29));
+            sb.Append(Convert.ToChar(ASC_GS));
             sb.Append(this.BuildRecords(_allergy));
 
             // Character 4 ends the data and is counted in the length check below.
-            sb.Append(Convert.ToChar(4));
+            sb.Append(Convert.ToChar(ASC_EOT));
 
             // When the text is longer than the allowed barcode length, an empty string is returned
             // instead of cut-down data. Passing true skips this so the caller can measure the full
