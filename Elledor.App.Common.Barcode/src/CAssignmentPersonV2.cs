@@ -99,9 +99,7 @@ namespace Elledor.App.Common.Barcode {
         }
 
         public override string BarcodeIdentity() {
-            string sID = string.Empty;
-            sID = string.Format("Assignment ID: {0}", Assignment);
-            return sID;
+            return string.Format("Assignment ID: {0}", Assignment);
         }
         #endregion
     }

@@ -104,9 +104,7 @@ namespace Elledor.App.Common.Barcode {
         }
 
         public override string BarcodeIdentity() {
-            string sID = string.Empty;
-            sID = string.Format("Assignment ID: {0}", Assignment);
-            return sID;
+            return string.Format("Assignment ID: {0}", Assignment);
         }
         #endregion
     }

@@ -430,9 +430,7 @@ namespace Elledor.App.Common.Barcode
 
         public override string BarcodeIdentity()
         {
-            string id = string.Empty;
-            id = string.Format("Equipment: {0}.{1}.{2}.{3}\t ID: {4}", this.ORGCountry, this.ORGState, this.ORGType, this.ORGID, this.EID);
-            return id;
+            return string.Format("Equipment: {0}.{1}.{2}.{3}\t ID: {4}", this.ORGCountry, this.ORGState, this.ORGType, this.ORGID, this.EID);
         }
 
 

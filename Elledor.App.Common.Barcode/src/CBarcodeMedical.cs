@@ -472,13 +472,10 @@ namespace Elledor.App.Common.Barcode
 
         public override string BarcodeIdentity()
         {
-            string s = string.Empty;
-
             // The result is made of the origin parts joined by dots, then a tab and the PID. For
             // example: "Medical: ZZ.ZZ.Z.<ORGID>\t ID: A123".
-            s = string.Format("Medical: {0}.{1}.{2}.{3}\t ID: {4}",
+            return string.Format("Medical: {0}.{1}.{2}.{3}\t ID: {4}",
                 this.ORGCountry, this.ORGState, this.ORGType, this.ORGID, this.PID);
-            return s;
         }
 
         #endregion

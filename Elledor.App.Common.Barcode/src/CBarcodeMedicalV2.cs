@@ -268,11 +268,8 @@ namespace Elledor.App.Common.Barcode
 
         public override string BarcodeIdentity()
         {
-            string s = string.Empty;
-
-            s = string.Format("Medical: {0}.{1}.{2}.{3}\t ID: {4}",
+            return string.Format("Medical: {0}.{1}.{2}.{3}\t ID: {4}",
                 this.ORGCountry, this.ORGState, this.ORGType, this.ORGID, this.PID);
-            return s;
         }
         #endregion
     }

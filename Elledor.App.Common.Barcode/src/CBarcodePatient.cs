@@ -221,11 +221,7 @@ namespace Elledor.App.Common.Barcode
 
         public override string BarcodeIdentity()
         {
-            string strIdentity = string.Empty;
-
-            strIdentity = string.Format("Patient ID: {0}",IdentityCode);
-
-            return strIdentity;
+            return string.Format("Patient ID: {0}",IdentityCode);
         }
 
         #region ISalID Members

@@ -141,11 +141,7 @@ namespace Elledor.App.Common.Barcode
 
         public override string BarcodeIdentity()
         {
-            string strIdentity = string.Empty;
-
-            strIdentity = string.Format("Person: {0}.{1}.{2}.{3}\t ID: {4}", ORGCountry, ORGState, ORGType, ORGID, PID);
-
-            return strIdentity;
+            return string.Format("Person: {0}.{1}.{2}.{3}\t ID: {4}", ORGCountry, ORGState, ORGType, ORGID, PID);
         }
         #endregion
         #region ISalId implements -----------------------------------------------------------------------
