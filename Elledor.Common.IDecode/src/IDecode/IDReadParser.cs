@@ -32,35 +32,35 @@ namespace Elledor.Common.IDecode
                 if(_ParserEventsDestinations != null && !_ParserEventsDestinations.ContainsKey(destination.iReadParserEventDestination_DestinationID )) 
                 {
                     _ParserEventsDestinations.Add(destination.iReadParserEventDestination_DestinationID,destination);
-                    IElledorScanIDCodeCreditCard handler0;
-                    if((handler0 = destination as IElledorScanIDCodeCreditCard) != null)
+                    IElledorScanIDCodeCreditCard creditCardDestination;
+                    if((creditCardDestination = destination as IElledorScanIDCodeCreditCard) != null)
                     {
-                        ElledorScanIDCodeCreditCard += handler0.ElledorScanIDCodeCreditCard;
+                        ElledorScanIDCodeCreditCard += creditCardDestination.ElledorScanIDCodeCreditCard;
                     }
-                    IElledorScanIDCodeDriverLicense handler1;
-                    if((handler1 = destination as IElledorScanIDCodeDriverLicense) != null)
+                    IElledorScanIDCodeDriverLicense driverLicenseDestination;
+                    if((driverLicenseDestination = destination as IElledorScanIDCodeDriverLicense) != null)
                     {
-                        ElledorScanIDCodeDriverLicense += handler1.ElledorScanIDCodeDriverLicense;
+                        ElledorScanIDCodeDriverLicense += driverLicenseDestination.ElledorScanIDCodeDriverLicense;
                     }
-                    IElledorScanIDCodeMilitaryID handler2;
-                    if((handler2 = destination as IElledorScanIDCodeMilitaryID) != null)
+                    IElledorScanIDCodeMilitaryID militaryIDDestination;
+                    if((militaryIDDestination = destination as IElledorScanIDCodeMilitaryID) != null)
                     {
-                        ElledorScanIDCodeMilitaryID += handler2.ElledorScanIDCodeMilitaryID;
+                        ElledorScanIDCodeMilitaryID += militaryIDDestination.ElledorScanIDCodeMilitaryID;
                     }
-                    IElledorScanIDCodeINSEmployeeAuthCard handler3;
-                    if((handler3 = destination as IElledorScanIDCodeINSEmployeeAuthCard) != null)
+                    IElledorScanIDCodeINSEmployeeAuthCard insEmployeeAuthCardDestination;
+                    if((insEmployeeAuthCardDestination = destination as IElledorScanIDCodeINSEmployeeAuthCard) != null)
                     {
-                        ElledorScanIDCodeINSEmployeeAuthCard += handler3.ElledorScanIDCodeINSEmployeeAuthCard;
+                        ElledorScanIDCodeINSEmployeeAuthCard += insEmployeeAuthCardDestination.ElledorScanIDCodeINSEmployeeAuthCard;
                     }
-                    IElledorScanIDCodeUnknown handler4;
-                    if((handler4 = destination as IElledorScanIDCodeUnknown) != null)
+                    IElledorScanIDCodeUnknown unknownDestination;
+                    if((unknownDestination = destination as IElledorScanIDCodeUnknown) != null)
                     {
-                        ElledorScanIDCodeUnknown += handler4.ElledorScanIDCodeUnknown;
+                        ElledorScanIDCodeUnknown += unknownDestination.ElledorScanIDCodeUnknown;
                     }
-                    IElledorScanIDCodeError handler5;
-                    if((handler5 = destination as IElledorScanIDCodeError) != null)
+                    IElledorScanIDCodeError errorDestination;
+                    if((errorDestination = destination as IElledorScanIDCodeError) != null)
                     {
-                        ElledorScanIDCodeError += handler5.ElledorScanIDCodeError;
+                        ElledorScanIDCodeError += errorDestination.ElledorScanIDCodeError;
                     }
                 }
             }
@@ -68,35 +68,35 @@ namespace Elledor.Common.IDecode
         }
         private void EventDestinationDetach_private(IReadParserEventDestination destination)
         {
-            IElledorScanIDCodeCreditCard handler6;
-            if((handler6 = destination as IElledorScanIDCodeCreditCard) != null)
+            IElledorScanIDCodeCreditCard creditCardDestination;
+            if((creditCardDestination = destination as IElledorScanIDCodeCreditCard) != null)
             {
-                ElledorScanIDCodeCreditCard -= handler6.ElledorScanIDCodeCreditCard;
+                ElledorScanIDCodeCreditCard -= creditCardDestination.ElledorScanIDCodeCreditCard;
             }
-            IElledorScanIDCodeDriverLicense handler7;
-            if((handler7 = destination as IElledorScanIDCodeDriverLicense) != null)
+            IElledorScanIDCodeDriverLicense driverLicenseDestination;
+            if((driverLicenseDestination = destination as IElledorScanIDCodeDriverLicense) != null)
             {
-                ElledorScanIDCodeDriverLicense -= handler7.ElledorScanIDCodeDriverLicense;
+                ElledorScanIDCodeDriverLicense -= driverLicenseDestination.ElledorScanIDCodeDriverLicense;
             }
-            IElledorScanIDCodeMilitaryID handler8;
-            if((handler8 = destination as IElledorScanIDCodeMilitaryID) != null)
+            IElledorScanIDCodeMilitaryID militaryIDDestination;
+            if((militaryIDDestination = destination as IElledorScanIDCodeMilitaryID) != null)
             {
-                ElledorScanIDCodeMilitaryID -= handler8.ElledorScanIDCodeMilitaryID;
+                ElledorScanIDCodeMilitaryID -= militaryIDDestination.ElledorScanIDCodeMilitaryID;
             }
-            IElledorScanIDCodeINSEmployeeAuthCard handler9;
-            if((handler9 = destination as IElledorScanIDCodeINSEmployeeAuthCard) != null)
+            IElledorScanIDCodeINSEmployeeAuthCard insEmployeeAuthCardDestination;
+            if((insEmployeeAuthCardDestination = destination as IElledorScanIDCodeINSEmployeeAuthCard) != null)
             {
-                ElledorScanIDCodeINSEmployeeAuthCard -= handler9.ElledorScanIDCodeINSEmployeeAuthCard;
+                ElledorScanIDCodeINSEmployeeAuthCard -= insEmployeeAuthCardDestination.ElledorScanIDCodeINSEmployeeAuthCard;
             }
-            IElledorScanIDCodeUnknown handler10;
-            if((handler10 = destination as IElledorScanIDCodeUnknown) != null)
+            IElledorScanIDCodeUnknown unknownDestination;
+            if((unknownDestination = destination as IElledorScanIDCodeUnknown) != null)
             {
-                ElledorScanIDCodeUnknown -= handler10.ElledorScanIDCodeUnknown;
+                ElledorScanIDCodeUnknown -= unknownDestination.ElledorScanIDCodeUnknown;
             }
-            IElledorScanIDCodeError handler11;
-            if((handler11 = destination as IElledorScanIDCodeError) != null)
+            IElledorScanIDCodeError errorDestination;
+            if((errorDestination = destination as IElledorScanIDCodeError) != null)
             {
-                ElledorScanIDCodeError -= handler11.ElledorScanIDCodeError;
+                ElledorScanIDCodeError -= errorDestination.ElledorScanIDCodeError;
             }
         }
         public void EventDestinationDetach(IReadParserEventDestination destination)
