@@ -51,8 +51,8 @@ namespace Elledor.Scanner.Reader.ReaderPCExt
 
 		private void _Scanner_BarcodeScannedEvent(object sender, BarcodeReadArgs e)
 		{
-			byte code1;
-			byte code2;
+			byte firstByte;
+			byte lastByte;
 			// Scanner events may arrive on a worker thread; dependency properties must be set on
 			// the dispatcher thread, so the handler re-enters itself there synchronously and
 			// returns.
@@ -74,15 +74,15 @@ namespace Elledor.Scanner.Reader.ReaderPCExt
 				{
 					// Reached only when Data holds at least one byte; for a single byte, first and
 					// last are the same byte.
-					code1 = e.Data[0];//First byte
-					code2 = e.Data[e.Data.Length-1];//Last Byte
+					firstByte = e.Data[0];//First byte
+					lastByte = e.Data[e.Data.Length-1];//Last Byte
 
 					// Each byte is cast straight to char, so values 0 to 255 map to the same code
 					// point. For example, byte 65 gives "First Character Ascii 65  A".
 					Message =
 						string.Format("First Character Ascii {1}  {0}     Last Character Ascii {3}  {2}",
-							  (char)code1, code1,
-							  (char)code2, code2);
+							  (char)firstByte, firstByte,
+							  (char)lastByte, lastByte);
 				}
 				else
 				{

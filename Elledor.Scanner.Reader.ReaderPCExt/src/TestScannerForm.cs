@@ -51,12 +51,12 @@ namespace Elledor.Scanner.Reader.ReaderPCExt
 				lblBarcodeType.Text = e.BarcodeType;
 				if (e.Data.Length > 0)
 				{
-					byte code1 = e.Data[0];
-					byte code2 = e.Data[e.Data.Length - 1];
+					byte firstByte = e.Data[0];
+					byte lastByte = e.Data[e.Data.Length - 1];
 					lblMessage.Text =
 						string.Format("First Character Ascii {1}  {0}     Last Character Ascii {3}  {2}",
-							  (char)code1, code1,
-							  (char)code2, code2);
+							  (char)firstByte, firstByte,
+							  (char)lastByte, lastByte);
 				}
 				else
 				{
