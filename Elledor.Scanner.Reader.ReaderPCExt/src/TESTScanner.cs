@@ -237,11 +237,11 @@ namespace Elledor.Scanner.Reader.ReaderPCExt
 			{
 				// The active window is preferred; otherwise the first open window is used, and
 				// null is returned when none is open or there is no Application.
-				foreach (Window window1 in Application.Current.Windows)
+				foreach (Window window in Application.Current.Windows)
 				{
-					if (window1.IsActive)
+					if (window.IsActive)
 					{
-						rslt = window1;
+						rslt = window;
 						break;
 					}
 				}
