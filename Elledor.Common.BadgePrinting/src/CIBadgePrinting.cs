@@ -112,7 +112,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short PrintData(string projectName, string badgeDesignName, string printerName, int numcopies, int startingrecordnumber, List<CPrintData> data, bool bForceDeleteRecordImages)
         {
-            short retVal = -20109;
+            short retVal = CErrorCodes.ITNoData;
 
             if (data != null)
             {
@@ -916,7 +916,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short QuickPrint(string project, string design, bool bOutputAsDesignerData, string sSpoolDescription, int iStartingRecordNumber, int iNumCopies, bool bForceDeleteRecordImages, string sDestinationPrinter, List<CPrintData> Data, string temporaryFileFolder)
         {
-            short printed = -10007;
+            short printed = CErrorCodes.ITNotSupported;
 
             IQuickPrint printing = null;
             switch (ProjectType(project))
@@ -984,7 +984,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public void ManagedPrintProcessDataAsync(string sSpoolDescription, short iStartingRecordNumber, short iNumCopies, bool bForceDeleteRecordImages, string sDestinationPrinter, List<CPrintData> data)
         {
-            short retVal = -20104;
+            short retVal = CErrorCodes.ITProjectNotFound;
             IManagedPrint project = ManagedPrintProject(SelectedProject());
             if (project != null)
             {
@@ -1024,7 +1024,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short ManagedPrintProcessData(string sSpoolDescription, short iStartingRecordNumber, short iNumCopies, bool bForceDeleteRecordImages, string sDestinationPrinter, List<CPrintData> data, Form parentForm, bool automated)
         {
-            short retVal = -20104;
+            short retVal = CErrorCodes.ITProjectNotFound;
             IManagedPrint project = ManagedPrintProject(SelectedProject());
             if (project != null)
             {
@@ -1942,7 +1942,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortSelectProject(string sProject)
         {
-            short retVal = -20104;
+            short retVal = CErrorCodes.ITProjectNotFound;
 
             ProjectTypes projectType = ProjectType(sProject);
 
@@ -1981,7 +1981,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortSelectBadge(string sBadge)
         {
-            short retVal = -10008;
+            short retVal = CErrorCodes.ITFileNotFound;
 
             List<string> badges = null;
 
@@ -2113,7 +2113,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortOpenOutput(bool bOutputAsDesignerData, string sSpoolDescription, short iStartingRecordNumber, short iNumCopies, bool bForceDeleteRecordImages, string sDestinationPrinter)
         {
-            short retVal = -20104;
+            short retVal = CErrorCodes.ITProjectNotFound;
 
             switch (SelectedProjectType)
             {
@@ -2143,7 +2143,7 @@ namespace Elledor.Common.BadgePrinting
 
         public short shortOpenOutput()
         {
-            short retVal = -20104;
+            short retVal = CErrorCodes.ITProjectNotFound;
 
             switch (SelectedProjectType)
             {
@@ -2181,7 +2181,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortAddData(string sFieldName, string sValue, bool CopyOfImageFiles)
         {
-            short retVal = -20104;
+            short retVal = CErrorCodes.ITProjectNotFound;
 
             switch (SelectedProjectType)
             {
@@ -2216,7 +2216,7 @@ namespace Elledor.Common.BadgePrinting
 
         public short shortAddData(string sFieldName, string dataType, string dataFormat, string data, bool CopyOfImageFiles)
         {
-            short retVal = -20104;
+            short retVal = CErrorCodes.ITProjectNotFound;
 
             switch (SelectedProjectType)
             {
@@ -2245,7 +2245,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortAddData(string sFieldName, string dataType, string dataFormat, byte[] data)
         {
-            short retVal = -20104;
+            short retVal = CErrorCodes.ITProjectNotFound;
 
             switch (SelectedProjectType)
             {
@@ -2284,7 +2284,7 @@ namespace Elledor.Common.BadgePrinting
 
         public short shortCloseOutput(string platform)
         {
-            short retVal = -20104;
+            short retVal = CErrorCodes.ITProjectNotFound;
 
             switch (SelectedProjectType)
             {
