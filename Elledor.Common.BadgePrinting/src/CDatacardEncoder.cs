@@ -456,13 +456,13 @@ namespace Elledor.Common.BadgePrinting
 				// printer that is not in Printers() is refused, so both parts must report output
 				// support.
 				if (string.IsNullOrEmpty(IDsPlusPrinting.SelectedProject()))
-					sError = -10110;
+					sError = CErrorCodes.ITDataFileNotSelected;
 				else if (string.IsNullOrEmpty(SelectedBadge()))
-					sError = -10104;
+					sError = CErrorCodes.ITBadgeFileNotSelected;
 				else if (!Printers().Contains(sDestinationPrinter))
-					sError = -20108;
+					sError = CErrorCodes.ITInvalidPrinterName;
 				else if (data == null || data.Count < 1)
-					sError = -20109;
+					sError = CErrorCodes.ITNoData;
 				else
 				{
 					if (string.IsNullOrEmpty(sSpoolDescription))
