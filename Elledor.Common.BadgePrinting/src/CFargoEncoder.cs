@@ -625,13 +625,13 @@ namespace Elledor.Common.BadgePrinting
                 // The project is read from the label component directly, so this check does not
                 // depend on the "Fargo-" prefix.
                 if (String.IsNullOrEmpty(IDsPlusPrinting.SelectedProject()))
-                    iErr = -10110;
+                    iErr = CErrorCodes.ITDataFileNotSelected;
                 else if (String.IsNullOrEmpty(SelectedBadge()))
-                    iErr = -10104;
+                    iErr = CErrorCodes.ITBadgeFileNotSelected;
                 else if (!this.Printers().Contains(sDestinationPrinter))
-                    iErr = -20108;
+                    iErr = CErrorCodes.ITInvalidPrinterName;
                 else if (data == null || data.Count < 1)
-                    iErr = -20109;
+                    iErr = CErrorCodes.ITNoData;
                 else
                 {
                     // A default description is used so the spooled job always has a name.
