@@ -84,7 +84,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
         {
             // -20104 is returned when the project is unknown or no design validates. Otherwise the
             // code from the last step run is returned.
-            short _Rtn = -20104;
+            short _Rtn = CErrorCodes.ITProjectNotFound;
             string sOutputSpooledFile = null;
 
             if (_Projects.ContainsKey(project))
@@ -750,7 +750,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
 
         private short LocateIDSpooler()
         {
-            short _Rtn = -10010; //error accessing ID spooler print server
+            short _Rtn = CErrorCodes.ITDesignSpoolerNotFound; //error accessing ID spooler print server
 
             // The spooler state is worked out once and cached in _PrintSpoolerUse. Later calls
             // only recheck the COM object.
@@ -848,7 +848,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
 
         private short SpoolFile(string temporaryFileFolder, out string outputFile, bool buildTempFile)
         {
-            short _Rtn = -10204; //Error writing the temporary spool file used by the print server
+            short _Rtn = CErrorCodes.ITFileWriteFailed; //Error writing the temporary spool file used by the print server
             outputFile = null;
 
             string _PrePend = buildTempFile ? Build_File_Pre : Temporary_File_Pre;
@@ -884,13 +884,13 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
 
         private short BuildSpoolFile(string project, string design, bool bOutputAsDesignerData, string sSpoolDescription, int iStartingRecordNumber, int iNumCopies, bool bForceDeleteRecordImages, string sDestinationPrinter, List<CPrintData> Data, string temporaryFileFolder, string outputFile)
         {
-            short _Rtn = -10204; //Error writing the temporary spool file used by the print server
+            short _Rtn = CErrorCodes.ITFileWriteFailed; //Error writing the temporary spool file used by the print server
             // Fields are resolved with linked designs skipped. With no matching fields nothing is
             // written and -10108 is returned.
             Dictionary<string, clsField> Fields = DesignFields(project, design, true);
             if (Fields == null)
             {
-                _Rtn = -10108; //field definition error
+                _Rtn = CErrorCodes.ITFieldNotFound; //field definition error
                 return _Rtn;
             }
             int _RecordSize = 62;
@@ -985,17 +985,17 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
                         fs.Flush();
                         fs.Close();
                     }
-                    catch { _Rtn = -10204; } //error writing file
+                    catch { _Rtn = CErrorCodes.ITFileWriteFailed; } //error writing file
                 }
             }
-            catch { _Rtn = -10204; }
+            catch { _Rtn = CErrorCodes.ITFileWriteFailed; }
 
             return _Rtn;
         }
 
         private short SendSpoolFile(string temporaryFileFolder, string outputFile)
         {
-            short _Rtn = -10204; //Error writing the temporary spool file used by the print server
+            short _Rtn = CErrorCodes.ITFileWriteFailed; //Error writing the temporary spool file used by the print server
             string _Location = null;
             if (_PrintSpoolerUse == enumPrintSpoolerCalls.eUseReference || _PrintSpoolerUse == enumPrintSpoolerCalls.eUseShell)
             {
