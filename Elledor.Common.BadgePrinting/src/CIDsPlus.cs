@@ -475,7 +475,7 @@ namespace Elledor.Common.BadgePrinting
                 if (SpoolerOpened())
                     r = _frm.shortCloseOutput();
                 else
-                    r = -10107;
+                    r = CErrorCodes.ITSpoolFileNotOpened;
             }
 
             return r;
@@ -549,7 +549,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         private Int16 shortLoadMappedFields(string sProject)
         {
-            Int16 r = -10103;
+            Int16 r = CErrorCodes.ITBadgeDataFileNotFound;
 
             if (sProject == "PASV")
             {
