@@ -268,7 +268,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortSelectProject(string sProject)
         {
-            short err = -10001;
+            short err = CErrorCodes.ITDeviceInProcess;
             if (!_shortOpenOutput)
             if (Projects().Contains(sProject))
             {
@@ -284,7 +284,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortSelectBadge(string sBadge)
         {
-            short err = -10001;
+            short err = CErrorCodes.ITDeviceInProcess;
             if (!_shortOpenOutput)
             {
                 if (Badges().Contains(sBadge))
@@ -330,11 +330,11 @@ namespace Elledor.Common.BadgePrinting
         public short shortOpenOutput()
         {
             // Returns -10104 when no badge is selected and -10001 when a batch is already open.
-            short err = -10104;
+            short err = CErrorCodes.ITBadgeFileNotSelected;
             if (!String.IsNullOrEmpty(SelectedBadge()))
             {
                 if (_shortOpenOutput)
-                    err = -10001;
+                    err = CErrorCodes.ITDeviceInProcess;
                 else
                 {
                     _bOutputAsDesignerData = false;
@@ -361,7 +361,7 @@ namespace Elledor.Common.BadgePrinting
         {
             // Returns -10107 when no batch is open. Adding the same field twice in one record
             // keeps only the last value.
-            short err = -10107;
+            short err = CErrorCodes.ITSpoolFileNotOpened;
             bool bIsFile = false;
             // Image copying applies only to fields the design marks as Photo or Delete Photo. The
             // design is looked up on every call.
@@ -405,7 +405,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortAddData(string sFieldName, string dataType, string dataFormat, string data, bool CopyOfImageFiles)
         {
-            short err = -10107;
+            short err = CErrorCodes.ITSpoolFileNotOpened;
             bool bIsFile = false;
             if (CopyOfImageFiles)
             {
@@ -441,7 +441,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortAddData(string sFieldName, string dataType, string dataFormat, byte[] data)
         {
-            short err = -10107;
+            short err = CErrorCodes.ITSpoolFileNotOpened;
             if (SpoolerOpened())
             {
                 if (_RecordData.ByteData == null)
@@ -465,7 +465,7 @@ namespace Elledor.Common.BadgePrinting
 
         public short shortCloseOutput(string platform)
         {
-            short err = -10107;
+            short err = CErrorCodes.ITSpoolFileNotOpened;
             if (SpoolerOpened())
             {
                 // Rows from the mapped table are used only when nothing has been queued by hand,
@@ -619,7 +619,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         private short shortLoadMappedFields(string sProject)
         {
-            short err = -10103;
+            short err = CErrorCodes.ITBadgeDataFileNotFound;
             if (sProject == "PASV")
             {
                 _MappedFields = new CPersonnel();
