@@ -786,7 +786,7 @@ namespace Elledor.Common.BadgePrinting
                             {
                                 ProcessRecordsState = ProcessRecordsStatus.CardPrint;
                             }
-                            else if (iReturn == -20111)
+                            else if (iReturn == CErrorCodes.ITCardIdentityCheckFailed)
                             {
                                 DialogResult result = DialogResult.OK;
 
@@ -1085,7 +1085,7 @@ namespace Elledor.Common.BadgePrinting
             // assigns it. A null or empty record returns -20109 instead. Otherwise the result is
             // the first non-zero code from SelectProject, SelectBadge or OpenOutput, or the result
             // of CloseOutput.
-            short iReturn = -20110;
+            short iReturn = CErrorCodes.ITDeviceNotReady;
             // Add Data.
             if (data != null && data.Count > 0)
             {
@@ -1176,7 +1176,7 @@ namespace Elledor.Common.BadgePrinting
             }
             else
             {
-            	iReturn = -20109;
+            	iReturn = CErrorCodes.ITNoData;
             }
             return iReturn;
         }
