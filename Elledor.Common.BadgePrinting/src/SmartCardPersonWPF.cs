@@ -96,19 +96,19 @@ namespace Elledor.Common.BadgePrinting
                         if (_Values.TextData.ContainsKey("IdentityCode"))
                         {
                             data = _Values.TextData["IdentityCode"];
-                            Identity = data.Data as string;
+                            Identity = data.Data;
                         }
 
                         if (_Values.TextData.ContainsKey("Description"))
                         {
                             data = _Values.TextData["Description"];
-                            OrganizationName = data.Data as string;
+                            OrganizationName = data.Data;
                         }
 
                         if (_Values.TextData.ContainsKey("Organization.Name"))
                         {
                             data = _Values.TextData["Organization.Name"];
-                            Organization = data.Data as string;
+                            Organization = data.Data;
                         }
                     }
                 }
@@ -665,16 +665,16 @@ namespace Elledor.Common.BadgePrinting
                             switch (key)
                             {
                                 case "IdentityCode":
-                                    Identity = Values.TextData[key].Data as string;
+                                    Identity = Values.TextData[key].Data;
                                     break;
                                 case "LastName":
                                 case "Description":
                                     // For these types, Description fills the same field as
                                     // LastName; the later key in enumeration order wins.
-                                    _LastName = Values.TextData[key].Data as string;
+                                    _LastName = Values.TextData[key].Data;
                                     break;
                                 case "Organization.Name":
-                                    Organization = Values.TextData[key].Data as string;
+                                    Organization = Values.TextData[key].Data;
                                     break;
                             }
 
@@ -688,7 +688,7 @@ namespace Elledor.Common.BadgePrinting
                             switch (key)
                             {
                                 case "Barcode":
-                                    _Barcode = Values.ByteData[key].Data as byte[];
+                                    _Barcode = Values.ByteData[key].Data;
                                     break;
                             }
                         }
@@ -706,19 +706,19 @@ namespace Elledor.Common.BadgePrinting
                             switch (key)
                             {
                                 case "IdentityCode":
-                                    Identity = Values.TextData[key].Data as string;
+                                    Identity = Values.TextData[key].Data;
                                     break;
                                 case "FirstName":
-                                    _FirstName = Values.TextData[key].Data as string;
+                                    _FirstName = Values.TextData[key].Data;
                                     break;
                                 case "LastName":
-                                    _LastName = Values.TextData[key].Data as string;
+                                    _LastName = Values.TextData[key].Data;
                                     break;
                                 case "MiddleName":
-                                    _MiddleName = Values.TextData[key].Data as string;
+                                    _MiddleName = Values.TextData[key].Data;
                                     break;
                                 case "Organization.Name":
-                                    Organization = Values.TextData[key].Data as string;
+                                    Organization = Values.TextData[key].Data;
                                     break;
                             }
 
@@ -732,10 +732,10 @@ namespace Elledor.Common.BadgePrinting
                             switch (key)
                             {
                                 case "Barcode":
-                                    _Barcode = Values.ByteData[key].Data as byte[];
+                                    _Barcode = Values.ByteData[key].Data;
                                     break;
                                 case "MedicalBarcode":
-                                    _BarcodeMedical = Values.ByteData[key].Data as byte[];
+                                    _BarcodeMedical = Values.ByteData[key].Data;
                                     break;
                             }
                         }

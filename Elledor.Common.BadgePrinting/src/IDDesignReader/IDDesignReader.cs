@@ -1034,7 +1034,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
                         {
                             // ShellExecute returns a value greater than 32 on success. Anything
                             // else leaves the error code set, and both files are deleted below.
-                            if (((IntPtr)ShellExecute(IntPtr.Zero, "open", _PrintSpoolerExeLocation,
+                            if ((ShellExecute(IntPtr.Zero, "open", _PrintSpoolerExeLocation,
                                     string.Format("/AUTOLOOPPATH{0} /AUTOLOOPPREFIX{1} /AUTOLOOPSUFFEX{2} /AUTOLOOPCALLED", _PathToUse, Temporary_File_Pre, Temporary_File_Ext),
                                     Path.GetDirectoryName(_PrintSpoolerExeLocation), ShowCommands.SW_SHOWNORMAL)).ToInt32() > 32) _Rtn = 0;
                         }
