@@ -623,9 +623,7 @@ namespace Elledor.Common.BadgePrinting
                                 {
                                     window = this.GetVisualAncestor(this, typeof(Window)) as System.Windows.Window;
                                 }
-                                MessageBoxResult result2 = Elledor.Wpf.Controls.MessageBox.Show(window, box_caption, box_message, box_text, MessageBoxImage.Question, MessageBoxButton.YesNo);
-
-                                return result2;
+                                return Elledor.Wpf.Controls.MessageBox.Show(window, box_caption, box_message, box_text, MessageBoxImage.Question, MessageBoxButton.YesNo);
                             }
                         }
                     }
