@@ -28,9 +28,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
         public string Name { get { return _Name; } }
         public clsField[] Fields()
         {
-            clsField[] array = null;
-
-            return array;
+            return null;
         }
 
         /// <summary>
@@ -64,9 +62,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
 
         public clsDesign[] Designs()
         {
-            clsDesign[] array = null;
-
-            return array;
+            return null;
         }
     }
 }
