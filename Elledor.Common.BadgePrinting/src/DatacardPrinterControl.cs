@@ -151,25 +151,25 @@ namespace Elledor.Common.BadgePrinting
 
 				switch (printerOptionsValues._printerStatus)
 				{
-					case 1:
+					case (int)PrinterStatus.Printer_Unavailable:
 						printerInfo = "Printer Unavailable";
 						break;
-					case 2:
+					case (int)PrinterStatus.Printer_Ready:
 						printerInfo = "Printer Ready";
 						break;
-					case 3:
+					case (int)PrinterStatus.Printer_Busy:
 						printerInfo = "Printer Busy";
 						break;
-					case 4:
+					case (int)PrinterStatus.Printer_Paused:
 						printerInfo = "Printer Paused";
 						break;
-					case 5:
+					case (int)PrinterStatus.Printer_Suspended:
 						printerInfo = "Printer Suspended";
 						break;
-					case 6:
+					case (int)PrinterStatus.Printer_Initialize:
 						printerInfo = "Printer Initialize";
 						break;
-					case 7:
+					case (int)PrinterStatus.Printer_Shutdown:
 						printerInfo = "Printer Shutdown";
 						break;
 
