@@ -39,16 +39,16 @@ namespace Elledor.Common.BadgePrinting {
         }
         public void SaveAppSettings() {
             StreamWriter outputfile = null;
-            XmlSerializer reader = null;
+            XmlSerializer serializer = null;
             try {
                 List<SettingsPersistenceData> data = new List<SettingsPersistenceData>(Data.Values);
 
-                reader = new XmlSerializer(typeof(List<SettingsPersistenceData>));
+                serializer = new XmlSerializer(typeof(List<SettingsPersistenceData>));
                 // The file sits in the per-user, per-version local application data folder, so
                 // settings saved by another version are not seen. The file is overwritten each
                 // time.
                 outputfile = new StreamWriter(Path.Combine(Application.LocalUserAppDataPath, _FileName), false);
-                reader.Serialize(outputfile, data);
+                serializer.Serialize(outputfile, data);
             }
             catch (Exception e) {
                 throw e;
