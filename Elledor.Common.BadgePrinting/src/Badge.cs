@@ -319,7 +319,7 @@ namespace Elledor.Common.BadgePrinting
     /// List Badge/design files, just after open
     public List<BadgeDesign> BadgeDesigns()
     {
-      var lProjects = new List<BadgeDesign>();
+      var lBadges = new List<BadgeDesign>();
       short n = this.axITBadge1.Badges.Count;
 
       if (n > 0)
@@ -331,17 +331,17 @@ namespace Elledor.Common.BadgePrinting
           BadgeDesign bd = new BadgeDesign();
           bd.Name = this.axITBadge1.Badges.get_File(i);
           bd.Records = this.axITBadge1.Badges.get_RecordsInDesign(i);
-          lProjects.Add(bd);
+          lBadges.Add(bd);
         }
       }
 
-      return lProjects;
+      return lBadges;
     }
 
     /// List Badge fields, call it after SelectBadgeFile();
     public List<BadgeField> BadgeFields()
     {
-      var lProjects = new List<BadgeField>();
+      var lFields = new List<BadgeField>();
       short n = this.axITBadge1.Fields.Count;
 
       if (n > 0)
@@ -366,11 +366,11 @@ namespace Elledor.Common.BadgePrinting
             case 8: bd.FieldType = BadgeField.FieldTypes.Text; break;
             default: bd.FieldType = BadgeField.FieldTypes.Text; break;
           }
-          lProjects.Add(bd);
+          lFields.Add(bd);
         }
       }
 
-      return lProjects;
+      return lFields;
     }
 
 
