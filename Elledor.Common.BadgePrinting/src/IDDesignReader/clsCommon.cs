@@ -378,7 +378,7 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
                                         newDesign.MagLines = new Dictionary<int, clsBuildLine>();
 
                                     //MAG Overlay is Design Object 100
-                                    if (iCheck == 100)
+                                    if (iCheck == clsMagLine.SettingNameRecord)
                                     {
                                         // string - aztec overlay name
                                         if (string.IsNullOrEmpty(recordParserContainer[2]))
@@ -397,19 +397,19 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
                                                 newDesign.MagFontSize = outputfloat;
                                         }
                                     }
-                                    else if (iCheck == 101)
+                                    else if (iCheck == clsMagLine.Track1PrefixSuffixRecord)
                                     {
                                         //string - prefix
                                         newDesign.Mag1Prefix = recordParserContainer[8];
                                         //string - suffix
                                         newDesign.Mag1Suffix = recordParserContainer[7];
                                     }
-                                    else if (iCheck == 102)
+                                    else if (iCheck == clsMagLine.Track2PrefixSuffixRecord)
                                     {
                                         newDesign.Mag2Prefix = recordParserContainer[8];
                                         newDesign.Mag2Suffix = recordParserContainer[7];
                                     }
-                                    else if (iCheck == 103)
+                                    else if (iCheck == clsMagLine.Track3PrefixSuffixRecord)
                                     {
                                         newDesign.Mag3Prefix = recordParserContainer[8];
                                         newDesign.Mag3Suffix = recordParserContainer[7];
