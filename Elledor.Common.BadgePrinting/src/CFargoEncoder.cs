@@ -28,7 +28,7 @@ namespace Elledor.Common.BadgePrinting
         /// Set only through SelectEncoder, so it always holds a name that was in EncoderSelections
         /// when it was chosen, or the empty string.
         /// </summary>
-        private string _SelectEncoder = String.Empty;
+        private string _SelectedEncoder = String.Empty;
         /// <summary>
         /// All five content flags start true. Projects copies them to the label printing component
         /// before listing, so a change here takes effect on the next Projects call.
@@ -832,7 +832,7 @@ namespace Elledor.Common.BadgePrinting
             // stays and false is returned.
             if (EncoderSelections().Contains(sEncoder))
             {
-                _SelectEncoder = sEncoder;
+                _SelectedEncoder = sEncoder;
                 bEncoder = true;
             }
             return bEncoder;
@@ -846,7 +846,7 @@ namespace Elledor.Common.BadgePrinting
             // With no smart card component, this reports no encoder even if one was stored
             // earlier.
             if (SmartCardEncoding != null)
-                return _SelectEncoder;
+                return _SelectedEncoder;
             else return String.Empty;
         }
         /// <summary>
