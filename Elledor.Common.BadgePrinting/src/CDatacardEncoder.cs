@@ -26,7 +26,7 @@ namespace Elledor.Common.BadgePrinting
 		private IBadgePrinting _SmartCardEncoding = null;
 
 		private string _SelectedBadge = string.Empty;
-		private string _SelectEncoder = string.Empty;
+		private string _SelectedEncoder = string.Empty;
 
 		/// <summary>
 		/// Every content type is on by default. Projects() pushes these flags to the designer
@@ -667,7 +667,7 @@ namespace Elledor.Common.BadgePrinting
 			// previous choice stays.
 			if (this.EncoderSelections().Contains(sEncoder))
 			{
-				this._SelectEncoder = sEncoder;
+				this._SelectedEncoder = sEncoder;
 				succeed = true;
 			}
 
@@ -678,7 +678,7 @@ namespace Elledor.Common.BadgePrinting
 		{
 			// The stored name is hidden while no encoder is attached.
 			if (this.SmartCardEncoding != null)
-				return this._SelectEncoder;
+				return this._SelectedEncoder;
 			else
 				return string.Empty;
 		}
