@@ -506,8 +506,7 @@ namespace Elledor.Common.BadgePrinting
 					}
 					catch (Exception ex)
 					{
-						string msg = ex.Message;
-						errormsg = msg;
+						errormsg = ex.Message;
 					}
 					finally
 					{

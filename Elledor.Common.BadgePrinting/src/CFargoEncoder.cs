@@ -672,9 +672,8 @@ namespace Elledor.Common.BadgePrinting
                         }
                         catch (Exception ee)
                         {
-                            string sMessage = ee.Message;
                             // the error text is passed back to the caller
-                            errormsg = sMessage;
+                            errormsg = ee.Message;
                         }
                     }
                 }
