@@ -289,12 +289,10 @@ namespace Elledor.Common.BadgePrinting {
             return Path.ToString();
         }
         string RegMachineStringGet(string sSection, string sKey) {
-            RegistryKey localMachine = Registry.LocalMachine;
-            return RegValueStringGet(localMachine, sSection, sKey);
+            return RegValueStringGet(Registry.LocalMachine, sSection, sKey);
         }
         bool RegMachineStringSet(string sSection, string sKey, string value) {
-            RegistryKey localMachine = Registry.LocalMachine;
-            return RegValueStringSet(localMachine, sSection, sKey, value);
+            return RegValueStringSet(Registry.LocalMachine, sSection, sKey, value);
         }
         /// <summary>
         /// Any failure, a missing key or an empty argument returns an empty string. A value that is

@@ -367,14 +367,12 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         private string RegMachineStringGet(string sSection, string sKey)
         {
-            Microsoft.Win32.RegistryKey hKeyWorking = Microsoft.Win32.Registry.LocalMachine;
-            return RegValueStringGet(hKeyWorking, sSection, sKey);
+            return RegValueStringGet(Microsoft.Win32.Registry.LocalMachine, sSection, sKey);
         }
 
         private bool RegMachineStringSet(string sSection, string sKey, string value)
         {
-            Microsoft.Win32.RegistryKey hKeyWorking = Microsoft.Win32.Registry.LocalMachine;
-            return RegValueStringSet(hKeyWorking, sSection, sKey, value);
+            return RegValueStringSet(Microsoft.Win32.Registry.LocalMachine, sSection, sKey, value);
         }
 
         /// <summary>

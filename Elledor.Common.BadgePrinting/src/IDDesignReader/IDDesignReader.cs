@@ -392,13 +392,11 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
 
         private string RegClassesRootStringGet(string sSection, string sKey)
         {
-            RegistryKey hKey = Registry.ClassesRoot;
-            return RegValueStringGet(hKey, sSection, sKey);
+            return RegValueStringGet(Registry.ClassesRoot, sSection, sKey);
         }
         private string RegMachineStringGet(string sSection, string sKey)
         {
-            RegistryKey hKey = Registry.LocalMachine;
-            return RegValueStringGet(hKey, sSection, sKey);
+            return RegValueStringGet(Registry.LocalMachine, sSection, sKey);
         }
         private string RegValueStringGet(RegistryKey hKey, string sSection, string sKey)
         {
