@@ -153,7 +153,7 @@ namespace Elledor.Common.BadgePrinting
             return shortOpenOutput(bOutputAsDesignerData, sSpoolDescription, iStartingRecordNumber, iNumCopies, bForceDeleteRecordImages, sDestinationPrinter) == 0;
         }
 
-        private bool _shortOpenOutput = false;
+        private bool _SpoolerOpened = false;
         private List<App.Common.Validate.CPrintData> _Records = new List<App.Common.Validate.CPrintData>();
         /// <summary>
         /// Drops queued and pending records without printing. It has no effect when no batch is
@@ -165,7 +165,7 @@ namespace Elledor.Common.BadgePrinting
             {
                 _RecordData.Clear();
                 _Records.Clear();
-                _shortOpenOutput = false;
+                _SpoolerOpened = false;
             }
         }
 
@@ -176,7 +176,7 @@ namespace Elledor.Common.BadgePrinting
 
         public bool SpoolerOpened()
         {
-            return _shortOpenOutput;
+            return _SpoolerOpened;
         }
 
         private string _SelectedProject = String.Empty;
@@ -269,7 +269,7 @@ namespace Elledor.Common.BadgePrinting
         public short shortSelectProject(string sProject)
         {
             short err = CErrorCodes.ITDeviceInProcess;
-            if (!_shortOpenOutput)
+            if (!_SpoolerOpened)
             if (Projects().Contains(sProject))
             {
                 _SelectedProject = sProject;
@@ -285,7 +285,7 @@ namespace Elledor.Common.BadgePrinting
         public short shortSelectBadge(string sBadge)
         {
             short err = CErrorCodes.ITDeviceInProcess;
-            if (!_shortOpenOutput)
+            if (!_SpoolerOpened)
             {
                 if (Badges().Contains(sBadge))
                 {
@@ -333,7 +333,7 @@ namespace Elledor.Common.BadgePrinting
             short err = CErrorCodes.ITBadgeFileNotSelected;
             if (!String.IsNullOrEmpty(SelectedBadge()))
             {
-                if (_shortOpenOutput)
+                if (_SpoolerOpened)
                     err = CErrorCodes.ITDeviceInProcess;
                 else
                 {
@@ -346,7 +346,7 @@ namespace Elledor.Common.BadgePrinting
                     // The open flag is set after the mapping loads. An unknown project throws
                     // from shortLoadMappedFields.
                     err = shortLoadMappedFields(SelectedProject());
-                    _shortOpenOutput = true;
+                    _SpoolerOpened = true;
                 }
             }
             return err;
@@ -502,7 +502,7 @@ namespace Elledor.Common.BadgePrinting
                 // or cancel.
                 if (err == 0)
                 {
-                    _shortOpenOutput = false;
+                    _SpoolerOpened = false;
                     _RecordData.Clear();
                     _Records.Clear();
                 }
