@@ -26,7 +26,7 @@ namespace Elledor.Common.BadgePrinting
 		private IBadgePrinting _SmartCardEncoding = null;
 
 		private string _SelectedBadge = string.Empty;
-		private string _SelectEncoder = string.Empty;
+		private string _SelectedEncoder = string.Empty;
 
 		/// <summary>
 		/// Every content type is on by default. Projects() pushes these flags to the designer
@@ -456,13 +456,13 @@ namespace Elledor.Common.BadgePrinting
 				// printer that is not in Printers() is refused, so both parts must report output
 				// support.
 				if (string.IsNullOrEmpty(IDsPlusPrinting.SelectedProject()))
-					sError = -10110;
+					sError = CErrorCodes.ITDataFileNotSelected;
 				else if (string.IsNullOrEmpty(SelectedBadge()))
-					sError = -10104;
+					sError = CErrorCodes.ITBadgeFileNotSelected;
 				else if (!Printers().Contains(sDestinationPrinter))
-					sError = -20108;
+					sError = CErrorCodes.ITInvalidPrinterName;
 				else if (data == null || data.Count < 1)
-					sError = -20109;
+					sError = CErrorCodes.ITNoData;
 				else
 				{
 					if (string.IsNullOrEmpty(sSpoolDescription))
@@ -506,8 +506,7 @@ namespace Elledor.Common.BadgePrinting
 					}
 					catch (Exception ex)
 					{
-						string msg = ex.Message;
-						errormsg = msg;
+						errormsg = ex.Message;
 					}
 					finally
 					{
@@ -667,7 +666,7 @@ namespace Elledor.Common.BadgePrinting
 			// previous choice stays.
 			if (this.EncoderSelections().Contains(sEncoder))
 			{
-				this._SelectEncoder = sEncoder;
+				this._SelectedEncoder = sEncoder;
 				succeed = true;
 			}
 
@@ -678,7 +677,7 @@ namespace Elledor.Common.BadgePrinting
 		{
 			// The stored name is hidden while no encoder is attached.
 			if (this.SmartCardEncoding != null)
-				return this._SelectEncoder;
+				return this._SelectedEncoder;
 			else
 				return string.Empty;
 		}

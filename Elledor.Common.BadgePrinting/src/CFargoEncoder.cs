@@ -28,7 +28,7 @@ namespace Elledor.Common.BadgePrinting
         /// Set only through SelectEncoder, so it always holds a name that was in EncoderSelections
         /// when it was chosen, or the empty string.
         /// </summary>
-        private string _SelectEncoder = String.Empty;
+        private string _SelectedEncoder = String.Empty;
         /// <summary>
         /// All five content flags start true. Projects copies them to the label printing component
         /// before listing, so a change here takes effect on the next Projects call.
@@ -625,13 +625,13 @@ namespace Elledor.Common.BadgePrinting
                 // The project is read from the label component directly, so this check does not
                 // depend on the "Fargo-" prefix.
                 if (String.IsNullOrEmpty(IDsPlusPrinting.SelectedProject()))
-                    iErr = -10110;
+                    iErr = CErrorCodes.ITDataFileNotSelected;
                 else if (String.IsNullOrEmpty(SelectedBadge()))
-                    iErr = -10104;
+                    iErr = CErrorCodes.ITBadgeFileNotSelected;
                 else if (!this.Printers().Contains(sDestinationPrinter))
-                    iErr = -20108;
+                    iErr = CErrorCodes.ITInvalidPrinterName;
                 else if (data == null || data.Count < 1)
-                    iErr = -20109;
+                    iErr = CErrorCodes.ITNoData;
                 else
                 {
                     // A default description is used so the spooled job always has a name.
@@ -672,9 +672,8 @@ namespace Elledor.Common.BadgePrinting
                         }
                         catch (Exception ee)
                         {
-                            string sMessage = ee.Message;
                             // the error text is passed back to the caller
-                            errormsg = sMessage;
+                            errormsg = ee.Message;
                         }
                     }
                 }
@@ -832,7 +831,7 @@ namespace Elledor.Common.BadgePrinting
             // stays and false is returned.
             if (EncoderSelections().Contains(sEncoder))
             {
-                _SelectEncoder = sEncoder;
+                _SelectedEncoder = sEncoder;
                 bEncoder = true;
             }
             return bEncoder;
@@ -846,7 +845,7 @@ namespace Elledor.Common.BadgePrinting
             // With no smart card component, this reports no encoder even if one was stored
             // earlier.
             if (SmartCardEncoding != null)
-                return _SelectEncoder;
+                return _SelectedEncoder;
             else return String.Empty;
         }
         /// <summary>

@@ -153,7 +153,7 @@ namespace Elledor.Common.BadgePrinting
             return shortOpenOutput(bOutputAsDesignerData, sSpoolDescription, iStartingRecordNumber, iNumCopies, bForceDeleteRecordImages, sDestinationPrinter) == 0;
         }
 
-        private bool _shortOpenOutput = false;
+        private bool _SpoolerOpened = false;
         private List<App.Common.Validate.CPrintData> _Records = new List<App.Common.Validate.CPrintData>();
         /// <summary>
         /// Drops queued and pending records without printing. It has no effect when no batch is
@@ -165,7 +165,7 @@ namespace Elledor.Common.BadgePrinting
             {
                 _RecordData.Clear();
                 _Records.Clear();
-                _shortOpenOutput = false;
+                _SpoolerOpened = false;
             }
         }
 
@@ -176,7 +176,7 @@ namespace Elledor.Common.BadgePrinting
 
         public bool SpoolerOpened()
         {
-            return _shortOpenOutput;
+            return _SpoolerOpened;
         }
 
         private string _SelectedProject = String.Empty;
@@ -268,8 +268,8 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortSelectProject(string sProject)
         {
-            short err = -10001;
-            if (!_shortOpenOutput)
+            short err = CErrorCodes.ITDeviceInProcess;
+            if (!_SpoolerOpened)
             if (Projects().Contains(sProject))
             {
                 _SelectedProject = sProject;
@@ -284,8 +284,8 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortSelectBadge(string sBadge)
         {
-            short err = -10001;
-            if (!_shortOpenOutput)
+            short err = CErrorCodes.ITDeviceInProcess;
+            if (!_SpoolerOpened)
             {
                 if (Badges().Contains(sBadge))
                 {
@@ -330,11 +330,11 @@ namespace Elledor.Common.BadgePrinting
         public short shortOpenOutput()
         {
             // Returns -10104 when no badge is selected and -10001 when a batch is already open.
-            short err = -10104;
+            short err = CErrorCodes.ITBadgeFileNotSelected;
             if (!String.IsNullOrEmpty(SelectedBadge()))
             {
-                if (_shortOpenOutput)
-                    err = -10001;
+                if (_SpoolerOpened)
+                    err = CErrorCodes.ITDeviceInProcess;
                 else
                 {
                     _bOutputAsDesignerData = false;
@@ -346,7 +346,7 @@ namespace Elledor.Common.BadgePrinting
                     // The open flag is set after the mapping loads. An unknown project throws
                     // from shortLoadMappedFields.
                     err = shortLoadMappedFields(SelectedProject());
-                    _shortOpenOutput = true;
+                    _SpoolerOpened = true;
                 }
             }
             return err;
@@ -361,7 +361,7 @@ namespace Elledor.Common.BadgePrinting
         {
             // Returns -10107 when no batch is open. Adding the same field twice in one record
             // keeps only the last value.
-            short err = -10107;
+            short err = CErrorCodes.ITSpoolFileNotOpened;
             bool bIsFile = false;
             // Image copying applies only to fields the design marks as Photo or Delete Photo. The
             // design is looked up on every call.
@@ -405,7 +405,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortAddData(string sFieldName, string dataType, string dataFormat, string data, bool CopyOfImageFiles)
         {
-            short err = -10107;
+            short err = CErrorCodes.ITSpoolFileNotOpened;
             bool bIsFile = false;
             if (CopyOfImageFiles)
             {
@@ -441,7 +441,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         public short shortAddData(string sFieldName, string dataType, string dataFormat, byte[] data)
         {
-            short err = -10107;
+            short err = CErrorCodes.ITSpoolFileNotOpened;
             if (SpoolerOpened())
             {
                 if (_RecordData.ByteData == null)
@@ -465,7 +465,7 @@ namespace Elledor.Common.BadgePrinting
 
         public short shortCloseOutput(string platform)
         {
-            short err = -10107;
+            short err = CErrorCodes.ITSpoolFileNotOpened;
             if (SpoolerOpened())
             {
                 // Rows from the mapped table are used only when nothing has been queued by hand,
@@ -502,7 +502,7 @@ namespace Elledor.Common.BadgePrinting
                 // or cancel.
                 if (err == 0)
                 {
-                    _shortOpenOutput = false;
+                    _SpoolerOpened = false;
                     _RecordData.Clear();
                     _Records.Clear();
                 }
@@ -619,7 +619,7 @@ namespace Elledor.Common.BadgePrinting
         /// </summary>
         private short shortLoadMappedFields(string sProject)
         {
-            short err = -10103;
+            short err = CErrorCodes.ITBadgeDataFileNotFound;
             if (sProject == "PASV")
             {
                 _MappedFields = new CPersonnel();

@@ -284,7 +284,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                     {
                         GoLink link;
                         IGoLink goLink;
-                        var gnle = ((GoNode)(GoAssignmentNode)parent).Links;
+                        var gnle = ((GoAssignmentNode)parent).Links;
                         while (gnle.MoveNext())
                         {
                             goLink = gnle.Current;
@@ -509,7 +509,7 @@ namespace Elledor.UIControls.Diagram.WinGo
         /// <returns></returns>
         private NodeChangedEventArgs BuildNodeChangedEventArgs(GoCommandNote note)
         {
-            var args = new NodeChangedEventArgs
+            return new NodeChangedEventArgs
                 {
                     IncidentDiagramNodeID = note.IncidentDiagramNodeID,
                     IncidentDiagramParentNodeID = note.ParentIncidentDiagramNodeID,
@@ -525,7 +525,6 @@ namespace Elledor.UIControls.Diagram.WinGo
                     NoteText = note.Text,
                     Deleted = note.Deleted
                 };
-            return args;
         }
 
         internal void OnEditNote(GoCommandNote note)
@@ -826,8 +825,7 @@ namespace Elledor.UIControls.Diagram.WinGo
                 }
             }
 
-            var evt = CountsChanged;
-            OnEvent(evt, new CountsChangedEventArgs {ParCounts = counts});
+            OnEvent(CountsChanged, new CountsChangedEventArgs {ParCounts = counts});
 
         }
 
@@ -1962,7 +1960,7 @@ namespace Elledor.UIControls.Diagram.WinGo
             var sel = (GoSelection) e.Data.GetData(typeof (GoSelection));
             // The selection is copied first, since moving nodes changes the selection while it is
             // enumerated.
-            foreach (var node in ((GoCollection)sel).CopyArray())
+            foreach (var node in sel.CopyArray())
             {
                 if (node is GoAssignmentNode)
                 {
