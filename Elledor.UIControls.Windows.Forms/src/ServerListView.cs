@@ -87,9 +87,9 @@ namespace Elledor.UIControls.Windows.Forms
 		{
 			get
 			{
-				var server = this.SelectedServerItem;
-				return server != null
-					? server.Server
+				var item = this.SelectedServerItem;
+				return item != null
+					? item.Server
 					: null;
 			}
 		}
