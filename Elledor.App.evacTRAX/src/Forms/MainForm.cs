@@ -501,8 +501,8 @@ namespace Elledor.App.evacTRAX.Forms
                     {
                         TraxTable tabTrax = new TraxTable();
                         tabTrax.Transaction = tran;
-                        Trax tax = tabTrax.AddNewRow();
-                        tax.ReferenceTraxTypeID = (int)TraxType.Assignment;
+                        Trax trax = tabTrax.AddNewRow();
+                        trax.ReferenceTraxTypeID = (int)TraxType.Assignment;
                         // The new Trax row must be saved before the assignment row, because
                         // ta.TraxID is copied from the key the update produces.
                         tabTrax.Update();
@@ -511,7 +511,7 @@ namespace Elledor.App.evacTRAX.Forms
                         ta.Description = Settings.Default.DefaultAssignment;
                         ta.IdentityCode = Settings.Default.DefaultAssignment;
                         ta.Level = 1;
-                        ta.TraxID = tax.TraxID;
+                        ta.TraxID = trax.TraxID;
                         tabAssign.Update();
                     }
 
