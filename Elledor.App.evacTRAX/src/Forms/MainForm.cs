@@ -635,7 +635,7 @@ namespace Elledor.App.evacTRAX.Forms
         {
             // The address is captured before the dialog, because the options form may change
             // _envConfig and the server is retested only on a real change.
-            string eSaveServerAddress = _envConfig.ServerAddress;
+            string savedServerAddress = _envConfig.ServerAddress;
 
             string tmpDeviceUID;
             // An empty device code means no incident device yet, so this machine's MAC address
@@ -663,7 +663,7 @@ namespace Elledor.App.evacTRAX.Forms
             UpdatePrintText();
 
             // Check server address for changes
-            if (eSaveServerAddress != _envConfig.ServerAddress)
+            if (savedServerAddress != _envConfig.ServerAddress)
             {
                 TestServer(this, EventArgs.Empty);
             }
