@@ -671,8 +671,7 @@ namespace Elledor.App.evacTRAX.Forms
 
         private void UpdatePrintText()
         {
-            var tmpPrintConfig = Program.Config.OutputConfig;
-            var type = tmpPrintConfig.OutputType;
+            var type = Program.Config.OutputConfig.OutputType;
 
             if (type == TagOutputType.SmartCard)
             {
