@@ -219,10 +219,8 @@ namespace Elledor.App.evacTRAX.Forms
 		/// </summary>
 		private void CustomizeControls()
 		{
-			var appRules = Program.Config.AppRules;
-
 			// The heading depends on one AppRules bit: clear gives "Priority", set gives "Acuity".
-			if ((appRules & AppRules.TriageLevelLabel) == 0)
+			if ((Program.Config.AppRules & AppRules.TriageLevelLabel) == 0)
 			{
 				_ctrlEvacueeInfo.TrackInfo.PriorityCodeLabel = "Priority";
 			}
