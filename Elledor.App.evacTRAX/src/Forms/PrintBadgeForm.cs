@@ -549,7 +549,7 @@ namespace Elledor.App.evacTRAX.Forms
 			byte[] result = null;
 			message = null;
 
-			ICollection<ValidationError> errors = ((Tag)((Patient)tag)).Validate();
+			ICollection<ValidationError> errors = ((Patient)tag).Validate();
 			if (errors.Count > 0)
 			{
 				using (StringWriter writer = new StringWriter())
