@@ -126,11 +126,11 @@ namespace Elledor.App.evacTRAX.Forms
 				{
 					// The saved settings must contain a "Name" entry; it must equal one of the
 					// printers exactly to become the encoder.
-					Dictionary<String, String> pair = Elledor.App.Common.Validate.Conversion.ConvertToDictionary(Program.Config.SmartCardSettings);
+					Dictionary<String, String> settings = Elledor.App.Common.Validate.Conversion.ConvertToDictionary(Program.Config.SmartCardSettings);
 					// Stays null when nothing matches, which keeps Print disabled for smart card
 					// output.
 					_encoderName = printer.Printers()
-						.Where(p => !String.IsNullOrEmpty(p) && pair["Name"].Equals(p))
+						.Where(p => !String.IsNullOrEmpty(p) && settings["Name"].Equals(p))
 						.FirstOrDefault();
 				}
 			}
