@@ -136,9 +136,9 @@ namespace Elledor.App.evacTRAX.Forms
 		{
 			// Any ID below 1, including the -1 entry, means no filter: null is passed instead of
 			// the location text.
-			int		location	= Convert.ToInt32( _cboLoc.SelectedValue );
+			int		locationID	= Convert.ToInt32( _cboLoc.SelectedValue );
 
-			_evacuees.FillByVictim( _incidentID , _txtLName.Text.Trim() , _txtFName.Text.Trim() , _txtIdentityCode.Text.Trim() , location < 1 ? null : _cboLoc.Text.Trim() );
+			_evacuees.FillByVictim( _incidentID , _txtLName.Text.Trim() , _txtFName.Text.Trim() , _txtIdentityCode.Text.Trim() , locationID < 1 ? null : _cboLoc.Text.Trim() );
 
 			_lvResults.BeginUpdate();
 			_lvResults.Items.Clear();
