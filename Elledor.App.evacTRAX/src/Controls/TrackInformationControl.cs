@@ -47,7 +47,7 @@ namespace Elledor.App.evacTRAX.Controls {
         /// Backing delegate for FieldChanged. DataChangedHandler invokes it only when it is not
         /// null.
         /// </summary>
-        private FieldChangedEventHandler evt;
+        private FieldChangedEventHandler _fieldChanged;
         private IContainer components;
         private GroupBox _grpTrackInfo;
         private TableLayoutPanel _tableContentLayout;
@@ -75,8 +75,8 @@ namespace Elledor.App.evacTRAX.Controls {
         [Description("Occurs when the value of one of the fields is changed.")]
         [Browsable(true)]
         public event FieldChangedEventHandler FieldChanged {
-            add { evt += value; }
-            remove { evt -= value; }
+            add { _fieldChanged += value; }
+            remove { _fieldChanged -= value; }
         }
         #endregion
         #endregion
@@ -498,14 +498,14 @@ namespace Elledor.App.evacTRAX.Controls {
 
         #region event handlers
         private void DataChangedHandler(object sender, EventArgs e) {
-            if (evt != null) {
+            if (_fieldChanged != null) {
                 if (sender == _cboDestination) {
                     // For the destination, listeners get LocationName rather than the combo text,
                     // so the placeholder row is reported as empty.
-                    evt(this, new FieldChangedEventArgs((FieldType)_cboDestination.Tag, this.LocationName));
+                    _fieldChanged(this, new FieldChangedEventArgs((FieldType)_cboDestination.Tag, this.LocationName));
                 } else {
                     Control cb = (Control)sender;
-                    evt(this, new FieldChangedEventArgs((FieldType)cb.Tag, cb.Text));
+                    _fieldChanged(this, new FieldChangedEventArgs((FieldType)cb.Tag, cb.Text));
                 }
             }
         }
