@@ -361,10 +361,10 @@ namespace Elledor.App.evacTRAX.Controls {
             if (e.Index < 0)
                 return;
 
-            NamedID na = (NamedID)((ComboBox)sender).Items[e.Index];
+            NamedID item = (NamedID)((ComboBox)sender).Items[e.Index];
 
             int priority;
-            if (!int.TryParse(na.Code, out priority))
+            if (!int.TryParse(item.Code, out priority))
                 priority = -1;
 
             Brush foreBrush = SystemBrushes.ControlText;
@@ -394,7 +394,7 @@ namespace Elledor.App.evacTRAX.Controls {
             }
 
             e.Graphics.FillRectangle(backBrush, e.Bounds);
-            e.Graphics.DrawString(na.Name, e.Font, foreBrush, (RectangleF)e.Bounds);
+            e.Graphics.DrawString(item.Name, e.Font, foreBrush, (RectangleF)e.Bounds);
         }
         #endregion
 
