@@ -445,10 +445,10 @@ namespace Elledor.App.evacTRAX.Controls {
             // Rebuilds the numeric lookup of priorities. Codes that do not parse as integers are
             // left out, and a repeated number keeps the last item.
             this._priorities.Clear();
-            int tmp;
+            int level;
             foreach (NamedID np in priorities) {
-                if (int.TryParse(np.Code, out tmp))
-                    _priorities[tmp] = np;
+                if (int.TryParse(np.Code, out level))
+                    _priorities[level] = np;
             }
 
             // select the highest priority value not above the default
