@@ -174,10 +174,10 @@ namespace Elledor.App.evacTRAX.Controls
       private void DataChangedHandler(object sender, EventArgs e)
       {
          if(FieldChanged == null) return;
-         Control val = (Control)sender;
+         Control control = (Control)sender;
          // For a date picker the reported value is its Text, formatted in the short date format,
          // not a DateTime.
-         FieldChanged(this, new FieldChangedEventArgs((FieldType)val.Tag, val.Text));
+         FieldChanged(this, new FieldChangedEventArgs((FieldType)control.Tag, control.Text));
       }
 
       #endregion
