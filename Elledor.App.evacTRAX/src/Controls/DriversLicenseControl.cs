@@ -189,7 +189,7 @@ namespace Elledor.App.evacTRAX.Controls
          // Rejects any key that is not a letter, digit, comma, period, apostrophe, slash,
          // backslash, hyphen or space; character 8 is Backspace, which must pass to allow
          // deletion.
-         e.Handled = !_textValidator.IsMatch(e.KeyChar.ToString()) && e.KeyChar != '.' && e.KeyChar != 8;
+         e.Handled = !_textValidator.IsMatch(e.KeyChar.ToString()) && e.KeyChar != '.' && e.KeyChar != (char)Keys.Back;
       }
 
       #endregion
