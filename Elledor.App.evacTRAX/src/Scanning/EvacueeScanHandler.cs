@@ -303,14 +303,14 @@ namespace Elledor.App.evacTRAX.Scanning
             {
                 try
                 {
-                    var idTypes = new ReferenceTable { Transaction = trans };
-                    // Category 2 supplies ID types and category 1 supplies races; both are passed
+                    var states = new ReferenceTable { Transaction = trans };
+                    // Category 2 supplies states and category 1 supplies countries; both are passed
                     // positionally to GetEvacueeInfo.
-                    idTypes.FillByCategory(2);
-                    var races = new ReferenceTable { Transaction = trans };
-                    races.FillByCategory(1);
+                    states.FillByCategory((int)Enum_ReferenceCategory.State);
+                    var countries = new ReferenceTable { Transaction = trans };
+                    countries.FillByCategory((int)Enum_ReferenceCategory.Country);
                     var genders = NamedID.GetGenders(Settings.ExternalGender, Settings.OrgID, trans);
-                    args.Evacuee = DataHelper.GetEvacueeInfo(source, idTypes, races, genders);
+                    args.Evacuee = DataHelper.GetEvacueeInfo(source, states, countries, genders);
                     args.Evacuee.SaveSourceTriageValues();
                 }
                 catch (Exception ex)
