@@ -41,11 +41,11 @@ namespace Elledor.DataAccess.EventHandlers
 						// insert, even when already set.
 						case "RowCreated":
 							param.Value = time;
-							e.Row["RowCreated"] = (object) time;
+							e.Row["RowCreated"] = time;
 							break;
 						case "RowVersion":
 							param.Value = time;
-							e.Row["RowVersion"] = (object) time;
+							e.Row["RowVersion"] = time;
 							break;
 						case "RowStatus":
 							param.Value = (base.Table.IsReplicate ? "R" : "C");

@@ -47,14 +47,14 @@ namespace Elledor.DataAccess.EventHandlers
 							if (e.Row["RowCreated"] == DBNull.Value)
 							{
 								param.Value = time;
-								e.Row["RowCreated"] = (object) time;
+								e.Row["RowCreated"] = time;
 							}
 							break;
 						case "RowVersion":
 							if (e.Row["RowVersion"] == DBNull.Value)
 							{
 								param.Value = time;
-								e.Row["RowVersion"] = (object) time;
+								e.Row["RowVersion"] = time;
 							}
 							break;
 						case "RowStatus":
