@@ -88,8 +88,7 @@ namespace Elledor.DataAccess.EventHandlers
             cmd.Transaction = e.Command.Transaction;
             cmd.CommandText = "SELECT @@IDENTITY";
             // Convert.ToInt32 turns a null result into 0, and DBNull throws.
-            int val = Convert.ToInt32(cmd.ExecuteScalar());
-            e.Row[this.Table.IdentityColumn] = val;
+            e.Row[this.Table.IdentityColumn] = Convert.ToInt32(cmd.ExecuteScalar());
         }
 
 		public override void Update(TableEventArgs e)
