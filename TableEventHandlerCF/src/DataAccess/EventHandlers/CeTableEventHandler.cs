@@ -157,7 +157,7 @@ namespace Elledor.DataAccess.EventHandlers
         public override void AddParameter(AddParameterEventArgs e)
         {
             var cmd = e.Command as SqlCeCommand;
-            var param = cmd.CreateParameter() as SqlCeParameter;
+            var param = cmd.CreateParameter();
             if (e.DbType.Equals(typeof(DateTime).Name))
             {
                 param.SqlDbType = SqlDbType.DateTime;
