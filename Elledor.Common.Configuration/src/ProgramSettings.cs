@@ -1019,7 +1019,6 @@ namespace Elledor.Common.Configuration
             state_ref_table.Transaction = t;
             state_ref_table.FillByCode((int)Elledor.DataAccess.Common.Enum_ReferenceCategory.State, org_state);
             var state_ref = "";
-            var state_ref_country_code = "";
             var state_ref_country_name = "";
             if (state_ref_table.DataTable.Rows.Count > 0)
             {
@@ -1033,10 +1032,10 @@ namespace Elledor.Common.Configuration
                     var country_ref = country_ref_table[0];
                     // Here OrgCountryName receives the country's description. OrgCountry is left
                     // as it was.
-                    state_ref_country_code = country_ref.Description;
+                    state_ref_country_name = country_ref.Description;
                 }
             }
-            OrgCountryName = state_ref_country_code;
+            OrgCountryName = state_ref_country_name;
             OrgStateName = state_ref;
         }
     }
