@@ -512,23 +512,23 @@ namespace Elledor.Common.Configuration
             {
                 // An unknown key reads as null rather than throwing. Typed getters that unbox,
                 // such as OrgID, then throw.
-                ProgramSetting value;
-                _settings.TryGetValue(key, out value);
-                return (value != null) ? value.Value : null;
+                ProgramSetting setting;
+                _settings.TryGetValue(key, out setting);
+                return (setting != null) ? setting.Value : null;
             }
 
             set
             {
-                ProgramSetting obj;
-                _settings.TryGetValue(key, out obj);
+                ProgramSetting setting;
+                _settings.TryGetValue(key, out setting);
                 // Writing an unknown key throws, so only settings added by AddSetting can be
                 // assigned.
-                if (obj == null)
+                if (setting == null)
                 {
                     throw new KeyNotFoundException();
                 }
 
-                obj.Value = value;
+                setting.Value = value;
             }
         }
 
