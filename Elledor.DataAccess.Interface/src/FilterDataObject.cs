@@ -12,7 +12,7 @@ namespace Elledor.DataAccess.Interface
 		/// <summary>
 		/// Defaults to EQ, so a filter built without an operator matches exactly.
 		/// </summary>
-		private string _Operation   = "EQ";
+		private string _Operation   = FilterOperators.EQ;
 		private string _Value       = string.Empty;
 		private string[] _Selections = new string[]{};
 
@@ -38,7 +38,7 @@ namespace Elledor.DataAccess.Interface
 		{	
 			Field = filterField;
 			// A single value with no operator gives a LIKE (contains) filter.
-			Operation = "LIKE";
+			Operation = FilterOperators.LIKE;
 			Value=value;
 			IncludeChildren = includeChildren;
 		}
@@ -46,7 +46,7 @@ namespace Elledor.DataAccess.Interface
 		/// <summary>
 		/// An array of selections with no operator gives an IN filter.
 		/// </summary>
-		public FilterDataObject(string filterField, string[] selections, bool includeChildren) : this(filterField, selections, "IN", includeChildren)
+		public FilterDataObject(string filterField, string[] selections, bool includeChildren) : this(filterField, selections, FilterOperators.IN, includeChildren)
 		{
 		}
 		
