@@ -544,7 +544,7 @@ namespace Elledor.Data.Scripting
 
             private string lastStatement;
 
-            public ParseState(int initialBufferSize = 1024)
+            public ParseState(int initialBufferSize = DEFAULT_STATEMENT_CAPACITY)
             {
                 if (initialBufferSize < 0)
                 {
