@@ -1384,16 +1384,16 @@ namespace Elledor.UIControls
             ICollection<string> keys = source.Keys;
 
             #region Add data
-            foreach (string dic in keys)
+            foreach (string key in keys)
             {
                 DataRow row = dt.NewRow();
                 // Set Value
-                row[ValueMember] = dic;
+                row[ValueMember] = key;
 
-                for (int i = 0; i < source[dic].Count; i++)
+                for (int i = 0; i < source[key].Count; i++)
                 {
                     // Set Display
-                    row[string.Format("value{0}", i)] = source[dic][i];
+                    row[string.Format("value{0}", i)] = source[key][i];
                 }
                 dt.Rows.Add(row);
             }
@@ -1438,16 +1438,16 @@ namespace Elledor.UIControls
             #region Build FILLER DataTable
             ICollection<int> keys = source.Keys;
             #region Add data
-            foreach (int dic in keys)
+            foreach (int key in keys)
             {
                 DataRow row = dt.NewRow();
                 // Set Value
-                row[ValueMember] = dic.ToString();
+                row[ValueMember] = key.ToString();
 
-                for (int i = 0; i < source[dic].Count; i++)
+                for (int i = 0; i < source[key].Count; i++)
                 {
                     // Set Display
-                    row[string.Format("value{0}", i)] = source[dic][i];
+                    row[string.Format("value{0}", i)] = source[key][i];
                 }
                 dt.Rows.Add(row);
             }
@@ -1485,13 +1485,13 @@ namespace Elledor.UIControls
             ICollection<string> keys = source.Keys;
 
             #region Add data
-            foreach (string dic in keys)
+            foreach (string key in keys)
             {
                 DataRow row = dt.NewRow();
                 // Set Value
-                row[ValueMember] = dic;
+                row[ValueMember] = key;
                 // Set Display
-                row[DisplayMember] = source[dic];
+                row[DisplayMember] = source[key];
                 dt.Rows.Add(row);
             }
             #endregion Add data
@@ -1519,13 +1519,13 @@ namespace Elledor.UIControls
             #region Build FILLER DataTable
             ICollection<int> keys = source.Keys;
             #region Add data
-            foreach (int dic in keys)
+            foreach (int key in keys)
             {
                 DataRow row = dt.NewRow();
                 // Set Value
-                row[ValueMember] = dic.ToString();
+                row[ValueMember] = key.ToString();
                 // Set Display
-                row[DisplayMember] = source[dic];
+                row[DisplayMember] = source[key];
                 dt.Rows.Add(row);
             }
             #endregion Add data
