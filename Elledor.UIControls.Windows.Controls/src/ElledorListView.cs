@@ -635,8 +635,8 @@ namespace Elledor.UIControls.Windows.Controls
             {
                 // The checked names are taken as a snapshot first, because unchecking items
                 // changes CheckedItems while it is enumerated.
-                string[] x = elledorCheckedValues;
-                foreach (string k in x)
+                string[] checkedValues = elledorCheckedValues;
+                foreach (string k in checkedValues)
                 {
                     try
                     {
