@@ -311,8 +311,8 @@ namespace Elledor.App.GraceInterface {
 		/// An event triggered when a message is received
 		/// </summary>
 		public event Action<XElement> MessageReceived {
-			add { Action<XElement> eh = MessageReceived_; Action<XElement> eh2; do { eh2 = eh; Action<XElement> eh3 = (Action<XElement>)Delegate.Combine(eh2, value); eh = System.Threading.Interlocked.CompareExchange(ref MessageReceived_, eh3, eh2);} while (eh != eh2); }
-			remove { Action<XElement> eh = MessageReceived_; Action<XElement> eh2; do { eh2 = eh; Action<XElement> eh3 = (Action<XElement>)Delegate.Remove(eh2, value); eh = System.Threading.Interlocked.CompareExchange(ref MessageReceived_, eh3, eh2);} while (eh != eh2); }
+			add { Action<XElement> current = MessageReceived_; Action<XElement> initial; do { initial = current; Action<XElement> modified = (Action<XElement>)Delegate.Combine(initial, value); current = System.Threading.Interlocked.CompareExchange(ref MessageReceived_, modified, initial);} while (current != initial); }
+			remove { Action<XElement> current = MessageReceived_; Action<XElement> initial; do { initial = current; Action<XElement> modified = (Action<XElement>)Delegate.Remove(initial, value); current = System.Threading.Interlocked.CompareExchange(ref MessageReceived_, modified, initial);} while (current != initial); }
 		}
 		/// <summary>
 		/// An event triggered when a message is received
@@ -323,8 +323,8 @@ namespace Elledor.App.GraceInterface {
 		/// An event triggered when the other side gracefully closes the socket
 		/// </summary>
 		public event Action SocketClosed {
-			add { Action eh = SocketClosed_; Action eh2; do { eh2 = eh; Action eh3 = (Action)Delegate.Combine(eh2, value); eh = System.Threading.Interlocked.CompareExchange(ref SocketClosed_, eh3, eh2);} while (eh != eh2); }
-			remove { Action eh = SocketClosed_; Action eh2; do { eh2 = eh; Action eh3 = (Action)Delegate.Remove(eh2, value); eh = System.Threading.Interlocked.CompareExchange(ref SocketClosed_, eh3, eh2);} while (eh != eh2); }
+			add { Action current = SocketClosed_; Action initial; do { initial = current; Action modified = (Action)Delegate.Combine(initial, value); current = System.Threading.Interlocked.CompareExchange(ref SocketClosed_, modified, initial);} while (current != initial); }
+			remove { Action current = SocketClosed_; Action initial; do { initial = current; Action modified = (Action)Delegate.Remove(initial, value); current = System.Threading.Interlocked.CompareExchange(ref SocketClosed_, modified, initial);} while (current != initial); }
 		}
 		/// <summary>
 		/// An event triggered when the other side gracefully closes the socket
@@ -335,8 +335,8 @@ namespace Elledor.App.GraceInterface {
 		/// An event triggered when an error occurs for the socket
 		/// </summary>
 		public event Action<Exception> SocketError {
-			add { Action<Exception> eh = SocketError_; Action<Exception> eh2; do { eh2 = eh; Action<Exception> eh3 = (Action<Exception>)Delegate.Combine(eh2, value); eh = System.Threading.Interlocked.CompareExchange(ref SocketError_, eh3, eh2);} while (eh != eh2); }
-			remove { Action<Exception> eh = SocketError_; Action<Exception> eh2; do { eh2 = eh; Action<Exception> eh3 = (Action<Exception>)Delegate.Remove(eh2, value); eh = System.Threading.Interlocked.CompareExchange(ref SocketError_, eh3, eh2);} while (eh != eh2); }
+			add { Action<Exception> current = SocketError_; Action<Exception> initial; do { initial = current; Action<Exception> modified = (Action<Exception>)Delegate.Combine(initial, value); current = System.Threading.Interlocked.CompareExchange(ref SocketError_, modified, initial);} while (current != initial); }
+			remove { Action<Exception> current = SocketError_; Action<Exception> initial; do { initial = current; Action<Exception> modified = (Action<Exception>)Delegate.Remove(initial, value); current = System.Threading.Interlocked.CompareExchange(ref SocketError_, modified, initial);} while (current != initial); }
 		}
 		/// <summary>
 		/// An event triggered when an error occurs for the socket

@@ -121,8 +121,8 @@ namespace Elledor.App.GraceInterface {
 		/// An event raised when a client has connected
 		/// </summary>
 		public event Action<ServerChildSocket> ConnectionEstablished {
-			add { Action<ServerChildSocket> eh = ConnectionEstablished_; Action<ServerChildSocket> eh2; do { eh2 = eh; Action<ServerChildSocket> eh3 = (Action<ServerChildSocket>)Delegate.Combine(eh2, value); eh = System.Threading.Interlocked.CompareExchange(ref ConnectionEstablished_, eh3, eh2);} while (eh != eh2); }
-			remove { Action<ServerChildSocket> eh = ConnectionEstablished_; Action<ServerChildSocket> eh2; do { eh2 = eh; Action<ServerChildSocket> eh3 = (Action<ServerChildSocket>)Delegate.Remove(eh2, value); eh = System.Threading.Interlocked.CompareExchange(ref ConnectionEstablished_, eh3, eh2);} while (eh != eh2); }
+			add { Action<ServerChildSocket> current = ConnectionEstablished_; Action<ServerChildSocket> initial; do { initial = current; Action<ServerChildSocket> modified = (Action<ServerChildSocket>)Delegate.Combine(initial, value); current = System.Threading.Interlocked.CompareExchange(ref ConnectionEstablished_, modified, initial);} while (current != initial); }
+			remove { Action<ServerChildSocket> current = ConnectionEstablished_; Action<ServerChildSocket> initial; do { initial = current; Action<ServerChildSocket> modified = (Action<ServerChildSocket>)Delegate.Remove(initial, value); current = System.Threading.Interlocked.CompareExchange(ref ConnectionEstablished_, modified, initial);} while (current != initial); }
 		}
 		/// <summary>
 		/// An event raised when a client has connected
@@ -133,8 +133,8 @@ namespace Elledor.App.GraceInterface {
 		/// An event raised when an error occurs
 		/// </summary>
 		public event Action<Exception> ConnectionEstablishedError {
-			add { Action<Exception> eh = ConnectionEstablishedError_; Action<Exception> eh2; do { eh2 = eh; Action<Exception> eh3 = (Action<Exception>)Delegate.Combine(eh2, value); eh = System.Threading.Interlocked.CompareExchange(ref ConnectionEstablishedError_, eh3, eh2);} while (eh != eh2); }
-			remove { Action<Exception> eh = ConnectionEstablishedError_; Action<Exception> eh2; do { eh2 = eh; Action<Exception> eh3 = (Action<Exception>)Delegate.Remove(eh2, value); eh = System.Threading.Interlocked.CompareExchange(ref ConnectionEstablishedError_, eh3, eh2);} while (eh != eh2); }
+			add { Action<Exception> current = ConnectionEstablishedError_; Action<Exception> initial; do { initial = current; Action<Exception> modified = (Action<Exception>)Delegate.Combine(initial, value); current = System.Threading.Interlocked.CompareExchange(ref ConnectionEstablishedError_, modified, initial);} while (current != initial); }
+			remove { Action<Exception> current = ConnectionEstablishedError_; Action<Exception> initial; do { initial = current; Action<Exception> modified = (Action<Exception>)Delegate.Remove(initial, value); current = System.Threading.Interlocked.CompareExchange(ref ConnectionEstablishedError_, modified, initial);} while (current != initial); }
 		}
 		/// <summary>
 		/// An event raised when an error occurs
