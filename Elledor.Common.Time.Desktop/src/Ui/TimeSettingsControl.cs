@@ -542,11 +542,11 @@ namespace Elledor.Common.Time.Desktop.Ui
         {
             base.OnFontChanged(e);
 
-            Size chkSize;
-            GetHoverToggleButtonSize(_chkClientEnabled, Font, out chkSize);
+            Size clientSize;
+            GetHoverToggleButtonSize(_chkClientEnabled, Font, out clientSize);
 
-            Size btnSize;
-            GetHoverToggleButtonSize(_chkServerEnabled, Font, out btnSize);
+            Size serverSize;
+            GetHoverToggleButtonSize(_chkServerEnabled, Font, out serverSize);
 
             // Now check the text on the classic buttons.
             Size buttonSize;
@@ -556,8 +556,8 @@ namespace Elledor.Common.Time.Desktop.Ui
             GetHoverButtonSize(_btnRefresh, Font, out refreshSize);
 
             var maxChkSize = new Size(
-                Math.Max(chkSize.Width, btnSize.Width),
-                Math.Max(chkSize.Height, btnSize.Height));
+                Math.Max(clientSize.Width, serverSize.Width),
+                Math.Max(clientSize.Height, serverSize.Height));
 
             var maxBtnSize = new Size(
                 Math.Max(buttonSize.Width, refreshSize.Width),
