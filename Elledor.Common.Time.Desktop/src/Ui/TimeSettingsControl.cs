@@ -596,8 +596,7 @@ namespace Elledor.Common.Time.Desktop.Ui
             Size unCheckSize;
             using (var g = button.CreateGraphics())
             {
-                var checkedMeasure = g.MeasureString(button.CheckedText, font);
-                checkSize = checkedMeasure.ToSize();
+                checkSize = g.MeasureString(button.CheckedText, font).ToSize();
                 unCheckSize = g.MeasureString(button.UnCheckedText, font).ToSize();
             }
             var imageSize = button.Image.Size;
