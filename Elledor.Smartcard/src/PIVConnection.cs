@@ -29,8 +29,7 @@ namespace Elledor.Smartcard
         {
             SmartcardNative.SCardEstablishContext(SmartcardNative.SCARD_SCOPE_USER, IntPtr.Zero, IntPtr.Zero,
                 ref hContext);
-            string[] strReaders = SmartcardNative.SCardListReaders(hContext);
-            return strReaders;
+            return SmartcardNative.SCardListReaders(hContext);
         }
 
         /// <summary>
