@@ -73,8 +73,7 @@ namespace Elledor.Smartcard
                 SHA1 sha = new SHA1Managed();
                 // The digest skips the first 2 bytes of the raw file, so callers must pass data at
                 // least 2 bytes long.
-                byte[] messageDigest = sha.ComputeHash(_raw, 2, _raw.Length - 2);
-                return messageDigest;
+                return sha.ComputeHash(_raw, 2, _raw.Length - 2);
             }
         }
 
@@ -288,9 +287,7 @@ namespace Elledor.Smartcard
                 byte[] dataBytes = ParseMessageDigestBytes();
 
                 SHA1 sha = new SHA1Managed();
-                byte[] messageDigest = sha.ComputeHash(dataBytes);
-                
-                return messageDigest;
+                return sha.ComputeHash(dataBytes);
             }
         }
 
@@ -479,8 +476,7 @@ namespace Elledor.Smartcard
             get {
                 SHA1 sha = new SHA1Managed();
                 // The digest skips a 4-byte header, unlike the 2 bytes skipped for capabilities.
-                byte[] messageDigest = sha.ComputeHash(_raw, 4, _raw.Length - 4);
-                return messageDigest;
+                return sha.ComputeHash(_raw, 4, _raw.Length - 4);
             }
         }
 

@@ -42,8 +42,7 @@ namespace Elledor.Smartcard
             {
                 SHA1 sha = new SHA1Managed();
 
-                byte[] hash = sha.ComputeHash(this._raw, 4, this._raw.Length - 4);
-                return hash;
+                return sha.ComputeHash(this._raw, 4, this._raw.Length - 4);
             }
         }
 

@@ -79,8 +79,7 @@ namespace Elledor.Smartcard
             {
                 SHA1 sha = new SHA1Managed();
 
-                byte[] hash = sha.ComputeHash(this._raw, 2, 120);
-                return hash;
+                return sha.ComputeHash(this._raw, 2, 120);
             }
         }
 

@@ -122,8 +122,7 @@ namespace Elledor.Smartcard
                 byte[] content = GetSignedMessageContent(_securityObject);
                 SHA1 sha = new SHA1Managed();
 
-                byte[] hash = sha.ComputeHash(content);
-                return hash;
+                return sha.ComputeHash(content);
             }
         }
 
