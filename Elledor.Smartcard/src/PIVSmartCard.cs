@@ -316,9 +316,7 @@ namespace Elledor.Smartcard
             }
 
             // Values of 0x8000 and above come out negative, which callers treat as an error.
-            short len = BitConverter.ToInt16(lens, 0);
-
-            return len;
+            return BitConverter.ToInt16(lens, 0);
         }
 
         public static Byte[] GetDataExtended(UInt32 hCard, UInt32 hActiveProtocol, Byte[] pbSendBuffer)
@@ -415,8 +413,7 @@ namespace Elledor.Smartcard
             idx = len;
 
             // GET RESPONSE with Le 0, asking for up to 256 bytes per chunk.
-            byte[] next8 = { 0x00, 0xC0, 0x00, 0x00, 0x00 };
-            Byte[] pbSendBufferSubsequent = next8;
+            Byte[] pbSendBufferSubsequent = { 0x00, 0xC0, 0x00, 0x00, 0x00 };
             Byte[] pbRecvBufferSubsequent = null;
 
             // 0x61 means more data is waiting; each chunk is appended at idx.
