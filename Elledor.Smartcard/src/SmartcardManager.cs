@@ -179,11 +179,10 @@ namespace Elledor.Smartcard
         /// </summary>
         private UInt32 EstablishContext()
         {
-            UInt32 retVal = SmartcardNative.SCardEstablishContext(SmartcardNative.SCARD_SHARE_SHARED,
+            return SmartcardNative.SCardEstablishContext(SmartcardNative.SCARD_SHARE_SHARED,
                                            System.IntPtr.Zero,
                                            System.IntPtr.Zero,
                                            ref hContext);
-            return retVal;
         }
 
         private UInt32 ReleaseContext()
@@ -197,13 +196,12 @@ namespace Elledor.Smartcard
         /// </summary>
         private UInt32 Connect(string reader)
         {
-            uint retval = SmartcardNative.SCardConnectDLL(hContext,
+            return SmartcardNative.SCardConnectDLL(hContext,
                                                reader,
                                                SmartcardNative.SCARD_SHARE_EXCLUSIVE,
                                                (SmartcardNative.SCARD_PROTOCOL_T0 | SmartcardNative.SCARD_PROTOCOL_T1),
                                                ref hCard,
                                                ref hActiveProtocol);
-            return retval;
         }
 
         private UInt32 Disconnect()
