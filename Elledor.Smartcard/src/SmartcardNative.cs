@@ -628,12 +628,10 @@ namespace Elledor.Smartcard
 			ref uint phCard, 
 			ref uint pdwActiveProtocol) 
 		{
-			uint returnValue = SCardConnect(hContext, reader, dwShareMode, 
+			return SCardConnect(hContext, reader, dwShareMode, 
 				dwPreferredProtocols, 
 				ref phCard, 
 				ref pdwActiveProtocol);
-
-			return returnValue;
 		}
 
 		/// <summary>
@@ -653,10 +651,8 @@ namespace Elledor.Smartcard
 			Transmit.cbPciLength=8;
 			
 			// No receive PCI is passed, so only the data bytes come back.
-			uint value = SCardTransmit(hCard, Transmit, sendBuffer, 
+			return SCardTransmit(hCard, Transmit, sendBuffer, 
 				sendBuffer.Length, null, recvBuffer, ref pcbRecvLength);
-
-			return value;
 		}
 
 		/// <summary>
@@ -778,8 +774,7 @@ namespace Elledor.Smartcard
 			// ToInt16 uses machine byte order. On little-endian hardware length[0] is the low
 			// byte, so 0x82 0x01 0x2C gives 0x012C = 300. Results of 0x8000 and up come out
 			// negative.
-			short ret =  BitConverter.ToInt16(length, 0);
-			return ret;
+			return BitConverter.ToInt16(length, 0);
 		}
 
 		/// <summary>
