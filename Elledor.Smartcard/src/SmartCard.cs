@@ -88,7 +88,7 @@ namespace Elledor.Smartcard
             for (int counter1 = 0; counter1 < 7; counter1++)
             {
                 // Mask for bit (7 - counter1) in each input byte.
-                byte newOrder = (byte)((int)1 << 7 - counter1);
+                byte newOrder = (byte)(1 << 7 - counter1);
                 for (int counter2 = 7; counter2 >= 0; counter2--)
                 {
                     byte buff = key[counter2];
