@@ -1110,14 +1110,14 @@ namespace Elledor.Smartcard {
             bTempBuffer[bTmp++] = bRDH[1];
             bTempBuffer[bTmp++] = 0x08;
 
-            byte[] str1 = new byte[8];
+            byte[] randomBytes = new byte[8];
 
             using (RandomNumberGenerator keyRng = new RNGCryptoServiceProvider())
-                keyRng.GetBytes(str1);
+                keyRng.GetBytes(randomBytes);
 
             for (int index = 0; index < 8; index++)
             {
-                bSessionKey[index] = str1[index];
+                bSessionKey[index] = randomBytes[index];
                 bTempBuffer[bTmp++] = bSessionKey[index];
             }
 
