@@ -62,15 +62,15 @@ namespace Elledor.Smartcard.Nfc
             // big-endian, reversed here for little-endian BitConverter.
             if (shortRecord > 0)
             {
-                payloadLen = (uint)raw[offset + 2];
+                payloadLen = (uint)raw[offset + PAYLOAD_LEN_IDX];
             }
             else
             {
                 byte[] tmpLenData = new byte[4];
-                tmpLenData[0] = raw[offset + 2 + 3];
-                tmpLenData[1] = raw[offset + 2 + 2];
-                tmpLenData[2] = raw[offset + 2 + 1];
-                tmpLenData[3] = raw[offset + 2];
+                tmpLenData[0] = raw[offset + PAYLOAD_LEN_IDX + 3];
+                tmpLenData[1] = raw[offset + PAYLOAD_LEN_IDX + 2];
+                tmpLenData[2] = raw[offset + PAYLOAD_LEN_IDX + 1];
+                tmpLenData[3] = raw[offset + PAYLOAD_LEN_IDX];
                 payloadLen = BitConverter.ToUInt32(tmpLenData, 0);
             }
 
@@ -80,7 +80,7 @@ namespace Elledor.Smartcard.Nfc
             if (idLenPresent > 0)
             {
                 ///ID length is 1 byte 
-                idLen = raw[offset + 2 + (shortRecord > 0 ? 1 : 4)];
+                idLen = raw[offset + PAYLOAD_LEN_IDX + (shortRecord > 0 ? 1 : 4)];
 
                 offset = offset + 1;  ///+1 for id length fiels
             }
