@@ -590,7 +590,7 @@ namespace Elledor.Smartcard
                 Buffer.BlockCopy(responseByte, 1, dataFile, length, responseLenRead - 1);
                 length += responseLenRead - 1;
             }
-            if (dataFile.Length >= 4 && dataFile[0] == 0x53)
+            if (dataFile.Length >= 4 && dataFile[0] == BasePrefix)
             {
                 byte[] dataSize = new byte[2];
                 dataSize[0] = dataFile[3];
@@ -1038,8 +1038,8 @@ namespace Elledor.Smartcard
             {
                 if ((container & CardContainer.None) == CardContainer.None)
                 {
-                    CreateFile(0, SIZE_GENERAL_EV1);
-                    CreateFile(1, SIZE_GENERAL_EV1);
+                    CreateFile(File1, SIZE_GENERAL_EV1);
+                    CreateFile(File2, SIZE_GENERAL_EV1);
                 }
                 else if ((container & CardContainer.General) != CardContainer.General
                     || (container & CardContainer.Medical) != CardContainer.Medical)
@@ -1051,7 +1051,7 @@ namespace Elledor.Smartcard
             {
                 if ((container & CardContainer.None) == CardContainer.None)
                 {
-                    CreateFile(2, SIZE_COMPANY_EV1);
+                    CreateFile(File3, SIZE_COMPANY_EV1);
                 }
                 else if ((container & CardContainer.Company) != CardContainer.Company)
                 {
@@ -1146,11 +1146,11 @@ namespace Elledor.Smartcard
                     if (type == CardContainer.General
                         || type == CardContainer.Medical)
                     {
-                        size = 512 - 4;
+                        size = SIZE_GENERAL_EV1 - 4;
                     }
                     else if (type == CardContainer.Company)
                     {
-                        size = 2048 - 4;
+                        size = SIZE_COMPANY_EV1 - 4;
                     }
                     return SmartcardResult.Success;
                 }
