@@ -96,15 +96,13 @@ namespace Elledor.DataAccess.Common
             {
                 foreach (System.Data.Common.DbConnection connection in available)
                 {
-                    var sqlConnection = connection;
-                    sqlConnection.Close();
+                    connection.Close();
                 }
                 available.Clear();
 
                 foreach (System.Data.Common.DbConnection connection in inUse)
                 {
-                    var sqlConnection = connection;
-                    sqlConnection.Close();
+                    connection.Close();
                 }
                 inUse.Clear();
             } //unlock
