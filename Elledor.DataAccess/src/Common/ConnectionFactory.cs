@@ -38,15 +38,15 @@ namespace Elledor.DataAccess.Common
                 {
                     DbConfig dbConfig = new DbConfig(Model); //get the database configuration
                     //Create the connection factory
-                    Type connection = Type.GetType(dbConfig.ConnectionFactory);
+                    Type factoryType = Type.GetType(dbConfig.ConnectionFactory);
                     // A type name from the configuration that Type.GetType cannot resolve fails
                     // here, and nothing is cached.
-                    if (connection == null)
+                    if (factoryType == null)
                         throw new ArgumentException(string.Format("The type '{0}' could not be found.", dbConfig.ConnectionFactory));
                     // The type needs a parameterless constructor and must implement
                     // IConnectionFactory, otherwise this throws. Nothing is cached in that case,
                     // so the next construction tries again.
-                    IConnectionFactory factory = (IConnectionFactory)Activator.CreateInstance(connection);
+                    IConnectionFactory factory = (IConnectionFactory)Activator.CreateInstance(factoryType);
                     //Set the Provider & ConnectionString
                     factory.Provider = dbConfig.Provider;
                     factory.ConnectionString = dbConfig.ConnectionString;
