@@ -878,7 +878,7 @@ namespace Elledor.DataAccess.Common
                         case "System.Byte":
                             // Byte and the unsigned types use 0 as the sentinel because their
                             // MinValue is 0.
-                            if (ReadByte(o) != (Byte)0) Text = o.ToString();
+                            if (ReadByte(o) != Byte.MinValue) Text = o.ToString();
                             break;
                         case "System.Char":
                             if (ReadChar(o) != Char.MinValue) Text = o.ToString();
@@ -967,7 +967,7 @@ namespace Elledor.DataAccess.Common
                     case "System.Byte":
                         // Text goes through Convert with the current culture, e.g. "1,5" is read
                         // as a decimal only where the comma is the decimal separator.
-                        if (ReadByte(text) != (Byte)0) o = ReadByte(text);
+                        if (ReadByte(text) != Byte.MinValue) o = ReadByte(text);
                         break;
                     case "System.Char":
                         if (ReadChar(text) != Char.MinValue) o = ReadChar(text);
