@@ -30,13 +30,13 @@ namespace Elledor.DataAccess.Common
         /// Takes the integer value of an Enum_ResourceType and returns its display text, with a
         /// space in place of the underscore.
         /// </summary>
-        public static string DescriptionFromResourceType(int description)
+        public static string DescriptionFromResourceType(int resourceType)
         {
             // An integer outside 0 to 9 matches no case and returns the empty string. Passing that
             // empty string to ResourceTypeFromDescription gives None, not the original value.
             string sDescription = string.Empty;
 
-            switch (description)
+            switch (resourceType)
             {
                 case (int)Enum_ResourceType.Type_I:
                     sDescription = "Type I";
