@@ -1068,8 +1068,7 @@ namespace Elledor.DataAccess.Common
 						childObject.Fill();
 						foreach (DataRow dr in childObject.DataTable.Rows)
 						{
-							DataRow oldRow = dr;
-							keySet.Add(oldRow[childObject.PrimaryKeyColumns[0]], 0);
+							keySet.Add(dr[childObject.PrimaryKeyColumns[0]], 0);
 						}
 						foreach (DataRow copyChildRow in childRows)
 						{
@@ -1099,10 +1098,9 @@ namespace Elledor.DataAccess.Common
 						// delete rows in existing data that are not in the keySet
 						foreach (DataRow dr in childObject.DataTable.Rows)
 						{
-							DataRow oldRow = dr;
-							if (keySet.Contains(oldRow[childObject.PrimaryKeyColumns[0]]))
+							if (keySet.Contains(dr[childObject.PrimaryKeyColumns[0]]))
 							{
-								oldRow.Delete();
+								dr.Delete();
 							}
 						}
 
