@@ -731,15 +731,15 @@ namespace Elledor.DataAccess.Common
 					selectClause += i.SelectClause;
 				}
 
-				DataRow[] old = DataTable.Select(selectClause);
-				if (old != null && old.Length > 0)
+				DataRow[] selected = DataTable.Select(selectClause);
+				if (selected != null && selected.Length > 0)
 				{
-					matchedRow = new List<T>(old.Length);
-					for (int i = 0; i < old.Length; i++)
+					matchedRow = new List<T>(selected.Length);
+					for (int i = 0; i < selected.Length; i++)
 					{
 						T row = new T();
 						row._Table = this;
-						row._DataRow = old[i];
+						row._DataRow = selected[i];
 						matchedRow.Add(row);
 					}
 				}
