@@ -38,8 +38,8 @@ namespace Elledor.DataAccess.Replication {
         /// All reads share one transaction, so every table is read on the same connection.
         /// </summary>
         public void ExportIncidentData(XmlWriter xmlWriter,int incidentID) {
-            ConnectionFactory conn = new ConnectionFactory("Incident");
-            DbConnection dbconn = conn.Open();
+            ConnectionFactory factory = new ConnectionFactory("Incident");
+            DbConnection dbconn = factory.Open();
             DbTransaction trans = dbconn.BeginTransaction();
             DataSet set = new DataSet("IncidentDataSet");
             // This namespace is written into the XML, so the receiving side must expect the same
@@ -125,7 +125,7 @@ namespace Elledor.DataAccess.Replication {
                 // connection goes back to the factory.
                 trans.Dispose();
                 trans = null;
-                conn.ReturnConnection(dbconn);
+                factory.ReturnConnection(dbconn);
                 set.Dispose();
                 set = null;
             }

@@ -731,8 +731,8 @@ namespace Elledor.DataAccess.Replication
         /// <returns> returns the xmldocument created from the incident template </returns>
         public XmlDocument LoadTemplate(int incidentID, string templatePath)
         {
-            ConnectionFactory conn = new ConnectionFactory("Incident");
-            var con = conn.Open();
+            ConnectionFactory factory = new ConnectionFactory("Incident");
+            var con = factory.Open();
             var tran = con.BeginTransaction();
 
             XmlDocument doc = null;
@@ -905,7 +905,7 @@ namespace Elledor.DataAccess.Replication
             }
             finally
             {
-                conn.ReturnConnection(con);
+                factory.ReturnConnection(con);
                 tran = null;
             }
 
