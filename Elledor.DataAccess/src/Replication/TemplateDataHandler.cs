@@ -848,16 +848,16 @@ namespace Elledor.DataAccess.Replication
 
                     // A ParentID not matching any node ID gives a null lookup and the unboxing
                     // cast throws, rolling the load back.
-                    int temp1 = (int)ht[nId];
-                    int temp2 = (int)ht[pId];
+                    int diagramNodeID = (int)ht[nId];
+                    int parentDiagramNodeID = (int)ht[pId];
 
                     // The table is cleared before each fill so idnt[0] is always the node just
                     // fetched.
                     idnt.Clear();
-                    idnt.FillByPk(temp1);
+                    idnt.FillByPk(diagramNodeID);
                     if (idnt.DataTable.Rows.Count == 1)
                     {
-                        idnt[0].IncidentDiagramParentNodeID = temp2;
+                        idnt[0].IncidentDiagramParentNodeID = parentDiagramNodeID;
                         idnt.Update();
                     }
                 }
