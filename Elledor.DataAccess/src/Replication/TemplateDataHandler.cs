@@ -679,9 +679,7 @@ namespace Elledor.DataAccess.Replication
 
             // The PII object is serialized back to a string and stored in EncryptedData, which is
             // then saved.
-            string s = PiiHelper.GetPiiString(tpp);
-
-            tPII.EncryptedData = s;
+            tPII.EncryptedData = PiiHelper.GetPiiString(tpp);
             tPII.Table.Update();
 
             IncidentTraxTable ittt = tc.GetTable<IncidentTraxTable>(false);
