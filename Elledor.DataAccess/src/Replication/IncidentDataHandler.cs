@@ -1289,15 +1289,15 @@ namespace Elledor.DataAccess.Replication {
 
 			incidentTrax.IsLeader = isLeader;
 			incidentTrax.IsLeadershipUpdated = true;
-			bool isMachineInit;
-			bool? isMachineInitCheck = historyRow[IncidentTraxHistory.C_ISMACHINEREAD] as bool?;
-			isMachineInit = isMachineInitCheck.HasValue ? isMachineInitCheck.GetValueOrDefault() : false;
+			bool isMachineRead;
+			bool? isMachineReadCheck = historyRow[IncidentTraxHistory.C_ISMACHINEREAD] as bool?;
+			isMachineRead = isMachineReadCheck.HasValue ? isMachineReadCheck.GetValueOrDefault() : false;
 			// The move row is written as well, so the correction made above, if any, is recorded
 			// together with the leadership change.
 			historyTable.AddMove(
-				incidentTrax, incidentTrax.IncidentDeviceID, activityDate, isMachineInit);
+				incidentTrax, incidentTrax.IncidentDeviceID, activityDate, isMachineRead);
 			historyTable.AddLeadershipChange(
-				incidentTrax, incidentTrax.IncidentDeviceID, activityDate, isMachineInit);
+				incidentTrax, incidentTrax.IncidentDeviceID, activityDate, isMachineRead);
 
 			// Done, update database.
 			historyTable.Update();
