@@ -1178,10 +1178,10 @@ namespace Elledor.DataAccess.Replication {
                 ismachineread = ismachinereadcheck.HasValue ? ismachinereadcheck.GetValueOrDefault() : false;
                 // AddMove may return null, which is treated as no move recorded; only a recorded
                 // move is retagged as a command movement.
-                IncidentTraxHistory iTrax = ithTable.AddMove(
+                IncidentTraxHistory moveHistory = ithTable.AddMove(
                     routetrax, routetrax.IncidentDeviceID, activityDate, ismachineread);
-                if (iTrax != null)
-                    iTrax.TypeCode = "Command Movement";
+                if (moveHistory != null)
+                    moveHistory.TypeCode = "Command Movement";
                 ithTable.AddLeadershipChange(
                     routetrax, routetrax.IncidentDeviceID, activityDate, ismachineread);
                 // History is written last, after the rows it describes are saved.
