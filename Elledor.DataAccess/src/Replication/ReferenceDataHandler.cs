@@ -350,13 +350,13 @@ namespace Elledor.DataAccess.Replication
                 // list is passed.
                 refTable.FillSet(ds, (Parameter[])null, pKeyMapping);
 
-                ReferenceCategoryTable refTable2 = new ReferenceCategoryTable();
-                refTable2.Transaction = tn;
-                refTable2.FillSet(ds, (Parameter[])null, pKeyMapping);
+                ReferenceCategoryTable categoryTable = new ReferenceCategoryTable();
+                categoryTable.Transaction = tn;
+                categoryTable.FillSet(ds, (Parameter[])null, pKeyMapping);
 
-                ReferenceTraxTypeTable refTable3 = new ReferenceTraxTypeTable();
-                refTable3.Transaction = tn;
-                refTable3.FillSet(ds, (Parameter[])null, pKeyMapping);
+                ReferenceTraxTypeTable traxTypeTable = new ReferenceTraxTypeTable();
+                traxTypeTable.Transaction = tn;
+                traxTypeTable.FillSet(ds, (Parameter[])null, pKeyMapping);
 
                 tn.Commit();
             }
@@ -454,15 +454,15 @@ namespace Elledor.DataAccess.Replication
                     refTable.SetReplicate();
                     refTable.Sync(ds, pKeyMapping);
 
-                    ReferenceCategoryTable refTable2 = new ReferenceCategoryTable();
-                    refTable2.Transaction = tn;
-                    refTable2.SetReplicate();
-                    refTable2.Sync(ds, pKeyMapping);
+                    ReferenceCategoryTable categoryTable = new ReferenceCategoryTable();
+                    categoryTable.Transaction = tn;
+                    categoryTable.SetReplicate();
+                    categoryTable.Sync(ds, pKeyMapping);
 
-                    ReferenceTraxTypeTable refTable3 = new ReferenceTraxTypeTable();
-                    refTable3.Transaction = tn;
-                    refTable3.SetReplicate();
-                    refTable3.Sync(ds, pKeyMapping);
+                    ReferenceTraxTypeTable traxTypeTable = new ReferenceTraxTypeTable();
+                    traxTypeTable.Transaction = tn;
+                    traxTypeTable.SetReplicate();
+                    traxTypeTable.Sync(ds, pKeyMapping);
 
                     tn.Commit();
                 }
