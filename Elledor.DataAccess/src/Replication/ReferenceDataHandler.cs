@@ -586,12 +586,12 @@ namespace Elledor.DataAccess.Replication
                         Parameter locPara2 = new Parameter(LocationTable.IsObsoleteCol, false);
                         locTable.FillSet(ds, new Parameter[] { locPara, locPara1, locPara2 }, pKeyMapping);
 
-                        TraxOrganizationTable org2Table = new TraxOrganizationTable();
-                        org2Table.Transaction = tn;
+                        TraxOrganizationTable childOrgTable = new TraxOrganizationTable();
+                        childOrgTable.Transaction = tn;
                         Parameter orgPara = new Parameter(TraxOrganizationTable.ParentOrgTraxIDCol, org.TraxID);
                         Parameter orgPara1 = new Parameter(TraxOrganizationTable.IsExternalCol, true);
                         Parameter orgPara2 = new Parameter(TraxOrganizationTable.IsObsoleteCol, false);
-                        org2Table.FillSet(ds, new Parameter[] { orgPara, orgPara1, orgPara2 }, pKeyMapping);
+                        childOrgTable.FillSet(ds, new Parameter[] { orgPara, orgPara1, orgPara2 }, pKeyMapping);
                         IncidentTable incidentTable = new IncidentTable();
                         incidentTable.Transaction = tn;
                         Parameter incPara = new Parameter(IncidentTable.OrgTraxIDCol, org.TraxID);
