@@ -427,7 +427,7 @@ namespace Elledor.DataAccess.Replication
                 DataSet ds = new DataSet();
 
                 StringReader stringReader = new StringReader(referenceDataXsd);
-                StringReader stringReader2 = new StringReader(refeNode.InnerXml);
+                StringReader messageReader = new StringReader(refeNode.InnerXml);
 
                 ds.ReadXmlSchema(stringReader);
                 foreach (DataTable dsTable in ds.Tables)
@@ -440,7 +440,7 @@ namespace Elledor.DataAccess.Replication
                             dsCol.DateTimeMode = DataSetDateTime.Utc;
                     }
                 }
-                ds.ReadXml(stringReader2);
+                ds.ReadXml(messageReader);
 
                 ConnectionFactory cf = new ConnectionFactory("Incident");
                 DbConnection conn = cf.Open();
@@ -846,7 +846,7 @@ namespace Elledor.DataAccess.Replication
                 DataSet ds = new DataSet();
 
                 StringReader stringReader = new StringReader(extReferenceDataXsd);
-                StringReader stringReader2 = new StringReader(refeNode.InnerXml);
+                StringReader messageReader = new StringReader(refeNode.InnerXml);
 
                 ds.ReadXmlSchema(stringReader);
                 foreach (DataTable dsTable in ds.Tables)
@@ -857,7 +857,7 @@ namespace Elledor.DataAccess.Replication
                             dsCol.DateTimeMode = DataSetDateTime.Utc;
                     }
                 }
-                ds.ReadXml(stringReader2);
+                ds.ReadXml(messageReader);
 
                 this.UpdateExternalReferenceData(ds);
             }
