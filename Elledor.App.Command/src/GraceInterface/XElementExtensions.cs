@@ -20,11 +20,11 @@ namespace Elledor.App.GraceInterface {
 	    }
 
 		public static string GetStringAttribute(this XElement parent, string name) {
-			var element = parent.Attribute(name);
-			if (element == null) {
+			var attribute = parent.Attribute(name);
+			if (attribute == null) {
 				throw new InvalidDataException(String.Format("Attribute {0} not found in {1}", name, parent.Name.LocalName));
 			}
-			return element.Value;
+			return attribute.Value;
 		}
 
 		public static DateTime GetDateAttribute(this XElement parent, string name) {
