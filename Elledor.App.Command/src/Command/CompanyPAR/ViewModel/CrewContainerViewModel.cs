@@ -110,19 +110,19 @@ namespace Elledor.App.Command.CompanyPAR.ViewModel
             {
                 // Set when this container appears in the sender's Items, meaning the tunnel
                 // message is meant for it.
-                Boolean selfNoty = false;
+                Boolean fromParent = false;
 
                 // data.Data must not be null here; only data itself is checked.
                 foreach (ContainerBaseViewModel c in data.Data.Items)
                 {
                     if (object.ReferenceEquals(c, this))
                     {
-                        selfNoty = true;
+                        fromParent = true;
                     }
                 }
 
                 // check if this object is in the bubble list
-                if (selfNoty == true)
+                if (fromParent == true)
                 {
                     // ======================================================== //
                     //                          N O T E                         //

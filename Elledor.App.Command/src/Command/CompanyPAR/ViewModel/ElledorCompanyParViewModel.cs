@@ -132,11 +132,11 @@ namespace Elledor.App.Command.CompanyPAR.ViewModel
     private void UpdateCompany( CompanyViewModel cvm )
     {
       // Remove any people or equipment that no longer belongs to the company and all crews
-      foreach( ContainerBaseViewModel items in cvm.Items )
+      foreach( ContainerBaseViewModel container in cvm.Items )
       {
-        PersonnelContainerViewModel pcvm = items as PersonnelContainerViewModel;
-        EquipmentContainerViewModel ecvm = items as EquipmentContainerViewModel;
-        CrewContainerViewModel ccvm = items as CrewContainerViewModel;
+        PersonnelContainerViewModel pcvm = container as PersonnelContainerViewModel;
+        EquipmentContainerViewModel ecvm = container as EquipmentContainerViewModel;
+        CrewContainerViewModel ccvm = container as CrewContainerViewModel;
 
         if( pcvm != null )
         {

@@ -110,9 +110,9 @@ namespace Elledor.App.Command.CompanyPAR.ViewModel
             {
                 bool updateEquipmentContainerPresenceToggle = false;
 
-                foreach (ContainerBaseViewModel pcvm in data.Data.Items)
+                foreach (ContainerBaseViewModel cbvm in data.Data.Items)
                 {
-                    if (ReferenceEquals(pcvm, this))
+                    if (ReferenceEquals(cbvm, this))
                     {
                         updateEquipmentContainerPresenceToggle = true;
                     }

@@ -159,9 +159,9 @@ namespace Elledor.App.Command.CompanyPAR.ViewModel
 
                 // data.Data is dereferenced without a check, so a tunnel message needs a non-null
                 // company with Items set.
-                foreach (ContainerBaseViewModel pcvm in data.Data.Items)
+                foreach (ContainerBaseViewModel cbvm in data.Data.Items)
                 {
-                    if (ReferenceEquals(pcvm, this))
+                    if (ReferenceEquals(cbvm, this))
                     {
                         updatePersonnelContainerPresenceToggle = true;
                     }
