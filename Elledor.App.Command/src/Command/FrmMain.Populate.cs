@@ -616,7 +616,7 @@ namespace Elledor.App.Command
                 lvLog.Items.Insert(i, lvi);
             }
             lvLogContents[incidentLogId] = incidentLogId;
-            if (this.lvLog_Scroll)
+            if (this.lvLogScrollToNew)
             {
                 this.lvLog.TopItem = lvi;
             }

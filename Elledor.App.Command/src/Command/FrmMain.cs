@@ -29,7 +29,7 @@ namespace Elledor.App.Command {
 		// Typed dynamic so FrmMain loads where WPF is absent (Mono): a field of the WPF type fails the class load.
 		private dynamic graceUC;
 
-		bool lvLog_Scroll = true;
+		bool lvLogScrollToNew = true;
 		Dictionary<Int32, Int32> lvLogContents = new Dictionary<Int32, Int32>();
 
 		private LogEntryTypeManager _logEntryTypeManager;
