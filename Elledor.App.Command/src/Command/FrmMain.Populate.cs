@@ -105,18 +105,18 @@ namespace Elledor.App.Command
                             if (traxTeam.OrgTraxID != int.MinValue)
                             {
                                 resourceParentInfo.SetItemOrganization(traxTeam.OrgTraxID, traxTeam.Table.Transaction);
-                                IncidentTraxTable ituT = new IncidentTraxTable();
-                                ituT.FillByIncident(incident.IncidentID, incidentDiagramNode.TraxID);
-                                if (ituT.DataTable.Rows.Count == 1)
+                                IncidentTraxTable teamTraxTable = new IncidentTraxTable();
+                                teamTraxTable.FillByIncident(incident.IncidentID, incidentDiagramNode.TraxID);
+                                if (teamTraxTable.DataTable.Rows.Count == 1)
                                 {
-                                    IncidentTrax ituR = ituT[0];
-                                    if (ituR.IncidentAssignmentID != int.MinValue)
+                                    IncidentTrax teamTrax = teamTraxTable[0];
+                                    if (teamTrax.IncidentAssignmentID != int.MinValue)
                                     {
-                                        IncidentAssignmentTable iaRDT = new IncidentAssignmentTable();
-                                        iaRDT.FillByPk(ituR.IncidentAssignmentID);
-                                        IncidentAssignment iaDTR = iaRDT[0];
+                                        IncidentAssignmentTable teamAssignmentTable = new IncidentAssignmentTable();
+                                        teamAssignmentTable.FillByPk(teamTrax.IncidentAssignmentID);
+                                        IncidentAssignment teamAssignment = teamAssignmentTable[0];
 
-                                        resourceParentInfo.ParentTraxID = iaDTR.AssignmentTraxID;
+                                        resourceParentInfo.ParentTraxID = teamAssignment.AssignmentTraxID;
                                     }
                                 }
                             }
@@ -437,23 +437,23 @@ namespace Elledor.App.Command
             for (int i = 0; i < templateITable.DataTable.Rows.Count; i++)
             {
                 TemplateItem templateItem = templateITable[i];
-                TraxAssignment iaDT = traxAssignmentTable.FillByDescription(templateItem.Name, null);
+                TraxAssignment traxAssignment = traxAssignmentTable.FillByDescription(templateItem.Name, null);
 
-                if (iaDT == null)
+                if (traxAssignment == null)
                 {
-                    iaDT = traxAssignmentTable.NewRow();
-                    iaDT.Description = templateItem.Name;
-                    iaDT.IdentityCode = templateItem.Code;
-                    iaDT.Level = 1;
-                    iaDT.OrgTraxID = Program.CommandSettings.OrgID;
+                    traxAssignment = traxAssignmentTable.NewRow();
+                    traxAssignment.Description = templateItem.Name;
+                    traxAssignment.IdentityCode = templateItem.Code;
+                    traxAssignment.Level = 1;
+                    traxAssignment.OrgTraxID = Program.CommandSettings.OrgID;
                 }
 
-                IAssignmentInfo iaInfo = new AssignmentInfo(iaDT);
+                IAssignmentInfo iaInfo = new AssignmentInfo(traxAssignment);
                 iaInfo.Organization.CopyFrom(Program.CommandSettings);
                 AddNewAssignment(iaInfo);
 
-                if ("Off Scene".Equals(iaDT.Description, StringComparison.InvariantCultureIgnoreCase))
-                    offSceneTraxID = iaDT.TraxID;
+                if ("Off Scene".Equals(traxAssignment.Description, StringComparison.InvariantCultureIgnoreCase))
+                    offSceneTraxID = traxAssignment.TraxID;
             }
         }
         #endregion
@@ -559,19 +559,19 @@ namespace Elledor.App.Command
 
             #region Update Times
             IncidentLogTable incidentLogTable = new IncidentLogTable();
-            Column dLCol = incidentLogTable.Columns[IncidentLog.C_ENTRY];
+            Column entryColumn = incidentLogTable.Columns[IncidentLog.C_ENTRY];
             string s = entry.Trim();
-            if (s.Length > dLCol.MaximumLength)
+            if (s.Length > entryColumn.MaximumLength)
             {
-                s = s.Substring(0, dLCol.MaximumLength);
+                s = s.Substring(0, entryColumn.MaximumLength);
             }
             incidentLogTable.AddIncidentLog(incidentId, s, _logEntryTypeManager[typecode].Code);
             #endregion
 
             if (_logEntryTypeManager.IsAllowed(typecode))
             {
-                IncidentLog irRow = incidentLogTable[0];
-                DisplayLogEntry(irRow.IncidentLogID, _logEntryTypeManager.GetFiltered(irRow.TypeCode), irRow.Entry, irRow.RowCreated, deviceName);
+                IncidentLog logRow = incidentLogTable[0];
+                DisplayLogEntry(logRow.IncidentLogID, _logEntryTypeManager.GetFiltered(logRow.TypeCode), logRow.Entry, logRow.RowCreated, deviceName);
             }
         }
         private void DisplayLogEntry(System.Data.DataRow logRecord)
