@@ -733,21 +733,21 @@ namespace Elledor.App.Command
 
 			//For every parent node add it to the ordered list and hash list (because it is in our ordered list
 			//where we need our parents, then add all those nodes with a parent to our parentNodes list
-			foreach (IncidentDiagramNode t1 in t.Rows)
+			foreach (IncidentDiagramNode node in t.Rows)
 			{
 				// int.MinValue marks a node with no parent. These roots keep their table order at
 				// the front of the result.
-				if (t1.IncidentDiagramParentNodeID == int.MinValue)
+				if (node.IncidentDiagramParentNodeID == int.MinValue)
 				{
-					orderedList.AddLast(t1);
-					addedNodesHash[t1.IncidentDiagramNodeID] = 0;
+					orderedList.AddLast(node);
+					addedNodesHash[node.IncidentDiagramNodeID] = 0;
 				}
 				else
 				{
 					// Only the key is used, as a fast membership test for nodes still waiting to
 					// be placed.
-					parentNodeHash[t1.IncidentDiagramNodeID] = t1.IncidentDiagramNodeID;
-					parentNodes.AddLast(t1);
+					parentNodeHash[node.IncidentDiagramNodeID] = node.IncidentDiagramNodeID;
+					parentNodes.AddLast(node);
 				}
 			}
 
