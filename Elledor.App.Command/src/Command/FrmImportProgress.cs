@@ -43,7 +43,7 @@ namespace Elledor.App.Command
 				return;
 			}
 
-			Byte[] iids = new byte[3];		// sufficient bytes to identify gzip, and bzip2
+			Byte[] magicBytes = new byte[3];		// sufficient bytes to identify gzip, and bzip2
 
 			int readLen = 0;
 			int totalBytesRead = 0;
@@ -53,9 +53,9 @@ namespace Elledor.App.Command
 				// read or the file ends.
 				do
 				{
-					readLen = sourceStream.Read(iids, 0, iids.Length);
+					readLen = sourceStream.Read(magicBytes, 0, magicBytes.Length);
 					totalBytesRead += readLen;
-				} while (readLen > 0 && totalBytesRead < iids.Length);
+				} while (readLen > 0 && totalBytesRead < magicBytes.Length);
 				// Rewinds so the decompressor or XML reader sees the file from its first byte.
 				sourceStream.Seek(0, SeekOrigin.Begin);
 			}
@@ -73,11 +73,11 @@ namespace Elledor.App.Command
 				// 1F 8B starts a gzip stream and "BZh" starts bzip2. Any other start, including a
 				// file shorter than the signature, is read as plain XML. The byte counts stop
 				// zeros that were never read from matching.
-				if (totalBytesRead > 1 && (iids[0] == 0x1f) && (iids[1] == 0x8b))
+				if (totalBytesRead > 1 && (magicBytes[0] == 0x1f) && (magicBytes[1] == 0x8b))
 				{
 					inStream = new GZipInputStream(sourceStream);
 				}
-				else if (totalBytesRead > 2 && (iids[0] == 0x42) && (iids[1] == 0x5a) && (iids[2] == 0x68))
+				else if (totalBytesRead > 2 && (magicBytes[0] == 0x42) && (magicBytes[1] == 0x5a) && (magicBytes[2] == 0x68))
 				{
 					inStream = new BZip2InputStream(sourceStream);
 				}
