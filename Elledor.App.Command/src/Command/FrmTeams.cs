@@ -86,9 +86,9 @@ namespace Elledor.App.Command
             TraxTeam v = teamEditLandscape1.Values;
             if (v != null)
             {
-                TraxTeamTable iet = new TraxTeamTable();
-                iet.FillByLk(v.IdentityCode, v.OrgTraxID);
-                if (iet.DataTable.Rows.Count > 0)
+                TraxTeamTable teamTable = new TraxTeamTable();
+                teamTable.FillByLk(v.IdentityCode, v.OrgTraxID);
+                if (teamTable.DataTable.Rows.Count > 0)
                 {
                     string msg = "A Company by this ID already exists.";
                     // On Yes the existing row replaces the editor values and the dialog returns
@@ -97,8 +97,8 @@ namespace Elledor.App.Command
                         "Company Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                         == DialogResult.Yes)
                     {
-                        teamEditLandscape1.Values = iet[0];
-                        v = iet[0];
+                        teamEditLandscape1.Values = teamTable[0];
+                        v = teamTable[0];
                     }
                     else
                     {
