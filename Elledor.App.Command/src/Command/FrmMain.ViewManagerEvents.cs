@@ -451,7 +451,7 @@ namespace Elledor.App.Command {
                     break;
 
                 // Equipment.
-                case 6:
+                case (int)Enum_ReferenceTraxType.Equipment:
                     TraxEquipmentTable traxEquipmentTable = new TraxEquipmentTable();
                     traxEquipmentTable.FillByPk(traxRow.TraxID);
 
@@ -467,8 +467,8 @@ namespace Elledor.App.Command {
                     break;
 
                 // Patient, Personnel.
-                case 4:
-                case 5:
+                case (int)Enum_ReferenceTraxType.Responder:
+                case (int)Enum_ReferenceTraxType.Victim:
                     TraxPersonTable traxPersonTable = new TraxPersonTable();
                     traxPersonTable.FillByPk(traxRow.TraxID);
 
@@ -488,7 +488,7 @@ namespace Elledor.App.Command {
 
                     // Type 4 logs as personnel and 5 as patient. This follows the branch order
                     // here, and the comment above the case labels lists them the other way round.
-                    if (traxRow.ReferenceTraxTypeID == 4) {
+                    if (traxRow.ReferenceTraxTypeID == (int)Enum_ReferenceTraxType.Responder) {
                         logEntryType = (userPrompted) ? Enum_LogEntryTypes.User_Move_Responder : Enum_LogEntryTypes.Device_Move_Responder;
                     }
                     else {
@@ -498,7 +498,7 @@ namespace Elledor.App.Command {
                     break;
 
                 // Card.
-                case 14:
+                case (int)Enum_ReferenceTraxType.Card:
                     TraxCardTable traxCardTable = new TraxCardTable();
                     traxCardTable.FillByPk(traxRow.TraxID);
 
