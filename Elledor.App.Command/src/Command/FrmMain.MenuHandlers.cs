@@ -140,7 +140,7 @@ namespace Elledor.App.Command
                 // The diagram and map are updated even if the database event threw, so the chart
                 // can show equipment that was not saved. Only a database add (not a move) asks the
                 // view manager to write a log entry.
-                AddResourceToDiagram((IResourceInfo)equipment, databaseAdd);
+                AddResourceToDiagram(equipment, databaseAdd);
             }
             catch (Exception ex)
             {
