@@ -597,7 +597,7 @@ namespace Elledor.App.Command
             if (result == DialogResult.OK)
             {
                 // Zero is passed as the entry type for free text typed by the user.
-                AddLogEntry(sourceText, 0, incidentDeviceID);
+                AddLogEntry(sourceText, Enum_LogEntryTypes.Add_Log_Entry, incidentDeviceID);
             }
         }
 
