@@ -349,7 +349,7 @@ namespace Elledor.App.Command
 
             IAssignmentInfo info = new AssignmentInfo(assignment) { ParentTraxID = parentID };
 
-            ((IItemInfo)info).Organization.CopyFrom(Program.CommandSettings);
+            info.Organization.CopyFrom(Program.CommandSettings);
 
             AddNewAssignment(info);
         }
@@ -359,7 +359,7 @@ namespace Elledor.App.Command
         {
             var e = new AddedUIEventArgs
             {
-                Item = (IItemInfo)info,
+                Item = info,
                 DeviceUID = _incidentDeviceUID,
                 IncidentID = incident.IncidentID,
             };
