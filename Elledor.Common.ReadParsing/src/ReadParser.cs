@@ -74,9 +74,9 @@ namespace Elledor.Common.ReadParsing
 		/// </summary>
 		public void Dispose()
 		{
-			var handler = this as IReadParserEventManager;
-			if (handler != null)
-				handler.EventDestinationDetachAll();
+			var eventManager = this as IReadParserEventManager;
+			if (eventManager != null)
+				eventManager.EventDestinationDetachAll();
 		}
 
 		#endregion IDisposable Members

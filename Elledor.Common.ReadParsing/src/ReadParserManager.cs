@@ -368,16 +368,16 @@ namespace Elledor.Common.ReadParsing
 
 		private void EventDestinationDetachAll(IReadParser parser)
 		{
-			var parserDestType = parser as IReadParserEventManager;
-			if (parserDestType != null)
-				parserDestType.EventDestinationDetachAll();
+			var parserEventManager = parser as IReadParserEventManager;
+			if (parserEventManager != null)
+				parserEventManager.EventDestinationDetachAll();
 		}
 
 		private void EventDestinationAttach(IReadParser parser, IReadParserEventDestination destination)
 		{
-			var parserEventType = parser as IReadParserEventManager;
-			if (parserEventType != null)
-				parserEventType.EventDestinationAttach(destination);
+			var parserEventManager = parser as IReadParserEventManager;
+			if (parserEventManager != null)
+				parserEventManager.EventDestinationAttach(destination);
 		}
 
 		private void EventDestinationDetach_private(IReadParserEventDestination destination)
@@ -408,9 +408,9 @@ namespace Elledor.Common.ReadParsing
 
 			foreach (IReadParser parser in _parsers.Values)
 			{
-				var parserEventType = parser as IReadParserEventManager;
-				if (parserEventType != null)
-					parserEventType.EventDestinationDetach(destination);
+				var parserEventManager = parser as IReadParserEventManager;
+				if (parserEventManager != null)
+					parserEventManager.EventDestinationDetach(destination);
 			}
 		}
 
@@ -430,10 +430,10 @@ namespace Elledor.Common.ReadParsing
 
 			foreach (IReadParser parser in _parsers.Values)
 			{
-				var parsEventManagerType = parser as IReadParserEventManager;
-				if (parsEventManagerType != null)
+				var parserEventManager = parser as IReadParserEventManager;
+				if (parserEventManager != null)
 				{
-					var parserDestinations = parsEventManagerType.EventDestinationsAttached();
+					var parserDestinations = parserEventManager.EventDestinationsAttached();
 
 					if (parserDestinations != null && parserDestinations.Length > 0)
 					{
@@ -506,9 +506,9 @@ namespace Elledor.Common.ReadParsing
 			
 			foreach (IReadParser parser in _parsers.Values)
 			{
-				var parserDestType = parser as IReadParserEventManager;
-				if (parserDestType != null)
-					parserDestType.EventDestinationDetachAll();
+				var parserEventManager = parser as IReadParserEventManager;
+				if (parserEventManager != null)
+					parserEventManager.EventDestinationDetachAll();
 			}
 		}
 
