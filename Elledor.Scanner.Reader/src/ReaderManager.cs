@@ -95,15 +95,15 @@ using System.Reflection;
 	public List<string> Readers(Enum_ReaderSourceObject readerSource)
 	{
 		// The capacity is the total reader count, an upper bound for one source.
-		var arrayList = new List<string>(_Readers.Count);
+		var readerIDs = new List<string>(_Readers.Count);
 		foreach (var pair in _Readers)
 		{
 			if (pair.Value.ReaderSourceObject == readerSource)
 			{
-				arrayList.Add(pair.Key);
+				readerIDs.Add(pair.Key);
 			}
 		}
-		return arrayList;
+		return readerIDs;
 	}
 
 	private bool _ReaderDataQueue;
@@ -794,11 +794,11 @@ using System.Reflection;
 	/// </summary>
 	public IReaderCommandEventArgs ReaderAttachedReaderIDs(Enum_ReaderSourceObject ReaderSource)
 	{
-		var tmpL = Readers(ReaderSource);
+		var readerIDs = Readers(ReaderSource);
 		// When no reader of this source is loaded, no event is raised and an args with no
 		// responding readers is returned.
-		if (tmpL.Count > 0)
-			return OnReaderCommandEvent(tmpL.ToArray(), Enum_ReaderCommand.AttachedReaderIDs);
+		if (readerIDs.Count > 0)
+			return OnReaderCommandEvent(readerIDs.ToArray(), Enum_ReaderCommand.AttachedReaderIDs);
 
 		return new IReaderCommandEventArgs(Enum_ReaderCommand.AttachedReaderIDs);
 	}
@@ -928,10 +928,10 @@ using System.Reflection;
 	/// </summary>
 	public void ReaderTerminate(Enum_ReaderSourceObject ReaderSource)
 	{
-		var tmpL = Readers(ReaderSource);
-		if (tmpL.Count > 0)
+		var readerIDs = Readers(ReaderSource);
+		if (readerIDs.Count > 0)
 		{
-			foreach (string readerID in tmpL)
+			foreach (string readerID in readerIDs)
 			{
 				try
 				{
