@@ -140,11 +140,11 @@ namespace Elledor.Scanner.Reader.Storage
                 if (fi.Exists)
                 {
                     fs = fi.OpenRead();
-                    List<SettingsPersistenceData> o2 = xs.Deserialize(fs) as List<SettingsPersistenceData>;
+                    List<SettingsPersistenceData> loaded = xs.Deserialize(fs) as List<SettingsPersistenceData>;
                     // Existing data is cleared only after deserialising succeeds. A duplicate key
                     // in the file makes Add throw partway through, leaving the data partly loaded.
                     this.Data.Clear();
-                    foreach (SettingsPersistenceData d in o2)
+                    foreach (SettingsPersistenceData d in loaded)
                     {
                         this.Data.Add(d.Key, d);
                     }
