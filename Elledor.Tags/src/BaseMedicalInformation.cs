@@ -47,7 +47,7 @@ namespace Elledor.Tags
 
 		/// <summary>Gets or sets blood pressure.</summary>
 		/// <value>The <see cref="BloodPressure"/> object that represents the systolic/diastolic pressure of this subject.</value>
-		[ProtoMember(1)]
+		[ProtoMember(TAG_BLOODPRESSURE)]
 		public BloodPressure BloodPressure
 		{
 			get { return bloodPressure; }
@@ -63,7 +63,7 @@ namespace Elledor.Tags
 			set { bloodType = value; }
 		}
 
-		[ProtoMember(2, Name = "BloodType")]
+		[ProtoMember(TAG_BLOODTYPE, Name = "BloodType")]
 		private int BloodType_
 		{
 			get { return (int)bloodType; }
@@ -72,7 +72,7 @@ namespace Elledor.Tags
 
 		/// <summary>Gets or sets resting pulse.</summary>
 		/// <value>The resting pulse or heart rate of subject, in beats per minute (BPM).</value>
-		[ProtoMember(3)]
+		[ProtoMember(TAG_RESTINGPULSE)]
 		public int RestingPulse
 		{
 			get { return restingPulse; }
@@ -81,7 +81,7 @@ namespace Elledor.Tags
 
 		/// <summary>Gets or sets respirations.</summary>
 		/// <value>The breathing rate of subject, in breaths per minute (BrPM).</value>
-		[ProtoMember(4)]
+		[ProtoMember(TAG_RESPIRATIONS)]
 		public int Respirations
 		{
 			get { return respirations; }
