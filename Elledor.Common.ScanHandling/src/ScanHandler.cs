@@ -46,21 +46,21 @@ namespace Elledor.Common.ScanHandling
 			get { return this._parserMgr; }
 		}
 
-		public void ReloadReaderSourceObject(Enum_ReaderSourceObject obj)
+		public void ReloadReaderSourceObject(Enum_ReaderSourceObject source)
 		{
 			if (this._mgr == null) {
 				throw new InvalidOperationException("A ReaderManager has not been set for this ScanHandler!");
 			}
 			// Settings are read before terminate so they can be restored on the freshly loaded
 			// reader; an empty or null set is not reapplied.
-			IDictionary<String, String> readerSettings = this._mgr.ReaderSettingsGet(obj);
-			this._mgr.ReaderStop(obj);
-			this._mgr.ReaderTerminate(obj);
-			this._mgr.ReaderLoad(obj);
+			IDictionary<String, String> readerSettings = this._mgr.ReaderSettingsGet(source);
+			this._mgr.ReaderStop(source);
+			this._mgr.ReaderTerminate(source);
+			this._mgr.ReaderLoad(source);
 			if (readerSettings != null && readerSettings.Count > 0) {
-				this._mgr.ReaderSettingsSet(obj, readerSettings);
+				this._mgr.ReaderSettingsSet(source, readerSettings);
 			}
-			this._mgr.ReaderStart(obj);
+			this._mgr.ReaderStart(source);
 		}
 		public void ShowSettings(Enum_ReaderSourceObject src)
 		{
