@@ -265,7 +265,7 @@ namespace Elledor.Common.ScanHandling
                     }
                 }
             }
-            return allkeys == null ? (string[])null : allkeys.ToArray();
+            return allkeys == null ? null : allkeys.ToArray();
         }
         
 
