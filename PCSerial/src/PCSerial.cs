@@ -222,7 +222,6 @@ namespace Elledor.Scanner.Reader {
         }
         protected void PCSerial_SerialPortEvent(object sender, Elledor.Scanner.Reader.ReaderPCExt.SerialPortEventArgs e)
         {
-            string[] ports = e.Ports;
             OnReaderDeviceAdded(e);
         }
         /// <summary>
