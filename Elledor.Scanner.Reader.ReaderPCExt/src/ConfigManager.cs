@@ -213,12 +213,9 @@ namespace Elledor.Scanner.Reader.ReaderPCExt
         /// <param name="sectionName">Section's name</param>
         public ConfiguredHardware GetHardwareSection(string sectionName)
         {
-            ConfiguredHardware hardwareSection = new ConfiguredHardware();
-
             // GetSection gives null when no section of that name exists. The cast throws
             // InvalidCastException when the section is of another type.
-            hardwareSection = (ConfiguredHardware)config.GetSection(sectionName);
-            return hardwareSection;
+            return (ConfiguredHardware)config.GetSection(sectionName);
 
         }
 
