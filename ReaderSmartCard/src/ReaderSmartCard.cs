@@ -80,7 +80,6 @@ namespace Elledor.Scanner.Reader
         {
             get
             {
-                bool platformWinCE = true;
                 if (_PlatformWinCE == PlatformID.Xbox)
                 {   // Platform has not been evaluated, evaluate once
                     if (Environment.OSVersion.Platform == PlatformID.WinCE)
@@ -88,8 +87,7 @@ namespace Elledor.Scanner.Reader
                     else
                         _PlatformWinCE = PlatformID.Win32NT;
                 }
-                platformWinCE = (_PlatformWinCE == PlatformID.WinCE) ? true : false;
-                return platformWinCE;
+                return _PlatformWinCE == PlatformID.WinCE;
             }
         }
 
