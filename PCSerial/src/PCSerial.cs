@@ -514,9 +514,9 @@ namespace Elledor.Scanner.Reader {
             {
                 ReaderStop(true);
             }
-            SerialPortSettingsDialog winForm1 = new SerialPortSettingsDialog();
-            winForm1.ReaderSettings = ReaderSettingsGet();
-            if (DialogResult.OK == winForm1.ShowDialog())
+            SerialPortSettingsDialog settingsDialog = new SerialPortSettingsDialog();
+            settingsDialog.ReaderSettings = ReaderSettingsGet();
+            if (DialogResult.OK == settingsDialog.ShowDialog())
             {
                 LoadConfigurationNames(); val = true;
             }
