@@ -336,9 +336,9 @@ namespace Elledor.Scanner.Reader
                 ReaderStop(true);
             }
             PCUSB instance = new PCUSB();
-            USBSettingsDialog usb = new USBSettingsDialog(instance);
-            usb.ReaderSettings = _ReaderSettings;
-            if (usb.ShowDialog() == DialogResult.OK)
+            USBSettingsDialog settingsDialog = new USBSettingsDialog(instance);
+            settingsDialog.ReaderSettings = _ReaderSettings;
+            if (settingsDialog.ShowDialog() == DialogResult.OK)
             {
                 ret = true;
                 LoadConfigurationNames();
@@ -665,7 +665,7 @@ namespace Elledor.Scanner.Reader
         public Dictionary<string, USBAttachedDevices> AttachedUSB()
         {
             // https://en.wikipedia.org/wiki/Device_Class
-            List<string> notScannerMfg = new List<string>() { "Keyboard", "Mouse" };
+            List<string> notScannerClasses = new List<string>() { "Keyboard", "Mouse" };
             Dictionary<string, USBAttachedDevices> result = new Dictionary<string, USBAttachedDevices>();
 
 
@@ -707,7 +707,7 @@ namespace Elledor.Scanner.Reader
                             string devClass = (string)GetRegistryValueLocalMachine(location, "Class", string.Empty);
                             // The match is exact and case-sensitive. A device without a Class
                             // value gets an empty string and is kept.
-                            if (notScannerMfg.IndexOf(devClass) < 0)
+                            if (notScannerClasses.IndexOf(devClass) < 0)
                             {
                                 result.Add(DeviceId, new USBAttachedDevices(DeviceId, (string)GetRegistryValueLocalMachine(location, "Class", string.Empty), 
                                     (string)GetRegistryValueLocalMachine(location, "DeviceDesc", string.Empty), 
