@@ -67,11 +67,11 @@ using Elledor.Scanner.Reader.ReaderPCExt;
             {
                 ReaderStop(true);
             }
-            PcSerial wpfWinForm = new PcSerial(_ReaderSettings);
-            bool? x = wpfWinForm.Show();
+            PcSerial settingsDialog = new PcSerial(_ReaderSettings);
+            bool? dialogResult = settingsDialog.Show();
             // A null or false result leaves the configuration names untouched, so the method
             // returns false and the host reports Cancel.
-            if (x != null) { if (((bool)x) && ((bool)x)) { LoadConfigurationNames(); val = true; } }
+            if (dialogResult != null) { if (((bool)dialogResult) && ((bool)dialogResult)) { LoadConfigurationNames(); val = true; } }
             if (readerStarted && !ReaderStart())
             {
                 _ReaderStatus = Enum_ReaderStatus.UnInitialized; OnReaderStatusEvent();
