@@ -165,8 +165,8 @@ namespace Elledor.Scanner.Reader
 
             // A null result means the dialog was cancelled, and the running reader is left as it
             // was.
-            IReaderCommandEventArgs o = ReaderMgr.ReaderShowSettings(reader);
-            if (o == null)
+            IReaderCommandEventArgs response = ReaderMgr.ReaderShowSettings(reader);
+            if (response == null)
                 return; // cancel
 
             //updates settings
