@@ -282,17 +282,17 @@ namespace Elledor.Scanner.Reader.ReaderPCExt
 			this.USBStatusMessage = string.Empty;
 			try
 			{
-				USBHID Logi = new USBHID(sDevice);
-				Logi.InitializeReader();
+				USBHID scanner = new USBHID(sDevice);
+				scanner.InitializeReader();
 				// Start asynchronously receiving data from USB IRUA device
 				// NOTE: Must be called after InitializeReader method.
-				Logi.StartRead();
+				scanner.StartRead();
 
-				TestScanner Test = new TestScanner(Logi);
+				TestScanner Test = new TestScanner(scanner);
 				Test.ShowDialog();
 				this.USBStatusMessage = "Device connected successfully.";
 				// Terminate asynchronous communication with the USB IRUA device.
-				Logi.TerminateReader();
+				scanner.TerminateReader();
 
 				bRetVal = true;
 				try
