@@ -301,10 +301,10 @@ namespace Elledor.Scanner.Reader
         public Dictionary<String, USBAttachedDevices> AttachedUSB()
         {
             // This is the combined list of drivers to ignore, this is used for the cac reader...
-            List<string> driversseen = new List<String>();
+            List<string> notScannerClasses = new List<String>();
             // Class values matched exactly and case-sensitively against the registry Class string.
-            driversseen.Add("Keyboard"); // keyboard
-            driversseen.Add("Mouse"); // mouse
+            notScannerClasses.Add("Keyboard"); // keyboard
+            notScannerClasses.Add("Mouse"); // mouse
 
             Dictionary<String, USBAttachedDevices> Attached = new Dictionary<String, USBAttachedDevices>();
             ManagementScope objManagementScope = new ManagementScope(@"root\CIMV2");
@@ -331,7 +331,7 @@ namespace Elledor.Scanner.Reader
                             USB = USB.Substring(Start);
 
                             string DevClass = (string)GetRegistryValueLocalMachine(Device, "Class", String.Empty);
-                            if (driversseen.IndexOf(DevClass) < 0)
+                            if (notScannerClasses.IndexOf(DevClass) < 0)
                             {
                                 // Attached.Add throws if two controller links reduce to the same
                                 // HID-suffix key. That exception leaves this method and
