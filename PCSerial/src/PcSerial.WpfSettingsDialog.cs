@@ -516,9 +516,9 @@ namespace Elledor.Scanner.Reader
         {
             try
             {
-                // isNew is true when mySerialSetingItem is already part of serialportCollection.
+                // isUpdate is true when mySerialSetingItem is already part of serialportCollection.
                 // It is then updated in place and not added a second time.
-                bool isNew = false;
+                bool isUpdate = false;
                 SerialPortSettings mySerialSetings = null;
                 string ret = null;
                 // With no stored text under the key, mySerialSetings stays null and a new settings
@@ -537,7 +537,7 @@ namespace Elledor.Scanner.Reader
                     if (mySerialSetings.serialportCollection.Count > 0)
                     {
                         mySerialSetingItem = mySerialSetings.serialportCollection[0];
-                        isNew = true;
+                        isUpdate = true;
                     }
                     else
                     {
@@ -549,7 +549,7 @@ namespace Elledor.Scanner.Reader
                     if (mySerialSetings.serialportCollection.Count > 0)
                     {
                         mySerialSetingItem = mySerialSetings.serialportCollection[0];
-                        isNew = true;
+                        isUpdate = true;
                     }
                     else
                     {
@@ -566,13 +566,13 @@ namespace Elledor.Scanner.Reader
                         if (myConfigItem.Name.Equals(DeviceName, StringComparison.InvariantCultureIgnoreCase))
                         {
                             mySerialSetingItem = myConfigItem;
-                            isNew = true;
+                            isUpdate = true;
                             break;
                         }
                     }
 
 
-                    if (!isNew)
+                    if (!isUpdate)
                     {
                         mySerialSetingItem = new SerialPortConfigElement();
                     }
@@ -590,7 +590,7 @@ namespace Elledor.Scanner.Reader
                     mySerialSetingItem.SerialPortParity = Parity;
                     mySerialSetingItem.SerialPortStopBits = StopBits;
                     mySerialSetingItem.deviceautoload = AutoLoad;
-                    if (!isNew)
+                    if (!isUpdate)
                     {
                         mySerialSetings.serialportCollection.Add(mySerialSetingItem);
                     }
