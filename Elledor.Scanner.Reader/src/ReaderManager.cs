@@ -1167,7 +1167,7 @@ using System.Reflection;
             }
             catch (Exception ex)
             {
-                OnReaderError(new ReaderErrorEventArgs((IReader)reader, ex, "Settings"));
+                OnReaderError(new ReaderErrorEventArgs((IReader)reader, ex, ReaderErrorEventArgs.ORIGIN_SETTINGS));
             }
         }
 
@@ -1191,7 +1191,7 @@ using System.Reflection;
             }
             catch (Exception ex)
             {
-                OnReaderError(new ReaderErrorEventArgs((IReader)reader, ex, "Settings"));
+                OnReaderError(new ReaderErrorEventArgs((IReader)reader, ex, ReaderErrorEventArgs.ORIGIN_SETTINGS));
             }
         }
 	}
