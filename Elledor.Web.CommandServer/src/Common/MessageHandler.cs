@@ -119,27 +119,27 @@ using System.Web;
         {
             add
             {
-                QueueEventDelegate filesStateChangedDelegate = _queueEvent;
+                QueueEventDelegate currentHandler = _queueEvent;
                 QueueEventDelegate prev;
                 do
                 {
-                    prev = filesStateChangedDelegate;
+                    prev = currentHandler;
                     QueueEventDelegate next = (QueueEventDelegate)Delegate.Combine(prev, value);
-                    filesStateChangedDelegate = System.Threading.Interlocked.CompareExchange(ref _queueEvent, next, prev);
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref _queueEvent, next, prev);
                 }
-                while (filesStateChangedDelegate != prev);
+                while (currentHandler != prev);
             }
             remove
             {
-                QueueEventDelegate filesStateChangedDelegate = _queueEvent;
+                QueueEventDelegate currentHandler = _queueEvent;
                 QueueEventDelegate prev;
                 do
                 {
-                    prev = filesStateChangedDelegate;
+                    prev = currentHandler;
                     QueueEventDelegate next = (QueueEventDelegate)Delegate.Remove(prev, value);
-                    filesStateChangedDelegate = System.Threading.Interlocked.CompareExchange(ref _queueEvent, next, prev);
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref _queueEvent, next, prev);
                 }
-                while (filesStateChangedDelegate != prev);
+                while (currentHandler != prev);
             }
         }
         #endregion //--- events
