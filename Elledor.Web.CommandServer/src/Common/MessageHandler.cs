@@ -611,16 +611,16 @@ using System.Web;
                 XmlNode oNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message", NamespaceManager);
                 string input = oNode.InnerText;
                 DeltaHandler deltaHandler = new DeltaHandler(deltaDefaultURL, deltaDefaultUserName, deltaDefaultPassword);
-                string[] tmp = deltaHandler.ProcessWithErrorReporting(input);
+                string[] errors = deltaHandler.ProcessWithErrorReporting(input);
                 StringBuilder sb = new StringBuilder();
-                for (int i = 0; i < tmp.Length; i++) {
-                    sb.Append("<Response>" + tmp[i] + "</Response>");
+                for (int i = 0; i < errors.Length; i++) {
+                    sb.Append("<Response>" + errors[i] + "</Response>");
                 }
                 XmlDocument response = this.CreateElledorMessage(MessageType.SendDeltaPartnerVictimData);
                 oNode = response.SelectSingleNode("//m:ElledorMessage/m:Message", NamespaceManager);
                 oNode.InnerText = sb.ToString();
                 oNode = response.SelectSingleNode("//m:ElledorMessage/m:MessageStatus", NamespaceManager);
-                if (tmp.Length == 0)
+                if (errors.Length == 0)
                     oNode.InnerText = "SendDeltaPartnerVictimData Successful";
                 else
                     oNode.InnerText = "SendDeltaPartnerVictimData Failed";
