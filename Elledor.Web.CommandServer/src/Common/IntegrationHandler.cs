@@ -874,8 +874,7 @@ namespace Elledor.Web.Common {
 
         //this function invokes the passed through xsl file, to transform the call to partner specific configuration message
         public XmlDocument ReceiveXslTransform(XmlDocument elledorMsg, string xslPath) {
-            XmlDocument doc = ProcessXslTransform(elledorMsg, xslPath);
-            return doc;
+            return ProcessXslTransform(elledorMsg, xslPath);
         }
 
         /// <summary>

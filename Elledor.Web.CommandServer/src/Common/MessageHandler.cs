@@ -893,8 +893,7 @@ using System.Web;
 
         private string ReceiveReferenceDataHandler(XmlDocument elledorMsg) {
             ReferenceDataHandler refDataHandler = new ReferenceDataHandler();
-            string output = refDataHandler.ReceiveReferenceData();
-            return output;
+            return refDataHandler.ReceiveReferenceData();
         }
 
         private string ReceiveExternalReferenceDataHandler(XmlDocument elledorMsg) {
@@ -906,8 +905,7 @@ using System.Web;
                 }
             }
             ReferenceDataHandler refDataHandler = new ReferenceDataHandler();
-            string output = refDataHandler.ReceiveExternalReferenceData(elledorMsg);
-            return output;
+            return refDataHandler.ReceiveExternalReferenceData(elledorMsg);
         }
 
         private string ReceivePartnerIntegrationData(XmlDocument elledorMsg) {
