@@ -2048,13 +2048,13 @@ namespace Elledor.Web.Common {
                 ert.DataTable.Clear();
                 // Matched by description, so a changed code text updates the existing row, while a
                 // changed description creates a new row and obsoletes the old one.
-                ExternalReference theRow = ert.FillByCategoryDescription(6, ed.SourceValue, org.TraxID);
+                ExternalReference theRow = ert.FillByCategoryDescription((int)Enum_ReferenceCategory.Gender, ed.SourceValue, org.TraxID);
                 if (theRow == null) {
                     theRow = ert.AddNewRow();
                     theRow.Code = ed.SourceCode;
                     theRow.Description = ed.SourceValue;
                     theRow.SortOrder = ed.SortOrder;
-                    theRow.ReferenceCategoryID = 6; //External Gender categoryID
+                    theRow.ReferenceCategoryID = (int)Enum_ReferenceCategory.Gender; //External Gender categoryID
                     theRow.OrgTraxID = org.TraxID;
                     theRow.IsObsolete = false;
                     ert.Update();
@@ -2076,7 +2076,7 @@ namespace Elledor.Web.Common {
             }
 
             ert.Clear();
-            ert.FillByCategory(6, org.TraxID);
+            ert.FillByCategory((int)Enum_ReferenceCategory.Gender, org.TraxID);
             foreach (ExternalReference theRow in ert.Rows) {
                 if (!keys.ContainsKey(theRow.ExternalReferenceID)) {
                     theRow.IsObsolete = true;
@@ -2112,13 +2112,13 @@ namespace Elledor.Web.Common {
             foreach (ElementData ed in edt.Rows) {
                 if (string.IsNullOrEmpty(ed.SourceCode) || string.IsNullOrEmpty(ed.SourceValue)) continue;
                 ert.DataTable.Clear();
-                ExternalReference theRow = ert.FillByCategoryDescription(13, ed.SourceValue, org.TraxID);
+                ExternalReference theRow = ert.FillByCategoryDescription((int)Enum_ReferenceCategory.Triage_Priority, ed.SourceValue, org.TraxID);
                 if (theRow == null) {
                     theRow = ert.AddNewRow();
                     theRow.Code = ed.SourceCode;
                     theRow.Description = ed.SourceValue;
                     theRow.SortOrder = ed.SortOrder;
-                    theRow.ReferenceCategoryID = 13; //External TriagePriority categoryID
+                    theRow.ReferenceCategoryID = (int)Enum_ReferenceCategory.Triage_Priority; //External TriagePriority categoryID
                     theRow.OrgTraxID = org.TraxID;
                     theRow.IsObsolete = false;
                     ert.Update();
@@ -2140,7 +2140,7 @@ namespace Elledor.Web.Common {
             }
 
             ert.Clear();
-            ert.FillByCategory(13, org.TraxID);
+            ert.FillByCategory((int)Enum_ReferenceCategory.Triage_Priority, org.TraxID);
             foreach (ExternalReference theRow in ert.Rows) {
                 if (!keys.ContainsKey(theRow.ExternalReferenceID)) {
                     theRow.IsObsolete = true;
@@ -2172,11 +2172,11 @@ namespace Elledor.Web.Common {
             ert.Transaction = iTrans;
             foreach (ElementData ed in edt.Rows) {
                 ert.DataTable.Clear();
-                ExternalReference theRow = ert.FillByCategoryCode(16, ed.SourceValue, org.TraxID);
+                ExternalReference theRow = ert.FillByCategoryCode((int)Enum_ReferenceCategory.ComplaintCode, ed.SourceValue, org.TraxID);
                 if (theRow == null) {
                     theRow = ert.AddNewRow();
                     theRow.Code = ed.SourceValue;
-                    theRow.ReferenceCategoryID = 16; //External ComplaintCode categoryID
+                    theRow.ReferenceCategoryID = (int)Enum_ReferenceCategory.ComplaintCode; //External ComplaintCode categoryID
                     theRow.OrgTraxID = org.TraxID;
                     theRow.IsObsolete = false;
                     ert.Update();
@@ -2195,7 +2195,7 @@ namespace Elledor.Web.Common {
             }
 
             ert.Clear();
-            ert.FillByCategory(16, org.TraxID);
+            ert.FillByCategory((int)Enum_ReferenceCategory.ComplaintCode, org.TraxID);
             foreach (ExternalReference theRow in ert.Rows) {
                 if (!keys.ContainsKey(theRow.ExternalReferenceID)) {
                     theRow.IsObsolete = true;
@@ -2242,13 +2242,13 @@ namespace Elledor.Web.Common {
                     ert.DataTable.Clear();
                     // Matched by SourceCode, so a new description for an existing code updates it
                     // in place.
-                    ExternalReference theRow = ert.FillByCategoryCode(17, ed.SourceCode, org.TraxID);
+                    ExternalReference theRow = ert.FillByCategoryCode((int)Enum_ReferenceCategory.SpecialNeedsCodes, ed.SourceCode, org.TraxID);
                     if (theRow == null) {
                         theRow = ert.AddNewRow();
                         theRow.Code = ed.SourceCode;
                         theRow.Description = ed.SourceValue;
                         theRow.SortOrder = ed.SortOrder;
-                        theRow.ReferenceCategoryID = 17; //External SpecialNeeds categoryID
+                        theRow.ReferenceCategoryID = (int)Enum_ReferenceCategory.SpecialNeedsCodes; //External SpecialNeeds categoryID
                         theRow.OrgTraxID = org.TraxID;
                         theRow.IsObsolete = false;
                         ert.Update();
@@ -2269,7 +2269,7 @@ namespace Elledor.Web.Common {
                 }
 
                 ert.Clear();
-                ert.FillByCategory(17, org.TraxID);
+                ert.FillByCategory((int)Enum_ReferenceCategory.SpecialNeedsCodes, org.TraxID);
                 foreach (ExternalReference theRow in ert.Rows) {
                     if (!keys.ContainsKey(theRow.ExternalReferenceID)) {
                         theRow.IsObsolete = true;
@@ -2287,7 +2287,7 @@ namespace Elledor.Web.Common {
             } else {
                 ExternalReferenceTable ert = new ExternalReferenceTable();
                 ert.Transaction = iTrans;
-                ert.FillByCategory(17, org.TraxID);
+                ert.FillByCategory((int)Enum_ReferenceCategory.SpecialNeedsCodes, org.TraxID);
                 foreach (ExternalReference theRow in ert.Rows) {
                     theRow.IsObsolete = true;
                 }
