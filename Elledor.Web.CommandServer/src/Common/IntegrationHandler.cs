@@ -2580,12 +2580,12 @@ namespace Elledor.Web.Common {
             if (!string.IsNullOrEmpty(disableForInput)) {
                 IncidentReferenceTable irt = new IncidentReferenceTable();
                 irt.Transaction = iTrans;
-                irt.FillByCode(incidentID, 24, "DisableForInput");
+                irt.FillByCode(incidentID, (int)Enum_ReferenceCategory.IncidentDictionary, "DisableForInput");
                 IncidentReference ir = null;
                 if (irt.DataTable.Rows.Count == 0) {
                     ir = irt.AddNewRow();
                     ir.IncidentID = incidentID;
-                    ir.ReferenceCategoryID = 24;
+                    ir.ReferenceCategoryID = (int)Enum_ReferenceCategory.IncidentDictionary;
                     ir.Code = "DisableForInput";
                 } else {
                     ir = irt[0];
