@@ -2337,7 +2337,7 @@ namespace Elledor.Web.Common {
                     Trax theTrax = tt.AddNewRow();
                     theTrax.DecodeType = "Organization";
                     theTrax.DecodeData = ed.SourceValue;
-                    theTrax.ReferenceTraxTypeID = 1; //TraxOrganization = 1
+                    theTrax.ReferenceTraxTypeID = (int)TraxType.Organization; //TraxOrganization = 1
                     tt.Update();
                     
                     theRow = trt.AddNewRow();
