@@ -3133,10 +3133,8 @@ namespace Elledor.Web.Common {
         /// SendPatientData message. Missing fields are passed as null.
         /// </summary>
         public XmlDocument SendPatientData(XmlDocument elledorMsg) {
-            // The variable names do not match the elements: ssnNode holds IdentityCode and zipNode
-            // holds SocialSecurityNumber, and they go to the view in that order.
-            XmlNode ssnNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:IdentityCode", this.NamespaceManager);
-            XmlNode zipNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:SocialSecurityNumber", this.NamespaceManager);
+            XmlNode identityCodeNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:IdentityCode", this.NamespaceManager);
+            XmlNode ssnNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:SocialSecurityNumber", this.NamespaceManager);
             XmlNode mmnNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:MothersMaidenName", this.NamespaceManager);
             XmlNode fnNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:FirstName", this.NamespaceManager);
             XmlNode lnNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:LastName", this.NamespaceManager);
@@ -3145,10 +3143,10 @@ namespace Elledor.Web.Common {
 
             PatientListByIncident view = new PatientListByIncident();
             view.Fill(
-                ssnNode == null ? null : ssnNode.InnerText, 
+                identityCodeNode == null ? null : identityCodeNode.InnerText, 
                 dlNode == null ? null : dlNode.InnerText, 
                 dsNode == null ? null : dsNode.InnerText,
-                zipNode == null ? null : zipNode.InnerText, 
+                ssnNode == null ? null : ssnNode.InnerText, 
                 mmnNode == null ? null : mmnNode.InnerText,
                 fnNode == null ? null : fnNode.InnerText, 
                 lnNode == null ? null : lnNode.InnerText);
