@@ -2972,10 +2972,10 @@ namespace Elledor.Web.Common {
 
                     MessageHandler mh = new MessageHandler();
                     XmlDocument doc = mh.CreateElledorMessage(MessageHandler.MessageType.SendCreateIncidentMessages);
-                    XmlNode locNode = doc.SelectSingleNode("//m:ElledorMessage/m:MessageStatus", this.NamespaceManager);
-                    locNode.InnerText = MessageHandler.MessageType.SendCreateIncidentMessages.ToString() + " Successful";
-                    locNode = doc.SelectSingleNode("//m:ElledorMessage/m:Message", this.NamespaceManager);
-                    locNode.InnerXml = sw.ToString();
+                    XmlNode resNode = doc.SelectSingleNode("//m:ElledorMessage/m:MessageStatus", this.NamespaceManager);
+                    resNode.InnerText = MessageHandler.MessageType.SendCreateIncidentMessages.ToString() + " Successful";
+                    resNode = doc.SelectSingleNode("//m:ElledorMessage/m:Message", this.NamespaceManager);
+                    resNode.InnerXml = sw.ToString();
 
                     // Queues through its own connection and transaction and may commit there, so
                     // queued messages survive a rollback of this method's transaction.
@@ -3002,10 +3002,10 @@ namespace Elledor.Web.Common {
 
                         MessageHandler mh = new MessageHandler();
                         XmlDocument doc = mh.CreateElledorMessage(MessageHandler.MessageType.SendCreateIncidentMessages);
-                        XmlNode locNode = doc.SelectSingleNode("//m:ElledorMessage/m:MessageStatus", this.NamespaceManager);
-                        locNode.InnerText = MessageHandler.MessageType.SendCreateIncidentMessages.ToString() + " Successful";
-                        locNode = doc.SelectSingleNode("//m:ElledorMessage/m:Message", this.NamespaceManager);
-                        locNode.InnerXml = sw.ToString();
+                        XmlNode resNode = doc.SelectSingleNode("//m:ElledorMessage/m:MessageStatus", this.NamespaceManager);
+                        resNode.InnerText = MessageHandler.MessageType.SendCreateIncidentMessages.ToString() + " Successful";
+                        resNode = doc.SelectSingleNode("//m:ElledorMessage/m:Message", this.NamespaceManager);
+                        resNode.InnerXml = sw.ToString();
 
                         ProcessElledorMessage(doc, partnerInterfaceID, serviceName);
                     }
