@@ -3239,8 +3239,8 @@ namespace Elledor.Web.Common {
             sw.Close();
 
             //Insert into ElledorMessage doc
-            XmlNode engagementNode = doc.SelectSingleNode("//m:ElledorMessage/m:Message", this.NamespaceManager);
-            engagementNode.InnerXml = sb.ToString();
+            XmlNode messageNode = doc.SelectSingleNode("//m:ElledorMessage/m:Message", this.NamespaceManager);
+            messageNode.InnerXml = sb.ToString();
 
             XmlNode node = doc.SelectSingleNode("//m:ElledorMessage/m:MessageID", this.NamespaceManager);
 
