@@ -1055,8 +1055,8 @@ namespace Elledor.Web.Common {
             }
 
             //gender
-            XmlNode rpg = doc.SelectSingleNode("//d:ElledorPatient/d:Person/d:PII/d:Gender", NamespaceManager);
-            ReplaceNodeByInnerText(rpg, "ReferenceGender", partnerInterfaceID, true, trans);
+            XmlNode genderNode = doc.SelectSingleNode("//d:ElledorPatient/d:Person/d:PII/d:Gender", NamespaceManager);
+            ReplaceNodeByInnerText(genderNode, "ReferenceGender", partnerInterfaceID, true, trans);
 
 
             //Parse birthdate to yyyy-MM-dd
