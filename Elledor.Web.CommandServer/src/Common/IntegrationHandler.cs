@@ -1209,11 +1209,11 @@ namespace Elledor.Web.Common {
             if (nodeToChange != null && nodeToChange.InnerText != string.Empty) {
                 int nodeValue = int.MinValue;
                 // Throws FormatException on non-numeric text.
-                int node = Convert.ToInt32(nodeToChange.InnerText);
+                int localKey = Convert.ToInt32(nodeToChange.InnerText);
                 if (keyDict.ContainsKey(tableName)) {
-                    IDictionary<int, int> tmpDict = keyDict[tableName];
-                    if (tmpDict.ContainsKey(node)) {
-                        nodeValue = tmpDict[node];
+                    IDictionary<int, int> tableKeys = keyDict[tableName];
+                    if (tableKeys.ContainsKey(localKey)) {
+                        nodeValue = tableKeys[localKey];
                     }
                 }
                 nodeToChange.InnerText = nodeValue.ToString();
