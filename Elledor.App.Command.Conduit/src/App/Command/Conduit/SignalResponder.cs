@@ -337,7 +337,7 @@ namespace Elledor.App.Command.Conduit
 			orgTable.ImportFromDataSet(_set);
 
 			var orgTypeTable = _tm.SetTransaction(new ReferenceTable());
-			orgTypeTable.FillByCategory(3);
+			orgTypeTable.FillByCategory((int)Enum_ReferenceCategory.Organization_Type);
 
 			for (int i = 0; i < orgTable.DataTable.Rows.Count; i++)
 			{
