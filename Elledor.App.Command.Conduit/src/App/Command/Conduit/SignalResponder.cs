@@ -1129,7 +1129,7 @@ namespace Elledor.App.Command.Conduit
 				var traxItem = traxTable.FillByPk(currITrax.TraxID, false);
 				// Only rows whose reference trax type ID is 10 are followed into their own
 				// children.
-				if (traxItem != null && traxItem.ReferenceTraxTypeID == 10)
+				if (traxItem != null && traxItem.ReferenceTraxTypeID == (int)TraxType.Team)
 				{
 					// Only update history of other teams - they have reliable parent child relationships
 					if (iaTable == null)
