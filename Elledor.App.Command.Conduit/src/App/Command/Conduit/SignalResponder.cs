@@ -385,7 +385,7 @@ namespace Elledor.App.Command.Conduit
 			var assignmentTable = new TraxAssignmentTable();
 			if (!assignmentTable.ImportFromDataSet(_set)) return;
 
-			int orgUID = ConduitManager.IncidentID;
+			int incidentId = ConduitManager.IncidentID;
 
 			var assignmentStructureTable = _tm.SetTransaction(new IncidentAssignmentTable());
 
@@ -420,7 +420,7 @@ namespace Elledor.App.Command.Conduit
 
 				// The table is refilled on every pass. No rows means this assignment is not yet in
 				// the command incident, so it is New.
-				assignmentStructureTable.FillByUniqueID(orgUID, assignment.TraxID, true);
+				assignmentStructureTable.FillByUniqueID(incidentId, assignment.TraxID, true);
 				if (assignmentStructureTable.DataTable.Rows.Count < 1)
 				{
 					statusCache[assignment.TraxID] = ItemStatus.New;
