@@ -165,7 +165,7 @@ namespace Elledor.App.Command.Conduit
                 {
                     // CSIMS-204: Read these values from the Reference table instead of a "static" XML file
                     refTable = new ReferenceTable { Transaction = transaction };
-                    refTable.FillByCategory(13, Reference.C_SORTORDER);
+                    refTable.FillByCategory((int)Enum_ReferenceCategory.Triage_Priority, Reference.C_SORTORDER);
 
                     // Once the reference rows are read, the defaults are replaced entirely. Only
                     // codes present in the table are returned from then on.
@@ -200,7 +200,7 @@ namespace Elledor.App.Command.Conduit
                     try
                     {
                         extTable = new ExternalReferenceTable() { Transaction = transaction };
-                        extTable.FillByCategory(13, orgTraxId);
+                        extTable.FillByCategory((int)Enum_ReferenceCategory.Triage_Priority, orgTraxId);
 
                         for (Int32 i = 0; i < extTable.DataTable.Rows.Count; i++)
                         {
@@ -521,7 +521,7 @@ namespace Elledor.App.Command.Conduit
         {
             // Find the country ID - US
             ReferenceTable tblReference = new ReferenceTable { Transaction = transaction };
-            tblReference.FillByCode(1, "US");
+            tblReference.FillByCode((int)Enum_ReferenceCategory.Country, "US");
             if (tblReference.DataTable.Rows.Count > 0)
             {
                 // Lookup states/territories returned from database with this parent ID
@@ -554,7 +554,7 @@ namespace Elledor.App.Command.Conduit
                 tblReference.Transaction = transaction;
                 // Category 2 holds state and territory codes here. Category 1, used below, holds
                 // countries.
-                tblReference.FillByCode(2, address.StateTerritoryCode);
+                tblReference.FillByCode((int)Enum_ReferenceCategory.State, address.StateTerritoryCode);
 
                 if (tblReference.DataTable.Rows.Count > 0)
                 {
@@ -583,7 +583,7 @@ namespace Elledor.App.Command.Conduit
                 // Lookup country name by code if the address country is not empty.
                 ReferenceTable tblReference = new ReferenceTable();
                 tblReference.Transaction = transaction;
-                tblReference.FillByCode(1, address.CountryCode);
+                tblReference.FillByCode((int)Enum_ReferenceCategory.Country, address.CountryCode);
                 if (tblReference.DataTable.Rows.Count > 0)
                 {
                     country = tblReference[0];
