@@ -98,7 +98,7 @@ namespace Elledor.App.Command.Conduit
         var refTable = new ReferenceTable { Transaction = transaction };
         // Category 2 is searched by code with the state/territory code; the country is then
         // reached through the state's parent reference.
-        refTable.FillByCode(2, org.StateTerritoryCode);
+        refTable.FillByCode((int)Enum_ReferenceCategory.State, org.StateTerritoryCode);
 
         string stateName = null;
         string countryName = null;
@@ -130,7 +130,7 @@ namespace Elledor.App.Command.Conduit
         refTable.Clear();
         // Category 3 is searched by alternate code, unlike the state lookup, which searches by
         // code.
-        refTable.FillByAlternateCode(3, org.TypeCode);
+        refTable.FillByAlternateCode((int)Enum_ReferenceCategory.Organization_Type, org.TypeCode);
         if (refTable.DataTable.Rows.Count > 0)
         {
           orgTypeName = refTable[0].Description;
