@@ -484,26 +484,26 @@ namespace Elledor.App.Command.Conduit
                 // This count is checked once, after all linked incidents have been filled.
                 if (ittPat.DataTable.Rows.Count > 0)
                 {
-                    IncidentTraxMedicalHistoryTable ittAss = new IncidentTraxMedicalHistoryTable {Transaction = e.Transaction};
+                    IncidentTraxMedicalHistoryTable ittMedical = new IncidentTraxMedicalHistoryTable {Transaction = e.Transaction};
                     IncidentTraxMedicalHistory itthLatest = null;
                     int count = 0;
                     for (int i = 0; i < ittPat.DataTable.Rows.Count; i++)
                     {
-                        ittAss.FillByIncidentTraxID(ittPat[i].IncidentTraxID,false);
-                        // count holds the row total after the previous fill, so ittAss[count] is
+                        ittMedical.FillByIncidentTraxID(ittPat[i].IncidentTraxID,false);
+                        // count holds the row total after the previous fill, so ittMedical[count] is
                         // the first row the latest fill added. For example, if the first fill
                         // brings 3 rows, row 0 is compared and count becomes 3. If the next fill
                         // takes the total to 5, row 3 is compared.
-                        if (ittAss.DataTable.Rows.Count > count)
+                        if (ittMedical.DataTable.Rows.Count > count)
                         {
-                            IncidentTraxMedicalHistory itthAss = ittAss[count];
+                            IncidentTraxMedicalHistory itthMedical = ittMedical[count];
                             // The entry with the latest ActivityDate across the linked incidents
                             // wins.
-                            if (itthLatest == null || itthAss.ActivityDate > itthLatest.ActivityDate)
+                            if (itthLatest == null || itthMedical.ActivityDate > itthLatest.ActivityDate)
                             {
-                                itthLatest = itthAss;
+                                itthLatest = itthMedical;
                             }
-                            count = ittAss.DataTable.Rows.Count;
+                            count = ittMedical.DataTable.Rows.Count;
                         }
                     }
                     if (itthLatest != null)
