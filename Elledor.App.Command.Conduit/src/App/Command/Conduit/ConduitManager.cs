@@ -507,13 +507,13 @@ namespace Elledor.App.Command.Conduit
         /// <summary>
         /// Gets an array of incident IDs representing the incident and all of its linked incidents.
         /// </summary>
-        /// <param name="parentIncidentAssignmentID">Denotes the incident Assignment ID to check for linked incidents
+        /// <param name="parentIncidentID">Denotes the incident Assignment ID to check for linked incidents
         /// under or above it.</param>
         /// <returns>Returns an array of incident IDs linked to the specified incident.</returns>
-        internal static int[] GetRelatedIncidents(int parentIncidentAssignmentID)
+        internal static int[] GetRelatedIncidents(int parentIncidentID)
         {
             IncidentLinkTable incidentLinks = new IncidentLinkTable();
-            incidentLinks.FillByParentIncidentID(parentIncidentAssignmentID);
+            incidentLinks.FillByParentIncidentID(parentIncidentID);
             return incidentLinks.GetIncidentIDs();
         }
 
