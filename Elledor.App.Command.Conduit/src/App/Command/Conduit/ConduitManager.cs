@@ -875,12 +875,12 @@ namespace Elledor.App.Command.Conduit
                             NewChildSubscription s = unprocessed[i];
                             // A positive TraxLinkID takes precedence. The row is then stored as a
                             // link subscription, otherwise as a plain TraxID subscription.
-                            bool traxLinkID = s.TraxLinkID > 0;
-                            int messageTraxID = traxLinkID ? s.TraxLinkID : s.TraxID;
+                            bool isTraxLink = s.TraxLinkID > 0;
+                            int messageTraxID = isTraxLink ? s.TraxLinkID : s.TraxID;
 
                             // Clear out last time
                             sub.DataTable.Clear();
-                            sub.FillByUniqueID(IncidentDeviceID, messageTraxID, traxLinkID);
+                            sub.FillByUniqueID(IncidentDeviceID, messageTraxID, isTraxLink);
 
                             // An existing subscription for this device and ID is left untouched,
                             // including its SyncDate, so repeated signals do not create
@@ -894,7 +894,7 @@ namespace Elledor.App.Command.Conduit
                                 // New subscriptions start from OLDEST_DATE, so all of the linked
                                 // incident's past data is included.
                                 ns.SyncDate = syncDate;
-                                if (traxLinkID)
+                                if (isTraxLink)
                                 {
                                     ns.TraxLinkID = messageTraxID;
                                 }
