@@ -23,7 +23,7 @@ namespace Elledor.App.Command.Conduit
         private int _traxId;
         private int _incidentId;
         private string _type;
-        private DbTransaction _t;
+        private DbTransaction _transaction;
         private Exception _error;
         private IItemInfo _item;
         #endregion Declarations
@@ -52,7 +52,7 @@ namespace Elledor.App.Command.Conduit
         {
             this._incidentId = incidentId;
             this._traxId = traxId;
-            this._t = t;
+            this._transaction = t;
         }
         #endregion Constructors
 
@@ -98,9 +98,9 @@ namespace Elledor.App.Command.Conduit
         /// </summary>
         public DbTransaction Transaction
         {
-            get { return _t; }
+            get { return _transaction; }
             // A null transaction means none was passed in by the caller.
-            internal set { _t = value; }
+            internal set { _transaction = value; }
         }
 
         /// <summary>
