@@ -54,9 +54,7 @@ namespace Elledor.App.Command.Conduit
             this.MiddleName = person.MiddleName;
             this.NameSuffix = person.NameSuffix;
             this.NameTitle = person.NameTitle;
-            // The explicit cast is needed to reach OrgRank, which is read from the TraxPerson type
-            // itself.
-            this.Rank = ((Elledor.DataAccess.Model.Incident.TraxPerson)person).OrgRank;
+            this.Rank = person.OrgRank;
             this.TraxID = person.TraxID;
 
             // Only the first character of the class code is kept; a null or empty code leaves
