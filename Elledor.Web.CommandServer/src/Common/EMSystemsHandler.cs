@@ -34,7 +34,7 @@ namespace Elledor.Web.Common
             if (partnerInterface != null)
             {
                 IntegrationHandler ihandler = new IntegrationHandler();
-                XmlDocument outputguide = new XmlDocument();
+                XmlDocument messageDoc = new XmlDocument();
                 try
                 {
                     // Retrieve Data
@@ -49,11 +49,11 @@ namespace Elledor.Web.Common
                     if (dtServices.Rows.Count != 1)
                         throw new Exception("EMSystemsHandler Error | ReceiveEMSystemsConfigData | InterfaceService Not Found!");
                     XmlDocument outputDoc = InvokePartnerWebService("GET_CONFIGURATION", dtServices[0]);                    
-                    XmlElement message = outputguide.CreateElement("Message");
+                    XmlElement message = messageDoc.CreateElement("Message");
                     // The partner reply's root element is copied as markup under a new Message
                     // root; the reply's XML declaration is left out.
                     message.InnerXml = outputDoc.DocumentElement.OuterXml;
-                    outputguide.AppendChild(message);
+                    messageDoc.AppendChild(message);
                 }
                 catch (Exception ex)
                 {
@@ -62,7 +62,7 @@ namespace Elledor.Web.Common
                     throw new Exception("EMSystemsHandler Error | ReceiveEMSystemsConfigData | " + partnerInterface.InnerText + " | ", ex);
                 }
                 // Output document  <Message></Message>                
-                return ihandler.EncodeElledorMessageWithNamespace(MessageHandler.MessageType.ReceiveEMSystemsConfigData, outputguide, "Message");
+                return ihandler.EncodeElledorMessageWithNamespace(MessageHandler.MessageType.ReceiveEMSystemsConfigData, messageDoc, "Message");
             }
             else
             {
@@ -88,7 +88,7 @@ namespace Elledor.Web.Common
             if (partnerInterface != null)
             {
                 IntegrationHandler ihandler = new IntegrationHandler();
-                XmlDocument outputguide = new XmlDocument();
+                XmlDocument messageDoc = new XmlDocument();
                 try
                 {
                     // Retrieve Data
@@ -101,16 +101,16 @@ namespace Elledor.Web.Common
                     if (dtServices.Rows.Count != 1)
                         throw new Exception("EMSystemsHandler Error | ReceiveEMSystemsIncidentData | InterfaceService Not Found!");
                     XmlDocument outputDoc = InvokePartnerWebService("GET_INCIDENTS", dtServices[0]);
-                    XmlElement message = outputguide.CreateElement("Message");
+                    XmlElement message = messageDoc.CreateElement("Message");
                     message.InnerXml = outputDoc.DocumentElement.OuterXml;
-                    outputguide.AppendChild(message);
+                    messageDoc.AppendChild(message);
                 }
                 catch (Exception ex)
                 {
                     throw new Exception("EMSystemsHandler Error | ReceiveEMSystemsIncidentData | " + partnerInterface.InnerText + " | ", ex);
                 }
                 // Output document  <Message></Message>                
-                return ihandler.EncodeElledorMessageWithNamespace(MessageHandler.MessageType.ReceiveEMSystemsIncidentData, outputguide, "Message");
+                return ihandler.EncodeElledorMessageWithNamespace(MessageHandler.MessageType.ReceiveEMSystemsIncidentData, messageDoc, "Message");
             }
             else
             {
@@ -211,7 +211,7 @@ namespace Elledor.Web.Common
             if (partnerInterface != null)
             {
                 IntegrationHandler ihandler = new IntegrationHandler();
-                XmlDocument outputguide = new XmlDocument();
+                XmlDocument messageDoc = new XmlDocument();
                 try
                 {
                     // Retrieve Data
@@ -224,16 +224,16 @@ namespace Elledor.Web.Common
                     if (dtServices.Rows.Count != 1)
                         throw new Exception("EMSystemsHandler Error | ReceiveEMSystemsVersionData | InterfaceService Not Found!");
                     XmlDocument outputDoc = InvokePartnerWebService("GET_VERSIONS", dtServices[0]);
-                    XmlElement message = outputguide.CreateElement("Message");
+                    XmlElement message = messageDoc.CreateElement("Message");
                     message.InnerXml = outputDoc.DocumentElement.OuterXml;
-                    outputguide.AppendChild(message);
+                    messageDoc.AppendChild(message);
                 }
                 catch (Exception ex)
                 {
                     throw new Exception("EMSystemsHandler Error | ReceiveEMSystemsIncidentData | " + partnerInterface.InnerText + " | ", ex);
                 }
                 // Output document  <Message></Message>                
-                return ihandler.EncodeElledorMessageWithNamespace(MessageHandler.MessageType.ReceiveEMSystemsIncidentData, outputguide, "Message");
+                return ihandler.EncodeElledorMessageWithNamespace(MessageHandler.MessageType.ReceiveEMSystemsIncidentData, messageDoc, "Message");
             }
             else
             {
