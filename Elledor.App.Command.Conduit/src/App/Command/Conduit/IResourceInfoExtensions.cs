@@ -16,7 +16,7 @@ namespace Elledor.App.Command.Conduit
 		/// </summary>
 		public static Row GetDBEntity(this IResourceInfo self, IDictionary<TraxType, ICollection<string>> incidentQuals, TableCache tc)
 		{
-			var nimsCat = self.GetDBOrganization(tc);
+			var organization = self.GetDBOrganization(tc);
 			TraxType traxType;
 			Row result;
 
@@ -26,7 +26,7 @@ namespace Elledor.App.Command.Conduit
 				traxType = TraxType.Team;
 				// Teams are always created with the constant 8 and true for these two arguments.
 				var trax = TraxTeamTable.GetOrCreateTeam(team.IdentityCode, team.Name, team.NIMSType, team.Designation, team.SubKind, team.Organization.OrgID, (byte) 8, team.IsItemMachineRead, true, tc);
-				trax.TraxOrganization = nimsCat;
+				trax.TraxOrganization = organization;
 				self.TraxID = trax.TraxID;
 				result = trax;
 			}
@@ -35,8 +35,8 @@ namespace Elledor.App.Command.Conduit
 				var p = (IPersonInfo) self;
 				// Any person type other than Responder is stored as a Victim.
 				traxType = (p.PersonType == ItemType.Responder) ? TraxType.Responder : TraxType.Victim;
-				var trax = TraxPersonTable.GetOrCreatePerson(traxType, p.IdentityCode, p.LastName, p.FirstName, p.MiddleName, p.NameTitle, p.NameSuffix, nimsCat != null ? (int?) nimsCat.TraxID : null, p.Rank, p.Class != 0 ? p.Class.ToString() : null, true, null, tc);
-				trax.TraxOrganization = nimsCat;
+				var trax = TraxPersonTable.GetOrCreatePerson(traxType, p.IdentityCode, p.LastName, p.FirstName, p.MiddleName, p.NameTitle, p.NameSuffix, organization != null ? (int?) organization.TraxID : null, p.Rank, p.Class != 0 ? p.Class.ToString() : null, true, null, tc);
+				trax.TraxOrganization = organization;
 				PersonPii pii;
 
 				trax.InitializePii(tc, out pii);
@@ -57,10 +57,10 @@ namespace Elledor.App.Command.Conduit
 			{
 				traxType = TraxType.Equipment;
 				var e = (IEquipmentInfo) self;
-				// Unlike the person branch, this dereferences nimsCat without a null check, so
+				// Unlike the person branch, this dereferences organization without a null check, so
 				// equipment needs an organization.
-				var trax = TraxEquipmentTable.GetOrCreateEquipment(nimsCat.TraxID, e.IdentityCode, e.Description, e.Make, e.Model, e.Type, e.MfgDateInt, e.InServiceDate, e.IsItemMachineRead, null, tc);
-				trax.TraxOrganization = nimsCat;
+				var trax = TraxEquipmentTable.GetOrCreateEquipment(organization.TraxID, e.IdentityCode, e.Description, e.Make, e.Model, e.Type, e.MfgDateInt, e.InServiceDate, e.IsItemMachineRead, null, tc);
+				trax.TraxOrganization = organization;
 				self.TraxID = trax.TraxID;
 				result = trax;
 			}
