@@ -507,7 +507,7 @@ namespace Elledor.App.Command.Conduit
         /// <summary>
         /// Gets an array of incident IDs representing the incident and all of its linked incidents.
         /// </summary>
-        /// <param name="parentIncidentID">Denotes the incident Assignment ID to check for linked incidents
+        /// <param name="parentIncidentID">Denotes the incident ID to check for linked incidents
         /// under or above it.</param>
         /// <returns>Returns an array of incident IDs linked to the specified incident.</returns>
         internal static int[] GetRelatedIncidents(int parentIncidentID)
