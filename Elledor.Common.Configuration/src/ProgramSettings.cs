@@ -512,23 +512,23 @@ namespace Elledor.Common.Configuration
             {
                 // An unknown key reads as null rather than throwing. Typed getters that unbox,
                 // such as OrgID, then throw.
-                ProgramSetting value;
-                _settings.TryGetValue(key, out value);
-                return (value != null) ? value.Value : null;
+                ProgramSetting setting;
+                _settings.TryGetValue(key, out setting);
+                return (setting != null) ? setting.Value : null;
             }
 
             set
             {
-                ProgramSetting obj;
-                _settings.TryGetValue(key, out obj);
+                ProgramSetting setting;
+                _settings.TryGetValue(key, out setting);
                 // Writing an unknown key throws, so only settings added by AddSetting can be
                 // assigned.
-                if (obj == null)
+                if (setting == null)
                 {
                     throw new KeyNotFoundException();
                 }
 
-                obj.Value = value;
+                setting.Value = value;
             }
         }
 
@@ -1019,7 +1019,6 @@ namespace Elledor.Common.Configuration
             state_ref_table.Transaction = t;
             state_ref_table.FillByCode((int)Elledor.DataAccess.Common.Enum_ReferenceCategory.State, org_state);
             var state_ref = "";
-            var state_ref_country_code = "";
             var state_ref_country_name = "";
             if (state_ref_table.DataTable.Rows.Count > 0)
             {
@@ -1033,10 +1032,10 @@ namespace Elledor.Common.Configuration
                     var country_ref = country_ref_table[0];
                     // Here OrgCountryName receives the country's description. OrgCountry is left
                     // as it was.
-                    state_ref_country_code = country_ref.Description;
+                    state_ref_country_name = country_ref.Description;
                 }
             }
-            OrgCountryName = state_ref_country_code;
+            OrgCountryName = state_ref_country_name;
             OrgStateName = state_ref;
         }
     }

@@ -222,7 +222,6 @@ namespace Elledor.Scanner.Reader {
         }
         protected void PCSerial_SerialPortEvent(object sender, Elledor.Scanner.Reader.ReaderPCExt.SerialPortEventArgs e)
         {
-            string[] ports = e.Ports;
             OnReaderDeviceAdded(e);
         }
         /// <summary>
@@ -515,9 +514,9 @@ namespace Elledor.Scanner.Reader {
             {
                 ReaderStop(true);
             }
-            SerialPortSettingsDialog winForm1 = new SerialPortSettingsDialog();
-            winForm1.ReaderSettings = ReaderSettingsGet();
-            if (DialogResult.OK == winForm1.ShowDialog())
+            SerialPortSettingsDialog settingsDialog = new SerialPortSettingsDialog();
+            settingsDialog.ReaderSettings = ReaderSettingsGet();
+            if (DialogResult.OK == settingsDialog.ShowDialog())
             {
                 LoadConfigurationNames(); val = true;
             }

@@ -47,7 +47,7 @@ namespace Elledor.App.evacTRAX.Controls {
         /// Backing delegate for FieldChanged. DataChangedHandler invokes it only when it is not
         /// null.
         /// </summary>
-        private FieldChangedEventHandler evt;
+        private FieldChangedEventHandler _fieldChanged;
         private IContainer components;
         private GroupBox _grpTrackInfo;
         private TableLayoutPanel _tableContentLayout;
@@ -75,8 +75,8 @@ namespace Elledor.App.evacTRAX.Controls {
         [Description("Occurs when the value of one of the fields is changed.")]
         [Browsable(true)]
         public event FieldChangedEventHandler FieldChanged {
-            add { evt += value; }
-            remove { evt -= value; }
+            add { _fieldChanged += value; }
+            remove { _fieldChanged -= value; }
         }
         #endregion
         #endregion
@@ -361,10 +361,10 @@ namespace Elledor.App.evacTRAX.Controls {
             if (e.Index < 0)
                 return;
 
-            NamedID na = (NamedID)((ComboBox)sender).Items[e.Index];
+            NamedID item = (NamedID)((ComboBox)sender).Items[e.Index];
 
             int priority;
-            if (!int.TryParse(na.Code, out priority))
+            if (!int.TryParse(item.Code, out priority))
                 priority = -1;
 
             Brush foreBrush = SystemBrushes.ControlText;
@@ -394,7 +394,7 @@ namespace Elledor.App.evacTRAX.Controls {
             }
 
             e.Graphics.FillRectangle(backBrush, e.Bounds);
-            e.Graphics.DrawString(na.Name, e.Font, foreBrush, (RectangleF)e.Bounds);
+            e.Graphics.DrawString(item.Name, e.Font, foreBrush, (RectangleF)e.Bounds);
         }
         #endregion
 
@@ -445,10 +445,10 @@ namespace Elledor.App.evacTRAX.Controls {
             // Rebuilds the numeric lookup of priorities. Codes that do not parse as integers are
             // left out, and a repeated number keeps the last item.
             this._priorities.Clear();
-            int tmp;
+            int level;
             foreach (NamedID np in priorities) {
-                if (int.TryParse(np.Code, out tmp))
-                    _priorities[tmp] = np;
+                if (int.TryParse(np.Code, out level))
+                    _priorities[level] = np;
             }
 
             // select the highest priority value not above the default
@@ -498,14 +498,14 @@ namespace Elledor.App.evacTRAX.Controls {
 
         #region event handlers
         private void DataChangedHandler(object sender, EventArgs e) {
-            if (evt != null) {
+            if (_fieldChanged != null) {
                 if (sender == _cboDestination) {
                     // For the destination, listeners get LocationName rather than the combo text,
                     // so the placeholder row is reported as empty.
-                    evt(this, new FieldChangedEventArgs((FieldType)_cboDestination.Tag, this.LocationName));
+                    _fieldChanged(this, new FieldChangedEventArgs((FieldType)_cboDestination.Tag, this.LocationName));
                 } else {
                     Control cb = (Control)sender;
-                    evt(this, new FieldChangedEventArgs((FieldType)cb.Tag, cb.Text));
+                    _fieldChanged(this, new FieldChangedEventArgs((FieldType)cb.Tag, cb.Text));
                 }
             }
         }

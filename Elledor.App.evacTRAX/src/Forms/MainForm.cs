@@ -501,8 +501,8 @@ namespace Elledor.App.evacTRAX.Forms
                     {
                         TraxTable tabTrax = new TraxTable();
                         tabTrax.Transaction = tran;
-                        Trax tax = tabTrax.AddNewRow();
-                        tax.ReferenceTraxTypeID = (int)TraxType.Assignment;
+                        Trax trax = tabTrax.AddNewRow();
+                        trax.ReferenceTraxTypeID = (int)TraxType.Assignment;
                         // The new Trax row must be saved before the assignment row, because
                         // ta.TraxID is copied from the key the update produces.
                         tabTrax.Update();
@@ -511,7 +511,7 @@ namespace Elledor.App.evacTRAX.Forms
                         ta.Description = Settings.Default.DefaultAssignment;
                         ta.IdentityCode = Settings.Default.DefaultAssignment;
                         ta.Level = 1;
-                        ta.TraxID = tax.TraxID;
+                        ta.TraxID = trax.TraxID;
                         tabAssign.Update();
                     }
 
@@ -635,7 +635,7 @@ namespace Elledor.App.evacTRAX.Forms
         {
             // The address is captured before the dialog, because the options form may change
             // _envConfig and the server is retested only on a real change.
-            string eSaveServerAddress = _envConfig.ServerAddress;
+            string savedServerAddress = _envConfig.ServerAddress;
 
             string tmpDeviceUID;
             // An empty device code means no incident device yet, so this machine's MAC address
@@ -663,7 +663,7 @@ namespace Elledor.App.evacTRAX.Forms
             UpdatePrintText();
 
             // Check server address for changes
-            if (eSaveServerAddress != _envConfig.ServerAddress)
+            if (savedServerAddress != _envConfig.ServerAddress)
             {
                 TestServer(this, EventArgs.Empty);
             }
@@ -671,8 +671,7 @@ namespace Elledor.App.evacTRAX.Forms
 
         private void UpdatePrintText()
         {
-            var tmpPrintConfig = Program.Config.OutputConfig;
-            var type = tmpPrintConfig.OutputType;
+            var type = Program.Config.OutputConfig.OutputType;
 
             if (type == TagOutputType.SmartCard)
             {

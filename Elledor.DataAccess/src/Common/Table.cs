@@ -731,15 +731,15 @@ namespace Elledor.DataAccess.Common
 					selectClause += i.SelectClause;
 				}
 
-				DataRow[] old = DataTable.Select(selectClause);
-				if (old != null && old.Length > 0)
+				DataRow[] selected = DataTable.Select(selectClause);
+				if (selected != null && selected.Length > 0)
 				{
-					matchedRow = new List<T>(old.Length);
-					for (int i = 0; i < old.Length; i++)
+					matchedRow = new List<T>(selected.Length);
+					for (int i = 0; i < selected.Length; i++)
 					{
 						T row = new T();
 						row._Table = this;
-						row._DataRow = old[i];
+						row._DataRow = selected[i];
 						matchedRow.Add(row);
 					}
 				}
@@ -1068,8 +1068,7 @@ namespace Elledor.DataAccess.Common
 						childObject.Fill();
 						foreach (DataRow dr in childObject.DataTable.Rows)
 						{
-							DataRow oldRow = dr;
-							keySet.Add(oldRow[childObject.PrimaryKeyColumns[0]], 0);
+							keySet.Add(dr[childObject.PrimaryKeyColumns[0]], 0);
 						}
 						foreach (DataRow copyChildRow in childRows)
 						{
@@ -1099,10 +1098,9 @@ namespace Elledor.DataAccess.Common
 						// delete rows in existing data that are not in the keySet
 						foreach (DataRow dr in childObject.DataTable.Rows)
 						{
-							DataRow oldRow = dr;
-							if (keySet.Contains(oldRow[childObject.PrimaryKeyColumns[0]]))
+							if (keySet.Contains(dr[childObject.PrimaryKeyColumns[0]]))
 							{
-								oldRow.Delete();
+								dr.Delete();
 							}
 						}
 

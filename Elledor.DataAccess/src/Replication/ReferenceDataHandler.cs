@@ -350,13 +350,13 @@ namespace Elledor.DataAccess.Replication
                 // list is passed.
                 refTable.FillSet(ds, (Parameter[])null, pKeyMapping);
 
-                ReferenceCategoryTable refTable2 = new ReferenceCategoryTable();
-                refTable2.Transaction = tn;
-                refTable2.FillSet(ds, (Parameter[])null, pKeyMapping);
+                ReferenceCategoryTable categoryTable = new ReferenceCategoryTable();
+                categoryTable.Transaction = tn;
+                categoryTable.FillSet(ds, (Parameter[])null, pKeyMapping);
 
-                ReferenceTraxTypeTable refTable3 = new ReferenceTraxTypeTable();
-                refTable3.Transaction = tn;
-                refTable3.FillSet(ds, (Parameter[])null, pKeyMapping);
+                ReferenceTraxTypeTable traxTypeTable = new ReferenceTraxTypeTable();
+                traxTypeTable.Transaction = tn;
+                traxTypeTable.FillSet(ds, (Parameter[])null, pKeyMapping);
 
                 tn.Commit();
             }
@@ -427,7 +427,7 @@ namespace Elledor.DataAccess.Replication
                 DataSet ds = new DataSet();
 
                 StringReader stringReader = new StringReader(referenceDataXsd);
-                StringReader stringReader2 = new StringReader(refeNode.InnerXml);
+                StringReader messageReader = new StringReader(refeNode.InnerXml);
 
                 ds.ReadXmlSchema(stringReader);
                 foreach (DataTable dsTable in ds.Tables)
@@ -440,7 +440,7 @@ namespace Elledor.DataAccess.Replication
                             dsCol.DateTimeMode = DataSetDateTime.Utc;
                     }
                 }
-                ds.ReadXml(stringReader2);
+                ds.ReadXml(messageReader);
 
                 ConnectionFactory cf = new ConnectionFactory("Incident");
                 DbConnection conn = cf.Open();
@@ -454,15 +454,15 @@ namespace Elledor.DataAccess.Replication
                     refTable.SetReplicate();
                     refTable.Sync(ds, pKeyMapping);
 
-                    ReferenceCategoryTable refTable2 = new ReferenceCategoryTable();
-                    refTable2.Transaction = tn;
-                    refTable2.SetReplicate();
-                    refTable2.Sync(ds, pKeyMapping);
+                    ReferenceCategoryTable categoryTable = new ReferenceCategoryTable();
+                    categoryTable.Transaction = tn;
+                    categoryTable.SetReplicate();
+                    categoryTable.Sync(ds, pKeyMapping);
 
-                    ReferenceTraxTypeTable refTable3 = new ReferenceTraxTypeTable();
-                    refTable3.Transaction = tn;
-                    refTable3.SetReplicate();
-                    refTable3.Sync(ds, pKeyMapping);
+                    ReferenceTraxTypeTable traxTypeTable = new ReferenceTraxTypeTable();
+                    traxTypeTable.Transaction = tn;
+                    traxTypeTable.SetReplicate();
+                    traxTypeTable.Sync(ds, pKeyMapping);
 
                     tn.Commit();
                 }
@@ -586,12 +586,12 @@ namespace Elledor.DataAccess.Replication
                         Parameter locPara2 = new Parameter(LocationTable.IsObsoleteCol, false);
                         locTable.FillSet(ds, new Parameter[] { locPara, locPara1, locPara2 }, pKeyMapping);
 
-                        TraxOrganizationTable org2Table = new TraxOrganizationTable();
-                        org2Table.Transaction = tn;
+                        TraxOrganizationTable childOrgTable = new TraxOrganizationTable();
+                        childOrgTable.Transaction = tn;
                         Parameter orgPara = new Parameter(TraxOrganizationTable.ParentOrgTraxIDCol, org.TraxID);
                         Parameter orgPara1 = new Parameter(TraxOrganizationTable.IsExternalCol, true);
                         Parameter orgPara2 = new Parameter(TraxOrganizationTable.IsObsoleteCol, false);
-                        org2Table.FillSet(ds, new Parameter[] { orgPara, orgPara1, orgPara2 }, pKeyMapping);
+                        childOrgTable.FillSet(ds, new Parameter[] { orgPara, orgPara1, orgPara2 }, pKeyMapping);
                         IncidentTable incidentTable = new IncidentTable();
                         incidentTable.Transaction = tn;
                         Parameter incPara = new Parameter(IncidentTable.OrgTraxIDCol, org.TraxID);
@@ -846,7 +846,7 @@ namespace Elledor.DataAccess.Replication
                 DataSet ds = new DataSet();
 
                 StringReader stringReader = new StringReader(extReferenceDataXsd);
-                StringReader stringReader2 = new StringReader(refeNode.InnerXml);
+                StringReader messageReader = new StringReader(refeNode.InnerXml);
 
                 ds.ReadXmlSchema(stringReader);
                 foreach (DataTable dsTable in ds.Tables)
@@ -857,7 +857,7 @@ namespace Elledor.DataAccess.Replication
                             dsCol.DateTimeMode = DataSetDateTime.Utc;
                     }
                 }
-                ds.ReadXml(stringReader2);
+                ds.ReadXml(messageReader);
 
                 this.UpdateExternalReferenceData(ds);
             }

@@ -679,9 +679,7 @@ namespace Elledor.DataAccess.Replication
 
             // The PII object is serialized back to a string and stored in EncryptedData, which is
             // then saved.
-            string s = PiiHelper.GetPiiString(tpp);
-
-            tPII.EncryptedData = s;
+            tPII.EncryptedData = PiiHelper.GetPiiString(tpp);
             tPII.Table.Update();
 
             IncidentTraxTable ittt = tc.GetTable<IncidentTraxTable>(false);
@@ -731,8 +729,8 @@ namespace Elledor.DataAccess.Replication
         /// <returns> returns the xmldocument created from the incident template </returns>
         public XmlDocument LoadTemplate(int incidentID, string templatePath)
         {
-            ConnectionFactory conn = new ConnectionFactory("Incident");
-            var con = conn.Open();
+            ConnectionFactory factory = new ConnectionFactory("Incident");
+            var con = factory.Open();
             var tran = con.BeginTransaction();
 
             XmlDocument doc = null;
@@ -848,16 +846,16 @@ namespace Elledor.DataAccess.Replication
 
                     // A ParentID not matching any node ID gives a null lookup and the unboxing
                     // cast throws, rolling the load back.
-                    int temp1 = (int)ht[nId];
-                    int temp2 = (int)ht[pId];
+                    int diagramNodeID = (int)ht[nId];
+                    int parentDiagramNodeID = (int)ht[pId];
 
                     // The table is cleared before each fill so idnt[0] is always the node just
                     // fetched.
                     idnt.Clear();
-                    idnt.FillByPk(temp1);
+                    idnt.FillByPk(diagramNodeID);
                     if (idnt.DataTable.Rows.Count == 1)
                     {
-                        idnt[0].IncidentDiagramParentNodeID = temp2;
+                        idnt[0].IncidentDiagramParentNodeID = parentDiagramNodeID;
                         idnt.Update();
                     }
                 }
@@ -905,7 +903,7 @@ namespace Elledor.DataAccess.Replication
             }
             finally
             {
-                conn.ReturnConnection(con);
+                factory.ReturnConnection(con);
                 tran = null;
             }
 

@@ -874,8 +874,7 @@ namespace Elledor.Web.Common {
 
         //this function invokes the passed through xsl file, to transform the call to partner specific configuration message
         public XmlDocument ReceiveXslTransform(XmlDocument elledorMsg, string xslPath) {
-            XmlDocument doc = ProcessXslTransform(elledorMsg, xslPath);
-            return doc;
+            return ProcessXslTransform(elledorMsg, xslPath);
         }
 
         /// <summary>
@@ -1056,8 +1055,8 @@ namespace Elledor.Web.Common {
             }
 
             //gender
-            XmlNode rpg = doc.SelectSingleNode("//d:ElledorPatient/d:Person/d:PII/d:Gender", NamespaceManager);
-            ReplaceNodeByInnerText(rpg, "ReferenceGender", partnerInterfaceID, true, trans);
+            XmlNode genderNode = doc.SelectSingleNode("//d:ElledorPatient/d:Person/d:PII/d:Gender", NamespaceManager);
+            ReplaceNodeByInnerText(genderNode, "ReferenceGender", partnerInterfaceID, true, trans);
 
 
             //Parse birthdate to yyyy-MM-dd
@@ -1210,11 +1209,11 @@ namespace Elledor.Web.Common {
             if (nodeToChange != null && nodeToChange.InnerText != string.Empty) {
                 int nodeValue = int.MinValue;
                 // Throws FormatException on non-numeric text.
-                int node = Convert.ToInt32(nodeToChange.InnerText);
+                int localKey = Convert.ToInt32(nodeToChange.InnerText);
                 if (keyDict.ContainsKey(tableName)) {
-                    IDictionary<int, int> tmpDict = keyDict[tableName];
-                    if (tmpDict.ContainsKey(node)) {
-                        nodeValue = tmpDict[node];
+                    IDictionary<int, int> tableKeys = keyDict[tableName];
+                    if (tableKeys.ContainsKey(localKey)) {
+                        nodeValue = tableKeys[localKey];
                     }
                 }
                 nodeToChange.InnerText = nodeValue.ToString();
@@ -2049,13 +2048,13 @@ namespace Elledor.Web.Common {
                 ert.DataTable.Clear();
                 // Matched by description, so a changed code text updates the existing row, while a
                 // changed description creates a new row and obsoletes the old one.
-                ExternalReference theRow = ert.FillByCategoryDescription(6, ed.SourceValue, org.TraxID);
+                ExternalReference theRow = ert.FillByCategoryDescription((int)Enum_ReferenceCategory.Gender, ed.SourceValue, org.TraxID);
                 if (theRow == null) {
                     theRow = ert.AddNewRow();
                     theRow.Code = ed.SourceCode;
                     theRow.Description = ed.SourceValue;
                     theRow.SortOrder = ed.SortOrder;
-                    theRow.ReferenceCategoryID = 6; //External Gender categoryID
+                    theRow.ReferenceCategoryID = (int)Enum_ReferenceCategory.Gender; //External Gender categoryID
                     theRow.OrgTraxID = org.TraxID;
                     theRow.IsObsolete = false;
                     ert.Update();
@@ -2077,7 +2076,7 @@ namespace Elledor.Web.Common {
             }
 
             ert.Clear();
-            ert.FillByCategory(6, org.TraxID);
+            ert.FillByCategory((int)Enum_ReferenceCategory.Gender, org.TraxID);
             foreach (ExternalReference theRow in ert.Rows) {
                 if (!keys.ContainsKey(theRow.ExternalReferenceID)) {
                     theRow.IsObsolete = true;
@@ -2113,13 +2112,13 @@ namespace Elledor.Web.Common {
             foreach (ElementData ed in edt.Rows) {
                 if (string.IsNullOrEmpty(ed.SourceCode) || string.IsNullOrEmpty(ed.SourceValue)) continue;
                 ert.DataTable.Clear();
-                ExternalReference theRow = ert.FillByCategoryDescription(13, ed.SourceValue, org.TraxID);
+                ExternalReference theRow = ert.FillByCategoryDescription((int)Enum_ReferenceCategory.Triage_Priority, ed.SourceValue, org.TraxID);
                 if (theRow == null) {
                     theRow = ert.AddNewRow();
                     theRow.Code = ed.SourceCode;
                     theRow.Description = ed.SourceValue;
                     theRow.SortOrder = ed.SortOrder;
-                    theRow.ReferenceCategoryID = 13; //External TriagePriority categoryID
+                    theRow.ReferenceCategoryID = (int)Enum_ReferenceCategory.Triage_Priority; //External TriagePriority categoryID
                     theRow.OrgTraxID = org.TraxID;
                     theRow.IsObsolete = false;
                     ert.Update();
@@ -2141,7 +2140,7 @@ namespace Elledor.Web.Common {
             }
 
             ert.Clear();
-            ert.FillByCategory(13, org.TraxID);
+            ert.FillByCategory((int)Enum_ReferenceCategory.Triage_Priority, org.TraxID);
             foreach (ExternalReference theRow in ert.Rows) {
                 if (!keys.ContainsKey(theRow.ExternalReferenceID)) {
                     theRow.IsObsolete = true;
@@ -2173,11 +2172,11 @@ namespace Elledor.Web.Common {
             ert.Transaction = iTrans;
             foreach (ElementData ed in edt.Rows) {
                 ert.DataTable.Clear();
-                ExternalReference theRow = ert.FillByCategoryCode(16, ed.SourceValue, org.TraxID);
+                ExternalReference theRow = ert.FillByCategoryCode((int)Enum_ReferenceCategory.ComplaintCode, ed.SourceValue, org.TraxID);
                 if (theRow == null) {
                     theRow = ert.AddNewRow();
                     theRow.Code = ed.SourceValue;
-                    theRow.ReferenceCategoryID = 16; //External ComplaintCode categoryID
+                    theRow.ReferenceCategoryID = (int)Enum_ReferenceCategory.ComplaintCode; //External ComplaintCode categoryID
                     theRow.OrgTraxID = org.TraxID;
                     theRow.IsObsolete = false;
                     ert.Update();
@@ -2196,7 +2195,7 @@ namespace Elledor.Web.Common {
             }
 
             ert.Clear();
-            ert.FillByCategory(16, org.TraxID);
+            ert.FillByCategory((int)Enum_ReferenceCategory.ComplaintCode, org.TraxID);
             foreach (ExternalReference theRow in ert.Rows) {
                 if (!keys.ContainsKey(theRow.ExternalReferenceID)) {
                     theRow.IsObsolete = true;
@@ -2243,13 +2242,13 @@ namespace Elledor.Web.Common {
                     ert.DataTable.Clear();
                     // Matched by SourceCode, so a new description for an existing code updates it
                     // in place.
-                    ExternalReference theRow = ert.FillByCategoryCode(17, ed.SourceCode, org.TraxID);
+                    ExternalReference theRow = ert.FillByCategoryCode((int)Enum_ReferenceCategory.SpecialNeedsCodes, ed.SourceCode, org.TraxID);
                     if (theRow == null) {
                         theRow = ert.AddNewRow();
                         theRow.Code = ed.SourceCode;
                         theRow.Description = ed.SourceValue;
                         theRow.SortOrder = ed.SortOrder;
-                        theRow.ReferenceCategoryID = 17; //External SpecialNeeds categoryID
+                        theRow.ReferenceCategoryID = (int)Enum_ReferenceCategory.SpecialNeedsCodes; //External SpecialNeeds categoryID
                         theRow.OrgTraxID = org.TraxID;
                         theRow.IsObsolete = false;
                         ert.Update();
@@ -2270,7 +2269,7 @@ namespace Elledor.Web.Common {
                 }
 
                 ert.Clear();
-                ert.FillByCategory(17, org.TraxID);
+                ert.FillByCategory((int)Enum_ReferenceCategory.SpecialNeedsCodes, org.TraxID);
                 foreach (ExternalReference theRow in ert.Rows) {
                     if (!keys.ContainsKey(theRow.ExternalReferenceID)) {
                         theRow.IsObsolete = true;
@@ -2288,7 +2287,7 @@ namespace Elledor.Web.Common {
             } else {
                 ExternalReferenceTable ert = new ExternalReferenceTable();
                 ert.Transaction = iTrans;
-                ert.FillByCategory(17, org.TraxID);
+                ert.FillByCategory((int)Enum_ReferenceCategory.SpecialNeedsCodes, org.TraxID);
                 foreach (ExternalReference theRow in ert.Rows) {
                     theRow.IsObsolete = true;
                 }
@@ -2338,7 +2337,7 @@ namespace Elledor.Web.Common {
                     Trax theTrax = tt.AddNewRow();
                     theTrax.DecodeType = "Organization";
                     theTrax.DecodeData = ed.SourceValue;
-                    theTrax.ReferenceTraxTypeID = 1; //TraxOrganization = 1
+                    theTrax.ReferenceTraxTypeID = (int)TraxType.Organization; //TraxOrganization = 1
                     tt.Update();
                     
                     theRow = trt.AddNewRow();
@@ -2581,12 +2580,12 @@ namespace Elledor.Web.Common {
             if (!string.IsNullOrEmpty(disableForInput)) {
                 IncidentReferenceTable irt = new IncidentReferenceTable();
                 irt.Transaction = iTrans;
-                irt.FillByCode(incidentID, 24, "DisableForInput");
+                irt.FillByCode(incidentID, (int)Enum_ReferenceCategory.IncidentDictionary, "DisableForInput");
                 IncidentReference ir = null;
                 if (irt.DataTable.Rows.Count == 0) {
                     ir = irt.AddNewRow();
                     ir.IncidentID = incidentID;
-                    ir.ReferenceCategoryID = 24;
+                    ir.ReferenceCategoryID = (int)Enum_ReferenceCategory.IncidentDictionary;
                     ir.Code = "DisableForInput";
                 } else {
                     ir = irt[0];
@@ -2973,10 +2972,10 @@ namespace Elledor.Web.Common {
 
                     MessageHandler mh = new MessageHandler();
                     XmlDocument doc = mh.CreateElledorMessage(MessageHandler.MessageType.SendCreateIncidentMessages);
-                    XmlNode locNode = doc.SelectSingleNode("//m:ElledorMessage/m:MessageStatus", this.NamespaceManager);
-                    locNode.InnerText = MessageHandler.MessageType.SendCreateIncidentMessages.ToString() + " Successful";
-                    locNode = doc.SelectSingleNode("//m:ElledorMessage/m:Message", this.NamespaceManager);
-                    locNode.InnerXml = sw.ToString();
+                    XmlNode resNode = doc.SelectSingleNode("//m:ElledorMessage/m:MessageStatus", this.NamespaceManager);
+                    resNode.InnerText = MessageHandler.MessageType.SendCreateIncidentMessages.ToString() + " Successful";
+                    resNode = doc.SelectSingleNode("//m:ElledorMessage/m:Message", this.NamespaceManager);
+                    resNode.InnerXml = sw.ToString();
 
                     // Queues through its own connection and transaction and may commit there, so
                     // queued messages survive a rollback of this method's transaction.
@@ -3003,10 +3002,10 @@ namespace Elledor.Web.Common {
 
                         MessageHandler mh = new MessageHandler();
                         XmlDocument doc = mh.CreateElledorMessage(MessageHandler.MessageType.SendCreateIncidentMessages);
-                        XmlNode locNode = doc.SelectSingleNode("//m:ElledorMessage/m:MessageStatus", this.NamespaceManager);
-                        locNode.InnerText = MessageHandler.MessageType.SendCreateIncidentMessages.ToString() + " Successful";
-                        locNode = doc.SelectSingleNode("//m:ElledorMessage/m:Message", this.NamespaceManager);
-                        locNode.InnerXml = sw.ToString();
+                        XmlNode resNode = doc.SelectSingleNode("//m:ElledorMessage/m:MessageStatus", this.NamespaceManager);
+                        resNode.InnerText = MessageHandler.MessageType.SendCreateIncidentMessages.ToString() + " Successful";
+                        resNode = doc.SelectSingleNode("//m:ElledorMessage/m:Message", this.NamespaceManager);
+                        resNode.InnerXml = sw.ToString();
 
                         ProcessElledorMessage(doc, partnerInterfaceID, serviceName);
                     }
@@ -3134,10 +3133,8 @@ namespace Elledor.Web.Common {
         /// SendPatientData message. Missing fields are passed as null.
         /// </summary>
         public XmlDocument SendPatientData(XmlDocument elledorMsg) {
-            // The variable names do not match the elements: ssnNode holds IdentityCode and zipNode
-            // holds SocialSecurityNumber, and they go to the view in that order.
-            XmlNode ssnNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:IdentityCode", this.NamespaceManager);
-            XmlNode zipNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:SocialSecurityNumber", this.NamespaceManager);
+            XmlNode identityCodeNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:IdentityCode", this.NamespaceManager);
+            XmlNode ssnNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:SocialSecurityNumber", this.NamespaceManager);
             XmlNode mmnNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:MothersMaidenName", this.NamespaceManager);
             XmlNode fnNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:FirstName", this.NamespaceManager);
             XmlNode lnNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message/m:ElledorPatient/m:Person/m:PII/m:LastName", this.NamespaceManager);
@@ -3146,10 +3143,10 @@ namespace Elledor.Web.Common {
 
             PatientListByIncident view = new PatientListByIncident();
             view.Fill(
-                ssnNode == null ? null : ssnNode.InnerText, 
+                identityCodeNode == null ? null : identityCodeNode.InnerText, 
                 dlNode == null ? null : dlNode.InnerText, 
                 dsNode == null ? null : dsNode.InnerText,
-                zipNode == null ? null : zipNode.InnerText, 
+                ssnNode == null ? null : ssnNode.InnerText, 
                 mmnNode == null ? null : mmnNode.InnerText,
                 fnNode == null ? null : fnNode.InnerText, 
                 lnNode == null ? null : lnNode.InnerText);
@@ -3242,8 +3239,8 @@ namespace Elledor.Web.Common {
             sw.Close();
 
             //Insert into ElledorMessage doc
-            XmlNode engagementNode = doc.SelectSingleNode("//m:ElledorMessage/m:Message", this.NamespaceManager);
-            engagementNode.InnerXml = sb.ToString();
+            XmlNode messageNode = doc.SelectSingleNode("//m:ElledorMessage/m:Message", this.NamespaceManager);
+            messageNode.InnerXml = sb.ToString();
 
             XmlNode node = doc.SelectSingleNode("//m:ElledorMessage/m:MessageID", this.NamespaceManager);
 

@@ -119,27 +119,27 @@ using System.Web;
         {
             add
             {
-                QueueEventDelegate filesStateChangedDelegate = _queueEvent;
+                QueueEventDelegate currentHandler = _queueEvent;
                 QueueEventDelegate prev;
                 do
                 {
-                    prev = filesStateChangedDelegate;
+                    prev = currentHandler;
                     QueueEventDelegate next = (QueueEventDelegate)Delegate.Combine(prev, value);
-                    filesStateChangedDelegate = System.Threading.Interlocked.CompareExchange(ref _queueEvent, next, prev);
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref _queueEvent, next, prev);
                 }
-                while (filesStateChangedDelegate != prev);
+                while (currentHandler != prev);
             }
             remove
             {
-                QueueEventDelegate filesStateChangedDelegate = _queueEvent;
+                QueueEventDelegate currentHandler = _queueEvent;
                 QueueEventDelegate prev;
                 do
                 {
-                    prev = filesStateChangedDelegate;
+                    prev = currentHandler;
                     QueueEventDelegate next = (QueueEventDelegate)Delegate.Remove(prev, value);
-                    filesStateChangedDelegate = System.Threading.Interlocked.CompareExchange(ref _queueEvent, next, prev);
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref _queueEvent, next, prev);
                 }
-                while (filesStateChangedDelegate != prev);
+                while (currentHandler != prev);
             }
         }
         #endregion //--- events
@@ -611,16 +611,16 @@ using System.Web;
                 XmlNode oNode = elledorMsg.SelectSingleNode("//m:ElledorMessage/m:Message", NamespaceManager);
                 string input = oNode.InnerText;
                 DeltaHandler deltaHandler = new DeltaHandler(deltaDefaultURL, deltaDefaultUserName, deltaDefaultPassword);
-                string[] tmp = deltaHandler.ProcessWithErrorReporting(input);
+                string[] errors = deltaHandler.ProcessWithErrorReporting(input);
                 StringBuilder sb = new StringBuilder();
-                for (int i = 0; i < tmp.Length; i++) {
-                    sb.Append("<Response>" + tmp[i] + "</Response>");
+                for (int i = 0; i < errors.Length; i++) {
+                    sb.Append("<Response>" + errors[i] + "</Response>");
                 }
                 XmlDocument response = this.CreateElledorMessage(MessageType.SendDeltaPartnerVictimData);
                 oNode = response.SelectSingleNode("//m:ElledorMessage/m:Message", NamespaceManager);
                 oNode.InnerText = sb.ToString();
                 oNode = response.SelectSingleNode("//m:ElledorMessage/m:MessageStatus", NamespaceManager);
-                if (tmp.Length == 0)
+                if (errors.Length == 0)
                     oNode.InnerText = "SendDeltaPartnerVictimData Successful";
                 else
                     oNode.InnerText = "SendDeltaPartnerVictimData Failed";
@@ -893,8 +893,7 @@ using System.Web;
 
         private string ReceiveReferenceDataHandler(XmlDocument elledorMsg) {
             ReferenceDataHandler refDataHandler = new ReferenceDataHandler();
-            string output = refDataHandler.ReceiveReferenceData();
-            return output;
+            return refDataHandler.ReceiveReferenceData();
         }
 
         private string ReceiveExternalReferenceDataHandler(XmlDocument elledorMsg) {
@@ -906,8 +905,7 @@ using System.Web;
                 }
             }
             ReferenceDataHandler refDataHandler = new ReferenceDataHandler();
-            string output = refDataHandler.ReceiveExternalReferenceData(elledorMsg);
-            return output;
+            return refDataHandler.ReceiveExternalReferenceData(elledorMsg);
         }
 
         private string ReceivePartnerIntegrationData(XmlDocument elledorMsg) {

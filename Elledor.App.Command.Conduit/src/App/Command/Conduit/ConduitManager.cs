@@ -507,13 +507,13 @@ namespace Elledor.App.Command.Conduit
         /// <summary>
         /// Gets an array of incident IDs representing the incident and all of its linked incidents.
         /// </summary>
-        /// <param name="parentIncidentAssignmentID">Denotes the incident Assignment ID to check for linked incidents
+        /// <param name="parentIncidentID">Denotes the incident ID to check for linked incidents
         /// under or above it.</param>
         /// <returns>Returns an array of incident IDs linked to the specified incident.</returns>
-        internal static int[] GetRelatedIncidents(int parentIncidentAssignmentID)
+        internal static int[] GetRelatedIncidents(int parentIncidentID)
         {
             IncidentLinkTable incidentLinks = new IncidentLinkTable();
-            incidentLinks.FillByParentIncidentID(parentIncidentAssignmentID);
+            incidentLinks.FillByParentIncidentID(parentIncidentID);
             return incidentLinks.GetIncidentIDs();
         }
 
@@ -875,12 +875,12 @@ namespace Elledor.App.Command.Conduit
                             NewChildSubscription s = unprocessed[i];
                             // A positive TraxLinkID takes precedence. The row is then stored as a
                             // link subscription, otherwise as a plain TraxID subscription.
-                            bool traxLinkID = s.TraxLinkID > 0;
-                            int messageTraxID = traxLinkID ? s.TraxLinkID : s.TraxID;
+                            bool isTraxLink = s.TraxLinkID > 0;
+                            int messageTraxID = isTraxLink ? s.TraxLinkID : s.TraxID;
 
                             // Clear out last time
                             sub.DataTable.Clear();
-                            sub.FillByUniqueID(IncidentDeviceID, messageTraxID, traxLinkID);
+                            sub.FillByUniqueID(IncidentDeviceID, messageTraxID, isTraxLink);
 
                             // An existing subscription for this device and ID is left untouched,
                             // including its SyncDate, so repeated signals do not create
@@ -894,7 +894,7 @@ namespace Elledor.App.Command.Conduit
                                 // New subscriptions start from OLDEST_DATE, so all of the linked
                                 // incident's past data is included.
                                 ns.SyncDate = syncDate;
-                                if (traxLinkID)
+                                if (isTraxLink)
                                 {
                                     ns.TraxLinkID = messageTraxID;
                                 }

@@ -337,7 +337,7 @@ namespace Elledor.App.Command.Conduit
 			orgTable.ImportFromDataSet(_set);
 
 			var orgTypeTable = _tm.SetTransaction(new ReferenceTable());
-			orgTypeTable.FillByCategory(3);
+			orgTypeTable.FillByCategory((int)Enum_ReferenceCategory.Organization_Type);
 
 			for (int i = 0; i < orgTable.DataTable.Rows.Count; i++)
 			{
@@ -385,7 +385,7 @@ namespace Elledor.App.Command.Conduit
 			var assignmentTable = new TraxAssignmentTable();
 			if (!assignmentTable.ImportFromDataSet(_set)) return;
 
-			int orgUID = ConduitManager.IncidentID;
+			int incidentId = ConduitManager.IncidentID;
 
 			var assignmentStructureTable = _tm.SetTransaction(new IncidentAssignmentTable());
 
@@ -420,7 +420,7 @@ namespace Elledor.App.Command.Conduit
 
 				// The table is refilled on every pass. No rows means this assignment is not yet in
 				// the command incident, so it is New.
-				assignmentStructureTable.FillByUniqueID(orgUID, assignment.TraxID, true);
+				assignmentStructureTable.FillByUniqueID(incidentId, assignment.TraxID, true);
 				if (assignmentStructureTable.DataTable.Rows.Count < 1)
 				{
 					statusCache[assignment.TraxID] = ItemStatus.New;
@@ -1129,7 +1129,7 @@ namespace Elledor.App.Command.Conduit
 				var traxItem = traxTable.FillByPk(currITrax.TraxID, false);
 				// Only rows whose reference trax type ID is 10 are followed into their own
 				// children.
-				if (traxItem != null && traxItem.ReferenceTraxTypeID == 10)
+				if (traxItem != null && traxItem.ReferenceTraxTypeID == (int)TraxType.Team)
 				{
 					// Only update history of other teams - they have reliable parent child relationships
 					if (iaTable == null)

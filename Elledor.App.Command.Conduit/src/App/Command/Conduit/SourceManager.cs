@@ -165,7 +165,7 @@ namespace Elledor.App.Command.Conduit
                 {
                     // CSIMS-204: Read these values from the Reference table instead of a "static" XML file
                     refTable = new ReferenceTable { Transaction = transaction };
-                    refTable.FillByCategory(13, Reference.C_SORTORDER);
+                    refTable.FillByCategory((int)Enum_ReferenceCategory.Triage_Priority, Reference.C_SORTORDER);
 
                     // Once the reference rows are read, the defaults are replaced entirely. Only
                     // codes present in the table are returned from then on.
@@ -200,7 +200,7 @@ namespace Elledor.App.Command.Conduit
                     try
                     {
                         extTable = new ExternalReferenceTable() { Transaction = transaction };
-                        extTable.FillByCategory(13, orgTraxId);
+                        extTable.FillByCategory((int)Enum_ReferenceCategory.Triage_Priority, orgTraxId);
 
                         for (Int32 i = 0; i < extTable.DataTable.Rows.Count; i++)
                         {
@@ -484,26 +484,26 @@ namespace Elledor.App.Command.Conduit
                 // This count is checked once, after all linked incidents have been filled.
                 if (ittPat.DataTable.Rows.Count > 0)
                 {
-                    IncidentTraxMedicalHistoryTable ittAss = new IncidentTraxMedicalHistoryTable {Transaction = e.Transaction};
+                    IncidentTraxMedicalHistoryTable ittMedical = new IncidentTraxMedicalHistoryTable {Transaction = e.Transaction};
                     IncidentTraxMedicalHistory itthLatest = null;
                     int count = 0;
                     for (int i = 0; i < ittPat.DataTable.Rows.Count; i++)
                     {
-                        ittAss.FillByIncidentTraxID(ittPat[i].IncidentTraxID,false);
-                        // count holds the row total after the previous fill, so ittAss[count] is
+                        ittMedical.FillByIncidentTraxID(ittPat[i].IncidentTraxID,false);
+                        // count holds the row total after the previous fill, so ittMedical[count] is
                         // the first row the latest fill added. For example, if the first fill
                         // brings 3 rows, row 0 is compared and count becomes 3. If the next fill
                         // takes the total to 5, row 3 is compared.
-                        if (ittAss.DataTable.Rows.Count > count)
+                        if (ittMedical.DataTable.Rows.Count > count)
                         {
-                            IncidentTraxMedicalHistory itthAss = ittAss[count];
+                            IncidentTraxMedicalHistory itthMedical = ittMedical[count];
                             // The entry with the latest ActivityDate across the linked incidents
                             // wins.
-                            if (itthLatest == null || itthAss.ActivityDate > itthLatest.ActivityDate)
+                            if (itthLatest == null || itthMedical.ActivityDate > itthLatest.ActivityDate)
                             {
-                                itthLatest = itthAss;
+                                itthLatest = itthMedical;
                             }
-                            count = ittAss.DataTable.Rows.Count;
+                            count = ittMedical.DataTable.Rows.Count;
                         }
                     }
                     if (itthLatest != null)
@@ -521,7 +521,7 @@ namespace Elledor.App.Command.Conduit
         {
             // Find the country ID - US
             ReferenceTable tblReference = new ReferenceTable { Transaction = transaction };
-            tblReference.FillByCode(1, "US");
+            tblReference.FillByCode((int)Enum_ReferenceCategory.Country, "US");
             if (tblReference.DataTable.Rows.Count > 0)
             {
                 // Lookup states/territories returned from database with this parent ID
@@ -554,7 +554,7 @@ namespace Elledor.App.Command.Conduit
                 tblReference.Transaction = transaction;
                 // Category 2 holds state and territory codes here. Category 1, used below, holds
                 // countries.
-                tblReference.FillByCode(2, address.StateTerritoryCode);
+                tblReference.FillByCode((int)Enum_ReferenceCategory.State, address.StateTerritoryCode);
 
                 if (tblReference.DataTable.Rows.Count > 0)
                 {
@@ -583,7 +583,7 @@ namespace Elledor.App.Command.Conduit
                 // Lookup country name by code if the address country is not empty.
                 ReferenceTable tblReference = new ReferenceTable();
                 tblReference.Transaction = transaction;
-                tblReference.FillByCode(1, address.CountryCode);
+                tblReference.FillByCode((int)Enum_ReferenceCategory.Country, address.CountryCode);
                 if (tblReference.DataTable.Rows.Count > 0)
                 {
                     country = tblReference[0];
