@@ -527,7 +527,7 @@ namespace Elledor.App.Command
 				if (CommonMethods.ValidateControls(this))
 				{
                     _values = incidentEdit1.Values;
-                    // The application code is stamped on the result here, using the same code (5)
+                    // The application code is stamped on the result here, using the same code (COMMAND)
                     // that the list was filled with in the constructor.
                     _values.ApplicationCode = IncidentTable.ApplicationCodeString(Enum_ApplicationCode.COMMAND);
 					DialogResult = DialogResult.OK;

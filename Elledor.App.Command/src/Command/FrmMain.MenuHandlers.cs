@@ -596,7 +596,7 @@ namespace Elledor.App.Command
 
             if (result == DialogResult.OK)
             {
-                // Zero is passed as the entry type for free text typed by the user.
+                // Free text typed by the user is logged as Add_Log_Entry.
                 AddLogEntry(sourceText, Enum_LogEntryTypes.Add_Log_Entry, incidentDeviceID);
             }
         }

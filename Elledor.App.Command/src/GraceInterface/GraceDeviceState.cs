@@ -143,8 +143,8 @@ namespace Elledor.App.GraceInterface
             LastUpdate = Convert.ToDateTime(date + " " + time, System.Globalization.DateTimeFormatInfo.InvariantInfo);
 
             XElement OnlineStatusElement = log.Element("Online");
-            // Each status flag is cast to byte and then to its enum. Only the low byte of the
-            // decoded value survives, and a value with no named enum member is still stored.
+            // Each status flag is read as one byte and cast to its enum. A value with no named
+            // enum member is still stored.
             if (OnlineStatusElement != null) Flags.Online = (OnlineStatus)OnlineStatusElement.GetBinaryValue();
 
             XElement AlarmStatusElement = log.Element("Alarm");
