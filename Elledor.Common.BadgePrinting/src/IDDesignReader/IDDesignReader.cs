@@ -1032,9 +1032,9 @@ namespace Elledor.Common.BadgePrinting.IDDesignReader
                         {
                             // ShellExecute returns a value greater than 32 on success. Anything
                             // else leaves the error code set, and both files are deleted below.
-                            if ((ShellExecute(IntPtr.Zero, "open", _PrintSpoolerExeLocation,
+                            if (ShellExecute(IntPtr.Zero, "open", _PrintSpoolerExeLocation,
                                     string.Format("/AUTOLOOPPATH{0} /AUTOLOOPPREFIX{1} /AUTOLOOPSUFFEX{2} /AUTOLOOPCALLED", _PathToUse, Temporary_File_Pre, Temporary_File_Ext),
-                                    Path.GetDirectoryName(_PrintSpoolerExeLocation), ShowCommands.SW_SHOWNORMAL)).ToInt32() > 32) _Rtn = 0;
+                                    Path.GetDirectoryName(_PrintSpoolerExeLocation), ShowCommands.SW_SHOWNORMAL).ToInt32() > 32) _Rtn = 0;
                         }
                     }
                 }
