@@ -56,6 +56,32 @@ namespace DataAccess.Tests
         }
 
         [Fact]
+        public void ImportedIncidentAssignmentIsMarkedReplicated()
+        {
+            int deviceID;
+            Incident incident = new IncidentTable().StartIncident("Assigned", "R10", "C", DateTime.UtcNow, false, 1, 1, "dev-a", "Device A", false, out deviceID, int.MinValue);
+            TraxAssignment staging = new TraxAssignmentTable().AddTraxAssignment(1, "STG", "Staging", 1, false, false);
+            var assignments = new IncidentAssignmentTable();
+            IncidentAssignment assignment = assignments.AddUpdateIncidentAssignment(incident.IncidentID, staging.TraxID);
+            Guid rowID = assignment.RowID;
+
+            var xml = new StringWriter();
+            using (XmlWriter w = XmlWriter.Create(xml))
+                new ExportDataHandler().ExportIncidentData(w, incident.IncidentID);
+
+            // Remove the assignment row, then import the file: it comes back as a replicated row.
+            assignments.Remove(assignment);
+            assignments.Update();
+            using (XmlReader r = XmlReader.Create(new StringReader(xml.ToString())))
+                new ImportDataHandler().ImportIncidentData(r);
+
+            var back = new IncidentAssignmentTable();
+            back.FillByLk(rowID);
+            Assert.Equal(1, back.DataTable.Rows.Count);
+            Assert.Equal("R", back[0].RowStatus);
+        }
+
+        [Fact]
         public void ExportOfAParentHoldsItsChildsDiagram()
         {
             int deviceID;

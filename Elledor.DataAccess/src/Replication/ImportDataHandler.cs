@@ -140,8 +140,8 @@ namespace Elledor.DataAccess.Replication
 				
 				IncidentAssignmentTable incidentAssignmentTable = new IncidentAssignmentTable();
 				incidentAssignmentTable.Transaction = transaction;
-				incidentAssignmentTable.Sync(dataSet, relationMap);
 				incidentAssignmentTable.SetReplicate();
+				incidentAssignmentTable.Sync(dataSet, relationMap);
 				incidentAssignmentTable.SyncParentRelation(dataSet, relationMap);
 
 
