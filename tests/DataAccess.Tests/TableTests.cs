@@ -124,6 +124,22 @@ namespace DataAccess.Tests
         }
 
         [Fact]
+        public void QualificationFillByRowIDWithoutIdsLoadsNone()
+        {
+            var definitions = new QualificationDefinitionTable();
+            QualificationDefinition definition = definitions.AddNewRow();
+            definition.Code = "Q1";
+            definition.Description = "Qualified";
+            definitions.Update();
+
+            var byRowID = new QualificationDefinitionTable();
+            byRowID.FillByRowID(new Guid[0]);
+            Assert.Equal(0, byRowID.DataTable.Rows.Count);
+            byRowID.FillByRowID(null);
+            Assert.Equal(0, byRowID.DataTable.Rows.Count);
+        }
+
+        [Fact]
         public void GetOrCreateTeamFindsTheTeamAmongCachedRows()
         {
             string code = Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -95,17 +95,14 @@ public class QualificationDefinitionTable : global::Elledor.DataAccess.Common.Ta
                 idList.Add(g.ToString());
             
             var whereText = DataUtility.ArrayToSQLInString<string>(QualificationDefinition.C_ROWID, idList.ToArray());
-            // When the id list yields no IN clause, no WHERE text is set here, but Fill below
-            // still runs.
+            // Fill runs only with an IN clause, so a null or empty id list leaves the table
+            // cleared instead of loading every row.
             if (!string.IsNullOrEmpty(whereText))
             {
                 this.SelectWhereText = string.Format(" WHERE {0}", whereText);
+                Fill();
             }
         }
-        
-    	// Fill runs whether or not ids were given, unlike FillByPk(int[]) and FillByCode, which
-    	// skip Fill when the IN text is empty.
-    	Fill();
     }
     
     public void FillByCode(int OrgTraxID, IEnumerable<string> QualificationCodes)
