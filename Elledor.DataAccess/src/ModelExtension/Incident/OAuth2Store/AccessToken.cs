@@ -83,7 +83,7 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store
             {
                 User user = ut.Rows[0];
 
-                if (string.IsNullOrEmpty(user.Password) != string.IsNullOrEmpty(password))
+                if (string.IsNullOrEmpty(user.Password) || string.IsNullOrEmpty(password))
                 {
                     atr.httpstatuscode = HttpStatusCode.Unauthorized;
                     atr.internal_issue = Common.AuthenticationIssues.PasswordInvalid;
