@@ -390,18 +390,22 @@ namespace Command.Tests
             FrmMain main = NewIncident("Fire K");
             AddResponder(main, Convert.ToInt32(AddAssignment(main, "SEARCH")), "Moreno");
             int found = -1;
+            string assignment = null;
             OnDialog<FrmFind>(f =>
             {
                 ((Control)Get(f, "_txtFind")).Text = "Moreno";
                 Call(f, "ProcessFind");
                 var results = (ListView)Get(f, "_lvResults");
                 found = results.Items.Count;
+                assignment = results.Items[0].SubItems[results.Columns.Cast<ColumnHeader>().Single(c => c.Text == "Assignment").Index].Text;
                 results.Items[0].Selected = true;
                 Call(f, "_lvResults_DoubleClick", f, EventArgs.Empty);
             });
             Call(main, "findToolStripMenuItem_Click", main, EventArgs.Empty);
             Assert.Equal(1, found);
+            Assert.Equal("SEARCH", assignment);
         }
+
     
         private static void Palette(FrmMain main, Elledor.UIControls.Diagram.CommandResourceType type, int parent, string parentName = "")
         {

@@ -155,8 +155,8 @@ namespace Elledor.App.Command
 
                     lvi.Tag = traxID;
                     lvi.SubItems.Add((String)row["TraxType"]);
-                    lvi.SubItems.Add(chartName);
                     lvi.SubItems.Add(assignment);
+                    lvi.SubItems.Add(chartName);
                     _lvResults.Items.Add(lvi);
                 }
             }
