@@ -406,6 +406,13 @@ namespace Command.Tests
             Assert.Equal("SEARCH", assignment);
         }
 
+        [Fact]
+        public void TriageConvertsToResourceTriageOfSameColour()
+        {
+            FrmMain main = NewIncident("Fire W");
+            Assert.Equal(Elledor.UIControls.Map.ResourceTriageType.PatientYellow, Call(main, "ConvertTriageToResource", Elledor.UIControls.Diagram.CommandPatientTriage.Yellow));
+            Assert.Equal(Elledor.UIControls.Map.ResourceTriageType.PatientGreen, Call(main, "ConvertTriageToResource", Elledor.UIControls.Diagram.CommandPatientTriage.Green));
+        }
     
         private static void Palette(FrmMain main, Elledor.UIControls.Diagram.CommandResourceType type, int parent, string parentName = "")
         {

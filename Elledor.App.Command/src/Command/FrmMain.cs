@@ -622,15 +622,15 @@ namespace Elledor.App.Command {
 			}
 		}
 		/// <summary>
-		/// The mapping is not by name: Delayed becomes Green and Minor becomes White. Values not
-		/// listed fall back to Unknown.
+		/// Each triage maps to the resource type of the same colour. White, Unknown and values not
+		/// listed give PatientWhite.
 		/// </summary>
 		ResourceTriageType ConvertTriageToResource(Elledor.UIControls.Diagram.CommandPatientTriage triage) {
 			switch (triage) {
 				case CommandPatientTriage.Black: return ResourceTriageType.PatientBlack;
-				case CommandPatientTriage.Yellow: return ResourceTriageType.PatientGreen;
+				case CommandPatientTriage.Yellow: return ResourceTriageType.PatientYellow;
 				case CommandPatientTriage.Red: return ResourceTriageType.PatientRed;
-				case CommandPatientTriage.Green: return ResourceTriageType.PatientWhite;
+				case CommandPatientTriage.Green: return ResourceTriageType.PatientGreen;
 				case CommandPatientTriage.Unknown: return ResourceTriageType.PatientWhite;
 				default: return ResourceTriageType.PatientWhite;
 			}
