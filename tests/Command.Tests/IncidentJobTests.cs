@@ -746,6 +746,25 @@ namespace Command.Tests
         }
 
         [Fact]
+        public void ExpiredTimerRestartedCountsDownInActiveTimers()
+        {
+            FrmMain main = NewIncident("Fire X");
+            OnDialog<FrmAddTimer>(t => { ((NumericUpDown)Get(t, "_nudTime")).Value = 2; ((Control)Get(t, "_txtNote")).Text = "Air check"; Call(t, "SaveForm"); });
+            Palette(main, Elledor.UIControls.Diagram.CommandResourceType.Timer, Convert.ToInt32(AddAssignment(main, "AIR")));
+            var timers = (Elledor.App.Command.Timers.TimerCollection)Get(main, "_commandTimers");
+            var timer = timers.Cast<Elledor.App.Command.Timers.CommandTimer>().Single();
+            for (int i = 0; i < 3 && timer.State != Elledor.App.Command.Timers.TimerState.Ended; i++)
+                Call(timer, "TimerTicked", timer, EventArgs.Empty);
+            var expired = (Form)Get(main, "frmExpiredTimers");
+            Call(expired, "tsbRestartAll_Click", expired, EventArgs.Empty);
+            Call(timer, "TimerTicked", timer, EventArgs.Empty);
+            var rows = (ListView)Get(Get(main, "frmActiveTimers"), "lstActive");
+            string remaining = rows.Items.Cast<ListViewItem>().Single().SubItems[3].Text;
+            timers.Remove(timer);
+            Assert.Equal("1 min", remaining);
+        }
+
+        [Fact]
         public void MedicalInfoRefreshAutoLayoutZoomAndLegend()
         {
             FrmMain main = NewIncident("Fire U");

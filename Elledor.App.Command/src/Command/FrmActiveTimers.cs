@@ -116,13 +116,13 @@ namespace Elledor.App.Command
                     RemoveFromList(e.Timer);
                     break;
                 default:
-                    // A timer restarted after ending or aborting gets its row back. The
-                    // TimeRemainingChanged handler was detached on removal and is not reattached
-                    // here.
+                    // A timer restarted after ending or aborting gets its row back, and the
+                    // TimeRemainingChanged handler detached on removal is attached again.
                     if (e.PreviousState == TimerState.Aborted ||
                         e.PreviousState == TimerState.Ended)
                     {
                         CreateItem(e.Timer);
+                        e.Timer.TimeRemainingChanged += UpdateTimeRemainingHandler;
                     }
                     break;
             }
