@@ -113,11 +113,11 @@ namespace Elledor.Common.Startup.Interop
             }
             finally
             {
-                if (hBitmap != IntPtr.Zero)
-                    DeleteObject(hBitmap);
-
                 if (hOld != IntPtr.Zero)
                     SelectObject(hdcMemory, hOld);
+
+                if (hBitmap != IntPtr.Zero)
+                    DeleteObject(hBitmap);
 
                 if (hdcMemory != IntPtr.Zero)
                     DeleteDC(hdcMemory);
