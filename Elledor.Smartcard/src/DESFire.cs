@@ -25,8 +25,8 @@ namespace Elledor.Smartcard
         public static byte Container2 = 0x12;  // Medical
         public static byte Container3 = 0x14;  // Company
 
-        protected UInt32 _hContext;
-        protected UInt32 _hCard;
+        protected IntPtr _hContext;
+        protected IntPtr _hCard;
         protected UInt32 _hActiveProtocol;
         protected bool DESFireNative;
 
@@ -54,7 +54,7 @@ namespace Elledor.Smartcard
         {
         }
 
-        public DESFire(uint hContext, uint hCard, uint hActiveProtocol)
+        public DESFire(IntPtr hContext, IntPtr hCard, uint hActiveProtocol)
         {
             _hContext = hContext;
             _hCard = hCard;

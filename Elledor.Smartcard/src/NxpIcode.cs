@@ -6,8 +6,8 @@ namespace Elledor.Smartcard
     public class NxpIcode : IConnection, IContainerItems
     {
         #region Smartcard IConnection
-        protected UInt32 _hContext;
-        protected UInt32 _hCard;
+        protected IntPtr _hContext;
+        protected IntPtr _hCard;
         protected UInt32 _hActiveProtocol;
         
         private CardType _CardType;
@@ -26,7 +26,7 @@ namespace Elledor.Smartcard
         /// <param name="hContext">Applicaiton context</param>
         /// <param name="hCard">Smartcard handle</param>
         /// <param name="hActiveProtocol">Active protocol</param>
-        public NxpIcode(UInt32 hContext, UInt32 hCard, UInt32 hActiveProtocol)
+        public NxpIcode(IntPtr hContext, IntPtr hCard, UInt32 hActiveProtocol)
         {
             _hContext = hContext;
             _hCard = hCard;

@@ -10,9 +10,9 @@ namespace Elledor.Smartcard
     public class PIVConnection
     {
         // schard resource manager context
-        private uint hContext;
+        private IntPtr hContext;
         // smartcard connection handle
-        private uint hCard;
+        private IntPtr hCard;
         // active protocol
         private uint hActiveProtocol;
 

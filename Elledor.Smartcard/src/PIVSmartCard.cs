@@ -98,43 +98,43 @@ namespace Elledor.Smartcard
         #endregion
 
         #region Methods
-        public PIVCardHolderUniqueId GetCardHolderUniqueId(UInt32 hCard, UInt32 hActiveProtocol)
+        public PIVCardHolderUniqueId GetCardHolderUniqueId(IntPtr hCard, UInt32 hActiveProtocol)
         {
             CardHolderUniqueIdentifier = PIVSmartCard.GetDataExtended(hCard, hActiveProtocol, PIV_GETDATA_CHUID);
             return new PIVCardHolderUniqueId(CardHolderUniqueIdentifier);
         }
 
-        public PIVPrintedInformation GetPrintedInformation(UInt32 hCard, UInt32 hActiveProtocol)
+        public PIVPrintedInformation GetPrintedInformation(IntPtr hCard, UInt32 hActiveProtocol)
         {
             PrintedInformation = PIVSmartCard.GetDataExtended(hCard, hActiveProtocol, PIV_GETDATA_PRINTED_INFO);
             return new PIVPrintedInformation(PrintedInformation);
         }
 
-        public PIVCardCapabilities GetCardCapabilities(UInt32 hCard, UInt32 hActiveProtocol)
+        public PIVCardCapabilities GetCardCapabilities(IntPtr hCard, UInt32 hActiveProtocol)
         {
             CardCapabilities = PIVSmartCard.GetDataExtended(hCard, hActiveProtocol, PIV_GETDATA_CARD_CAPABILITIES);
             return new PIVCardCapabilities(CardCapabilities);
         }
 
-        public PIVSecurityObject GetSecurityObject(UInt32 hCard, UInt32 hActiveProtocol)
+        public PIVSecurityObject GetSecurityObject(IntPtr hCard, UInt32 hActiveProtocol)
         {
             SecurityObject = PIVSmartCard.GetDataExtended(hCard, hActiveProtocol, PIV_GETDATA_SECURITY_OBJECT);
             return new PIVSecurityObject(SecurityObject);
         }
 
-        public PIVCertForAuthentication GetCertPIVAuthentication(UInt32 hCard, UInt32 hActiveProtocol)
+        public PIVCertForAuthentication GetCertPIVAuthentication(IntPtr hCard, UInt32 hActiveProtocol)
         {
             CertPIVAuthentication = PIVSmartCard.GetDataExtended(hCard, hActiveProtocol, PIV_GETDATA_CERT_PIV_AUTH);
             return new PIVCertForAuthentication(CertPIVAuthentication);
         }
 
-        public PIVFacialImage GetFacialImage(UInt32 hCard, UInt32 hActiveProtocol)
+        public PIVFacialImage GetFacialImage(IntPtr hCard, UInt32 hActiveProtocol)
         {
             CardHolderFacialImage = PIVSmartCard.GetDataExtended(hCard, hActiveProtocol, PIV_GETDATA_FACIAL_IMAGE);
             return new PIVFacialImage(CardHolderFacialImage);
         }
 
-        public PIVFingerprints GetFingerprints(UInt32 hCard, UInt32 hActiveProtocol)
+        public PIVFingerprints GetFingerprints(IntPtr hCard, UInt32 hActiveProtocol)
         {
             CardHolderFingerprints = PIVSmartCard.GetDataExtended(hCard, hActiveProtocol, PIV_GETDATA_FINGERPRINTS);
             return new PIVFingerprints(CardHolderFingerprints);
@@ -319,12 +319,12 @@ namespace Elledor.Smartcard
             return BitConverter.ToInt16(lens, 0);
         }
 
-        public static Byte[] GetDataExtended(UInt32 hCard, UInt32 hActiveProtocol, Byte[] pbSendBuffer)
+        public static Byte[] GetDataExtended(IntPtr hCard, UInt32 hActiveProtocol, Byte[] pbSendBuffer)
         {
             Byte[] status;
             return GetDataExtended(hCard, hActiveProtocol, pbSendBuffer, out status);
         }
-        public static Byte[] GetDataExtended(UInt32 hCard, UInt32 hActiveProtocol, Byte[] pbSendBuffer, out Byte[] statusWord)
+        public static Byte[] GetDataExtended(IntPtr hCard, UInt32 hActiveProtocol, Byte[] pbSendBuffer, out Byte[] statusWord)
         {
             // 258 bytes fits a 256-byte short response plus the two status bytes.
             return GetDataExtended(hCard, hActiveProtocol, pbSendBuffer, out statusWord, 258);
@@ -334,7 +334,7 @@ namespace Elledor.Smartcard
         /// Sends one APDU and follows 61xx replies with GET RESPONSE until the card stops, joining
         /// all parts into a single buffer sized from the outer TLV length.
         /// </summary>
-        public static Byte[] GetDataExtended(UInt32 hCard, UInt32 hActiveProtocol, Byte[] pbSendBuffer, out Byte[] statusWord, int recvBufLen)
+        public static Byte[] GetDataExtended(IntPtr hCard, UInt32 hActiveProtocol, Byte[] pbSendBuffer, out Byte[] statusWord, int recvBufLen)
         {
             Byte[] pbRecvBuffer = new Byte[recvBufLen];
             int pbRecvLen = recvBufLen;

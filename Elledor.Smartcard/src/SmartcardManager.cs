@@ -9,8 +9,8 @@ namespace Elledor.Smartcard
     public class SmartcardManager : ISmartcardManager
     {
         #region Fields
-        protected UInt32 hContext = 0;
-        protected UInt32 hCard = 0;
+        protected IntPtr hContext = IntPtr.Zero;
+        protected IntPtr hCard = IntPtr.Zero;
         protected UInt32 hActiveProtocol;
         private static UInt32 SCARD_STATE_EMPTY = 0x00000010;
         private static UInt32 SCARD_STATE_PRESENT = 0x00000020;
@@ -32,7 +32,7 @@ namespace Elledor.Smartcard
         {
             CardState state = CardState.CardStateEmpty;
             cardType = CardType.UNKNOWN;
-            UInt32 savedContext = hContext;
+            IntPtr savedContext = hContext;
 
             try
             {
@@ -207,7 +207,7 @@ namespace Elledor.Smartcard
         private UInt32 Disconnect()
         {
             uint retval = SmartcardNative.SCardDisconnect(hCard);
-            hCard = 0;
+            hCard = IntPtr.Zero;
             return retval;
         }
         #endregion
@@ -339,22 +339,22 @@ namespace Elledor.Smartcard
                     // be used again.
                     try
                     {
-                        if (hCard != 0)
+                        if (hCard != IntPtr.Zero)
                             Disconnect();
                     }
                     finally
                     {
-                        hCard = 0;
+                        hCard = IntPtr.Zero;
                     }
 
                     try
                     {
-                        if (hContext != 0)
+                        if (hContext != IntPtr.Zero)
                             ReleaseContext();
                     }
                     finally
                     {
-                        hContext = 0;
+                        hContext = IntPtr.Zero;
                     }
 
                     cardConnection = null;

@@ -154,7 +154,7 @@ namespace Elledor.Smartcard
 		/// <param name="phContext"></param>
 		/// <returns></returns>
 		[DllImport("WinSCard.dll", SetLastError = true)] 
-		public static extern uint SCardEstablishContext(uint dwScope, IntPtr pvReserved1, IntPtr pvReserved2, ref uint phContext);
+		public static extern uint SCardEstablishContext(uint dwScope, IntPtr pvReserved1, IntPtr pvReserved2, ref IntPtr phContext);
  
 
 		/// <summary>
@@ -186,7 +186,7 @@ namespace Elledor.Smartcard
 		/// <param name="phContext"></param>
 		/// <returns></returns>
 		[DllImport("WinSCard.dll", SetLastError = true)] 
-		public static extern uint SCardReleaseContext(uint phContext);
+		public static extern uint SCardReleaseContext(IntPtr phContext);
  
 		/// <summary>
 		/// SCardListReaders provides the list of readers within a set of named
@@ -269,7 +269,7 @@ namespace Elledor.Smartcard
 		/// <returns></returns>
 		[DllImport("WinSCard.dll", SetLastError = true, CharSet = CharSet.Auto)] 
 		internal static extern uint SCardListReaders(
-		uint hContext,
+		IntPtr hContext,
 		String mszGroups,
 		[Out] char[] mszReaders,
 		ref int pcchReaders);
@@ -367,7 +367,7 @@ namespace Elledor.Smartcard
 		/// <param name="pcbAtrLen"></param>
 		/// <returns></returns>
 		[DllImport("WinSCard.dll", SetLastError = true)] 
-		internal static extern uint SCardStatus(uint hCard, byte[] szReaderName,ref uint pcchReaderLen, out uint pdwState, out uint pdwProtocol, byte[] pbAtr, ref uint pcbAtrLen);
+		internal static extern uint SCardStatus(IntPtr hCard, byte[] szReaderName,ref uint pcchReaderLen, out uint pdwState, out uint pdwProtocol, byte[] pbAtr, ref uint pcbAtrLen);
  
 		/// <summary>
 		/// SCardGetStatusChange provides immediate return from the function when
@@ -422,7 +422,7 @@ namespace Elledor.Smartcard
 		/// <param name="cReaders"></param>
 		/// <returns></returns>
 		[DllImport("WinSCard.dll", SetLastError = true, CharSet = CharSet.Unicode)] 
-		internal static extern uint SCardGetStatusChange(uint hContext, uint dwTimeout,ref SCARD_READERSTATE rgReaderStates, uint cReaders);
+		internal static extern uint SCardGetStatusChange(IntPtr hContext, uint dwTimeout,ref SCARD_READERSTATE rgReaderStates, uint cReaders);
  
  
 		/// <summary>
@@ -487,7 +487,7 @@ namespace Elledor.Smartcard
 		/// <param name="pdwActiveProtocol"></param>
 		/// <returns></returns>
 		[DllImport("WinSCard.dll", SetLastError = true, CharSet = CharSet.Auto)] 
-		public static extern uint SCardConnect(uint hContext,string szReader, uint dwShareMode, uint dwPreferredProtocols, ref uint phCard, ref uint pdwActiveProtocol);
+		public static extern uint SCardConnect(IntPtr hContext,string szReader, uint dwShareMode, uint dwPreferredProtocols, ref IntPtr phCard, ref uint pdwActiveProtocol);
 
 
         /// <summary>
@@ -572,7 +572,7 @@ namespace Elledor.Smartcard
         /// <param name="pcbRecvLength"></param>
         /// <returns></returns>
 		[DllImport("WinSCard.dll", SetLastError = true)] 
-		private static extern uint SCardTransmit(uint hCard,SCARD_IO_REQUEST pioSendPci, byte[] pbSendBuffer, int
+		private static extern uint SCardTransmit(IntPtr hCard,SCARD_IO_REQUEST pioSendPci, byte[] pbSendBuffer, int
 			cbSendLength, byte[] pioRecvPci, byte[] pbRecvBuffer, ref
 			int pcbRecvLength);
 
@@ -607,12 +607,12 @@ namespace Elledor.Smartcard
         /// <param name="dwDisposition"></param>
         /// <returns></returns>
 		[DllImport("WinSCard.dll", SetLastError = true)] 
-		private static extern uint SCardDisconnect(uint hCard, uint dwDisposition);
+		private static extern uint SCardDisconnect(IntPtr hCard, uint dwDisposition);
 
         /// <summary>
         /// Always unpowers the card. No other disposition is reachable from outside this class.
         /// </summary>
-        public static uint SCardDisconnect(uint hCard)
+        public static uint SCardDisconnect(IntPtr hCard)
         {
             return SCardDisconnect(hCard, SCARD_UNPOWER_CARD);
         }
@@ -621,11 +621,11 @@ namespace Elledor.Smartcard
 		/// Pass-through to SCardConnect. The protocol written to pdwActiveProtocol is the value
 		/// SCardTransmitDLL expects as activeProtocol.
 		/// </summary>
-		public static uint SCardConnectDLL(uint hContext,
+		public static uint SCardConnectDLL(IntPtr hContext,
 			string reader, 
 			uint dwShareMode, 
 			uint dwPreferredProtocols, 
-			ref uint phCard, 
+			ref IntPtr phCard, 
 			ref uint pdwActiveProtocol) 
 		{
 			return SCardConnect(hContext, reader, dwShareMode, 
@@ -638,7 +638,7 @@ namespace Elledor.Smartcard
 		/// The whole sendBuffer is sent. pcbRecvLength holds the recvBuffer size on entry and the
 		/// reply length on return.
 		/// </summary>
-		public static uint SCardTransmitDLL(uint hCard, 
+		public static uint SCardTransmitDLL(IntPtr hCard, 
 			uint activeProtocol, 
 			byte[] sendBuffer,
 			byte[] recvBuffer,
@@ -659,7 +659,7 @@ namespace Elledor.Smartcard
 		/// Returns null when the first call fails or reports a negative length. Returns an empty
 		/// array when the list holds no names.
 		/// </summary>
-		public static string[] SCardListReaders(uint hContext) {
+		public static string[] SCardListReaders(IntPtr hContext) {
 			// Put the smartcard readers NAMES in a list
 			string[] readersName = null;
 
@@ -705,7 +705,7 @@ namespace Elledor.Smartcard
 		/// Only SCARD_PRESENT and SCARD_SPECIFIC count as present. A swallowed, powered or
 		/// negotiable card, and any unlisted state, give false.
 		/// </summary>
-		public static bool IsCardPresent(uint hcard) {
+		public static bool IsCardPresent(IntPtr hcard) {
 			bool result = false;
 			// Get Card State
 			uint pcchReaderLen = 100;

@@ -21,8 +21,8 @@ namespace Elledor.Smartcard {
         public const byte SM_WRONG_LENGTH = 4;
 
 
-        protected uint _hContext;
-        protected uint _hCard;
+        protected IntPtr _hContext;
+        protected IntPtr _hCard;
         protected uint _hActiveProtocol;
         private ApplicationKey_enum _ApplicationKey = ApplicationKey_enum.Salamander;
 
@@ -114,11 +114,11 @@ namespace Elledor.Smartcard {
         private bool _isSecureTransmit = false;
 
         [System.Runtime.InteropServices.DllImport("winscard.dll", SetLastError = true)]
-        private static extern uint SCardTransmit(uint hCard, SCARD_IO_REQUEST pioSendPci, byte[] pbSendBuffer, int cbSendLength, byte[] pioRecvPci, byte[] pbRecvBuffer, ref int pcbRecvLength);
+        private static extern uint SCardTransmit(IntPtr hCard, SCARD_IO_REQUEST pioSendPci, byte[] pbSendBuffer, int cbSendLength, byte[] pioRecvPci, byte[] pbRecvBuffer, ref int pcbRecvLength);
 
         [DllImport("scardsyn.dll", EntryPoint = "SCardCLICCTransmit", SetLastError = true)]
         public extern static uint SCardCLICCTransmitPC(
-            UInt32 hCard,
+            IntPtr hCard,
             [MarshalAs(UnmanagedType.LPArray,
                        ArraySubType = UnmanagedType.U1,
                        SizeParamIndex = 2)] byte[] pucSendData,
@@ -130,7 +130,7 @@ namespace Elledor.Smartcard {
 
         [DllImport("scsyce.dll", EntryPoint = "SCardCLICCTransmit", SetLastError = true)]
         public extern static uint SCardCLICCTransmitCE(
-            UInt32 hCard,
+            IntPtr hCard,
             [MarshalAs(UnmanagedType.LPArray,
                        ArraySubType = UnmanagedType.U1,
                        SizeParamIndex = 2)] byte[] pucSendData,
@@ -149,7 +149,7 @@ namespace Elledor.Smartcard {
 
         private static System.PlatformID _PlatformWinCE = PlatformID.Xbox;
 
-        public iClassConnection(uint hContext, uint hCard, uint hActiveProtocol)
+        public iClassConnection(IntPtr hContext, IntPtr hCard, uint hActiveProtocol)
         {
             _hContext = hContext;
             _hCard = hCard;
@@ -158,7 +158,7 @@ namespace Elledor.Smartcard {
 
         #region Section for functions of the IDataCard
 
-        public ulong Card
+        public IntPtr Card
         {
             get
             {
@@ -240,7 +240,7 @@ namespace Elledor.Smartcard {
         /// <summary>
         /// Calls low level transmit command.
         /// </summary>
-        public static uint PlatformTransmit(uint hpvtCard, byte[] pucSendData, uint ulSendDataBufLen, byte[] pucReceiveData, ref uint pulReceivedDataBufLen)
+        public static uint PlatformTransmit(IntPtr hpvtCard, byte[] pucSendData, uint ulSendDataBufLen, byte[] pucReceiveData, ref uint pulReceivedDataBufLen)
         {
             uint retVal;
 
@@ -1202,7 +1202,7 @@ namespace Elledor.Smartcard {
         /// <param name="pbReceive">byte array to receive back data.</param>
         /// <param name="pbReceiveLen">out-reference to byte array length.</param>
         /// <returns>unsigned long result of send operation, zero if successful or other value for failed.</returns>
-        public uint SecureModeTransmit(uint hCard, byte[] pbSend, byte bSendLen, byte[] pbReceive, ref uint pbReceiveLen)
+        public uint SecureModeTransmit(IntPtr hCard, byte[] pbSend, byte bSendLen, byte[] pbReceive, ref uint pbReceiveLen)
         {
             Random rnd;
 

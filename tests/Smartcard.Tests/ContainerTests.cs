@@ -16,7 +16,7 @@ namespace Smartcard.Tests
             public readonly byte[][][] Pages = new byte[8][][];
             private int page;
 
-            public SimulatedIClassCard() : base(0, 0, 0)
+            public SimulatedIClassCard() : base(default, default, 0)
             {
                 for (int p = 0; p < 8; p++)
                 {
@@ -89,6 +89,24 @@ namespace Smartcard.Tests
             Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF }, card.Pages[5][6]);
             byte[] read;
             Assert.Equal(SmartcardResult.Error_FileNotFound, card.ReadData(CardContainer.Company, out read));
+        }
+
+        private class ReaderConnection : iClassConnection
+        {
+            public ReaderConnection() : base(default, default, SmartcardNative.SCARD_PROTOCOL_T1) { }
+            public uint ActiveProtocol { get { return _hActiveProtocol; } }
+        }
+
+        /// <summary>
+        /// PC/SC (pcsc-lite here) writes a pointer-sized card handle, even when the connect fails for want of a
+        /// reader; the protocol held beside the handle stays as it was.
+        /// </summary>
+        [Fact]
+        public void Connect_WithNoSuchReader_FailsAndKeepsTheActiveProtocol()
+        {
+            ReaderConnection connection = new ReaderConnection();
+            Assert.NotEqual(0u, connection.Connect("Absent Reader 00 00"));
+            Assert.Equal(SmartcardNative.SCARD_PROTOCOL_T1, connection.ActiveProtocol);
         }
     }
 }

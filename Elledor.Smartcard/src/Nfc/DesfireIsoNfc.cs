@@ -5,7 +5,7 @@ namespace Elledor.Smartcard.Nfc
 {
     internal class DesfireIsoNfc : DesfireNfc
     {
-        public DesfireIsoNfc(uint hContext, uint hCard, uint hActiveProtocol)
+        public DesfireIsoNfc(IntPtr hContext, IntPtr hCard, uint hActiveProtocol)
             : base(hContext, hCard, hActiveProtocol)
         {
         }

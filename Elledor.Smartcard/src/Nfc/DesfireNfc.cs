@@ -17,8 +17,8 @@ namespace Elledor.Smartcard.Nfc
 		private static byte[] ndefFileId = new byte[] { 0x04, 0xE1 };
 		private static byte[] appFileId = new byte[] { 0x05, 0xE1 };
 
-		protected uint _hContext;
-		protected uint _hCard;
+		protected IntPtr _hContext;
+		protected IntPtr _hCard;
 		protected uint _hActiveProtocol;
 
 		private  byte[] _version;
@@ -33,7 +33,7 @@ namespace Elledor.Smartcard.Nfc
 		private byte[] masterKey = new byte[16];
 		private int readBufferSize = 60;
 
-		public DesfireNfc(uint hContext, uint hCard, uint hActiveProtocol)
+		public DesfireNfc(IntPtr hContext, IntPtr hCard, uint hActiveProtocol)
 		{
 			_hContext = hContext;
 			_hCard = hCard;
