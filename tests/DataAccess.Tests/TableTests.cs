@@ -227,5 +227,48 @@ namespace DataAccess.Tests
                 Assert.Equal(2L, Convert.ToInt64(sum.ExecuteScalar()));
             }
         }
+
+        // Inserts one row into the test database with its stamps; the values are SQL literals. Returns the new row's id.
+        private static int Insert(string table, string columns, string values)
+        {
+            using (var conn = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + System.IO.Path.Combine(Database.Dir, "Incident.sdf")))
+            {
+                conn.Open();
+                var insert = conn.CreateCommand();
+                insert.CommandText = "INSERT INTO " + table + " (" + columns + ", RowID, RowCreated, RowVersion, RowStatus) VALUES ("
+                    + values + ", '" + Guid.NewGuid() + "', '2024-05-01 10:00:00', '2024-05-01 10:00:00', 'C'); SELECT last_insert_rowid();";
+                return Convert.ToInt32(insert.ExecuteScalar());
+            }
+        }
+
+        // A responder (type 4) of an organization of type F, put on an assignment of the incident. Returns its IncidentTraxID.
+        private static int Responder(int incidentID, out int traxID)
+        {
+            int org = Insert("Trax", "ReferenceTraxTypeID", "1");
+            Insert("TraxOrganization", "TraxID, Name, IdentityCode, TypeCode", org + ", 'Org', 'ORG', 'F'");
+            traxID = Insert("Trax", "ReferenceTraxTypeID", "4");
+            Insert("TraxPerson", "TraxID, LastName, FirstName, IdentityCode, OrgTraxID", traxID + ", 'Doe', 'Jane', 'R1', " + org);
+            int assignment = Insert("Trax", "ReferenceTraxTypeID", "12");
+            Insert("TraxAssignment", "TraxID, Description", assignment + ", 'Staging'");
+            int ia = Insert("IncidentAssignment", "IncidentID, AssignmentTraxID", incidentID + ", " + assignment);
+            int it = Insert("IncidentTrax", "IncidentID, TraxID, IncidentAssignmentID", incidentID + ", " + traxID + ", " + ia);
+            Insert("IncidentTraxHistory", "ActivityDate, IncidentTraxID, ToIncidentAssignmentID", "'2024-05-01 10:00:00', " + it + ", " + ia);
+            return it;
+        }
+
+        [Fact]
+        public void IncidentViewsReadTheGivenIncident()
+        {
+            int traxID;
+            int org = Insert("Trax", "ReferenceTraxTypeID", "1");
+            Insert("TraxOrganization", "TraxID, Name, IdentityCode, TypeCode", org + ", 'Department', 'DEP', 'F'");
+            int incidentID = Insert("Incident", "Name, OrgTraxID", "'Detail', " + org);
+            Insert("IncidentLink", "IncidentID, ParentIncidentID, IsActive", incidentID + ", " + incidentID + ", 1");
+            Responder(incidentID, out traxID);
+
+            // The responder's category is its organization's type code.
+            var responders = new Elledor.DataAccess.Views.Incident.IncidentResponder();
+            Assert.Equal("F", Assert.Single(responders.Fill(incidentID)).CategoryCode);
+        }
     }
 }

@@ -25,8 +25,8 @@ namespace Elledor.DataAccess.Views.Incident
         }
 
         /// <summary>
-        /// The select gives both ta.Description (the assignment name) and it.IsLeader for each
-        /// responder.
+        /// The select gives ta.Description (the assignment name), it.IsLeader and the type code of
+        /// the responder's organization for each responder.
         /// </summary>
         protected override string SQLFormatString
         {
@@ -42,13 +42,15 @@ namespace Elledor.DataAccess.Views.Incident
     ta.Description,
     it.IncidentTraxID,
     it.IsLeader,
-    tp.OrgTraxID
+    tp.OrgTraxID,
+    o.TypeCode
 from
     TraxPerson tp
 	inner join Trax t on t.TraxID = tp.TraxID
 	inner join IncidentTrax it on tp.TraxID = it.TraxID
     inner join IncidentAssignment ia on ia.IncidentAssignmentID = it.IncidentAssignmentID
     inner join TraxAssignment ta on ta.TraxID = ia.AssignmentTraxID
+    left join TraxOrganization o on o.TraxID = tp.OrgTraxID
 where {0} and {1}";
             }
         }
@@ -80,8 +82,7 @@ where {0} and {1}";
         }
 
         /// <summary>
-        /// The select does not return a TypeCode column, so this value depends on what GetField
-        /// does when a column is absent.
+        /// The type code of the responder's organization; empty when the responder has none.
         /// </summary>
         public string CategoryCode
         {
