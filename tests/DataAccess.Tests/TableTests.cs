@@ -269,6 +269,14 @@ namespace DataAccess.Tests
             // The responder's category is its organization's type code.
             var responders = new Elledor.DataAccess.Views.Incident.IncidentResponder();
             Assert.Equal("F", Assert.Single(responders.Fill(incidentID)).CategoryCode);
+
+            var detail = new Elledor.DataAccess.Views.Incident.IncidentDetailView();
+            detail.Fill(incidentID);
+            detail.Fill();
+            Assert.Equal(incidentID, Convert.ToInt32(Assert.Single(detail.DataTable.Select("Type = 'Department'"))["IncidentID"]));
+            System.Data.DataRow row = Assert.Single(detail.DataTable.Select("Type = 'Responder'"));
+            Assert.Equal(traxID, Convert.ToInt32(row["TraxID"]));
+            Assert.Equal(incidentID, Convert.ToInt32(row["IncidentID"]));
         }
     }
 }
