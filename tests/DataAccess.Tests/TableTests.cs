@@ -1,5 +1,6 @@
 using System;
 using System.Data.Common;
+using System.Linq;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model.Incident;
 using Xunit;
@@ -277,6 +278,26 @@ namespace DataAccess.Tests
             System.Data.DataRow row = Assert.Single(detail.DataTable.Select("Type = 'Responder'"));
             Assert.Equal(traxID, Convert.ToInt32(row["TraxID"]));
             Assert.Equal(incidentID, Convert.ToInt32(row["IncidentID"]));
+        }
+
+        [Fact]
+        public void VerifyHistoryHoldsEachCheckOfTheParentAndItsLinkedIncidents()
+        {
+            int traxID;
+            int parent = Insert("Incident", "Name", "'Parent'");
+            int other = Insert("Incident", "Name", "'Other parent'");
+            int child = Insert("Incident", "Name", "'Child'");
+            // The parent has no link row to itself; the child is linked under two parents.
+            Insert("IncidentLink", "IncidentID, ParentIncidentID, IsActive", child + ", " + parent + ", 1");
+            Insert("IncidentLink", "IncidentID, ParentIncidentID, IsActive", child + ", " + other + ", 1");
+            int onParent = Responder(parent, out traxID);
+            int onChild = Insert("IncidentTrax", "IncidentID, TraxID", child + ", " + traxID);
+            int first = Insert("IncidentTraxVerifyHistory", "IncidentTraxID, ActivityDate, VerifyResult", onParent + ", '2024-05-01 10:01:00', 2");
+            int second = Insert("IncidentTraxVerifyHistory", "IncidentTraxID, ActivityDate, VerifyResult", onChild + ", '2024-05-01 10:02:00', 0");
+
+            var history = new Elledor.DataAccess.Views.Incident.VerifyHistory();
+            history.Fill(parent, traxID);
+            Assert.Equal(new[] { second, first }, history.DataTable.Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r["IncidentTraxVerifyHistoryID"])));
         }
     }
 }

@@ -25,9 +25,6 @@ namespace Elledor.DataAccess.Views.Incident
             StringBuilder sb = new StringBuilder();
             sb.Append(@"SELECT v.* from IncidentTraxVerifyHistory v");
             sb.Append(@" INNER JOIN IncidentTrax it ON v.IncidentTraxID = it.IncidentTraxID ");
-            // This join to IncidentLink is not filtered, so a check can appear once for each link
-            // row of its incident.
-            sb.Append(@" INNER JOIN IncidentLink l ON l.IncidentID = it.IncidentID ");
             sb.Append(" WHERE ");
             sb.Append(traxIDParm.Clause);
             sb.Append(" AND it.incidentID in (select incidentID from IncidentLink il WHERE ");
