@@ -299,5 +299,27 @@ namespace DataAccess.Tests
             history.Fill(parent, traxID);
             Assert.Equal(new[] { second, first }, history.DataTable.Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r["IncidentTraxVerifyHistoryID"])));
         }
+
+        [Fact]
+        public void RosterHistoryFillsOneRosterAndTheActiveOnes()
+        {
+            int org = Insert("Trax", "ReferenceTraxTypeID", "1");
+            Insert("TraxOrganization", "TraxID, Name, IdentityCode, TypeCode", org + ", 'Org', 'ORG', 'F'");
+            int team = Insert("Trax", "ReferenceTraxTypeID", "10");
+            Insert("TraxTeam", "TraxID, Name, IdentityCode, OrgTraxID", team + ", 'Engine 9', 'E9', " + org);
+            int person = Insert("Trax", "ReferenceTraxTypeID", "4");
+            Insert("TraxPerson", "TraxID, LastName, FirstName, OrgTraxID", person + ", 'Roe', 'Rick', " + org);
+            int roster = Insert("Roster", "TraxID, Status", team + ", 1");
+            Insert("RosterHistory", "RosterID, TraxID, Status, ActivityDate", roster + ", " + person + ", 1, '2024-05-01 10:00:00'");
+
+            var one = new Elledor.DataAccess.Views.Incident.RosterHistoryView();
+            one.Fill(roster);
+            Assert.Equal(1, one.Count);
+            Assert.Equal("Roe", one[0].LastName);
+
+            var active = new Elledor.DataAccess.Views.Incident.RosterHistoryView();
+            active.FillActive();
+            Assert.Contains(active.DataTable.Rows.Cast<System.Data.DataRow>(), r => Convert.ToInt32(r["RosterID"]) == roster);
+        }
     }
 }

@@ -91,9 +91,8 @@ namespace Elledor.DataAccess.Views.Incident
             this.SelectCommandText = this.SelectCommandText + " LEFT JOIN TraxOrganization tptor ON tp." + TraxPerson.C_ORGTRAXID + " = tptor." + TraxOrganization.C_TRAXID;
             this.SelectCommandText = this.SelectCommandText + " LEFT JOIN TraxEquipment te ON t." + Trax.C_TRAXID + " = te." + TraxEquipment.C_TRAXID + " AND t." + Trax.C_REFERENCETRAXTYPEID + " = 6";
             this.SelectCommandText = this.SelectCommandText + " LEFT JOIN TraxOrganization tetor ON te." + TraxEquipment.C_ORGTRAXID + " = tetor." + TraxOrganization.C_TRAXID;
-            // The ORDER BY is fixed here, while the WHERE text is set later by the Fill methods;
-            // the base View decides how the two are put together.
-            this.SelectCommandText = this.SelectCommandText + " ORDER BY " + RosterHistory.C_ACTIVITYDATE;
+            // The WHERE text set by the Fill methods is appended after this text, so each Fill
+            // method puts the ORDER BY at the end of its WHERE text.
             }
 
 
@@ -104,11 +103,11 @@ namespace Elledor.DataAccess.Views.Incident
         /// </summary>
         public void Fill( int rosterID )
             {
-            Parameter param = new Parameter( RosterHistoryTable.RosterIDCol , rosterID );
+            Parameter param = new Parameter( RosterHistoryTable.RosterIDCol , rosterID , Parameter.Operator.EQ , "rh" );
 
             this.AddSelectParameter( param );
 
-            this.SelectWhereText = " WHERE " + param.Clause;
+            this.SelectWhereText = " WHERE " + param.Clause + " ORDER BY " + RosterHistory.C_ACTIVITYDATE;
 
             this.Fill();
             }
@@ -116,19 +115,18 @@ namespace Elledor.DataAccess.Views.Incident
 
         public void FillActive()
             {
-            // FillActive filters on the alias "rl", but the constructor's FROM list joins no table
-            // under that alias, so the command text is not changed here.
+            // Status greater than zero counts as active for both the roster and the history row.
             Parameter param1 = new Parameter( RosterTable.StatusCol , 0 , Parameter.Operator.GT , "r" );
             this.AddSelectParameter( param1 );
 
             // Both filters use the Status column, so the second takes a name ending in "2" to keep
             // its parameter name distinct from the first.
-            Parameter param2 = new Parameter( RosterLinkTable.StatusCol , 0 , Parameter.Operator.GT , RosterLinkTable.StatusCol.DefaultParameterName + "2" , "rl" );
+            Parameter param2 = new Parameter( RosterHistoryTable.StatusCol , 0 , Parameter.Operator.GT , RosterHistoryTable.StatusCol.DefaultParameterName + "2" , "rh" );
             this.AddSelectParameter( param2 );
 
             // Each call adds parameters and never clears them, so calling Fill or FillActive again
             // on the same instance builds up select parameters.
-            this.SelectWhereText = " WHERE " + param1.Clause + " AND " + param2.Clause;
+            this.SelectWhereText = " WHERE " + param1.Clause + " AND " + param2.Clause + " ORDER BY " + RosterHistory.C_ACTIVITYDATE;
 
             this.Fill();
             }
