@@ -25,6 +25,9 @@ namespace Elledor.DataAccess.Views.Incident
             StringBuilder sb = new StringBuilder();
             sb.Append(@"SELECT v.* from IncidentTraxVerifyHistory v");
             sb.Append(@" INNER JOIN IncidentTrax it ON v.IncidentTraxID = it.IncidentTraxID ");
+            // Only the link row of the check's incident under this parent, so each check is listed
+            // once; a check on the parent itself, which has no such row, is kept.
+            sb.Append(@" LEFT JOIN IncidentLink l ON l.IncidentID = it.IncidentID AND l.ParentIncidentID = " + incidentParm.ParameterName + " ");
             sb.Append(" WHERE ");
             sb.Append(traxIDParm.Clause);
             sb.Append(" AND it.incidentID in (select incidentID from IncidentLink il WHERE ");
