@@ -346,6 +346,9 @@ namespace Elledor.App.evacTRAX.Forms
         /// </summary>
         void ConfigureScanners(object sender, EventArgs e)
         {
+            // Without a ReaderManager there is no reader to configure, as in _cb_CheckedChanged
+            if (_envConfig.ScanHandler.ReaderManager == null)
+                return;
 
             Elledor.Scanner.Reader.Enum_ReaderSourceObject readerType;
             if (sender == _btnSerialCfg)
