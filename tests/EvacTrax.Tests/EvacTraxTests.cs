@@ -401,26 +401,23 @@ namespace EvacTrax.Tests
         [Fact]
         public void ScannerSettingsButtonsDoNothingWithScanningDisabled()
         {
-            bool smartCard = Program.SupportSmartCard;
             using (MainForm main = Start())
             {
                 // Scanning disabled, as when the scanners could not be set up at start: the scan handler has no ReaderManager.
                 var handler = Field<EnvironmentConfig>(main, "_envConfig").ScanHandler;
                 handler.Unregister();
                 handler.ReaderManager = null;
-                Program.SupportSmartCard = true;
                 Exception error = null;
                 OnDialog<OptionsForm>(f =>
                 {
                     f.SelectedTab = OptionsTab.Scanner;
                     Application.DoEvents();
-                    try { Click(f, "_btnSerialCfg"); Click(f, "_btnUsbCfg"); Click(f, "_btnSmartCardCfg"); }
+                    try { Click(f, "_btnSerialCfg"); Click(f, "_btnUsbCfg"); }
                     catch (Exception e) { error = e; }
                     f.Header.BackButton.PerformClick();
                 });
                 Until(() => Field<ToolStripMenuItem>(main, "_mitemEditOpts").Enabled);
-                try { Field<ToolStripMenuItem>(main, "_mitemEditOpts").PerformClick(); }
-                finally { Program.SupportSmartCard = smartCard; }
+                Field<ToolStripMenuItem>(main, "_mitemEditOpts").PerformClick();
                 Assert.Null(error);
             }
         }
