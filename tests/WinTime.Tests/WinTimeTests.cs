@@ -33,6 +33,18 @@ namespace WinTime.Tests
             return Do(() => { var dlg = (TimeServerEditForm)Dialog(window); dlg.Address = address; ((Button)dlg.AcceptButton).PerformClick(); });
         }
 
+        /// <summary>Shows the edit form with an address, closes it with OK and tells whether it closed.</summary>
+        static bool Accepts(string address)
+        {
+            using (var dlg = new TimeServerEditForm { Address = address })
+            {
+                dlg.Show();
+                dlg.DialogResult = DialogResult.OK;
+                dlg.Close();
+                return !dlg.Visible;
+            }
+        }
+
         static bool Refreshed(Control window)
         {
             return Status(window).StartsWith("Refreshed:");
@@ -79,6 +91,19 @@ namespace WinTime.Tests
                 Assert.True(refused);
                 Assert.Equal(new[] { "ntp2.example.org" }, servers);
             }
+        }
+
+        [Fact]
+        public void EditFormKeepsItsHostNameRulesAndRefusesALongBadNameQuickly()
+        {
+            string tight = "a" + string.Concat(Enumerable.Repeat("-a", 31));
+            foreach (var good in new[] { "time.windows.com", "ntp1.example.org.", "10.0.0.1", " pool.ntp.org ", "a" + new string('-', 61) + "b", tight, new string('a', 200), "x" + tight })
+                Assert.True(Accepts(good), good);
+            foreach (var bad in new[] { "", "bad host!", "time_server.org", "-a.org", "a-.org", "a..org", ".org", "a" + new string('-', 62) + "b", tight + "-a", new string('a', 256) })
+                Assert.False(Accepts(bad), bad);
+            var sw = System.Diagnostics.Stopwatch.StartNew();
+            Assert.False(Accepts(new string('a', 27) + "!"));
+            Assert.True(sw.Elapsed < TimeSpan.FromSeconds(2), sw.Elapsed.ToString());
         }
 
         [Fact]

@@ -118,11 +118,14 @@ namespace Elledor.Common.Time.Desktop.Ui
                 string s = _txtAddress.Text.Trim();
 
                 // The trimmed text must be under 256 characters and consist of dot-separated
-                // labels of 1 to 63 letters, digits or hyphens, each starting with a letter or
-                // digit and not ending in a hyphen. A trailing dot is allowed, and an empty or
+                // labels of letters, digits or hyphens, each starting and ending with a letter or
+                // digit. Within a label, a stretch in which no two letters or digits stand side by
+                // side (such as "a-b-c") is at most 63 characters long; the lookahead checks this
+                // where each such stretch starts. A trailing dot is allowed, and an empty or
                 // all-blank entry fails. Dotted IPv4 addresses pass because digits count as label
-                // characters.
-                if((s.Length < 256) && System.Text.RegularExpressions.Regex.IsMatch(s, @"\A([A-Za-z0-9][A-Za-z0-9\-]{0,62}(?<!-)\.?)+\Z", System.Text.RegularExpressions.RegexOptions.None))
+                // characters. Each character matches only one way, so a refused entry fails
+                // without trying other splits of its labels.
+                if((s.Length < 256) && System.Text.RegularExpressions.Regex.IsMatch(s, @"\A(?:(?:(?=[A-Za-z0-9][A-Za-z0-9\-]{0,62}(?<!-)(?!-))[A-Za-z0-9](?:-+[A-Za-z0-9])*)+(?:\.|\Z))+\Z", System.Text.RegularExpressions.RegexOptions.None))
                 {
                     _errProvider.Clear();
                     // The trimmed value is written back, so Address returns it without surrounding
