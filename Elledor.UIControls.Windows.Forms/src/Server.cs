@@ -157,11 +157,12 @@ namespace Elledor.UIControls.Windows.Forms
 		/// <exception cref="InvalidOperationException" />
 		public void Save ()
 		{
-			// For a protected server this does nothing, and no values are saved.
+			// The selection is saved for every server, since IsSelected may change on a protected
+			// one too; a protected server's other values are not saved.
+			isSelected.Save();
 			if(isProtected==false)
 			{
 				address.Save();
-				isSelected.Save();
 				name.Save();
 				path.Save();
 				port.Save();

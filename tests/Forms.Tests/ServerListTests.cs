@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+using Elledor.DataAccess.Model.Incident;
 using Elledor.UIControls.Windows.Forms;
 using Xunit;
 
@@ -46,6 +48,32 @@ namespace Forms.Tests
                 Assert.Equal("http://127.0.0.1:9280/CommandServer/Services.svc", server.Url);
                 Assert.False(server.IsDirty);
             }
+        }
+
+        [Fact]
+        public void ProtectedServerSelectionIsSavedBothWays()
+        {
+            // Both names sort before the other test's "Local", which that test finds last in the list.
+            var table = new TraxServerTable();
+            table.AddTraxServer("Backup", "10.0.0.6", "CommandServer", "http", 9280, false, false);
+            TraxServer row = table.AddTraxServer("Base", "10.0.0.5", "CommandServer", "http", 9280, false, false);
+            row.IsProtected = true;
+            table.Update();
+
+            using (var list = new ServerListView())
+            {
+                Assert.True(list.Init());
+                // The protected server is activated and saved, then the other one is.
+                foreach (var name in new[] { "Base", "Backup" })
+                {
+                    foreach (ListViewItem item in list.Items)
+                        item.Selected = item.Text == name;
+                    Assert.True(list.ActivateServer());
+                    list.Save();
+                    Assert.False(list.ActiveServer.IsDirty);
+                }
+            }
+            Assert.False(new TraxServerTable().GetByPK(row.TraxID).IsSelected);
         }
     }
 }
