@@ -166,6 +166,22 @@ namespace Conduit.Tests
         }
 
         [Fact]
+        public void TreeFlattensWithoutARemovedFirstChild()
+        {
+            // SignalResponder's tree of new assignments: an assignment with two sub-assignments, the first one removed.
+            var type = typeof(ConduitManager).Assembly.GetType("Elledor.App.Command.Conduit.CommandTree");
+            var tree = Activator.CreateInstance(type, true);
+            var items = new[] { new AssignmentInfo { TraxID = 1 }, new AssignmentInfo { TraxID = 2, ParentTraxID = 1 }, new AssignmentInfo { TraxID = 3, ParentTraxID = 1 } };
+            foreach (var item in items)
+                type.GetMethod("Add").Invoke(tree, new object[] { item });
+            Assert.True((bool) type.GetMethod("Remove").Invoke(tree, new object[] { items[1] }));
+            var list = new List<IAssignmentInfo>();
+            var flatten = Task.Run(() => type.GetMethod("Flatten").MakeGenericMethod(typeof(IAssignmentInfo)).Invoke(tree, new object[] { list }));
+            Assert.True(flatten.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(new[] { 1, 3 }, list.ConvertAll(a => a.TraxID));
+        }
+
+        [Fact]
         public void SignalDuringHandOffToWaiterDoesNotRunAlongsideIt()
         {
             // ConduitManager's signal tracker: one handler runs, one waits; the running one ends and releases the waiter.

@@ -97,7 +97,7 @@ namespace Elledor.App.Command.Conduit
         // Children move up to the removed node's parent; a node with no parent leaves its children
         // unlinked.
         node.Parent.AddChildren(children);
-        node.Parent = null;
+        node.Parent.RemoveChild(node);
       }
 
       var leftSibling = node.LeftSibling;
