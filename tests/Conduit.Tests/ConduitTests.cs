@@ -102,6 +102,33 @@ namespace Conduit.Tests
                 ConduitManager.Terminate();
             }
         }
+        [Fact]
+        public void EquipmentWithoutOrganizationIsStored()
+        {
+            int deviceID;
+            var incident = new IncidentTable().StartIncident("Equipment", "R4", "C", DateTime.UtcNow, false, 1, 1, "cmd-4", "Command", false, out deviceID, int.MinValue);
+            var source = new FakeSource();
+            ConduitManager.Initialize(incident.IncidentID, "cmd-4");
+            try
+            {
+                Assert.True(ConduitManager.RegisterSource(source));
+                var assignment = new AssignmentInfo { IdentityCode = "DIV-E", Name = "Division E", Level = 1 };
+                source.Add(new AddedUIEventArgs { Item = assignment, IncidentID = incident.IncidentID, DeviceUID = "cmd-4" });
+                // A scanned engine whose badge names no organization.
+                var engine = new EquipmentInfo { IdentityCode = "E100", Description = "Engine", ParentTraxID = assignment.TraxID };
+                source.Add(new AddedUIEventArgs { Item = engine, IncidentID = incident.IncidentID, DeviceUID = "cmd-4" });
+
+                var stored = new TraxEquipmentTable().FillByPk(engine.TraxID, false);
+                Assert.Equal("Engine", stored.Description);
+                Assert.Equal(int.MinValue, stored.OrgTraxID);
+            }
+            finally
+            {
+                ConduitManager.UnregisterSource(source);
+                ConduitManager.Terminate();
+            }
+        }
+
             [Fact]
         public void RemoteSignalReachesCommandReceiver()
         {

@@ -57,9 +57,9 @@ namespace Elledor.App.Command.Conduit
 			{
 				traxType = TraxType.Equipment;
 				var e = (IEquipmentInfo) self;
-				// Unlike the person branch, this dereferences organization without a null check, so
-				// equipment needs an organization.
-				var trax = TraxEquipmentTable.GetOrCreateEquipment(organization.TraxID, e.IdentityCode, e.Description, e.Make, e.Model, e.Type, e.MfgDateInt, e.InServiceDate, e.IsItemMachineRead, null, tc);
+				// As in the person branch, equipment without an organization record is stored with
+				// none (Int32.MinValue is written as null).
+				var trax = TraxEquipmentTable.GetOrCreateEquipment(organization != null ? organization.TraxID : int.MinValue, e.IdentityCode, e.Description, e.Make, e.Model, e.Type, e.MfgDateInt, e.InServiceDate, e.IsItemMachineRead, null, tc);
 				trax.TraxOrganization = organization;
 				self.TraxID = trax.TraxID;
 				result = trax;
