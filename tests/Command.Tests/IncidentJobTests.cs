@@ -390,17 +390,28 @@ namespace Command.Tests
             FrmMain main = NewIncident("Fire K");
             AddResponder(main, Convert.ToInt32(AddAssignment(main, "SEARCH")), "Moreno");
             int found = -1;
+            string assignment = null;
             OnDialog<FrmFind>(f =>
             {
                 ((Control)Get(f, "_txtFind")).Text = "Moreno";
                 Call(f, "ProcessFind");
                 var results = (ListView)Get(f, "_lvResults");
                 found = results.Items.Count;
+                assignment = results.Items[0].SubItems[results.Columns.Cast<ColumnHeader>().Single(c => c.Text == "Assignment").Index].Text;
                 results.Items[0].Selected = true;
                 Call(f, "_lvResults_DoubleClick", f, EventArgs.Empty);
             });
             Call(main, "findToolStripMenuItem_Click", main, EventArgs.Empty);
             Assert.Equal(1, found);
+            Assert.Equal("SEARCH", assignment);
+        }
+
+        [Fact]
+        public void TriageConvertsToResourceTriageOfSameColour()
+        {
+            FrmMain main = NewIncident("Fire W");
+            Assert.Equal(Elledor.UIControls.Map.ResourceTriageType.PatientYellow, Call(main, "ConvertTriageToResource", Elledor.UIControls.Diagram.CommandPatientTriage.Yellow));
+            Assert.Equal(Elledor.UIControls.Map.ResourceTriageType.PatientGreen, Call(main, "ConvertTriageToResource", Elledor.UIControls.Diagram.CommandPatientTriage.Green));
         }
     
         private static void Palette(FrmMain main, Elledor.UIControls.Diagram.CommandResourceType type, int parent, string parentName = "")
@@ -732,6 +743,25 @@ namespace Command.Tests
             Call(expired, "tsbClearAll_Click", expired, EventArgs.Empty);
             Assert.Empty(timers.Cast<object>());
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM IncidentLog WHERE Entry = 'Bay check has expired!' AND IncidentID = " + IncidentID(main)));
+        }
+
+        [Fact]
+        public void ExpiredTimerRestartedCountsDownInActiveTimers()
+        {
+            FrmMain main = NewIncident("Fire X");
+            OnDialog<FrmAddTimer>(t => { ((NumericUpDown)Get(t, "_nudTime")).Value = 2; ((Control)Get(t, "_txtNote")).Text = "Air check"; Call(t, "SaveForm"); });
+            Palette(main, Elledor.UIControls.Diagram.CommandResourceType.Timer, Convert.ToInt32(AddAssignment(main, "AIR")));
+            var timers = (Elledor.App.Command.Timers.TimerCollection)Get(main, "_commandTimers");
+            var timer = timers.Cast<Elledor.App.Command.Timers.CommandTimer>().Single();
+            for (int i = 0; i < 3 && timer.State != Elledor.App.Command.Timers.TimerState.Ended; i++)
+                Call(timer, "TimerTicked", timer, EventArgs.Empty);
+            var expired = (Form)Get(main, "frmExpiredTimers");
+            Call(expired, "tsbRestartAll_Click", expired, EventArgs.Empty);
+            Call(timer, "TimerTicked", timer, EventArgs.Empty);
+            var rows = (ListView)Get(Get(main, "frmActiveTimers"), "lstActive");
+            string remaining = rows.Items.Cast<ListViewItem>().Single().SubItems[3].Text;
+            timers.Remove(timer);
+            Assert.Equal("1 min", remaining);
         }
 
         [Fact]

@@ -102,6 +102,33 @@ namespace Conduit.Tests
                 ConduitManager.Terminate();
             }
         }
+        [Fact]
+        public void EquipmentWithoutOrganizationIsStored()
+        {
+            int deviceID;
+            var incident = new IncidentTable().StartIncident("Equipment", "R4", "C", DateTime.UtcNow, false, 1, 1, "cmd-4", "Command", false, out deviceID, int.MinValue);
+            var source = new FakeSource();
+            ConduitManager.Initialize(incident.IncidentID, "cmd-4");
+            try
+            {
+                Assert.True(ConduitManager.RegisterSource(source));
+                var assignment = new AssignmentInfo { IdentityCode = "DIV-E", Name = "Division E", Level = 1 };
+                source.Add(new AddedUIEventArgs { Item = assignment, IncidentID = incident.IncidentID, DeviceUID = "cmd-4" });
+                // A scanned engine whose badge names no organization.
+                var engine = new EquipmentInfo { IdentityCode = "E100", Description = "Engine", ParentTraxID = assignment.TraxID };
+                source.Add(new AddedUIEventArgs { Item = engine, IncidentID = incident.IncidentID, DeviceUID = "cmd-4" });
+
+                var stored = new TraxEquipmentTable().FillByPk(engine.TraxID, false);
+                Assert.Equal("Engine", stored.Description);
+                Assert.Equal(int.MinValue, stored.OrgTraxID);
+            }
+            finally
+            {
+                ConduitManager.UnregisterSource(source);
+                ConduitManager.Terminate();
+            }
+        }
+
             [Fact]
         public void RemoteSignalReachesCommandReceiver()
         {
@@ -163,6 +190,22 @@ namespace Conduit.Tests
                 ConduitManager.UnregisterDestination(destination);
                 ConduitManager.Terminate();
             }
+        }
+
+        [Fact]
+        public void TreeFlattensWithoutARemovedFirstChild()
+        {
+            // SignalResponder's tree of new assignments: an assignment with two sub-assignments, the first one removed.
+            var type = typeof(ConduitManager).Assembly.GetType("Elledor.App.Command.Conduit.CommandTree");
+            var tree = Activator.CreateInstance(type, true);
+            var items = new[] { new AssignmentInfo { TraxID = 1 }, new AssignmentInfo { TraxID = 2, ParentTraxID = 1 }, new AssignmentInfo { TraxID = 3, ParentTraxID = 1 } };
+            foreach (var item in items)
+                type.GetMethod("Add").Invoke(tree, new object[] { item });
+            Assert.True((bool) type.GetMethod("Remove").Invoke(tree, new object[] { items[1] }));
+            var list = new List<IAssignmentInfo>();
+            var flatten = Task.Run(() => type.GetMethod("Flatten").MakeGenericMethod(typeof(IAssignmentInfo)).Invoke(tree, new object[] { list }));
+            Assert.True(flatten.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(new[] { 1, 3 }, list.ConvertAll(a => a.TraxID));
         }
 
         [Fact]

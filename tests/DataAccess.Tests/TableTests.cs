@@ -1,5 +1,6 @@
 using System;
 using System.Data.Common;
+using System.Linq;
 using Elledor.DataAccess.Common;
 using Elledor.DataAccess.Model.Incident;
 using Xunit;
@@ -124,6 +125,22 @@ namespace DataAccess.Tests
         }
 
         [Fact]
+        public void QualificationFillByRowIDWithoutIdsLoadsNone()
+        {
+            var definitions = new QualificationDefinitionTable();
+            QualificationDefinition definition = definitions.AddNewRow();
+            definition.Code = "Q1";
+            definition.Description = "Qualified";
+            definitions.Update();
+
+            var byRowID = new QualificationDefinitionTable();
+            byRowID.FillByRowID(new Guid[0]);
+            Assert.Equal(0, byRowID.DataTable.Rows.Count);
+            byRowID.FillByRowID(null);
+            Assert.Equal(0, byRowID.DataTable.Rows.Count);
+        }
+
+        [Fact]
         public void GetOrCreateTeamFindsTheTeamAmongCachedRows()
         {
             string code = Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -210,6 +227,99 @@ namespace DataAccess.Tests
                 sum.CommandText = "SELECT SUM(A) FROM T";
                 Assert.Equal(2L, Convert.ToInt64(sum.ExecuteScalar()));
             }
+        }
+
+        // Inserts one row into the test database with its stamps; the values are SQL literals. Returns the new row's id.
+        private static int Insert(string table, string columns, string values)
+        {
+            using (var conn = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + System.IO.Path.Combine(Database.Dir, "Incident.sdf")))
+            {
+                conn.Open();
+                var insert = conn.CreateCommand();
+                insert.CommandText = "INSERT INTO " + table + " (" + columns + ", RowID, RowCreated, RowVersion, RowStatus) VALUES ("
+                    + values + ", '" + Guid.NewGuid() + "', '2024-05-01 10:00:00', '2024-05-01 10:00:00', 'C'); SELECT last_insert_rowid();";
+                return Convert.ToInt32(insert.ExecuteScalar());
+            }
+        }
+
+        // A responder (type 4) of an organization of type F, put on an assignment of the incident. Returns its IncidentTraxID.
+        private static int Responder(int incidentID, out int traxID)
+        {
+            int org = Insert("Trax", "ReferenceTraxTypeID", "1");
+            Insert("TraxOrganization", "TraxID, Name, IdentityCode, TypeCode", org + ", 'Org', 'ORG', 'F'");
+            traxID = Insert("Trax", "ReferenceTraxTypeID", "4");
+            Insert("TraxPerson", "TraxID, LastName, FirstName, IdentityCode, OrgTraxID", traxID + ", 'Doe', 'Jane', 'R1', " + org);
+            int assignment = Insert("Trax", "ReferenceTraxTypeID", "12");
+            Insert("TraxAssignment", "TraxID, Description", assignment + ", 'Staging'");
+            int ia = Insert("IncidentAssignment", "IncidentID, AssignmentTraxID", incidentID + ", " + assignment);
+            int it = Insert("IncidentTrax", "IncidentID, TraxID, IncidentAssignmentID", incidentID + ", " + traxID + ", " + ia);
+            Insert("IncidentTraxHistory", "ActivityDate, IncidentTraxID, ToIncidentAssignmentID", "'2024-05-01 10:00:00', " + it + ", " + ia);
+            return it;
+        }
+
+        [Fact]
+        public void IncidentViewsReadTheGivenIncident()
+        {
+            int traxID;
+            int org = Insert("Trax", "ReferenceTraxTypeID", "1");
+            Insert("TraxOrganization", "TraxID, Name, IdentityCode, TypeCode", org + ", 'Department', 'DEP', 'F'");
+            int incidentID = Insert("Incident", "Name, OrgTraxID", "'Detail', " + org);
+            Insert("IncidentLink", "IncidentID, ParentIncidentID, IsActive", incidentID + ", " + incidentID + ", 1");
+            Responder(incidentID, out traxID);
+
+            // The responder's category is its organization's type code.
+            var responders = new Elledor.DataAccess.Views.Incident.IncidentResponder();
+            Assert.Equal("F", Assert.Single(responders.Fill(incidentID)).CategoryCode);
+
+            var detail = new Elledor.DataAccess.Views.Incident.IncidentDetailView();
+            detail.Fill(incidentID);
+            detail.Fill();
+            Assert.Equal(incidentID, Convert.ToInt32(Assert.Single(detail.DataTable.Select("Type = 'Department'"))["IncidentID"]));
+            System.Data.DataRow row = Assert.Single(detail.DataTable.Select("Type = 'Responder'"));
+            Assert.Equal(traxID, Convert.ToInt32(row["TraxID"]));
+            Assert.Equal(incidentID, Convert.ToInt32(row["IncidentID"]));
+        }
+
+        [Fact]
+        public void VerifyHistoryHoldsEachCheckOfTheParentAndItsLinkedIncidents()
+        {
+            int traxID;
+            int parent = Insert("Incident", "Name", "'Parent'");
+            int other = Insert("Incident", "Name", "'Other parent'");
+            int child = Insert("Incident", "Name", "'Child'");
+            // The parent has no link row to itself; the child is linked under two parents.
+            Insert("IncidentLink", "IncidentID, ParentIncidentID, IsActive", child + ", " + parent + ", 1");
+            Insert("IncidentLink", "IncidentID, ParentIncidentID, IsActive", child + ", " + other + ", 1");
+            int onParent = Responder(parent, out traxID);
+            int onChild = Insert("IncidentTrax", "IncidentID, TraxID", child + ", " + traxID);
+            int first = Insert("IncidentTraxVerifyHistory", "IncidentTraxID, ActivityDate, VerifyResult", onParent + ", '2024-05-01 10:01:00', 2");
+            int second = Insert("IncidentTraxVerifyHistory", "IncidentTraxID, ActivityDate, VerifyResult", onChild + ", '2024-05-01 10:02:00', 0");
+
+            var history = new Elledor.DataAccess.Views.Incident.VerifyHistory();
+            history.Fill(parent, traxID);
+            Assert.Equal(new[] { second, first }, history.DataTable.Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r["IncidentTraxVerifyHistoryID"])));
+        }
+
+        [Fact]
+        public void RosterHistoryFillsOneRosterAndTheActiveOnes()
+        {
+            int org = Insert("Trax", "ReferenceTraxTypeID", "1");
+            Insert("TraxOrganization", "TraxID, Name, IdentityCode, TypeCode", org + ", 'Org', 'ORG', 'F'");
+            int team = Insert("Trax", "ReferenceTraxTypeID", "10");
+            Insert("TraxTeam", "TraxID, Name, IdentityCode, OrgTraxID", team + ", 'Engine 9', 'E9', " + org);
+            int person = Insert("Trax", "ReferenceTraxTypeID", "4");
+            Insert("TraxPerson", "TraxID, LastName, FirstName, OrgTraxID", person + ", 'Roe', 'Rick', " + org);
+            int roster = Insert("Roster", "TraxID, Status", team + ", 1");
+            Insert("RosterHistory", "RosterID, TraxID, Status, ActivityDate", roster + ", " + person + ", 1, '2024-05-01 10:00:00'");
+
+            var one = new Elledor.DataAccess.Views.Incident.RosterHistoryView();
+            one.Fill(roster);
+            Assert.Equal(1, one.Count);
+            Assert.Equal("Roe", one[0].LastName);
+
+            var active = new Elledor.DataAccess.Views.Incident.RosterHistoryView();
+            active.FillActive();
+            Assert.Contains(active.DataTable.Rows.Cast<System.Data.DataRow>(), r => Convert.ToInt32(r["RosterID"]) == roster);
         }
     }
 }
