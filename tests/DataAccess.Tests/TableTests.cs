@@ -229,31 +229,18 @@ namespace DataAccess.Tests
             }
         }
 
-        // Inserts one row into the test database with its stamps; the values are SQL literals. Returns the new row's id.
-        private static int Insert(string table, string columns, string values)
-        {
-            using (var conn = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + System.IO.Path.Combine(Database.Dir, "Incident.sdf")))
-            {
-                conn.Open();
-                var insert = conn.CreateCommand();
-                insert.CommandText = "INSERT INTO " + table + " (" + columns + ", RowID, RowCreated, RowVersion, RowStatus) VALUES ("
-                    + values + ", '" + Guid.NewGuid() + "', '2024-05-01 10:00:00', '2024-05-01 10:00:00', 'C'); SELECT last_insert_rowid();";
-                return Convert.ToInt32(insert.ExecuteScalar());
-            }
-        }
-
         // A responder (type 4) of an organization of type F, put on an assignment of the incident. Returns its IncidentTraxID.
         private static int Responder(int incidentID, out int traxID)
         {
-            int org = Insert("Trax", "ReferenceTraxTypeID", "1");
-            Insert("TraxOrganization", "TraxID, Name, IdentityCode, TypeCode", org + ", 'Org', 'ORG', 'F'");
-            traxID = Insert("Trax", "ReferenceTraxTypeID", "4");
-            Insert("TraxPerson", "TraxID, LastName, FirstName, IdentityCode, OrgTraxID", traxID + ", 'Doe', 'Jane', 'R1', " + org);
-            int assignment = Insert("Trax", "ReferenceTraxTypeID", "12");
-            Insert("TraxAssignment", "TraxID, Description", assignment + ", 'Staging'");
-            int ia = Insert("IncidentAssignment", "IncidentID, AssignmentTraxID", incidentID + ", " + assignment);
-            int it = Insert("IncidentTrax", "IncidentID, TraxID, IncidentAssignmentID", incidentID + ", " + traxID + ", " + ia);
-            Insert("IncidentTraxHistory", "ActivityDate, IncidentTraxID, ToIncidentAssignmentID", "'2024-05-01 10:00:00', " + it + ", " + ia);
+            int org = Database.Insert("Trax", "ReferenceTraxTypeID", 1);
+            Database.Insert("TraxOrganization", "TraxID", org, "Name", "Org", "IdentityCode", "ORG", "TypeCode", "F");
+            traxID = Database.Insert("Trax", "ReferenceTraxTypeID", 4);
+            Database.Insert("TraxPerson", "TraxID", traxID, "LastName", "Doe", "FirstName", "Jane", "IdentityCode", "R1", "OrgTraxID", org);
+            int assignment = Database.Insert("Trax", "ReferenceTraxTypeID", 12);
+            Database.Insert("TraxAssignment", "TraxID", assignment, "Description", "Staging");
+            int ia = Database.Insert("IncidentAssignment", "IncidentID", incidentID, "AssignmentTraxID", assignment);
+            int it = Database.Insert("IncidentTrax", "IncidentID", incidentID, "TraxID", traxID, "IncidentAssignmentID", ia);
+            Database.Insert("IncidentTraxHistory", "ActivityDate", new DateTime(2024, 5, 1, 10, 0, 0), "IncidentTraxID", it, "ToIncidentAssignmentID", ia);
             return it;
         }
 
@@ -261,10 +248,10 @@ namespace DataAccess.Tests
         public void IncidentViewsReadTheGivenIncident()
         {
             int traxID;
-            int org = Insert("Trax", "ReferenceTraxTypeID", "1");
-            Insert("TraxOrganization", "TraxID, Name, IdentityCode, TypeCode", org + ", 'Department', 'DEP', 'F'");
-            int incidentID = Insert("Incident", "Name, OrgTraxID", "'Detail', " + org);
-            Insert("IncidentLink", "IncidentID, ParentIncidentID, IsActive", incidentID + ", " + incidentID + ", 1");
+            int org = Database.Insert("Trax", "ReferenceTraxTypeID", 1);
+            Database.Insert("TraxOrganization", "TraxID", org, "Name", "Department", "IdentityCode", "DEP", "TypeCode", "F");
+            int incidentID = Database.Insert("Incident", "Name", "Detail", "OrgTraxID", org);
+            Database.Insert("IncidentLink", "IncidentID", incidentID, "ParentIncidentID", incidentID, "IsActive", true);
             Responder(incidentID, out traxID);
 
             // The responder's category is its organization's type code.
@@ -284,16 +271,16 @@ namespace DataAccess.Tests
         public void VerifyHistoryHoldsEachCheckOfTheParentAndItsLinkedIncidents()
         {
             int traxID;
-            int parent = Insert("Incident", "Name", "'Parent'");
-            int other = Insert("Incident", "Name", "'Other parent'");
-            int child = Insert("Incident", "Name", "'Child'");
+            int parent = Database.Insert("Incident", "Name", "Parent");
+            int other = Database.Insert("Incident", "Name", "Other parent");
+            int child = Database.Insert("Incident", "Name", "Child");
             // The parent has no link row to itself; the child is linked under two parents.
-            Insert("IncidentLink", "IncidentID, ParentIncidentID, IsActive", child + ", " + parent + ", 1");
-            Insert("IncidentLink", "IncidentID, ParentIncidentID, IsActive", child + ", " + other + ", 1");
+            Database.Insert("IncidentLink", "IncidentID", child, "ParentIncidentID", parent, "IsActive", true);
+            Database.Insert("IncidentLink", "IncidentID", child, "ParentIncidentID", other, "IsActive", true);
             int onParent = Responder(parent, out traxID);
-            int onChild = Insert("IncidentTrax", "IncidentID, TraxID", child + ", " + traxID);
-            int first = Insert("IncidentTraxVerifyHistory", "IncidentTraxID, ActivityDate, VerifyResult", onParent + ", '2024-05-01 10:01:00', 2");
-            int second = Insert("IncidentTraxVerifyHistory", "IncidentTraxID, ActivityDate, VerifyResult", onChild + ", '2024-05-01 10:02:00', 0");
+            int onChild = Database.Insert("IncidentTrax", "IncidentID", child, "TraxID", traxID);
+            int first = Database.Insert("IncidentTraxVerifyHistory", "IncidentTraxID", onParent, "ActivityDate", new DateTime(2024, 5, 1, 10, 1, 0), "VerifyResult", 2);
+            int second = Database.Insert("IncidentTraxVerifyHistory", "IncidentTraxID", onChild, "ActivityDate", new DateTime(2024, 5, 1, 10, 2, 0), "VerifyResult", 0);
 
             var history = new Elledor.DataAccess.Views.Incident.VerifyHistory();
             history.Fill(parent, traxID);
@@ -303,14 +290,14 @@ namespace DataAccess.Tests
         [Fact]
         public void RosterHistoryFillsOneRosterAndTheActiveOnes()
         {
-            int org = Insert("Trax", "ReferenceTraxTypeID", "1");
-            Insert("TraxOrganization", "TraxID, Name, IdentityCode, TypeCode", org + ", 'Org', 'ORG', 'F'");
-            int team = Insert("Trax", "ReferenceTraxTypeID", "10");
-            Insert("TraxTeam", "TraxID, Name, IdentityCode, OrgTraxID", team + ", 'Engine 9', 'E9', " + org);
-            int person = Insert("Trax", "ReferenceTraxTypeID", "4");
-            Insert("TraxPerson", "TraxID, LastName, FirstName, OrgTraxID", person + ", 'Roe', 'Rick', " + org);
-            int roster = Insert("Roster", "TraxID, Status", team + ", 1");
-            Insert("RosterHistory", "RosterID, TraxID, Status, ActivityDate", roster + ", " + person + ", 1, '2024-05-01 10:00:00'");
+            int org = Database.Insert("Trax", "ReferenceTraxTypeID", 1);
+            Database.Insert("TraxOrganization", "TraxID", org, "Name", "Org", "IdentityCode", "ORG", "TypeCode", "F");
+            int team = Database.Insert("Trax", "ReferenceTraxTypeID", 10);
+            Database.Insert("TraxTeam", "TraxID", team, "Name", "Engine 9", "IdentityCode", "E9", "OrgTraxID", org);
+            int person = Database.Insert("Trax", "ReferenceTraxTypeID", 4);
+            Database.Insert("TraxPerson", "TraxID", person, "LastName", "Roe", "FirstName", "Rick", "OrgTraxID", org);
+            int roster = Database.Insert("Roster", "TraxID", team, "Status", 1);
+            Database.Insert("RosterHistory", "RosterID", roster, "TraxID", person, "Status", 1, "ActivityDate", new DateTime(2024, 5, 1, 10, 0, 0));
 
             var one = new Elledor.DataAccess.Views.Incident.RosterHistoryView();
             one.Fill(roster);

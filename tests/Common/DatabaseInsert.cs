@@ -2,13 +2,14 @@ using System;
 using System.IO;
 using Mono.Data.Sqlite;
 
-/// <summary>Insert puts a row into the test database straight with SQL, stamps included.</summary>
+/// <summary>Insert puts a row into the test database straight with SQL, stamps included, in the write-ahead log mode
+/// that the data layer's connections use.</summary>
 internal static partial class Database
 {
     /// <summary>Inserts one row: columns and values in pairs; the row stamps are added. Returns the new row's id.</summary>
     internal static int Insert(string table, params object[] columnsAndValues)
     {
-        using (var connection = new SqliteConnection("Data Source=" + Path.Combine(Dir, "Incident.sdf")))
+        using (var connection = new SqliteConnection("Data Source=" + Path.Combine(Dir, "Incident.sdf") + ";Journal Mode=WAL"))
         using (var command = connection.CreateCommand())
         {
             connection.Open();
