@@ -90,7 +90,7 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store
                 }
                 else
                 {
-                    if (!string.IsNullOrEmpty(user.Password) && user.Password != UserTable.EncryptPassword(password.Trim()))
+                    if (user.Password != UserTable.EncryptPassword(password.Trim()))
                     {
                         atr.httpstatuscode = HttpStatusCode.Unauthorized;
                         atr.internal_issue = Common.AuthenticationIssues.PasswordInvalid;
