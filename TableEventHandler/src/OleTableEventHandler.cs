@@ -37,15 +37,20 @@ namespace Elledor.DataAccess.EventHandlers
 								e.Row["RowID"] = param.Value;
 							}
 							break;
-						// Unlike RowID, RowCreated and RowVersion are always overwritten on
-						// insert, even when already set.
+						// Like RowID, RowCreated and RowVersion are stamped only when not yet set.
 						case "RowCreated":
-							param.Value = time;
-							e.Row["RowCreated"] = time;
+							if (e.Row["RowCreated"] == DBNull.Value)
+							{
+								param.Value = time;
+								e.Row["RowCreated"] = time;
+							}
 							break;
 						case "RowVersion":
-							param.Value = time;
-							e.Row["RowVersion"] = time;
+							if (e.Row["RowVersion"] == DBNull.Value)
+							{
+								param.Value = time;
+								e.Row["RowVersion"] = time;
+							}
 							break;
 						case "RowStatus":
 							param.Value = (base.Table.IsReplicate ? "R" : "C");
@@ -63,10 +68,14 @@ namespace Elledor.DataAccess.EventHandlers
 				{
 					switch(param.SourceColumn)
 					{
-						// RowVersion is always replaced on update, replicated or not.
+						// A replicated row keeps its incoming RowVersion; any other row, or one
+						// with no version yet, gets the current time.
 						case "RowVersion":
-							param.Value = time;
-							e.Row["RowVersion"] = param.Value;
+							if (!(base.Table.IsReplicate && (e.Row["RowVersion"] != DBNull.Value)))
+							{
+								param.Value = time;
+								e.Row["RowVersion"] = param.Value;
+							}
 							break;
 						case "RowStatus":
 							param.Value = (base.Table.IsReplicate ? "R" : "U");
