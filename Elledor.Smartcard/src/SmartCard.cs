@@ -461,8 +461,12 @@ namespace Elledor.Smartcard
                     return SmartcardResult.Error_SelectingPage;
                 }
             }
-            // Success is also returned when the card gave no random number, in which case nothing
-            // was read and data is null.
+            else
+            {
+                // No random number means no key could be loaded, which is reported like a failed
+                // key load within the loop.
+                return SmartcardResult.Error_SelectingPage;
+            }
             return SmartcardResult.Success;
         }
 
