@@ -319,11 +319,12 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store {
         }
 
         /// <summary>
-        /// This changes this object and the stored limits: contexts are moved out of the base scope
-        /// into the groups.
+        /// Contexts are moved out of a copy of the base scope into the groups, so this object and
+        /// the stored limits stay as they are and a second call gives the same string.
         /// </summary>
         public string ScopeString(string permissionlimit) {
             string scopestring = null;
+            Scope basescope = new Scope(base.ScopeString());
 
             if (_ClientScopeLimits != null && _ClientScopeLimits.Count > 0) {
 
@@ -351,7 +352,7 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store {
                 if (clientscopelimits.Count > 0) {
                     // In ascending constraint order, each group takes its contexts away from the
                     // groups after it and from the base scope. The line after that adds the whole
-                    // of this scope to the group, including contexts that were not in it before.
+                    // of the base copy to the group, including contexts that were not in it before.
                     clientscopelimits.Sort(new Comparison<ClientScopeLimit>(ClientScopeLimit.ConstraintCompare));
                     for (int index = 0; index < clientscopelimits.Count; index++) {
 
@@ -359,8 +360,8 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store {
                             for (int clsindex1 = index + 1; clsindex1 < clientscopelimits.Count; clsindex1++) {
                                 clientscopelimits[clsindex1].Remove(clientscopelimits[index]);
                             }
-                            this.Remove(clientscopelimits[index]);
-                            clientscopelimits[index].Add(this);
+                            basescope.Remove(clientscopelimits[index]);
+                            clientscopelimits[index].Add(basescope);
                         }
                     }
                 }
@@ -368,7 +369,7 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store {
                 // Groups are written out in descending constraint order after the base part.
                 clientscopelimits.Sort(new Comparison<ClientScopeLimit>(ClientScopeLimit.ConstraintCompareDesc));
 
-                scopestring = base.ScopeString(permissionlimit);
+                scopestring = basescope.ScopeString(permissionlimit);
 
                 for (int index = 0; index < clientscopelimits.Count; index++) {
                     if (clientscopelimits[index].HasAnyScope()) {
