@@ -324,9 +324,10 @@ namespace Elledor.DataAccess.ModelExtension.Incident.OAuth2Store {
         /// </summary>
         public string ScopeString(string permissionlimit) {
             string scopestring = null;
-            Scope basescope = new Scope(base.ScopeString());
 
             if (_ClientScopeLimits != null && _ClientScopeLimits.Count > 0) {
+
+                Scope basescope = new Scope(base.ScopeString());
 
                 List<ClientScopeLimit> clientscopelimits = new List<ClientScopeLimit>();
                 ClientScopeLimit clientscopelimit;
